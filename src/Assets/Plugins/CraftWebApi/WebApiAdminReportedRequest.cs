@@ -1,0 +1,124 @@
+using System.Collections.Generic ;
+
+
+namespace jp.co.lanvivia.physics.craft.webapi
+{
+    //. C# クラス QCraftWebApiAdminReportedRequest
+    //. Swift protocol QCraftWebApiAdminReportedRequest
+    //
+    // 通報済み作品取得 API のリクエストデータを格納するクラス
+    //
+    public class QCraftWebApiAdminReportedRequest : WebApiRequest
+    {
+        //. Swift var offset: Int { get set }
+        public
+        int Offset { get; set; }
+        //. Swift var limit: Int { get set }
+        public
+        int Limit { get; set; }
+        //. Swift var sort: Sort { get set }
+        public QCraftWebApiAdminReportedRequest.Sort
+        SortData { get; set; }
+        //. Swift var origin_time: Int { get set }
+        public
+        long OrigineTime { get; set; }
+        //. Swift var current_list_size: Int { get set }
+        public
+        int CurrentListSize { get; set; }
+
+        public
+        QCraftWebApiAdminReportedRequest()
+            : base()
+        {
+            this.SortData = new QCraftWebApiAdminReportedRequest.Sort() ;
+        }
+
+        //. Swift func ToJSON() -> NSMutableDictionary
+        public override void
+        ToJSON( Dictionary<string, object> target )
+        {
+            target.Add( "offset", this.Offset ) ;
+            target.Add( "limit", this.Limit ) ;
+            var d0 = new Dictionary<string, object>() ;
+            this.SortData.ToJSON( d0 ) ;
+            target.Add( "sort", d0 ) ;
+            target.Add( "origine_time", this.OrigineTime ) ;
+            target.Add( "current_list_size", this.CurrentListSize ) ;
+        }
+
+        //. Swift func ParseFromJSON( json: NSMutableDictionary ) -> Bool
+        public override bool
+        ParseFromJSON( Dictionary<string, object> json )
+        {
+            this.Offset = ( int ) ( long ) ( json[ "offset" ] ) ;
+            this.Limit = ( int ) ( long ) ( json[ "limit" ] ) ;
+            this.SortData = new QCraftWebApiAdminReportedRequest.Sort() ;
+            this.SortData.ParseFromJSON( ( Dictionary<string, object> ) json[ "sort" ] ) ;
+            this.OrigineTime = ( long ) ( json[ "origine_time" ] ) ;
+            this.CurrentListSize = ( int ) ( long ) ( json[ "current_list_size" ] ) ;
+            return true ;
+        }
+
+        //. Swift class Sort
+        public class Sort : IJSONDeSerializable, IJSONSerializable
+        {
+            public
+            Sort()
+            {
+            }
+
+            //. Swift func ToJSON() -> NSMutableDictionary
+            public virtual void
+            ToJSON( Dictionary<string, object> target )
+            {
+                target.Add( "target_id", this.target_id ) ;
+                target.Add( "order", this.order ) ;
+            }
+
+            //. Swift func ParseFromJSON( json: NSDictionary ) -> Bool
+            public virtual bool
+            ParseFromJSON( Dictionary<string, object> json )
+            {
+                this.target_id = ( int ) ( long ) ( json[ "target_id" ] ) ;
+                this.order = ( int ) ( long ) ( json[ "order" ] ) ;
+                return true ;
+            }
+
+            //. Swift var target_id: Int
+            public int
+            target_id { get; set; }
+            //. Swift var order: Int
+            public int
+            order { get; set; }
+
+            //. Swift class func ToJsonArray( src: [ Sort ] ) -> [ NSMutableDictionary ]
+            public static List<Dictionary<string, object>>
+            ToJsonArray( List<Sort> src )
+            {
+                var newArray = new List<Dictionary<string, object>>() ;
+                foreach ( var one in src )
+                {
+                    var d1 = new Dictionary<string, object>() ;
+                    one.ToJSON( d1 ) ;
+                    newArray.Add( d1 as Dictionary<string, object> ) ;
+                }
+                return newArray ;
+            }
+
+            //. Swift class func ParseFromJsonArray( jsonArray: NSArray ) -> [ Sort ]
+            public static List<Sort>
+            ParseFromJsonArray( List<object> jsonArray )
+            {
+                var newArray = new List<Sort>() ;
+                foreach ( var one in jsonArray )
+                {
+                    var d2 = ( Dictionary< string, object > ) one;
+                    var newData = new Sort() ;
+                    newData.ParseFromJSON( d2 ) ;
+                    newArray.Add( newData ) ;
+                }
+                return newArray ;
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class Question326 : QuestionBase
+{
+    private const string COLLISION = "Question326_Collision";
+
+	// Use this for initialization
+	protected override void Start () 
+    {
+        base.Start();
+
+        var judge = QuestionJudgeManager.Create();
+        judge.SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_EXIT, true);
+
+        var checkTarget = GameObject.FindGameObjectWithTag("check_target");
+
+        checkTarget.AddComponent<AnchoredJointLineRenderer>().Width = 0.03f;
+    }
+	
+	// Update is called once per frame
+	protected override void Update () 
+    {
+        base.Update();
+	}
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

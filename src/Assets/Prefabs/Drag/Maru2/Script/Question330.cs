@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class Question330 : QuestionBase
+{
+    private const string COLLISION = "Question330_Collision";
+
+    // Use this for initialization
+	protected override void Start () 
+    {
+        base.Start();
+
+        var questItemList = GameObject.FindGameObjectsWithTag("quest_item");
+        foreach (var questItem in questItemList)
+        {
+            questItem.AddComponent<AnchoredJointLineRenderer>();
+        }
+
+        var judge = QuestionJudgeManager.Create();
+        judge.SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_EXIT, true);
+	}
+	
+	// Update is called once per frame
+	protected override void Update () 
+    {
+        base.Update();
+	}
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

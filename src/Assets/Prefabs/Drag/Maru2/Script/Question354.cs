@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class Question354 : QuestionBase
+{
+    private const string COLLISION = "Question354_Collision";
+
+    // Use this for initialization
+	protected override void Start () 
+    {
+        base.Start();
+
+        var judge = QuestionJudgeManager.Create();
+        judge.SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, false);
+    }
+	
+	// Update is called once per frame
+	protected override void Update () 
+    {
+        base.Update();
+	}
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class Question359 : QuestionBase
+{
+    private const string COLLISION = "Question359_Collision";
+
+    // Use this for initialization
+	protected override void Start () 
+    {
+        base.Start();
+
+        StandStillObject.InitAll("check_target")[0].moveColor = m_Color;
+        var judge = QuestionJudgeManager.Create();
+        judge.SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, false);        
+	}
+	
+	// Update is called once per frame
+	protected override void Update () 
+    {
+        base.Update();
+	}
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

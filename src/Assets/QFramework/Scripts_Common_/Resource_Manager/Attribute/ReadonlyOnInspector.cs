@@ -1,0 +1,10 @@
+using UnityEngine; 
+
+namespace jp.co.zenvelia.attribute {
+
+	public class ReadonlyOnInspector : PropertyAttribute {
+
+		public ReadonlyOnInspector() { 
+		}
+    }
+}

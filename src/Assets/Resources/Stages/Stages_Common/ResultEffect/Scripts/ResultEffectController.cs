@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class ResultEffectController : MonoBehaviour {
+	
+	public Vector2 displayPosition;
+	
+	private GameObject result;
+	
+	void Start ()
+	{
+		#if UNITY_EDITOR || UNITY_STANDALONE
+		if(!ExtendUtil.IsInGame()){ return; }
+		#endif
+		
+		GameObject eventList = GameObject.FindGameObjectWithTag ("game");
+		result = eventList.transform.FindChild ("Result").gameObject;
+		result.transform.position = displayPosition;
+	}
+	
+	void OnDisable ()
+	{
+		if(result == null){ return; }
+		result.transform.position = Vector2.zero;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BounsinessEffector : MonoBehaviour
+{
+    private void Start()
+    {
+        if (!ExtendUtil.IsInGame()) return;
+
+        SingletonScript<PhysicsDrawManagerScript>.Instance.BouncinessMode = true;
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class Question833 : QuestionBase {
+
+    Color m_Pink = new Color(1,0,1);
+
+    const string COLLISION = "Question833_Collision";
+    protected override void Start () {
+        base.Start();
+        SpriteRenderer _bottomSprite = GameObject.Find("BlockBottom").GetComponent<SpriteRenderer>();
+
+        QuestionJudgeManager qjm = FindObjectOfType(typeof(QuestionJudgeManager)) as QuestionJudgeManager;
+        qjm.RegisterOnGameClearDelegate(()=>{
+            _bottomSprite.color = m_Pink;
+        });
+    }
+	
+	// Update is called once per frame
+	protected override void Update () {
+        base.Update();
+    }
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+
+public class Question6 : QuestionBase {
+
+	private const string COLLISION = "Question6_Collision";
+
+	// Use this for initialization
+	protected override void Start () {
+		
+		base.Start();
+
+		GameObject obj = GameObject.FindGameObjectWithTag ("check_target");
+		obj.AddComponent (Type.GetType (COLLISION));
+
+		SpriteRenderer rd = obj.GetComponent<SpriteRenderer> ();
+		rd.color = m_Color;
+	}
+	
+	// Update is called once per frame
+	protected override void Update () {
+
+		base.Update ();
+	}
+
+	public override bool CheckClear ()
+	{
+
+		return m_GameClear;
+	}
+
+
+	public override void ResetQuestion ()
+	{
+		base.ResetQuestion ();
+		
+	}
+
+	public void GameClear(GameObject _collider){
+
+		SpriteRenderer sp = _collider.GetComponent<SpriteRenderer> ();
+		sp.color = m_Color;
+		sp.sortingOrder = 3;
+		m_GameClear = true;
+	}
+}

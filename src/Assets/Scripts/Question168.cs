@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// Question168
+/// 
+/// [遊び方]
+/// 二つの足場からボールを転がして板に引っかけて固定して黒板に入れる
+/// </summary>
+public class Question168 : QuestionBase
+{
+    private const string COLLISION = "Question168_Collision";
+
+    // Use this for initialization
+    protected override void Start()
+    {
+        base.Start();
+
+        GameObject target = GameObject.FindGameObjectWithTag(TARGET);
+        target.AddComponent(System.Type.GetType(COLLISION));
+
+        SpriteRenderer renderer = target.GetComponent<SpriteRenderer>();
+        renderer.color = m_Color;
+
+        GameObject tri = GameObject.Find("parts_vertex").transform.parent.gameObject;
+        tri.GetComponent<Rigidbody2D>().isKinematic = false;
+    }
+
+    // Update is called once per frame
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+
+    public void GameClear(GameObject _collider)
+    {
+        SpriteRenderer renderer = _collider.GetComponent<SpriteRenderer>();
+        renderer.color = m_Color;
+
+        renderer.sortingOrder = 3;
+
+        m_GameClear = true;
+    }
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// Question17
+/// 
+/// [遊び方]
+/// 正方形とひし形で左右に分かれているフィールドのどちらかにボールを入れると
+/// 透明化してクリアになる
+/// </summary>
+public class Question17 : QuestionBase
+{
+
+    private const string COLLISION = "Question17_Collision";
+
+	// Use this for initialization
+    protected override void Start()
+    {
+        base.Start();
+
+        GameObject target = GameObject.FindGameObjectWithTag(TARGET);
+        SpriteRenderer renderer = target.GetComponent<SpriteRenderer>();
+        renderer.color = m_Color;
+
+        GameObject obj = GameObject.FindGameObjectWithTag(CLEAR);
+        obj.AddComponent(System.Type.GetType(COLLISION));
+    }
+	
+	// Update is called once per frame
+    protected override void Update()
+    {
+        base.Update();
+
+        if (false == m_GameClear) {
+            if (m_ClearCountAnime.GetCurrentAnimatorStateInfo(0).IsName(END_ANIME_NAME)) {
+                m_GameClear = true;
+            }
+        }
+    }
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+
+        m_ClearCountAnime.SetBool(INIT_KEY, false);
+        m_ClearCountAnime.SetBool(RESET_KEY, true);
+    }
+
+    public void TriggerEnter()
+    {
+        m_ClearCountAnime.SetBool(INIT_KEY, false);
+        m_ClearCountAnime.SetBool(RESET_KEY, false);
+    }
+
+    public void TriggerExit()
+    {
+        m_ClearCountAnime.SetBool(INIT_KEY, false);
+        m_ClearCountAnime.SetBool(RESET_KEY, true);
+    }
+}

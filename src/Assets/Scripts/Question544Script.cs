@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Question544 : QuestionBase
+{
+    private const string COLLISION = "Question544_Collision";
+
+    // Use this for initialization
+    protected override void Start()
+    {
+        base.Start();
+
+        QuestionJudgeManager.Create().SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_EXIT, true);
+    }
+
+    // Update is called once per frame
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class Question553 : QuestionBase
+{
+    private const string COLLISION = "Question553_Collision";
+
+    protected override void Start()
+    {
+        base.Start();
+        StandStillObject.InitAll("quest_item");
+
+        QuestionJudgeManager l_Manager = QuestionJudgeManager.Create();
+        l_Manager.SetCollisionToField("field_bottom");
+    }
+
+    // Update is called once per frame
+    protected override void Update()
+    {
+
+        base.Update();
+    }
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

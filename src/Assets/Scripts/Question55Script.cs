@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class Question55 : QuestionBase
+{
+    private const string COLLISION = "Question55_Collision";
+
+    // Use this for initialization
+    protected override void Start()
+    {
+        base.Start();
+
+        GameObject l_CheckTarget = GameObject.FindGameObjectWithTag("check_target");
+
+        SpriteRenderer l_renderer = l_CheckTarget.GetComponent<SpriteRenderer>();
+        l_renderer.color = m_Color;
+
+        GameObject l_ClearTarget = GameObject.FindGameObjectWithTag("clear_target");
+        l_ClearTarget.AddComponent(System.Type.GetType(COLLISION));
+
+    }
+
+    // Update is called once per frame
+    protected override void Update()
+    {
+        base.Update();
+        
+        // ゲームが時刻まで一切クリアされてないならば
+        if( !m_GameClear ) {
+
+            if(m_ClearCountAnime.GetCurrentAnimatorStateInfo(0).IsName(END_ANIME_NAME)) {
+                m_GameClear = true;
+            }
+        }
+    }
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+        m_ClearCountAnime.SetBool(RESET_KEY, true);
+    }
+
+    public void TriggerEnter()
+    {
+        m_ClearCountAnime.SetBool(INIT_KEY, false);
+        m_ClearCountAnime.SetBool(RESET_KEY, false);
+    }
+
+    public void TriggerExit()
+    {
+        m_ClearCountAnime.SetBool(RESET_KEY, true);
+    }
+}

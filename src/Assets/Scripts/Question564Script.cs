@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class Question564 : QuestionBase
+{
+    private const string COLLISION = "Question564_Collision";
+
+    // Use this for initialization
+    protected override void Start()
+    {
+        base.Start();
+
+    }
+
+    // Update is called once per frame
+    protected override void Update()
+    {
+
+        base.Update();
+    }
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+
+    public void GameClear(GameObject _collider)
+    {
+
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class Question570 : QuestionBase
+{
+    private const string COLLISION = "Question570_Collision";
+
+    protected override void Start()
+    {
+        base.Start();
+
+        QuestionJudgeManager.Create().SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, false);
+    }
+    // Update is called once per frame
+    protected override void Update()
+    {
+
+        base.Update();
+    }
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class Question580 : QuestionBase
+{
+    private const string COLLISION = "Question580_Collision";
+
+    protected override void Start()
+    {
+        base.Start();
+        QuestionJudgeManager.Create().SetCollisionToField("field_left");
+    }
+    // Update is called once per frame
+    protected override void Update()
+    {
+
+        base.Update();
+    }
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class Question533 : QuestionBase {
+
+	private const string COLLISION = "Question533_Collision";
+
+	public Question533( ) {
+
+	}
+
+	protected override void Start( ) {
+		base.Start();
+
+        QuestionJudgeManager.Create().SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, true);
+
+	}
+
+	protected override void Update( ) {
+		base.Update ();
+	}
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

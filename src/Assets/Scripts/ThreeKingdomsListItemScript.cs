@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ThreeKingdomsListItemScript : SerialListBaseScript {
+	protected override void Start() {
+		base.Start ();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace jp.co.lanvivia.physics.craft
+{
+	public class RankingUserData : MonoBehaviour
+	{
+	}
+}

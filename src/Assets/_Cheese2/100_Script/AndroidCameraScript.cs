@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AndroidCameraScript : MonoBehaviour {
+	
+
+	// Use this for initialization
+	void Awake () 
+	{
+	}
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// 12-1-6_NoMoveCollision(2)
+/// 異次元回転
+/// </summary>
+public class Question476 : QuestionBase
+{
+    #region Constant
+
+    private const string COLLISION = "Question476_Collision";
+
+    #endregion
+
+
+    #region MonoBehaviour methods
+
+    protected override void Start()
+    {
+        base.Start();
+
+        // 動かないタグのオブジェクトは止める
+        StandStillObject.InitAll("check_target");
+
+        // ジャッジの初期化
+        var jManager = QuestionJudgeManager.Create();
+
+        // 条件の設定
+        jManager.SetCollisionToField("field_left");
+
+        //テキストの座標を調整する
+        GameObject.Find("TextArea").transform.position = new Vector3(0, -4.45f, 0);
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    /// <summary>
+    /// クリアしたかどうか
+    /// </summary>
+    /// <returns>クリアしたらtrue</returns>
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    /// <summary>
+    /// リセット時に呼ばれる
+    /// </summary>
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+
+    #endregion
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// 12-1-6_NoMoveCollision(6)
+/// ふわふわ風せんべい
+/// </summary>
+public class Question480 : QuestionBase
+{
+    #region Constant
+
+    private const string COLLISION = "Question480_Collision";
+
+    #endregion
+
+
+    #region MonoBehaviour methods
+
+    protected override void Start()
+    {
+        base.Start();
+
+        // 動かないタグのオブジェクトは止める
+        StandStillObject.InitAll("check_target");
+
+        // ジャッジの初期化
+        var jManager = QuestionJudgeManager.Create();
+
+        // 条件の設定
+        jManager.SetCollisionToField("field_bottom");
+
+        //テキストの座標を調整する
+        GameObject.Find("TextArea").transform.position = new Vector3(-3.23f, 0, 0);
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    /// <summary>
+    /// クリアしたかどうか
+    /// </summary>
+    /// <returns>クリアしたらtrue</returns>
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    /// <summary>
+    /// リセット時に呼ばれる
+    /// </summary>
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+
+    #endregion
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// 12-1-6_NoMoveCollision(11)
+/// とんち問題
+/// </summary>
+public class Question485 : QuestionBase
+{
+    #region Constant
+
+    private const string COLLISION = "Question485_Collision";
+
+    #endregion
+
+
+    #region MonoBehaviour methods
+
+    protected override void Start()
+    {
+        base.Start();
+
+        // ジャッジの初期化
+        QuestionJudgeManager jManager = QuestionJudgeManager.Create();
+        jManager.SetCollisionClear_Check(EventTarget.CollisionType.COLLISION_ENTER, false);
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    /// <summary>
+    /// クリアしたかどうか
+    /// </summary>
+    /// <returns>クリアしたらtrue</returns>
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    /// <summary>
+    /// リセット時に呼ばれる
+    /// </summary>
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+
+    #endregion
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// 12-1-6_NoMoveCollision(17)
+/// 後退と急加速
+/// </summary>
+public class Question491 : QuestionBase
+{
+    #region Constant
+
+    private const string COLLISION = "Question491_Collision";
+
+    #endregion
+
+
+    #region MonoBehaviour methods
+
+    protected override void Start()
+    {
+        base.Start();
+
+        // ジャッジの初期化
+        QuestionJudgeManager jManager = QuestionJudgeManager.Create();
+
+        jManager.SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, false);
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    /// <summary>
+    /// クリアしたかどうか
+    /// </summary>
+    /// <returns>クリアしたらtrue</returns>
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    /// <summary>
+    /// リセット時に呼ばれる
+    /// </summary>
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+
+    #endregion
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// 12-1-6_NoMoveCollision(21)
+/// 缶つぶしⅡ
+/// </summary>
+public class Question495 : QuestionBase
+{
+    #region Constant
+
+    private const string COLLISION = "Question495_Collision";
+
+    #endregion
+
+
+    #region MonoBehaviour methods
+
+    protected override void Start()
+    {
+        base.Start();
+
+        // ジャッジの初期化
+        QuestionJudgeManager jManager = QuestionJudgeManager.Create();
+
+        // 条件の設定
+        jManager.SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, true);
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    /// <summary>
+    /// クリアしたかどうか
+    /// </summary>
+    /// <returns>クリアしたらtrue</returns>
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    /// <summary>
+    /// リセット時に呼ばれる
+    /// </summary>
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+
+    #endregion
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class Question233 : QuestionBase {
+    const string COLLISION = "Question233_Collision";
+    
+    protected override void Start()
+    {
+        base.Start();
+
+        var check_target = GameObject.FindGameObjectWithTag("check_target");
+        check_target.AddComponent(System.Type.GetType(COLLISION));
+    }
+        
+    protected override void Update()
+    {
+        base.Update();
+
+    }
+
+    public override bool CheckClear()
+    { 
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+
+    public void GameClear(GameObject _collider)
+    {
+        var sr = _collider.GetComponent<SpriteRenderer>();
+        sr.color = m_Color;
+        sr.sortingOrder = 3;
+        m_GameClear = true;
+    }
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+using TalneLinCore;
+
+public class Question393 : QuestionBase
+{
+    const string COLLISION = "Question393_Collision";
+
+    public Question393()
+    {
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+        StandStillObject.InitAll("quest_item");
+
+        QuestionJudgeManager _manager = QuestionJudgeManager.Create();
+        _manager.SetClearCount(true);
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject a = GameObject.Find("collider" + i++);
+            GameObject b = GameObject.Find("collider" + i);
+
+            QuestionElement _collider_a = a.AddComponent<QuestionElement>();
+            _collider_a.Init(EventTarget.CollisionType.TRIGGER_ENTER, true);
+            _collider_a.SetCompareAttribute(QuestionElement.CompareType.NAME, a.name, b.name);
+            _manager.AddElement(_collider_a);
+        }
+
+    }
+    protected override void Update()
+    {
+        base.Update();
+    }
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

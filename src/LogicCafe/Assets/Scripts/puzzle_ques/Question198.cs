@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Question198 : Question161 {
+
+	// Use this for initialization
+	protected override void Start () {
+
+		base.Start ();
+	}
+	
+	// Update is called once per frame
+	protected override void Update () {
+		base.Update ();
+	}
+
+	public override bool CheckClear() {
+		return m_GameClear;
+	}
+
+	public override void ResetQuestion() {
+
+		base.ResetQuestion ();
+	}
+}

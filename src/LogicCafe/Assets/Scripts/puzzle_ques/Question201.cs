@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class Question201 : QuestionBase {
+
+	const string COLLISION = "Question201_Collision";
+
+	// Use this for initialization
+	protected override void Start () {
+
+		SingletonScript<GravityManagerScript>.Instance.SetGravity (GravityManagerScript.Gravity.LEFT);
+		base.Start ();
+		GameObject check_target = GameObject.FindGameObjectWithTag("check_target");
+		check_target.AddComponent(System.Type.GetType(COLLISION));
+		SpriteRenderer sr = check_target.GetComponent<SpriteRenderer>();
+		sr.color = m_Color;
+	}
+	
+	// Update is called once per frame
+	protected override void Update () {
+		base.Update ();
+	}
+
+	public override bool CheckClear() {
+		return m_GameClear;
+	}
+
+	public override void ResetQuestion() {
+
+		base.ResetQuestion ();
+	}
+
+	public void GameClear(GameObject _collider) {
+		SpriteRenderer sr = _collider.GetComponent<SpriteRenderer>();
+		sr.color = m_Color;
+		sr.sortingOrder = 3;
+		m_GameClear = true;
+	}
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class Question599 : QuestionBase
+{
+    //===================================================
+    // コライダーのイベント
+    private const string COLLISION = "Question599_Collision";
+    //===================================================
+
+    public Question599() { }
+    protected override void Start()
+    {
+        // 基底クラスで初期化
+        base.Start();
+
+        // 判定執行クラスのインスタンス生成
+        QuestionJudgeManager _manager = QuestionJudgeManager.Create();
+		GameObject check_target01 = GameObject.Find ("Collider_0");
+		int clear = GameObject.FindGameObjectsWithTag ("check_target").Length;
+		QuestionElement _element = QuestionElement.Create(check_target01,EventTarget.CollisionType.TRIGGER_EXIT,true, clear);
+		_element.SetCompareAttribute(QuestionElement.CompareType.TAG, check_target01.tag, "check_target");
+		_manager.AddElement(_element);
+		_manager.SetClearCount(true);
+    }
+	protected override void Update()
+    {
+        // 基底クラスで更新をする
+        base.Update();
+    }
+
+    /// <summary>
+    /// クリア判定をここで記述
+    /// </summary>
+    /// <returns>もし、クリアならばtrue</returns>
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+    /// <summary>
+    /// クエスチョンリセット
+    /// </summary>
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+    }
+}

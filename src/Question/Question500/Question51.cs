@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class Question51 : QuestionBase
+{
+    public void CheckStart()
+    {
+        m_ClearCountAnime.SetBool(INIT_KEY, false);
+        m_ClearCountAnime.SetBool(RESET_KEY, false);
+    }
+
+
+    public void CheckEnd()
+    {
+        m_ClearCountAnime.SetBool(RESET_KEY, true);
+    }
+
+
+    private const string COLLISION = "Question51_Collision";
+
+    private Question51_Collision m_QuestionScript;
+
+    protected override void Start()
+    {
+        base.Start();
+
+        var checkArea = GameObject.FindGameObjectWithTag("check_area");
+
+        m_QuestionScript = (Question51_Collision)checkArea.AddComponent(System.Type.GetType(COLLISION));
+
+        var target = GameObject.FindGameObjectWithTag("check_target");
+
+        SpriteRenderer targetRenderer = target.GetComponent<SpriteRenderer>();
+
+        targetRenderer.color = m_Color;
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+
+        if (m_GameClear == false)
+        {
+            if (m_ClearCountAnime.GetCurrentAnimatorStateInfo(0).IsName(END_ANIME_NAME))
+            {
+                m_GameClear = true;
+            }
+        }
+    }
+
+
+    public override bool CheckClear()
+    {
+        return m_GameClear;
+    }
+
+
+    public override void ResetQuestion()
+    {
+        base.ResetQuestion();
+        m_QuestionScript.Reset();
+
+    }
+}

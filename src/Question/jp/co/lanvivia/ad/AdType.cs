@@ -1,0 +1,12 @@
+namespace jp.co.lanvivia.ad
+{
+	public enum AdType
+	{
+		Banner,
+		VerticalBanner,
+		Native,
+		Interstitial,
+		UnityNative,
+		Fullscreen
+	}
+}

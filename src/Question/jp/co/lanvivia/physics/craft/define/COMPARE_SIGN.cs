@@ -1,0 +1,8 @@
+namespace jp.co.lanvivia.physics.craft.define
+{
+	public enum COMPARE_SIGN
+	{
+		MORE,
+		EQUAL
+	}
+}

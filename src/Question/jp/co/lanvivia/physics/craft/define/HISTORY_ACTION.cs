@@ -1,0 +1,8 @@
+namespace jp.co.lanvivia.physics.craft.define
+{
+	internal enum HISTORY_ACTION
+	{
+		PREV,
+		NEXT
+	}
+}

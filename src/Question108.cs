@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class Question108 : QuestionBase {
+	private const string COLLISION = "Question108_Collision";
+	private Question108_Collision[] m_QuestionScripts = null;
+
+	public Question108() : base() {
+
+	}
+
+	// Use this for initialization
+	protected override void Start () {
+		base.Start();
+
+		GameObject[] targets = GameObject.FindGameObjectsWithTag("check_target");
+		int l = targets.Length;
+		m_QuestionScripts = new Question108_Collision[l];
+		for(int i=0;i<l;i++){
+			var t = targets[i];
+
+			// あたり判定用にスクリプトコンポーネント追加
+			m_QuestionScripts[i] = (Question108_Collision)t.AddComponent(System.Type.GetType(Question108.COLLISION));
+		}
+	}
+
+	// Update is called once per frame
+	protected override void Update () {
+		base.Update ();
+
+		int l = m_QuestionScripts.Length;
+		for(int i=0;i<l;i++){
+			if(!m_QuestionScripts[i].IsHit()){
+				return;
+			}
+		}
+		m_GameClear = true;
+	}
+
+	/// <summary>
+	/// Problem's clear check
+	/// </summary>
+	/// <returns><c>true</c>, if clear was checked, <c>false</c> otherwise.</returns>
+	public override bool CheckClear() {
+		return m_GameClear;
+	}
+
+	/// <summary>
+	/// Resets the question.
+	/// </summary>
+	public override void ResetQuestion() {
+		base.ResetQuestion();
+		int l = m_QuestionScripts.Length;
+		for(int i=0;i<l;i++){
+			m_QuestionScripts[i].Reset();
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+// DistanceJoint
+
+public class Question262 : QuestionBase {
+
+    const string COLLISION = "Question262_Collision";
+
+    public Question262() {
+
+    }
+
+    protected override void Start() {
+        base.Start();
+
+        QuestionJudgeManager judge_manager = QuestionJudgeManager.Create();
+        QuestionElement check_element = judge_manager.SetCollisionToField("field_bottom");
+        check_element.gameObject.AddComponent<AnchoredJointLineRenderer>();
+    }
+
+    protected override void Update() {
+        base.Update();
+    }
+
+    public override bool CheckClear() {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion() {
+        base.ResetQuestion();
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+// Distance Joint
+
+public class Question265 : QuestionBase {
+
+    const string COLLISION = "Question265_Collision";
+
+    public Question265() {
+
+    }
+
+    protected override void Start() {
+        base.Start();
+
+        QuestionJudgeManager judge_manager = QuestionJudgeManager.Create();
+        QuestionElement check_element = judge_manager.SetCollisionToField("field_bottom");
+        check_element.gameObject.AddComponent<AnchoredJointLineRenderer>();
+    }
+
+    protected override void Update() {
+        base.Update();
+    }
+
+    public override bool CheckClear() {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion() {
+        base.ResetQuestion();
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+// 変化したら
+
+public class Question292 : QuestionBase {
+
+    const string COLLISION = "Question292_Collision";
+
+    public Question292() {
+
+    }
+
+    protected override void Start() {
+        base.Start();
+
+        QuestionJudgeManager judge_manager = QuestionJudgeManager.Create();
+        judge_manager.SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, false);
+    }
+
+    protected override void Update() {
+        base.Update();
+    }
+
+    public override bool CheckClear() {
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion() {
+        base.ResetQuestion();
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+
+public class Question436 : QuestionBase {
+
+    // ***************
+    // 　継承メソッド
+    // ***************
+    private const string COLLISION = "Question436_Collision";
+
+
+    protected override void Start() {
+
+        base.Start();
+
+        QuestionJudgeManager.Create()
+            .SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, true);
+    }
+
+    protected override void Update() {
+
+        base.Update();
+    }
+
+    public override bool CheckClear() {
+
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion() {
+
+        base.ResetQuestion();
+
+    }
+}

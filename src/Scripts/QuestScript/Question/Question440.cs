@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class Question440 : QuestionBase {
+
+    // ***************
+    // 　継承メソッド
+    // ***************
+    private const string COLLISION = "Question440_Collision";
+
+
+    protected override void Start() {
+
+        base.Start();
+
+        // クリア判定オブジェクトから何かしらのオブジェクトが離れたとき
+        QuestionJudgeManager.Create()
+            .SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_EXIT, true);
+    }
+
+    protected override void Update() {
+
+        base.Update();
+    }
+
+    public override bool CheckClear() {
+
+        return m_GameClear;
+    }
+
+    public override void ResetQuestion() {
+
+        base.ResetQuestion();
+
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// システム用アセット情報のEnum
+///
+/// </summary>
+public static class SystemAssetInformationEnum
+{
+	/// <summary>
+	/// Sprite
+	///
+	/// </summary>
+	public enum Sprite
+	{
+		///ブロック
+		Block = 0,
+		///ブロック 下段
+		Block_bottom = 1,
+		///ブロック ライン
+		Block_line = 2,
+		///丸
+		Circle = 3,
+		///コラボボタンのフレーム画像
+		Collabo_frame = 4,
+		///TitleLogo
+		Title_LOGO = 5,
+		///ポップアップウィンドウの背景画像
+		Popup_frame = 6,
+		///Q64_64
+		Q64_64 = 7,
+		///否定的レビューの素材
+		Q_Official_Review_nega = 8,
+		///肯定的レビューの素材
+		Q_Official_Review_posi = 9,
+		///StageClear_1
+		StageClear_1 = 10,
+		///StageClear_2
+		StageClear_2 = 11,
+		///StageClear_3
+		StageClear_3 = 12,
+		System = 13,
+		///コラボボタンのアトラス
+		Collabo_frame_atlas = 14,
+		Game = 15,
+	}
+
+	/// <summary>
+	/// UI
+	///
+	/// </summary>
+	public enum UI
+	{
+		Sphere = 0,
+		SphereCheck = 1,
+		///资源包读取失败时的对话框UI
+		AssetBundle_Failed = 2,
+		///进度条UI
+		Progress = 3,
+		///コラボボタン付きポップアップウィンドウ
+		CollaboPopupWindow = 4,
+		///終了確認ポップアップ
+		EndPopup = 5,
+		///新しいシリアル入手ダイアログ
+		GetNewSerialDialog = 6,
+		///ImagePopup
+		ImagePopup = 7,
+		///三国志の情報表示ページ
+		ThreeKingdoms = 8,
+		///列表元素
+		ThreeKingdomsSerialListItem = 9,
+		TripleJoker = 10,
+		///列表元素
+		TripleJokerSerialListItem = 11,
+		Tyarisou = 12,
+		Yaraideka = 13,
+		///列表元素
+		YaraidekaSerialListItem = 14,
+		Block = 15,
+		///共通のダイアログ
+		CommonDialog = 16,
+		///通信中インジケータ
+		Indicator = 17,
+		///通信中ミニインジケータ
+		IndicatorSmall = 18,
+		NumberRoot = 19,
+		///ボタン_テキスト
+		TextButton = 20,
+		///大きいテキストボタン
+		TextButtonBig = 21,
+		///Connection_Failed
+		Connection_Failed = 22,
+		///シリアル入力時の結果ダイアログ
+		InputUnlockKeyResultDialog = 23,
+		///クリア数字オブジェクト
+		ClearCountNumberObject = 24,
+		///アイテム説明文テキストオブジェクト
+		ItemExplainTextObject = 25,
+		///メニューステージ数字オブジェクト
+		MenuNumberObject = 26,
+		///自身問題の記録ステージ数テキスト
+		MyRecordText = 27,
+		///Qテキスト
+		QText = 28,
+		///解いた問題数の数字オブジェクト
+		SolvedNumberObject = 29,
+		///リストのアイテム
+		ListItem = 30,
+		///SavedataMigrationDialog
+		SavedataMigrationDialog = 31,
+		///TransferCodeDialog
+		TransferCodeDialog = 32,
+		///TransferSendSupportDialog
+		TransferSendSupportDialog = 33,
+		///UpdateAnnounceDialog
+		UpdateAnnounceDialog = 34,
+		///SoundManager for server
+		SoundManager_server = 35,
+		///EX解放ウィンドウ
+		ExUnlockWindow = 36,
+		///類型１のメニュー
+		MenuTypeA = 37,
+		///類型２のメニュー
+		MenuTypeB = 38,
+		///類型３のメニュー
+		MenuTypeC = 39,
+		///類型４のメニュー
+		MenuTypeD = 40,
+		///ShopInfoWindow
+		ShopInfoWindow = 41,
+		///TransferCautionDialog
+		TransferCautionDialog = 42,
+		///TransferCheckDialog
+		TransferCheckDialog = 43,
+		///TransferEnterIdDialog
+		TransferEnterIdDialog = 44,
+		///TransferPublishResultDialog
+		TransferPublishResultDialog = 45,
+		FacebookConnect = 46,
+		///ステージ選択の最初のグループ
+		FirstGroup = 47,
+		///NextGroup
+		NextGroup = 48,
+		///ステージ選択のキャンバス
+		StageSelectCanvas = 49,
+	}
+}
