@@ -31,7 +31,7 @@ public class Question1043 : QuestionBase {
 
 		QuestionElement _element = QuestionElement.Create(_hummer);
 		_element.SetDafaultClearState(true);
-		_element.AddOnHitAction(collider => {
+		_element.AddOnHitAction((Collider2D collider) => {
 			Debug.Log(collider.gameObject.tag);
 			if (collider.gameObject.tag.Equals("check_target")) {
 				if (_hummer.GetRigidbody().velocity.y < 0)

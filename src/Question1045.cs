@@ -15,7 +15,7 @@ public class Question1045 : QuestionBase {
         PhysicsDrawManagerScript.Instance.BouncinessMode = true;
 		List<GameObject> _logs = new List<GameObject>();
 		EventTarget _target = GameObject.FindGameObjectWithTag("check_area").GetComponent<EventTarget>();
-		_target.AddOnHitAction(collider => {
+		_target.AddOnHitAction((Collider2D collider) => {
 			var obj = collider.gameObject;
 			if (!obj.tag.Equals("quest_item")) {
 				return;

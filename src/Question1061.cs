@@ -20,7 +20,7 @@ public class Question1061 : QuestionBase {
         int _count = 0;
         int _hittedId = -1;
 		_target.AddOnHitAction(
-			(collider) => {
+			(Collider2D collider) => {
 				if (!collider.gameObject.tag.Equals("check_target")) {
 					return;
 				}

@@ -24,7 +24,7 @@ public class SGCoin : MonoBehaviour
         mHitted = new List<GameObject>();
         var _question = GameObject.FindGameObjectWithTag("quest_main");
         this.mEvent = this.GetComponent<EventTarget>();
-        this.mEvent.AddOnHitAction((pCollision)=>
+        this.mEvent.AddOnHitAction((Collision2D pCollision)=>
         {
             // コイン獲得処理開始から一定時間たったらスルー
             if(this.mCount >= 10)

@@ -39,7 +39,7 @@ public class Question642 : QuestionBase {
         _moveDangoTargetObjList[0] = GameObject.Find("RightDai");
         _moveDangoTargetObjList[1] = GameObject.Find("Dango_hit_area");
         EventTarget eventTarget = _moveDangoTargetObjList[0].AddComponent<EventTarget>();
-        eventTarget.AddOnHitAction(pCollision => {
+        eventTarget.AddOnHitAction((Collision2D pCollision) => {
             Debug.Log("tag: " + pCollision.gameObject.tag);
             if(pCollision.gameObject.tag != "draw_root") {
                 return;
@@ -48,7 +48,7 @@ public class Question642 : QuestionBase {
         });
 
         EventTarget triggerTarget = _moveDangoTargetObjList[1].AddComponent<EventTarget>();
-        triggerTarget.AddOnHitAction(pCollider => {
+        triggerTarget.AddOnHitAction((Collider2D pCollider) => {
             if (pCollider.gameObject.tag != "Untagged") {
                 return;
             }

@@ -24,7 +24,7 @@ public class Question643 : QuestionBase {
                     _element.IsClear = true;
                 });
             }
-            _element.AddOnHitAction(pCollider => {
+            _element.AddOnHitAction((Collider2D pCollider) => {
                 if(!pCollider.gameObject.tag.Equals(_check.tag)) {
                     return;
                 }

@@ -39,7 +39,7 @@ public class Question644 : QuestionBase {
         QuestionElement _targetElement = QuestionElement.Create(_target, EventTarget.CollisionType.TRIGGER_ENTER, false);
         _targetElement.SetCompareAttribute(QuestionElement.CompareType.NAME, _target.name, "Sphere(Clone)");
         _targetElement.SetDafaultClearState(true);
-        _targetElement.AddOnHitAction(cd2d => {
+        _targetElement.AddOnHitAction((Collider2D cd2d) => {
             if(cd2d.gameObject.name == "Sphere(Clone)") {
                 m_botttom.GetComponent<SpriteRenderer>().color = m_Color;
             }

@@ -49,7 +49,7 @@ public class Question663 : QuestionBase {
         _dAreaElement.SetCompareAttribute(QuestionElement.CompareType.TAG, "option", "item");
         _dAreaElement.SetDafaultClearState(true);
         _dAreaElement.SetAboveRequireCount(true);
-        _dAreaElement.AddOnHitAction(pCollider => {
+        _dAreaElement.AddOnHitAction((Collider2D pCollider) => {
             Debug.Log("isClear: " + _dAreaElement.IsClear);
             if(pCollider.gameObject.tag != "Untagged") {
                 return;
@@ -76,7 +76,7 @@ public class Question663 : QuestionBase {
         _moveDangoTargetObjList[0] = GameObject.Find("parts_on_three_sides");
 
         EventTarget eventTarget = _moveDangoTargetObjList[0].AddComponent<EventTarget>();
-        eventTarget.AddOnHitAction(pCollision => {
+        eventTarget.AddOnHitAction((Collision2D pCollision) => {
             if(pCollision.gameObject.tag == "question_root" || pCollision.gameObject.tag == "field_bottom") {
                 return;
             }

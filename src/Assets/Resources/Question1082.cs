@@ -33,7 +33,7 @@ public class Question1082 : QuestionBase
         bool leftFlag = false;
         bool rightFlag = false;
 
-        left_wall.AddOnHitAction((collider) => {
+        left_wall.AddOnHitAction((Collider2D collider) => {
             if (!collider.gameObject.tag.Equals("check_target")) return;
             if (!rightFlag){
                 leftFlag = true;
@@ -41,7 +41,7 @@ public class Question1082 : QuestionBase
             }
         });
 
-        right_wall.AddOnHitAction((collider) => {
+        right_wall.AddOnHitAction((Collider2D collider) => {
             if (!collider.gameObject.tag.Equals("check_target")) return;
             if(leftFlag){
                 rightFlag = true;

@@ -20,7 +20,7 @@ public class Question1137 : QuestionBase
 
         QuestionElement _element = QuestionElement.Create(GameObject.FindGameObjectWithTag("check_area"));
         _element.SetDafaultClearState(true);
-        _element.AddOnHitAction(collider => {
+        _element.AddOnHitAction((Collider2D collider) => {
             Rigidbody2D _body = collider.gameObject.GetRigidbody();
             Debug.Log(_body);
             if (_body == null) return;

@@ -15,7 +15,7 @@ public class Question1143 : QuestionBase
         List<GameObject> _hittedList = new List<GameObject>();
         EventTarget _eventTarget = GameObject.FindGameObjectWithTag("clear_target").GetComponent<EventTarget>();
         _eventTarget.AddOnHitAction(
-            collider => {
+            (Collider2D collider) => {
                 if (!collider.gameObject.tag.Equals("Untagged")) return;
                 _hittedList.Add(collider.gameObject);
             },

@@ -10,7 +10,7 @@ public class Question1155 : QuestionBase
 		base.Start();
         EventTarget _eventTarget = GameObject.FindGameObjectWithTag("quest_item").GetComponent<EventTarget>();
         _eventTarget.AddOnHitAction(
-            collider => { },
+            (Collider2D collider) => { },
             collider => {
                 if (!collider.gameObject.tag.Equals("check_target")) return;
                 SetFieldState(GameObject.FindGameObjectWithTag("field_bottom"), false);

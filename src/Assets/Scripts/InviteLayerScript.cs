@@ -284,7 +284,7 @@ public class InviteLayerScript : LayerBaseScript
 			yield break;
 		}
 		
-        SNSManager.PostTweet(StringData.TWITTER_INVITE_MSG[(int)SingletonScript<UtilityManagerScript>.Instance.Language].Replace("{unlock_key}", GameData.UnlockKey), SingletonScript<UtilityManagerScript>.Instance.Language);
+        SNSManager.PostTweet(StringData.TWITTER_INVITE_MSG[SingletonScript<UtilityManagerScript>.Instance.Language].Replace("{unlock_key}", GameData.UnlockKey), SingletonScript<UtilityManagerScript>.Instance.Language);
 		SingletonScript<InputManagerScript>.Instance.ChangeInvalidMode(false);
 	}
 	

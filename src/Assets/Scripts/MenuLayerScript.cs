@@ -986,7 +986,7 @@ public class MenuLayerScript : LayerBaseScript
 					_anim.SetBool( "isAppear", true );
 				}
 				
-				while( m_FadeQuestion.FadeState != FadeState.Idle )
+				while( m_FadeQuestion.FadeState != FadeScript.State.IDLE )
 				{
 					yield return null;
 				}

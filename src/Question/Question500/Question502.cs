@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventTarget = EventTargetBase.CollisionType;
 using CompareType = QuestionElement.CompareType;
 
 /// <summary>
@@ -34,7 +33,7 @@ public class Question502 : QuestionBase
         bottomElement.IsClear = true;
 
         bottomElement.AddOnHitAction
-        (pCollider =>
+        ((Collider2D pCollider) =>
         {
             if(pCollider.gameObject.transform.parent.gameObject.tag.Equals("draw_root"))
             {                

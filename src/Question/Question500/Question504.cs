@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventTarget = EventTargetBase.CollisionType;
 
 /// <summary>
 /// 移動させられることなく道をを渡りきろう！

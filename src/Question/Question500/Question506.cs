@@ -1,7 +1,4 @@
 using UnityEngine;
-using EventTarget = EventTargetBase.CollisionType;
-using Rotation = StandStillObject.RotationType;
-using CircleRange = StandStillObject.CircleRangeType;
 
 /// <summary>
 /// エリアに現れるアイテムを取得しましょう！

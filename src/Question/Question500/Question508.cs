@@ -1,7 +1,4 @@
 using UnityEngine;
-using EventTarget = EventTargetBase.CollisionType;
-using Rotation = StandStillObject.RotationType;
-using CircleRange = StandStillObject.CircleRangeType;
 
 /// <summary>
 /// アイテムを取得しながら、道を渡りきってみよう！

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventTarget = EventTargetBase.CollisionType;
 using CompareType = QuestionElement.CompareType;
 
 /// <summary>

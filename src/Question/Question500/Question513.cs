@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventTarget = EventTargetBase.CollisionType;
 
 /// <summary>
 /// (ほうき一本で)魔女の頭を傷つけず個数分踏んでみよう！

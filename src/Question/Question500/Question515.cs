@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventTarget = EventTargetBase.CollisionType;
 
 /// <summary>
 /// タルを破壊して樽の内部にある爆弾を外に出しましょう。

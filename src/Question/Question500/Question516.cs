@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventTarget = EventTargetBase.CollisionType;
 
 /// <summary>
 /// エレメントをフィールド端に接触させよう！

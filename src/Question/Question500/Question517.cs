@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventTarget = EventTargetBase.CollisionType;
 
 /// <summary>
 /// 2つ以上の花に花粉を付けましょう！

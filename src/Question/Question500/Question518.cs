@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventTarget = EventTargetBase.CollisionType;
 
 /// <summary>
 /// 海に隕石を落下させよう！

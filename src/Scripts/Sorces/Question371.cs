@@ -19,7 +19,7 @@ public class Question371 : QuestionBase
         GameObject tag_clear = GameObject.FindGameObjectWithTag("clear_target");
 
         QuestionElement _element = QuestionElement.Create(tag_clear, EventTarget.CollisionType.TRIGGER_ENTER, false, tag_goal.Length);
-        _element.AddOnHitAction(pCollider =>
+        _element.AddOnHitAction((Collider2D pCollider) =>
         {
             if (!pCollider.gameObject.tag.Equals("check_target")) { return; }
 

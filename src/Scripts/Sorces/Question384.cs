@@ -18,7 +18,7 @@ public class Question384 : QuestionBase
 
         QuestionElement _element = QuestionElement.Create(GameObject.FindGameObjectWithTag("clear_target"));
         _element.AllDeleteColliderEvents();
-        _element.AddOnHitAction(pCollider =>
+        _element.AddOnHitAction((Collider2D pCollider) =>
         {
 
             GameObject _other = pCollider.gameObject;

@@ -22,7 +22,7 @@ public class Question978 : QuestionBase
 
 
 		GameObject _parachute = GameObject.Find ("StandArea");
-		QuestionElement _element = QuestionElement.Create(_parachute, EventTarget.CollisionType.TRIGGER_ENTER);
+		QuestionElement _element = QuestionElement.Create(_parachute, EventTarget.CollisionType.TRIGGER_ENTER, false);
 		_element.SetCompareAttribute (QuestionElement.CompareType.TAG, _parachute.tag, "check_target");
 		manager.AddElement (_element);
 

@@ -21,13 +21,13 @@ public class Question979 : QuestionBase
 		GameObject[] _checkTarget = GameObject.FindGameObjectsWithTag ("check_target");
 
 		foreach (GameObject obj in _checkTarget) {
-			QuestionElement _element = QuestionElement.Create (obj, EventTarget.CollisionType.TRIGGER_EXIT);
+			QuestionElement _element = QuestionElement.Create (obj, EventTarget.CollisionType.TRIGGER_EXIT, false);
 			_element.SetCompareAttribute (QuestionElement.CompareType.TAG, obj.tag, _uze.tag);
 			_element.SetDafaultClearState (true);
 			manager.AddElement (_element);
 		}
 
-        QuestionElement _element2 = QuestionElement.Create(_bottomCol, EventTarget.CollisionType.TRIGGER_ENTER);
+        QuestionElement _element2 = QuestionElement.Create(_bottomCol, EventTarget.CollisionType.TRIGGER_ENTER, false);
         _element2.SetCompareAttribute (QuestionElement.CompareType.NAME, _bottomCol.name, _bottom.name);
         manager.AddElement (_element2);
 

@@ -16,7 +16,7 @@ public class Question980 : QuestionBase
 		manager.SetTextPosition (new Vector2 (-3.4f, 0));
 
 		GameObject _ball = GameObject.Find ("Ball");
-		QuestionElement _element = QuestionElement.Create (_ball, EventTarget.CollisionType.TRIGGER_ENTER);
+		QuestionElement _element = QuestionElement.Create (_ball, EventTarget.CollisionType.TRIGGER_ENTER, false);
 		_element.SetCompareAttribute (QuestionElement.CompareType.TAG, _ball.tag, "clear_target");
 		manager.AddElement (_element);
 

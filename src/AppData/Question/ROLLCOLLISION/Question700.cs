@@ -27,7 +27,7 @@ public class Question700 : QuestionBase
 
         //add event check for clear.
         EventTarget _et = GameObject.FindGameObjectWithTag("clear_target").AddComponent<EventTarget>();
-        _et.AddOnHitAction(pCollider =>
+        _et.AddOnHitAction((Collider2D pCollider) =>
         {
             Rigidbody2D r = ExtendUtil.GetRigidbody(pCollider.gameObject);
             int id = r.gameObject.GetInstanceID();

@@ -23,7 +23,7 @@ public class Question702 : QuestionBase
         _element.SetClearRotationLimit(0.00f, 40.00f);
         bool _isOut = false;
         
-        _element.AddOnHitAction(pCollider =>
+        _element.AddOnHitAction((Collider2D pCollider) =>
         {
             if (_element.CheckRotation())
             {             

@@ -46,7 +46,7 @@ public class Question704 : QuestionBase
             _element.SetCompareAttribute(QuestionElement.CompareType.NAME, obj.name, _ball.name);
             _element.SetDafaultClearState(true);
 
-            _element.AddOnHitAction(c2d => 
+            _element.AddOnHitAction((Collider2D c2d) => 
             {
                 //ボールから来たとして、色替えの処理を行う
                 if (c2d.transform.GetChild(0).gameObject.name == _ball.name)

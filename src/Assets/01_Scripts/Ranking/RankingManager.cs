@@ -1,3 +1,4 @@
+using jp.co.lanvivia.ad;
 using jp.co.lanvivia.physics.common;
 using jp.co.lanvivia.physics.craft.definekey;
 using jp.co.lanvivia.physics.craft.define;

@@ -4,7 +4,7 @@ using System.IO;
 using jp.co.zenvelia.physics.util;
 using jp.co.zenvelia.share;
 using jp.co.lanvivia.ad;
-using jp.co.lanvivia.physics.data.StageComposition;
+using jp.co.lanvivia.physics.data;
 using UnityEngine;
 
 //************************************************************************************************

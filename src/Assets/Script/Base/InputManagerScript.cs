@@ -12,6 +12,7 @@ public class InputManagerScript : SingletonScript<InputManagerScript> {
 	public const string DIALOG_LAYER = "DialogButton";			// ダイアログのレイヤー
 	public const string CONNECT_LAYER = "ConnectionDialogButton";	// システム通信のダイアログレイヤー
 	public const string COMMON_DIALOG_LAYER = "COMMON_DIALOG_LAYER";//!<共通ダイアログのレイヤー
+	public const int DIALOG_ORDER_IN_LAYER = 51;				// ダイアログの表示順(背景は-1)
 
 	//--------------------
 	// メンバ定数

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using jp.co.lanvivia.physics.data;
 using jp.co.lanvivia.physics.manager;
+using jp.co.lanvivia.physics.collabo;
 using jp.co.zenvelia.resman.res;
 
 public class MenuItemTypeBScript: MenuItemBaseScript {
@@ -133,7 +134,7 @@ public class MenuItemTypeBScript: MenuItemBaseScript {
 		base.SetButtonState (_state,_pageLabel);
         Sprite[] sprites = SingletonScript<UtilityManagerScript>.Instance.SystemSprites;
 		Sprite sprite;
-		if(_state==ItemState.NOT_OPEN){
+		if(_state==ItemState.LOCK){
 			sprite = System.Array.Find(
 				sprites,
 				(Sprite _sprite) => {
@@ -197,7 +198,7 @@ public class MenuItemTypeBScript: MenuItemBaseScript {
 	 */
 	public override void TouchAction() {
 		base.TouchAction();
-		if (this.m_ButtonState == ItemState.NOT_OPEN) {
+		if (this.m_ButtonState == ItemState.LOCK) {
 			return;
 		}
 		//タッチしたイベントのインスタンスを取得

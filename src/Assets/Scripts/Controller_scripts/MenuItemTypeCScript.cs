@@ -1,6 +1,7 @@
 using UnityEngine;
 using jp.co.lanvivia.physics.data;
 using jp.co.lanvivia.physics.manager;
+using jp.co.lanvivia.physics.collabo;
 
 public class MenuItemTypeCScript : MenuItemBaseScript
 {
@@ -119,7 +120,7 @@ public class MenuItemTypeCScript : MenuItemBaseScript
 		base.SetButtonState (_state,_pageLabel);
         Sprite[] sprites = SingletonScript<UtilityManagerScript>.Instance.SystemSprites;
 		Sprite sprite;
-		if(_state==ItemState.NOT_OPEN){
+		if(_state==ItemState.LOCK){
 			sprite = System.Array.Find(
 				sprites,
 				(Sprite _sprite) => {
@@ -166,7 +167,7 @@ public class MenuItemTypeCScript : MenuItemBaseScript
 	public override void TouchAction() {
 		base.TouchAction();
 		
-		if (this.m_ButtonState == ItemState.NOT_OPEN) {
+		if (this.m_ButtonState == ItemState.LOCK) {
 			return;
 		}
 		//タッチしたイベントのインスタンスを取得

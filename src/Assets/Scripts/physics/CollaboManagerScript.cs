@@ -7,7 +7,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using jp.co.lanvivia.physics.collabo;
-using Language = SystemLanguage;
+using Language = UnityEngine.SystemLanguage;
 
 public class CollaboManagerScript : SingletonScript<CollaboManagerScript>
 {

@@ -109,7 +109,7 @@ public class InitLayerScript : LayerBaseScript
 					
 					m_Timeout = 0;
 					SetActiveDialog(true);
-				});
+				}, "DialogButton");
 			}
 		}
 	}
@@ -355,7 +355,7 @@ public class InitLayerScript : LayerBaseScript
 				SingletonScript<InputManagerScript>.Instance.ChangeInvalidMode(true);
 				
 				SaveData.TransferResultStatus _result = SaveData.GetInstance().TransferSaveData(_json, _md5);
-				if (_result == SaveData.TransferResultStatus.STATUS_OK)
+				if (_result == SaveData.TransferResultStatus.STATUS_SUCCESS)
 				{
 					PlayerPrefs.SetString(GameData.TransferStart, m_InputString + "," + _sessionKey);
 
@@ -383,7 +383,7 @@ public class InitLayerScript : LayerBaseScript
 								{
 									SingletonScript<UtilityManagerScript>.Instance.HideCommonDialog();
 									SetActiveDialog(true);
-								});
+								}, "DialogButton");
 							break;
 					}
 				}

@@ -28,7 +28,7 @@ public class Question438 : QuestionBase {
 
         QuestionElement _dolphinElement = QuestionElement.Create(_target);
         _dolphinElement.AllDeleteColliderEvents();
-        _dolphinElement.AddOnHitAction(pCollider => {
+        _dolphinElement.AddOnHitAction((Collider2D pCollider) => {
 
             // 異なるクリア判定箇所に入ったらログをとる
             GameObject _coll = pCollider.gameObject;

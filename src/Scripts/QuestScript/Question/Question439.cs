@@ -30,7 +30,7 @@ public class Question439 : QuestionBase {
         GameObject _basket = GameObject.FindGameObjectWithTag("clear_target");
         QuestionElement _basketElement = QuestionElement.Create(_basket);
         _basketElement.AllDeleteColliderEvents();
-        _basketElement.AddOnHitAction(pCollider => {
+        _basketElement.AddOnHitAction((Collider2D pCollider) => {
             // 入ったボールに重複なければリストに入れる
             int _id = pCollider.gameObject.GetInstanceID();
             if(pCollider.gameObject.tag.Equals("check_target") && inBasket.IndexOf(_id) == -1) {

@@ -27,7 +27,7 @@ public class Question451 : QuestionBase {
         GameObject _dishBackground = _dishElement.transform.FindChild("parts_osara_bg").gameObject;
         SpriteRenderer _dishBackgroundSprite = _dishBackground.GetComponent<SpriteRenderer>();
         _dishElement.AllDeleteColliderEvents();
-        _dishElement.AddOnHitAction(pCollider => {
+        _dishElement.AddOnHitAction((Collider2D pCollider) => {
             Debug.Log(pCollider.gameObject.tag);
             int id = pCollider.gameObject.GetInstanceID();
             var subject = ExtendUtil.GetRigidbody(pCollider.gameObject);

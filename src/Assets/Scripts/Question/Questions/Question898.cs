@@ -20,7 +20,7 @@ public class Question898 : QuestionBase {
             m_GoalInfoList.Add(new GoalInfo(obj));
 
             var _gElement = obj.GetComponent<QuestionElement>();
-            _gElement.AddOnHitAction(col => {
+            _gElement.AddOnHitAction((Collider2D col) => {
                 if (col.gameObject.tag != "check_target") return;
                 m_GoalInfoList.ForEach(x => {
                     if (x.m_Element == _gElement) {

@@ -30,7 +30,7 @@ public class Question337 : QuestionBase
 
         var target = questItem.AddComponent<EventTarget>();
         target.AddOnHitAction(
-            pCollision =>
+            (Collision2D pCollision) =>
             {
                 if (!pCollision.gameObject.tag.Equals("check_target")) return;
                 joint.distance = 1;

@@ -19,7 +19,7 @@ public class Question339 : QuestionBase
         
         var element = QuestionElement.Create(clearTarget, EventTarget.CollisionType.TRIGGER_ENTER, false, checkTarget.Length);
 
-        element.AddOnHitAction(pCollider =>
+        element.AddOnHitAction((Collider2D pCollider) =>
             {
                 if (!pCollider.gameObject.tag.Equals("check_target")) return;
                 pCollider.gameObject.GetComponent<Collider2D>().enabled = false;

@@ -77,7 +77,7 @@ namespace jp.co.zenvelia.resman.constants {
 
 		public static string GetAssetInformationDirectory( AssetType type , AssetLocation location){
 			string dir = ASSETINFO_DL_DATA_BASEDIR_IN_PROJECT;
-			if( location == AssetLocation.EMBEDDED ){
+			if( location == AssetLocation.Local ){
 				dir = ASSETINFO_LOCAL_DATA_BASEDIR_IN_PROJECT;
 			}
 			return Path.Combine( dir, AssetUtil.GetSubFolderName( type ) );
@@ -85,7 +85,7 @@ namespace jp.co.zenvelia.resman.constants {
 
 		public static string GetAssetFileDirectory( AssetType type , AssetLocation location ){
 			string dir = ASSET_DL_DATA_BASEDIR_IN_PROJECT;
-			if( location == AssetLocation.EMBEDDED ){
+			if( location == AssetLocation.Local ){
 				dir = ASSET_LOCAL_DATA_BASEDIR_IN_PROJECT;
 			}
 			return Path.Combine( dir, AssetUtil.GetSubFolderName( type ) );

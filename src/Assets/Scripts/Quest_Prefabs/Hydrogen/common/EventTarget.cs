@@ -10,6 +10,10 @@ public class EventTarget : MonoBehaviour
         TRIGGER_ENTER,
         TRIGGER_EXIT,
     };
+    // 旧EventTargetBase.CollisionTypeの別名で書かれた呼び出し用
+    public const CollisionType COLLISION_ENTER = CollisionType.COLLISION_ENTER;
+    public const CollisionType TRIGGER_ENTER = CollisionType.TRIGGER_ENTER;
+    public const CollisionType TRIGGER_EXIT = CollisionType.TRIGGER_EXIT;
     public bool isDelayCollisionEnter;
 
     private Collision2D savedCollision;

@@ -85,7 +85,7 @@ namespace jp.co.lanvivia.physics.craft
                 return;
             }
 
-            if (SceneStraideData.NextMenuPage == MENU_PAGE.MYLIST)
+            if (SceneStraideData.NextMenuPage == MENU_PAGE.CRAFT)
             {
                 m_PageCraft.SetViewPage(true);
                 m_PageRanking.SetViewPage(false);

@@ -237,7 +237,7 @@ namespace jp.co.lanvivia.physics.craft
 				break;
 			default:
 				SceneStraideData.SelectCraftDataInfo = m_Info;
-				DialogManager.StartDialogCraftDataDetail (0);
+				DialogManager.StartDialogCraftDataDetail (0, false);
 				break;
 			}
         }

@@ -1,0 +1,92 @@
+// The start: plays the Unity player's part. It sets the data root, registers the scene builders, starts the
+// server stand-ins, loads the first scene and runs frames; it reads typed commands from standard input:
+//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME | contact A B | trigger A B | show | quit
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        var scene = args.Length > 0 ? args[0] : "00_Q_Initialize";
+        var dataRoot = Environment.GetEnvironmentVariable("Q_DATA_ROOT") ?? Path.Combine(Path.GetTempPath(), "q-host-data");
+        Engine.Reset(dataRoot);
+        Scenes.Register();
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Engine.Frames(1);
+
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) continue;
+            try { Run(w); }
+            catch (Exception e) { Console.WriteLine("error: " + e.Message); }
+            if (w[0] == "quit") break;
+        }
+        return 0;
+    }
+
+    static float F(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
+
+    static void Run(string[] w)
+    {
+        switch (w[0])
+        {
+            case "frames": Engine.Frames(int.Parse(w[1])); break;
+            case "tap": Engine.Tap(new Vector2(F(w[1]), F(w[2]))); Engine.Frames(3); break;
+            case "drag": Engine.Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4]))); Engine.Frames(14); break;
+            case "press": Press(w[1]); Engine.Frames(3); break;
+            case "contact": Engine.Collide(Find(w[1]), Find(w[2])); Engine.Frames(1); break;
+            case "trigger": Engine.Trigger(Find(w[1]), Find(w[2])); Engine.Frames(1); break;
+            case "show": Show(); break;
+            case "quit": Application.Quit(); break;
+            default: Console.WriteLine("unknown command: " + w[0]); break;
+        }
+    }
+
+    static GameObject Find(string name)
+    {
+        var go = GameObject.Find(name);
+        if (go == null) throw new ArgumentException("no active object " + name);
+        return go;
+    }
+
+    // A uGUI button is clicked; a toggle flips; anything else with a collider is tapped where it is on screen.
+    static void Press(string name)
+    {
+        var candidates = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToList();
+        var go = candidates.FirstOrDefault(g => g.GetComponent<UnityEngine.UI.Selectable>() != null) ?? candidates.FirstOrDefault(g => g.GetComponent<Collider2D>() != null) ?? candidates.FirstOrDefault();
+        if (go == null) throw new ArgumentException("no active object " + name);
+        if (go.GetComponent<UnityEngine.EventSystems.IPointerClickHandler>() is UnityEngine.EventSystems.IPointerClickHandler click)
+        {
+            click.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+            return;
+        }
+        var col = go.GetComponent<Collider2D>();
+        if (col == null || Camera.main == null) throw new ArgumentException(name + " is not a button");
+        Engine.Tap(Camera.main.WorldToScreenPoint(col.bounds.center));
+        Engine.Frames(2);
+    }
+
+    static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+    static void Show()
+    {
+        Console.WriteLine("scene: " + Engine.ActiveScene);
+        Console.WriteLine("layer: " + Scenes.ActiveLayer());
+        var all = UnityEngine.Object.FindObjectsOfType<Transform>();
+        Console.WriteLine("objects: " + all.Length);
+        foreach (var t in all.Where(t => t.GetComponent<Rigidbody2D>() != null))
+            Console.WriteLine("  body " + PathOf(t) + " at " + t.position);
+        foreach (var t in all)
+        {
+            var text = t.GetComponent<TextMesh>()?.text ?? t.GetComponent<UnityEngine.UI.Text>()?.text;
+            if (!string.IsNullOrEmpty(text)) Console.WriteLine("  text " + PathOf(t) + ": " + text.Replace("\n", "\\n"));
+        }
+        foreach (var t in all.Where(t => t.GetComponent<UnityEngine.UI.Selectable>() != null || t.CompareTag("button") || t.CompareTag("toggle_button")))
+            Console.WriteLine("  button " + t.name + " (" + PathOf(t) + ")");
+    }
+}

@@ -1,0 +1,158 @@
+// Stand-in for the Unity engine: an Animator that plays a controller given as plain data (states, bool and
+// trigger conditions, a duration, the state that follows, an animation event on entry). Without a controller it
+// stays in its entry state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public class RuntimeAnimatorController : Object
+    {
+        public string entry = "";
+        public List<AnimatorState> states = new List<AnimatorState>();
+
+        [Serializable]
+        public class AnimatorState
+        {
+            public string name = "";
+            public string tag = "";
+            public float duration;
+            public string next = "";
+            public string enterEvent = "";
+            public List<AnimatorTransition> transitions = new List<AnimatorTransition>();
+        }
+
+        [Serializable]
+        public class AnimatorTransition
+        {
+            public string to = "";
+            public string trigger = "";
+            public List<string> whenTrue = new List<string>();
+            public List<string> whenFalse = new List<string>();
+        }
+
+        internal AnimatorState Find(string n) { return states.FirstOrDefault(s => s.name == n); }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string m_Name, m_Tag;
+        internal float m_Time, m_Length;
+
+        public bool IsName(string name) { return m_Name != null && (name == m_Name || name == "Base Layer." + m_Name); }
+        public bool IsTag(string tag) { return m_Tag != null && tag == m_Tag; }
+        public int fullPathHash { get { return Animator.StringToHash("Base Layer." + m_Name); } }
+        public int nameHash { get { return fullPathHash; } }
+        public int shortNameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
+        public int tagHash { get { return Animator.StringToHash(m_Tag ?? ""); } }
+        public float normalizedTime { get { return m_Length > 0 ? m_Time / m_Length : 1f; } }
+        public float length { get { return m_Length; } }
+        public bool loop { get { return false; } }
+    }
+
+    public sealed class Animator : Behaviour
+    {
+        RuntimeAnimatorController m_Controller;
+        readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
+        RuntimeAnimatorController.AnimatorState m_State;
+        float m_Time;
+        public float speed = 1f;
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_Controller; }
+            set { m_Controller = value; Enter(value?.Find(value.entry)); }
+        }
+
+        public bool isInitialized { get { return m_Controller != null; } }
+
+        public static int StringToHash(string name)
+        {
+            uint c = 0xFFFFFFFF;
+            foreach (var b in Encoding.UTF8.GetBytes(name ?? ""))
+            {
+                c ^= b;
+                for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
+            }
+            return (int)(c ^ 0xFFFFFFFF);
+        }
+
+        public void SetBool(string name, bool value) { m_Params[name] = value; }
+        public void SetBool(int id, bool value) { m_Params[NameOf(id)] = value; }
+        public bool GetBool(string name) { return m_Params.TryGetValue(name, out var v) && v is bool b && b; }
+        public void SetTrigger(string name) { m_Params[name] = true; }
+        public void ResetTrigger(string name) { m_Params[name] = false; }
+        public void SetFloat(string name, float value) { m_Params[name] = value; }
+        public float GetFloat(string name) { return m_Params.TryGetValue(name, out var v) && v is float f ? f : 0f; }
+        public void SetInteger(string name, int value) { m_Params[name] = value; }
+        public int GetInteger(string name) { return m_Params.TryGetValue(name, out var v) && v is int i ? i : 0; }
+
+        string NameOf(int hash) { return m_Params.Keys.FirstOrDefault(k => StringToHash(k) == hash) ?? hash.ToString(); }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo { m_Name = m_State?.name, m_Tag = m_State?.tag, m_Time = m_Time, m_Length = m_State?.duration ?? 0f };
+        }
+
+        public void Play(string stateName) { Play(stateName, -1, 0f); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            var s = m_Controller?.Find(stateName.StartsWith("Base Layer.") ? stateName.Substring(11) : stateName);
+            if (s != null) { Enter(s); m_Time = normalizedTime * s.duration; }
+        }
+        public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
+        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            var s = m_Controller?.states.FirstOrDefault(x => StringToHash(x.name) == stateNameHash || StringToHash("Base Layer." + x.name) == stateNameHash);
+            if (s != null) { Enter(s); m_Time = normalizedTime * s.duration; }
+        }
+
+        public void Rebind() { Enter(m_Controller?.Find(m_Controller.entry)); }
+        public void Update(float deltaTime) { Tick(deltaTime); }
+
+        void Enter(RuntimeAnimatorController.AnimatorState s)
+        {
+            m_State = s;
+            m_Time = 0f;
+            if (s != null && !string.IsNullOrEmpty(s.enterEvent) && gameObject != null && gameObject.activeInHierarchy)
+                gameObject.SendMessage(s.enterEvent, SendMessageOptions.DontRequireReceiver);
+        }
+
+        bool Holds(RuntimeAnimatorController.AnimatorTransition t)
+        {
+            if (t.trigger.Length > 0 && !GetBool(t.trigger)) return false;
+            return t.whenTrue.All(GetBool) && t.whenFalse.All(n => !GetBool(n));
+        }
+
+        // One evaluation step: follow a transition whose conditions hold, else run out the state's duration.
+        internal void Tick(float dt)
+        {
+            if (m_State == null || !isActiveAndEnabled) return;
+            for (int guard = 0; guard < 8; guard++)
+            {
+                var t = m_State.transitions.FirstOrDefault(Holds);
+                if (t == null) break;
+                if (t.trigger.Length > 0) m_Params[t.trigger] = false;
+                var to = m_Controller.Find(t.to);
+                if (to == null || to == m_State) break;
+                Enter(to);
+            }
+            m_Time += dt * speed;
+            if (m_State.duration > 0 && m_Time >= m_State.duration && m_State.next.Length > 0)
+            {
+                var n = m_Controller.Find(m_State.next);
+                if (n != null) Enter(n);
+            }
+        }
+
+        internal static void TickAll()
+        {
+            foreach (var a in FindObjectsOfType<Animator>()) a.Tick(Time.deltaTime);
+        }
+    }
+}
