@@ -82,7 +82,9 @@ namespace UnityEngine
 
         internal static Object LoadFile(string pathNoExt, Type type, string name)
         {
-            if (File.Exists(pathNoExt + ".json")) return DataFile.Read(File.ReadAllText(pathNoExt + ".json"), type, name);
+            if (File.Exists(pathNoExt + ".json"))
+                return type == typeof(TextAsset) ? new TextAsset(File.ReadAllBytes(pathNoExt + ".json")) { name = name }
+                    : DataFile.Read(File.ReadAllText(pathNoExt + ".json"), type, name);
             foreach (var ext in new[] { ".txt", ".xml", ".bytes", ".csv" })
                 if (File.Exists(pathNoExt + ext) && type.IsAssignableFrom(typeof(TextAsset)))
                     return new TextAsset(File.ReadAllBytes(pathNoExt + ext)) { name = name };

@@ -1,0 +1,9 @@
+namespace jp.co.zenvelia.resman.res
+{
+    public enum GameAssetResult
+    {
+        NONE,
+        SUCCESS,
+        FAILED
+    }
+}
