@@ -16,6 +16,8 @@ public class WaterEffect : MonoBehaviour {
 
     private List<GameObject> hittedList = new List<GameObject>();
 
+    private bool isRegistered;
+
     void OnTriggerEnter2D(Collider2D collider)
     {
         Rigidbody2D rigidbody = ExtendUtil.GetRigidbody(collider.gameObject);
@@ -41,8 +43,9 @@ public class WaterEffect : MonoBehaviour {
 
         QuestionBase _quest = Object.FindObjectOfType<QuestionBase>();
 
-        if (_quest != null)
+        if (_quest != null && !isRegistered)
         {
+            isRegistered = true;
             _quest.RegisterResetDelegate(
             delegate
             {

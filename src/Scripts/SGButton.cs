@@ -42,6 +42,7 @@ public class SGButton : MonoBehaviour
     public void ResetAction()
     {
         mUnActiveRequest = 0;
+        mHitted.Clear();
     }
 
     private void Start()

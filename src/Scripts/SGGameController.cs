@@ -93,6 +93,7 @@ public class SGGameController : MonoBehaviour
         this.mDeadCount = 0;
         // 各オブジェクトを初期化
         this.damageEffector.ResetAction();
+        this.slashEffector.ResetAction();
         this.button.ResetAction();
         this.player.ResetAction();
         this.totalGauge.ResetAction();

@@ -252,8 +252,8 @@ public class BombObject : MonoBehaviour
         Vector2 _selfVector = this.gameObject.transform.position;
         if (this.centerOffset != null)
         {
-            _selfVector.x += this.centerOffset.gameObject.transform.position.x;
-            _selfVector.y += this.centerOffset.gameObject.transform.position.y;
+            _selfVector.x = this.centerOffset.gameObject.transform.position.x;
+            _selfVector.y = this.centerOffset.gameObject.transform.position.y;
         }
         Vector2 _targetVector = obj.transform.position;
         float _radian = Mathf.Atan2(_targetVector.y - _selfVector.y, _targetVector.x - _selfVector.x);

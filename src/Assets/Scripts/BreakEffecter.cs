@@ -189,7 +189,7 @@ public class BreakObject : MonoBehaviour
                     }
                     else
                     {
-                        this.mDrawHitted.Add(_key, 0);
+                        this.mDrawHitted.Add(_key, 1);
                     }
                 }
                 if (this.mIsBreak || _isChild || !this.IsValidTag(pCollider.gameObject.tag) || pCollider.isTrigger || _drawCheck)

@@ -17,7 +17,6 @@ public class GravityScript : MonoBehaviour {
 			m_Gravity = value;
 			if (m_Rigid != null) {
 				if (SingletonScript<QuestionManagerScript>.Instance.QuestionReset) {
-					SingletonScript<QuestionManagerScript>.Instance.QuestionReset = false;
 					m_Rigid.velocity = new Vector2(0, 0);
 				}
 			}

@@ -173,6 +173,7 @@ public class ThroughJudgeElement : MonoBehaviour
             {
                 mResetCounter = 1;
                 mHittedLog.Clear();
+                mFirstEntry = ColliderType.AREA;
             });
         }
     }

@@ -99,6 +99,7 @@ public class MagnetObject : MonoBehaviour
         this.hasMagneticFource = hasMagneticFourceLog;
 
         this.connectCount = 0;
+        foreach (var current in this.withinMagnet) this.logs[current.gameObject.GetInstanceID()].Reflect(current);
         this.withinMagnet.Clear();
         this.logs.Clear();
     }

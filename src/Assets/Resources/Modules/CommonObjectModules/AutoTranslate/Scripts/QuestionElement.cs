@@ -364,7 +364,7 @@ public class QuestionElement : EventTarget
 			bool isClear = !(hitedObjects.Count == requiredCount);
 
 			if(isAboveRequire){
-				isClear = hitedObjects.Count <= requiredCount;
+				isClear = hitedObjects.Count < requiredCount;
 			}
 
 			if(isClear)

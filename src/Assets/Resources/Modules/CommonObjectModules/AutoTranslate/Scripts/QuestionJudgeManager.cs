@@ -40,7 +40,7 @@ public class QuestionJudgeManager : MonoBehaviour
 	/// </summary>
 	public void RegisterOnGameClearDelegate(Action pDelegate)
 	{
-		onGameClearListener = pDelegate;
+		onGameClearListener += pDelegate;
 	}
 
 	/// <summary>
@@ -176,6 +176,7 @@ public class QuestionJudgeManager : MonoBehaviour
 	public void Reset()
 	{
 		QuitCount ();
+		isAreadyCleared = false;
 
 		for(int i = 0; i < elements.Count; i++)
 		{

@@ -73,7 +73,7 @@ public class SetTransformOnClear : OnClearBehavior
 			{
 				questionElement.IsClear = true;
 
-				question.SetIsReceiveInput(clearEvent.stopInput);
+				question.SetIsReceiveInput(true);
 			}));
 		}
 	}
