@@ -67,14 +67,17 @@ namespace UnityEngine
 
         public static ResourceRequest LoadAsync(string path) { return new ResourceRequest { asset = Load(path) }; }
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest { asset = Load<T>(path) }; }
+        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type) }; }
 
-        public static T[] LoadAll<T>(string path) where T : Object
+        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
+
+        public static Object[] LoadAll(string path, Type type)
         {
             var dir = Path.Combine(Root, path);
             if (Directory.Exists(dir))
-                return Directory.GetFiles(dir).Select(f => LoadFile(Path.ChangeExtension(f, null), typeof(T), Path.GetFileNameWithoutExtension(f)) as T).Where(o => o != null).ToArray();
-            var single = Load(path, typeof(T)) as T;
-            return File.Exists(Path.Combine(Root, path + ".json")) && single != null ? new[] { single } : new T[0];
+                return Directory.GetFiles(dir).Select(f => LoadFile(Path.ChangeExtension(f, null), type, Path.GetFileNameWithoutExtension(f))).Where(type.IsInstanceOfType).ToArray();
+            var single = Load(path, type);
+            return File.Exists(Path.Combine(Root, path + ".json")) && type.IsInstanceOfType(single) ? new[] { single } : new Object[0];
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
