@@ -234,9 +234,9 @@ public class UtilityManagerScript : SingletonScript<UtilityManagerScript>
 		// GoogleAnalyticsV4のアプリIDを定義
 		GameObject _gaObject = GameObject.Find( "GAv4" );
 		GoogleAnalyticsV4 _ga = _gaObject.GetComponent<GoogleAnalyticsV4>();
-		_ga.bundleIdentifier = jp.co.zenvelia.multibuilder.BuildInformation.BUNDLE_IDENTIFIER;
-		string _platorm = !string.IsNullOrEmpty( jp.co.zenvelia.multibuilder.BuildInformation.PLATFORM_NAME ) ? ( " (" + jp.co.zenvelia.multibuilder.BuildInformation.PLATFORM_NAME + ")" ) : string.Empty;
-		_ga.bundleVersion = jp.co.zenvelia.multibuilder.BuildInformation.APP_VERSION + _platorm;
+		_ga.bundleIdentifier = jp.co.lanvivia.physics.buildinfo.BuildInformation.BUNDLE_IDENTIFIER;
+		string _platorm = !string.IsNullOrEmpty( jp.co.lanvivia.physics.buildinfo.BuildInformation.PLATFORM_NAME ) ? ( " (" + jp.co.lanvivia.physics.buildinfo.BuildInformation.PLATFORM_NAME + ")" ) : string.Empty;
+		_ga.bundleVersion = jp.co.lanvivia.physics.buildinfo.BuildInformation.APP_VERSION + _platorm;
 	}
 
 	/// <summary>

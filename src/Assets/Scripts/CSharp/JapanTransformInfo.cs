@@ -25,5 +25,11 @@ namespace jp.co.lanvivia.physics.buildinfo
         //制作日付詳細
         public static readonly string BUILT_DATE_DETAIL = "2016/02/08 17:52:29";
 
+        //バンドルID
+        public static readonly string BUNDLE_IDENTIFIER = "jp.co.lanvivia.physics";
+
+        //プラットフォーム名(ストア)
+        public static readonly string PLATFORM_NAME = "google";
+
     }
 }

@@ -315,7 +315,7 @@ class GameLayerScript : LayerBaseScript
         // ロード
         AssetLoadManager assetLoadManager = AssetLoadManager.Instance;
 
-        GameAssetInfo textureInfoCanvas = SystemAssets.GetUIInfo(SystemAssetsEnum.UI.HintDialogCanvas);
+        AssetInformation textureInfoCanvas = SystemAssets.GetUIInfo(SystemAssetsEnum.UI.HintDialogCanvas);
         this.m_HintDialogCanvas = assetLoadManager.GetAsset(textureInfoCanvas);
     }
 
