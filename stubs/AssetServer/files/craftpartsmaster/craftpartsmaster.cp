@@ -1,0 +1,8 @@
+{
+ "assets": {
+  "CraftPartsMaster": {
+   "$type": "jp.co.lanvivia.qcraft.CraftPartsMaster",
+   "categories": []
+  }
+ }
+}
