@@ -9,8 +9,8 @@ using jp.co.lanvivia.physics.data;
 /// <summary>
 /// ゲームの進行データ(端末に保存するもの)と、プレイ中の状態
 /// 
-/// 解放フラグはページ(ステージ)ごとに20問。1問ごとに「開放」「クリア」を持つ。
-/// 問題番号(通し)は (stageUID - 1) * 20 + 問題のインデックス = questionUID - 1
+/// 解放フラグはページ(ステージ)ごとに20問。1問ごとに「開放」「クリア」を持つ。ページの番号は stageUID - 1
+/// 問題の通し番号は questionUID - 1
 /// </summary>
 public static class GameData
 {
@@ -104,7 +104,7 @@ public static class GameData
 	/// </summary>
 	public static int QuestionConsecutiveNumbers
 	{
-		get { return (CurrentStage.stage.stageUID - 1) * QUESTION_NUM + PlayMenuItemIdx; }
+		get { return (int)CurrentStage.stage.questions[PlayMenuItemIdx].questionUID - 1; }
 	}
 
 	/// <summary>
