@@ -3,6 +3,21 @@ using System.Collections.Generic;
 
 namespace jp.co.lanvivia.ad
 {
+	/// <summary>
+	/// アドネットワークごとの広告枠の情報(スポット設定の一項目)
+	/// ネイティブ側にはJSONかCSVにして渡し、CSVの「キー,値」の表から戻す
+	/// </summary>
+	public abstract class AdInformation : ScriptableObject
+	{
+		public abstract AdNetwork GetAdNetwork();
+
+		public abstract string SerializeSpotInfoJson();
+
+		public abstract string SerializeSpotInfoCSV();
+
+		public abstract void RestoreSpotInfo(Dictionary<string, string> table);
+	}
+
 	public class NendAdInformation : AdInformation
 	{
 		public int spotId;
