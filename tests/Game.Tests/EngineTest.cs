@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Each test starts from an empty world with its own data root.</summary>
+    /// <summary>Each test starts from an empty world with its own data root (and its own game server store in it).</summary>
     public abstract class EngineTest : IDisposable
     {
         protected readonly string DataRoot = Path.Combine(Path.GetTempPath(), "q-tests", Guid.NewGuid().ToString("N"));
@@ -15,6 +15,7 @@ namespace Game.Tests
         protected EngineTest()
         {
             Engine.Reset(DataRoot);
+            GameServer.Root = Path.Combine(DataRoot, "server");
         }
 
         public virtual void Dispose()
