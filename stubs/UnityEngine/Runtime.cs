@@ -123,6 +123,13 @@ namespace UnityEngine
         }
     }
 
+    // The device's description, as Unity reports it on an Android phone.
+    public static class SystemInfo
+    {
+        public static string operatingSystem { get; set; } = "Android OS 8.0.0 / API-26";
+        public static string deviceModel { get; set; } = "Host";
+    }
+
     // PlayerPrefs kept as JSON in a file under the persistent data folder, written on every change.
     public static class PlayerPrefs
     {

@@ -212,7 +212,7 @@ namespace jp.co.lanvivia.physics.craft
 		public static void SaveMylist()
 		{
 			List<CraftMylistData> dataList = Instance.m_Mylist.Select(_data => _data.GetMylistData()).ToList();
-			string json = jp.co.lanvivia.physics.craft.MiniJSON.Json.Serialize(CraftMylistData.ToJsonArray(dataList));
+			string json = MiniJSON.Json.Serialize(CraftMylistData.ToJsonArray(dataList));
 
 			CraftPlayerPrefs.SetString("mylist_json", json);
 		}
@@ -223,7 +223,7 @@ namespace jp.co.lanvivia.physics.craft
 		private static void LoadMylist()
 		{
 			string json = CraftPlayerPrefs.GetString("mylist_json", "[]");
-			List<CraftMylistData> list = CraftMylistData.ParseFromJsonArray((List<object>)jp.co.lanvivia.physics.craft.MiniJSON.Json.Deserialize(json));
+			List<CraftMylistData> list = CraftMylistData.ParseFromJsonArray((List<object>)MiniJSON.Json.Deserialize(json));
 
 			list.ForEach(delegate (CraftMylistData _data)
 			{

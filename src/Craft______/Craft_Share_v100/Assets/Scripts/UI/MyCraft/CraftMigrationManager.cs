@@ -22,7 +22,7 @@ namespace jp.co.lanvivia.physics.craft
 			// マイリストID
 			migrationData.Add("mylist", CraftDataManager.GetMylistIDList());
 
-			return jp.co.lanvivia.physics.craft.MiniJSON.Json.Serialize(migrationData);
+			return MiniJSON.Json.Serialize(migrationData);
 		}
 
 		public static object SaveObject()
@@ -47,7 +47,7 @@ namespace jp.co.lanvivia.physics.craft
 		/// <param name="_json"></param>
 		public static void Load(string _json)
 		{
-			Dictionary<string, object> migrationData = jp.co.lanvivia.physics.craft.MiniJSON.Json.Deserialize(_json) as Dictionary<string, object>;
+			Dictionary<string, object> migrationData = MiniJSON.Json.Deserialize(_json) as Dictionary<string, object>;
 
 			// UUID
 			QCraftWebApiPreference.UUID = (string)migrationData["uuid"];

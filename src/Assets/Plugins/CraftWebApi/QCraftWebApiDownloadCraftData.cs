@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+using System.Collections.Generic;
+using System;
+
+namespace jp.co.lanvivia.physics.craft.webapi
+{
+
+    public class QCraftWebApiDownloadCraftData : WebApi<QCraftWebApiDownloadCraftDataRequest, QCraftWebApiDownloadCraftDataResponse>
+    {
+        public
+        QCraftWebApiDownloadCraftData()
+            : base()
+        {
+        }
+
+        public override IEnumerator
+        Execute( Action<QCraftWebApiDownloadCraftDataResponse> callback )
+        {
+            yield return StartCoroutine( this.ExecWebAPI() ) ;
+
+            callback( response );
+        }
+
+        public override bool
+        HasResidualTask()
+        {
+            return false ;
+        }
+
+        protected override bool
+        LoadState()
+        {
+            return true ;
+        }
+
+        protected override void
+        SaveState()
+        {
+        }
+
+        protected override string
+        GetWebApiUriWithRelative()
+        {
+            return "/craft/download" ;
+        }
+    }
+}

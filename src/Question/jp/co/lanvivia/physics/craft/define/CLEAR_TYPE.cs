@@ -1,0 +1,8 @@
+namespace jp.co.lanvivia.physics.craft.define
+{
+	public enum CLEAR_TYPE
+	{
+		INRANGE,
+		HITWALL
+	}
+}
