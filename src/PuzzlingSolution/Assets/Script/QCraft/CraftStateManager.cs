@@ -16,19 +16,9 @@ namespace jp.co.lanvivia.physics.craft
 			PHYSICS,		// 物理モード(プレイ中)
 		}
 
-		private static PLAY_MODE m_PlayMode = PLAY_MODE.CRAFT;
-
 		/// <summary>
-		/// 現在の動作モード。変わると描画マネージャーの有効状態も切り替える
+		/// 現在の動作モード
 		/// </summary>
-		public static PLAY_MODE PlayMode
-		{
-			get { return m_PlayMode; }
-			set
-			{
-				m_PlayMode = value;
-				PhysicsDrawManager.ChangeState(m_PlayMode);
-			}
-		}
+		public static PLAY_MODE PlayMode { get; set; } = PLAY_MODE.CRAFT;
 	}
 }
