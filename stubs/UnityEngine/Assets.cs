@@ -197,7 +197,52 @@ namespace UnityEngine
             var ids = new Dictionary<string, object>();
             var o = ReadValue(doc.RootElement, requested, ids) as Object;
             if (o != null && string.IsNullOrEmpty(o.name)) o.name = name;
+            if (o is GameObject go && typeof(Component).IsAssignableFrom(requested)) return go.GetComponent(requested);
             return o;
+        }
+
+        // A shipped prefab: {"$type": "UnityEngine.GameObject", "name", "tag", "layer", "active", "placeholder",
+        // "localPosition", "localEulerAngles", "localScale", "components": [{"$type", fields...}], "children": [...]}.
+        static GameObject ReadGameObject(JsonElement e, Transform parent, Dictionary<string, object> ids, List<KeyValuePair<object, JsonElement>> fields)
+        {
+            var was = Engine.CreatingAssets;
+            Engine.CreatingAssets = true;
+            try
+            {
+                var go = new GameObject(e.TryGetProperty("name", out var n) ? n.GetString() : "GameObject",
+                    !e.TryGetProperty("active", out var a) || a.ValueKind != JsonValueKind.False);
+                go.m_Placeholder = e.TryGetProperty("placeholder", out var ph) && ph.ValueKind == JsonValueKind.True;
+                if (parent != null) go.transform.SetParent(parent, false);
+                if (e.TryGetProperty("tag", out var tag)) go.tag = tag.GetString();
+                if (e.TryGetProperty("layer", out var layer)) go.layer = layer.ValueKind == JsonValueKind.String ? LayerMask.NameToLayer(layer.GetString()) : layer.GetInt32();
+                if (e.TryGetProperty("localPosition", out var lp)) go.transform.localPosition = (Vector3)ReadValue(lp, typeof(Vector3), ids);
+                if (e.TryGetProperty("localEulerAngles", out var le)) go.transform.localEulerAngles = (Vector3)ReadValue(le, typeof(Vector3), ids);
+                if (e.TryGetProperty("localScale", out var ls)) go.transform.localScale = (Vector3)ReadValue(ls, typeof(Vector3), ids);
+                if (e.TryGetProperty("$id", out var id)) ids[id.GetString()] = go;
+                if (e.TryGetProperty("components", out var comps))
+                    foreach (var c in comps.EnumerateArray())
+                    {
+                        var type = FindType(c.GetProperty("$type").GetString()) ?? throw new ArgumentException("unknown component " + c.GetProperty("$type").GetString());
+                        var comp = go.AddComponentInternal(type, true);
+                        if (c.TryGetProperty("$id", out var cid)) ids[cid.GetString()] = comp;
+                        fields.Add(new KeyValuePair<object, JsonElement>(comp, c));
+                    }
+                if (e.TryGetProperty("children", out var children))
+                    foreach (var c in children.EnumerateArray()) ReadGameObject(c, go.transform, ids, fields);
+                return go;
+            }
+            finally { Engine.CreatingAssets = was; }
+        }
+
+        static void ReadFields(object target, JsonElement e, Dictionary<string, object> ids)
+        {
+            var fields = AllFields(target.GetType());
+            foreach (var p in e.EnumerateObject())
+            {
+                if (p.Name.StartsWith("$")) continue;
+                var f = fields.FirstOrDefault(x => x.Name == p.Name);
+                if (f != null) f.SetValue(target, ReadValue(p.Value, f.FieldType, ids));
+            }
         }
 
         // A blank stand-in for an engine asset that is not shipped.
@@ -248,6 +293,13 @@ namespace UnityEngine
 
             var actual = type;
             if (e.TryGetProperty("$type", out var tn)) actual = FindType(tn.GetString()) ?? type;
+            if (actual == typeof(GameObject) && (e.TryGetProperty("components", out _) || e.TryGetProperty("children", out _)))
+            {
+                var pending = new List<KeyValuePair<object, JsonElement>>();
+                var prefab = ReadGameObject(e, null, ids, pending);
+                foreach (var p in pending) ReadFields(p.Key, p.Value, ids);
+                return prefab;
+            }
             object target;
             if (typeof(ScriptableObject).IsAssignableFrom(actual)) target = ScriptableObject.CreateInstance(actual);
             else if (typeof(Object).IsAssignableFrom(actual) && (actual == typeof(GameObject) || typeof(Component).IsAssignableFrom(actual) || actual == typeof(Object)))
@@ -256,14 +308,7 @@ namespace UnityEngine
             if (e.TryGetProperty("$id", out var id)) ids[id.GetString()] = target;
             if (target is Object uo && e.TryGetProperty("name", out var nm)) uo.name = nm.GetString();
             if (target is GameObject) return target;
-            var fields = AllFields(actual);
-            foreach (var p in e.EnumerateObject())
-            {
-                if (p.Name.StartsWith("$")) continue;
-                var f = fields.FirstOrDefault(x => x.Name == p.Name);
-                if (f == null) continue;
-                f.SetValue(target, ReadValue(p.Value, f.FieldType, ids));
-            }
+            ReadFields(target, e, ids);
             return target;
         }
 
