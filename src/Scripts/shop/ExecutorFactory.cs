@@ -1,0 +1,131 @@
+using UnityEngine;
+using jp.co.lanvivia.physics.data;
+
+namespace jp.co.lanvivia.physics.shop
+{
+	/// <summary>
+	/// 購入したアイテムの効果を適用する
+	/// </summary>
+	public abstract class Executor
+	{
+		public Executor(IAPItemInformation _item) {
+			m_Item = _item;
+		}
+		public abstract void Exec();
+
+		protected IAPItemInformation m_Item;
+	}
+
+	/// <summary>
+	/// ページ(ステージ)の解放
+	/// </summary>
+	public class UnlockStageExecutor : Executor
+	{
+		public UnlockStageExecutor(IAPItemInformation _item) : base(_item) {
+		}
+		public override void Exec() {
+
+			foreach (StageInformation stage in m_Item.applyUnlockStage) {
+
+				int key = stage.stageUID - 1;
+				bool flag = false;
+
+				for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) {
+					if (!GameData.CheckFlag(key, i, false, false)) {
+						GameData.FlagOn(key, i, -1, false, false);
+						flag = true;
+					}
+				}
+
+				// 引き継ぎで購入し直しになっていたページのロックを外す
+				GameData.ForceLockPage[key] = false;
+
+				if (flag) {
+					GameData.NewQuestionAppear = 2;
+					GameData.NewAppearPageList.Add(key);
+				}
+			}
+
+			GameData.SaveForceLockFlag();
+			GameData.Save();
+			GameData.Flush();
+		}
+	}
+
+	/// <summary>
+	/// 広告の削除
+	/// </summary>
+	public class RemoveAdsExecutor : Executor
+	{
+		public const string KEY = "RemoveAds";
+
+		public RemoveAdsExecutor(IAPItemInformation _item) : base(_item) {
+		}
+		public override void Exec() {
+			PlayerPrefs.SetInt(KEY, 1);
+			PlayerPrefs.Save();
+		}
+	}
+
+	/// <summary>
+	/// ポイントの追加(applyOtherParams[0]:ポイント数)
+	/// </summary>
+	public class AddPointExecutor : Executor
+	{
+		public const string KEY = "Point";
+
+		public AddPointExecutor(IAPItemInformation _item) : base(_item) {
+		}
+		public override void Exec() {
+			int point = int.Parse(m_Item.applyOtherParams[0]);
+			PlayerPrefs.SetInt(KEY, PlayerPrefs.GetInt(KEY, 0) + point);
+			PlayerPrefs.Save();
+		}
+	}
+
+	public static class ExecutorFactory
+	{
+		private class NullExecutor : Executor
+		{
+			public NullExecutor(IAPItemInformation _item = null) : base(_item) {}
+			public override void Exec()
+			{
+			}
+		}
+
+		private static readonly NullExecutor NULL = new NullExecutor();
+
+		/// <summary>
+		/// skuのアイテム(ステージ構成の購入アイテム)の効果を適用するExecutorを返す
+		/// </summary>
+		public static Executor create(string _sku)
+		{
+			IAPItemInformation item = FindItem(_sku);
+			if (item == null) {
+				return NULL;
+			}
+
+			switch (item.applyType) {
+			case IAPItemInformation.ApplyType.UnlockStage:
+				return new UnlockStageExecutor(item);
+			case IAPItemInformation.ApplyType.RemoveAds:
+				return new RemoveAdsExecutor(item);
+			case IAPItemInformation.ApplyType.AddPoint:
+				return new AddPointExecutor(item);
+			default:
+				return NULL;
+			}
+		}
+
+		private static IAPItemInformation FindItem(string _sku)
+		{
+			foreach (StageComposition.Data sd in GameData.Composition.stageList) {
+				if (sd.unlockCondition != null && sd.unlockCondition.purchaseItem != null
+					&& sd.unlockCondition.purchaseItem.sku == _sku) {
+					return sd.unlockCondition.purchaseItem;
+				}
+			}
+			return null;
+		}
+	}
+}
