@@ -13,6 +13,8 @@ static class Program
         var scene = args.Length > 0 ? args[0] : "00_Q_Initialize";
         var dataRoot = Environment.GetEnvironmentVariable("Q_DATA_ROOT") ?? Path.Combine(Path.GetTempPath(), "q-host-data");
         Engine.Reset(dataRoot);
+        var assets = AssetServer.Start(Path.Combine(AppContext.BaseDirectory, "AssetServer", "files"));
+        jp.co.zenvelia.resman.net.DownloadQueue.BaseUrl = assets.BaseUrl;
         Scenes.Register();
         UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
         Engine.Frames(1);
@@ -58,18 +60,21 @@ static class Program
     static void Press(string name)
     {
         var candidates = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToList();
-        var go = candidates.FirstOrDefault(g => g.GetComponent<UnityEngine.UI.Selectable>() != null) ?? candidates.FirstOrDefault(g => g.GetComponent<Collider2D>() != null) ?? candidates.FirstOrDefault();
+        var go = candidates.FirstOrDefault(g => Has<UnityEngine.UI.Selectable>(g.transform)) ?? candidates.FirstOrDefault(g => Has<Collider2D>(g.transform)) ?? candidates.FirstOrDefault();
         if (go == null) throw new ArgumentException("no active object " + name);
-        if (go.GetComponent<UnityEngine.EventSystems.IPointerClickHandler>() is UnityEngine.EventSystems.IPointerClickHandler click)
+        if (go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>().FirstOrDefault() is UnityEngine.EventSystems.IPointerClickHandler click)
         {
             click.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
             return;
         }
-        var col = go.GetComponent<Collider2D>();
+        var col = go.GetComponents<Collider2D>().FirstOrDefault();
         if (col == null || Camera.main == null) throw new ArgumentException(name + " is not a button");
         Engine.Tap(Camera.main.WorldToScreenPoint(col.bounds.center));
         Engine.Frames(2);
     }
+
+    // Without GetComponent, which makes a placeholder's missing component.
+    static bool Has<T>(Component c) { return c.GetComponents<T>().Length > 0; }
 
     static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
@@ -79,14 +84,14 @@ static class Program
         Console.WriteLine("layer: " + Scenes.ActiveLayer());
         var all = UnityEngine.Object.FindObjectsOfType<Transform>();
         Console.WriteLine("objects: " + all.Length);
-        foreach (var t in all.Where(t => t.GetComponent<Rigidbody2D>() != null))
+        foreach (var t in all.Where(t => Has<Rigidbody2D>(t)))
             Console.WriteLine("  body " + PathOf(t) + " at " + t.position);
         foreach (var t in all)
         {
-            var text = t.GetComponent<TextMesh>()?.text ?? t.GetComponent<UnityEngine.UI.Text>()?.text;
+            var text = t.GetComponents<TextMesh>().FirstOrDefault()?.text ?? t.GetComponents<UnityEngine.UI.Text>().FirstOrDefault()?.text;
             if (!string.IsNullOrEmpty(text)) Console.WriteLine("  text " + PathOf(t) + ": " + text.Replace("\n", "\\n"));
         }
-        foreach (var t in all.Where(t => t.GetComponent<UnityEngine.UI.Selectable>() != null || t.CompareTag("button") || t.CompareTag("toggle_button")))
+        foreach (var t in all.Where(t => Has<UnityEngine.UI.Selectable>(t) || t.CompareTag("button") || t.CompareTag("toggle_button")))
             Console.WriteLine("  button " + t.name + " (" + PathOf(t) + ")");
     }
 }

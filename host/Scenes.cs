@@ -1,15 +1,172 @@
 // The scenes the code loads, built as the Unity editor's scene files would hold them: the root objects with the
-// game's own components and the Inspector fields that the scripts read.
+// game's own components and the Inspector fields that the scripts need. Objects the scene files held but the
+// project does not ship (art, layout) are blank placeholders: Object.Instantiate of a prefab that is not shipped.
+using System;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
-static class Scenes
+static partial class Scenes
 {
     public static void Register()
     {
+        Engine.RegisterScene("00_Q_Initialize", BuildInitialize);
+        Engine.RegisterScene("01_Q_Main", BuildMain);
     }
 
     public static string ActiveLayer()
     {
-        return "-";
+        var manager = UnityEngine.Object.FindObjectOfType<LayerManagerScript>();
+        return manager != null ? manager.ActiveLayer.ToString() : "-";
+    }
+
+    // ---- helpers: objects as a scene file holds them
+    static GameObject Root(string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        foreach (var c in components) go.AddComponent(c);
+        return go;
+    }
+
+    // A scene object whose content is not shipped: its missing children and fields are blank placeholders.
+    static GameObject Placeholder(string name, Transform parent = null, bool active = true)
+    {
+        var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/" + name));
+        go.name = name;
+        if (parent != null) go.transform.SetParent(parent, false);
+        go.SetActive(active);
+        return go;
+    }
+
+    // A TextMesh button that InputManagerScript hit-tests: tag "button", a collider on the input layer, a label.
+    static ButtonScript Button(Transform parent, ButtonScript.ButtonLabel label, float x, float y, string layer = InputManagerScript.NORMAL_LAYER)
+    {
+        var go = new GameObject(label.ToString());
+        go.transform.SetParent(parent, false);
+        go.transform.localPosition = new Vector3(x, y, 0);
+        go.tag = "button";
+        go.layer = LayerMask.NameToLayer(layer);
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 0.6f);
+        var button = go.AddComponent<ButtonScript>();
+        button.m_ButtonLabel = label;
+        var text = new GameObject("Text");
+        text.transform.SetParent(go.transform, false);
+        text.AddComponent<TextMesh>();
+        return button;
+    }
+
+    // An Inspector field that the script keeps private ([SerializeField]).
+    static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+    }
+
+    static Camera MainCamera()
+    {
+        var cam = Root("Main Camera", typeof(Camera)).GetComponent<Camera>();
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(0, 0, -10);
+        return cam;
+    }
+
+    // The objects of the boot scene that stay for the whole run (they keep themselves with DontDestroyOnLoad).
+    static void Managers()
+    {
+        Root("GAv4", typeof(GoogleAnalyticsV4));
+        Root("NetworkManager", typeof(NetworkManagerScript));
+        Root("RewardVideoManager", typeof(RewardVideoManagerScript));
+        Root("InfomationManager", typeof(InfomationManagerScript));
+        Root("CollaboManager", typeof(CollaboManagerScript));
+        Root("ManagerRoot", typeof(ManagerRootScript));
+    }
+
+    static InputManagerScript Input()
+    {
+        var events = Root("EventSystem", typeof(EventSystem));
+        var input = Root("InputManager", typeof(InputManagerScript)).GetComponent<InputManagerScript>();
+        input.m_EventSystem = events;
+        return input;
+    }
+
+    // ---- 00_Q_Initialize: start-up, asset download, save-transfer resume
+    static void BuildInitialize()
+    {
+        MainCamera();
+        Managers();
+        Input();
+
+        var init = Placeholder("InitLayer").AddComponent<InitLayerScript>();
+        Button(init.transform, ButtonScript.ButtonLabel.INIT_UPDATE_YES, -2, -2);
+        Button(init.transform, ButtonScript.ButtonLabel.INIT_UPDATE_NO, 2, -2);
+
+        var loader = Placeholder("AssetBundleLoaderLayer").AddComponent<AssetBundleLoaderLayerScript>();
+        Set(loader, "m_GameInitScript", init);
+        Set(Root("UtilityManager").AddComponent<UtilityManagerScript>(), "m_AssetbundleLoaderScript", loader);
+    }
+
+    // ---- 01_Q_Main: the layers (title, stage and question select, game, options, ...)
+    static void BuildMain()
+    {
+        MainCamera();
+        Root("GAv4", typeof(GoogleAnalyticsV4));
+        Root("ManagerRoot", typeof(ManagerRootScript));
+        Input();
+        Root("SceneLoadChecker", typeof(SceneLoadCheckerScript));
+        Root("GravityManager", typeof(GravityManagerScript));
+        Root("HintMovieManager", typeof(HintMovieManagerScript));
+
+        var questRoot = Root("QuestRoot");
+        var question = Root("QuestionManager").AddComponent<QuestionManagerScript>();
+        question.m_QuestRoot = questRoot.transform;
+        Root("ObjectPoolManager").AddComponent<ObjectPoolManagerScript>();
+        Root("PhysicsDrawManager").AddComponent<PhysicsDrawManagerScript>();
+
+        var manager = Placeholder("LayerManager", null, false);
+        var layers = manager.AddComponent<LayerManagerScript>();
+        var kinds = Enum.GetValues(typeof(LayerManagerScript.MainLayer)).Cast<LayerManagerScript.MainLayer>().Where(l => l != LayerManagerScript.MainLayer.UNKNOWN).ToArray();
+        layers.m_Layers = new GameObject[kinds.Length];
+        layers.m_LayersScript = new LayerBaseScript[kinds.Length];
+        foreach (var kind in kinds)
+        {
+            var layer = Placeholder(kind.ToString(), manager.transform, false);
+            layers.m_Layers[(int)kind] = layer;
+            layers.m_LayersScript[(int)kind] = (LayerBaseScript)layer.AddComponent(LayerScript(kind));
+            var labels = LayerButtons(kind);
+            for (int i = 0; i < labels.Length; i++) Button(layer.transform, labels[i], -4f + (i % 5) * 2f, 2.5f - (i / 5) * 0.8f);
+        }
+        manager.SetActive(true);
+    }
+
+    // The layer scripts in LayerManagerScript.MainLayer order (GameLayerScript is internal: by name).
+    static readonly string[] LayerScripts =
+    {
+        "TitleLayerScript", "MenuLayerScript", "GameLayerScript", "OptionLayerScript", "ItemLayerScript",
+        "InviteLayerScript", "BalanceLayerScript", "FBFriendLayerScript", "InitLayerScript",
+        "AssetBundleLoaderLayerScript", "CollaboLayerScript", "StageSelectLayerScript", "QuestionSelectLayerScript",
+    };
+
+    static Type LayerScript(LayerManagerScript.MainLayer kind)
+    {
+        return typeof(LayerBaseScript).Assembly.GetType(LayerScripts[(int)kind], true);
+    }
+
+    // The TextMesh buttons each layer's ButtonFunction handles, by the label prefix of the layer.
+    static ButtonScript.ButtonLabel[] LayerButtons(LayerManagerScript.MainLayer kind)
+    {
+        string prefix;
+        switch (kind)
+        {
+            case LayerManagerScript.MainLayer.TITLE: prefix = "TITLE_"; break;
+            case LayerManagerScript.MainLayer.MENU: prefix = "MENU_"; break;
+            case LayerManagerScript.MainLayer.GAME: prefix = "GAME_"; break;
+            case LayerManagerScript.MainLayer.OPTION: prefix = "OPT_"; break;
+            case LayerManagerScript.MainLayer.ITEM: prefix = "ITEM_"; break;
+            case LayerManagerScript.MainLayer.INVITE: prefix = "INVITE_"; break;
+            case LayerManagerScript.MainLayer.BALANCE: prefix = "BALANCE_"; break;
+            case LayerManagerScript.MainLayer.FRIEND: prefix = "FB_"; break;
+            default: return new ButtonScript.ButtonLabel[0];
+        }
+        return Enum.GetValues(typeof(ButtonScript.ButtonLabel)).Cast<ButtonScript.ButtonLabel>().Where(l => l.ToString().StartsWith(prefix)).ToArray();
     }
 }

@@ -85,6 +85,7 @@ namespace UnityEngine
     public enum VerticalWrapMode { Truncate, Overflow }
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
+    [RequireComponent(typeof(MeshRenderer))]
     public sealed class TextMesh : Component
     {
         public string text = "";
@@ -250,7 +251,7 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public float orthographicSize = 4.8f;
+        public float orthographicSize = 3.2f;
         public bool orthographic = true;
         public Color backgroundColor = Color.black;
         public Rect rect = new Rect(0, 0, 1, 1);

@@ -253,10 +253,10 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 640;
-        public static int height { get; set; } = 960;
+        public static int width { get; set; } = 960;
+        public static int height { get; set; } = 640;
         public static float dpi { get { return 320f; } }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static int sleepTimeout { get; set; }
     }
 
