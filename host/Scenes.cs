@@ -134,6 +134,8 @@ static partial class Scenes
             layers.m_LayersScript[(int)kind] = (LayerBaseScript)layer.AddComponent(LayerScript(kind));
             var labels = LayerButtons(kind);
             for (int i = 0; i < labels.Length; i++) Button(layer.transform, labels[i], -4f + (i % 5) * 2f, 2.5f - (i / 5) * 0.8f);
+            // The layer's own content, if its scene part is written: a method "<LAYER>Layer(GameObject)" of this class.
+            typeof(Scenes).GetMethod(kind + "Layer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.Invoke(null, new object[] { layer });
         }
         manager.SetActive(true);
     }
