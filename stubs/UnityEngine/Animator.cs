@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: an Animator that plays a controller given as plain data (states, bool and
-// trigger conditions, a duration, the state that follows, an animation event on entry). Without a controller it
-// stays in its entry state.
+// trigger conditions, a duration, the state that follows, an animation event on entry); a controller set in a view's
+// data starts in its entry state on the first frame. Without a controller it stays in its entry state.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -132,6 +132,7 @@ namespace UnityEngine
         // One evaluation step: follow a transition whose conditions hold, else run out the state's duration.
         internal void Tick(float dt)
         {
+            if (m_State == null && m_Controller != null && isActiveAndEnabled) Enter(m_Controller.Find(m_Controller.entry));
             if (m_State == null || !isActiveAndEnabled) return;
             for (int guard = 0; guard < 8; guard++)
             {
