@@ -59,7 +59,11 @@ static partial class Scenes
     // An Inspector field that the script keeps private ([SerializeField]).
     static void Set(object target, string field, object value)
     {
-        target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+        var f = target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
+        // The blank placeholder made for the empty field on a placeholder goes: the scene file held this reference.
+        if (f.GetValue(target) is Component old && old != null && !ReferenceEquals(old, value) && old.gameObject.name == field)
+            UnityEngine.Object.DestroyImmediate(old.gameObject);
+        f.SetValue(target, value);
     }
 
     static Camera MainCamera()
