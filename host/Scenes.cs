@@ -82,7 +82,10 @@ static partial class Scenes
         Root("RewardVideoManager", typeof(RewardVideoManagerScript));
         Root("InfomationManager", typeof(InfomationManagerScript));
         Root("CollaboManager", typeof(CollaboManagerScript));
-        Root("ManagerRoot", typeof(ManagerRootScript));
+        // The sound manager (prefab instance at the root): it keeps itself, and with it the mute setting that
+        // GameData.Load gives it before 01_Q_Main, whose ManagerRoot's second copy then destroys itself.
+        var sound = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/ui_000037_SoundManager_server"));
+        sound.name = "ui_000037_SoundManager_server";
     }
 
     static InputManagerScript Input()
