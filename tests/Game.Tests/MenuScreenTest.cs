@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Starts the game as the host does (asset server, the host's scenes, "00_Q_Initialize") on a device (a data
+    /// root) and works its screens with taps on their buttons. The game's static state from an earlier start in this
+    /// process is put back as a fresh start of the app has it.
+    /// </summary>
+    public abstract class MenuScreenTest : EngineTest
+    {
+        protected readonly AssetServer Assets;
+
+        protected MenuScreenTest()
+        {
+            Assets = AssetServer.Start(Path.Combine(AppContext.BaseDirectory, "AssetServer", "files"));
+            jp.co.zenvelia.resman.net.DownloadQueue.BaseUrl = Assets.BaseUrl;
+            SNSManager.Posts.Clear();
+            SNSManager.Feedbacks.Clear();
+            SNSManager.Alerts.Clear();
+            Application.OpenedURLs.Clear();
+            PurchaseManager.Requests.Clear();
+        }
+
+        public override void Dispose()
+        {
+            Assets.Dispose();
+            base.Dispose();
+        }
+
+        /// <summary>Starts the app on the device (data root) and runs it to the title; a first run closes the transfer-code dialog.</summary>
+        protected void StartApp(string dataRoot = null)
+        {
+            Launch(dataRoot);
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "TITLE" || Find("INIT_MIGRATION_DIALOG_CLOSE") != null, 3000), "the app did not start");
+            if (Find("INIT_MIGRATION_DIALOG_CLOSE") != null) Press("INIT_MIGRATION_DIALOG_CLOSE");
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "TITLE", 3000), "no title");
+            Engine.Frames(5);
+        }
+
+        /// <summary>Starts the app on the device (data root) and runs no further.</summary>
+        protected void Launch(string dataRoot = null)
+        {
+            Engine.Reset(dataRoot ?? DataRoot);
+            FreshProcess();
+            Scenes.Register();
+            SceneManager.LoadScene("00_Q_Initialize");
+            Engine.Frames(1);
+        }
+
+        /// <summary>From the title to the option layer: start, then the stage select header's menu button.</summary>
+        protected void OpenOptions()
+        {
+            Press("TITLE_START");
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT", 600), "no stage select");
+            Engine.Frames(5);
+            Press("MenuButton");
+            Assert.Equal("OPTION", Scenes.ActiveLayer());
+        }
+
+        /// <summary>Clicks a uGUI button, else taps the centre of the TextMesh button's collider, as the host's "press" does.</summary>
+        protected static void Press(string name)
+        {
+            var go = Find(name) ?? throw new ArgumentException("no active object " + name);
+            var click = go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>().FirstOrDefault();
+            if (click != null)
+                click.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+            else
+            {
+                Engine.Tap(Camera.main.WorldToScreenPoint(go.GetComponents<Collider2D>().First().bounds.center));
+                Engine.Frames(2);
+            }
+            Engine.Frames(3);
+        }
+
+        /// <summary>The active object of that name, a button (uGUI or with a collider) first.</summary>
+        protected static GameObject Find(string name)
+        {
+            var all = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToList();
+            return all.FirstOrDefault(g => g.GetComponents<UnityEngine.UI.Selectable>().Length > 0)
+                ?? all.FirstOrDefault(g => g.GetComponents<Collider2D>().Length > 0) ?? all.FirstOrDefault();
+        }
+
+        protected static string Text(string name)
+        {
+            var go = Find(name);
+            return go == null ? null : go.GetComponents<TextMesh>().FirstOrDefault()?.text ?? go.GetComponents<UnityEngine.UI.Text>().FirstOrDefault()?.text;
+        }
+
+        protected static void TypeText(string text)
+        {
+            Engine.TypeText(text);
+            Engine.Frames(3);
+        }
+
+        protected static void NoScriptExceptions()
+        {
+            Assert.True(Engine.Exceptions.Count == 0, string.Join("\n\n", Engine.Exceptions));
+        }
+
+        // What a new process of the app starts with: the static state the game keeps across scenes.
+        static void FreshProcess()
+        {
+            Static(typeof(AssetBundleLoaderLayerScript), "isInitialized", false);
+            Static(typeof(SavedataTransferCaution), "ms_Instance", null);
+            Static(typeof(SaveData), "ms_Instance", null);
+            GameData.GameInitialize = false;
+            GameData.IsTutorial = false;
+            GameData.TutorialClear = false;
+            GameData.IsSubmitedKey = false;
+            GameData.IsReviewMode = false;
+            GameData.IsUpdateAnnouce = false;
+            GameData.UserID = null;
+            GameData.UnlockKey = null;
+            GameData.PlayStageIndex = 0;
+            GameData.PlayMenuItemIdx = 0;
+            GameData.NewQuestionAppear = 0;
+            GameData.NewAppearPageList.Clear();
+            GameData.FBFriendList.Clear();
+            GameData.ForceLockPage = new bool[0];
+        }
+
+        static void Static(Type type, string field, object value)
+        {
+            type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
+        }
+    }
+}
