@@ -323,6 +323,9 @@ namespace UnityEngine
             try { builder(); }
             catch (Exception e) { Record(e); }
             finally { EndDefer(was); }
+            // What the new scene's objects destroyed in their Awake (a second singleton) goes before its first Start/Update.
+            foreach (var p in s_PendingDestroy.ToList())
+                if (p.Value <= Time.time) { s_PendingDestroy.Remove(p); DestroyNow(p.Key); }
         }
 
         // ---- Placeholders and serialized defaults
