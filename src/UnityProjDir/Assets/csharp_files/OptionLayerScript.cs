@@ -640,6 +640,8 @@ public class OptionLayerScript : LayerBaseScript
 			GameData.Flush();
 			
 			m_Timeout = 0;
+			//入力状態を無効から通常に.
+			InputManagerScript.Instance.InvalidModeForceClear();
 			// 終了
 			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_OK), 0, installtext, 
 			                                               () => {
