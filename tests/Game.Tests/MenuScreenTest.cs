@@ -124,6 +124,7 @@ namespace Game.Tests
             GameData.NewAppearPageList.Clear();
             GameData.FBFriendList.Clear();
             GameData.ForceLockPage = new bool[0];
+            GameData.Load();    // この端末(データの置き場)の保存データ
         }
 
         static void Static(Type type, string field, object value)
