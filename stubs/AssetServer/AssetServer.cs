@@ -69,10 +69,10 @@ public sealed class AssetServer : IDisposable
                 else
                 {
                     var data = File.ReadAllBytes(path);
+                    lock (m_Served) m_Served.Add(relative);     // before the answer: the game may act on it at once
                     response.ContentType = "application/octet-stream";
                     response.ContentLength64 = data.Length;
                     response.OutputStream.Write(data, 0, data.Length);
-                    lock (m_Served) m_Served.Add(relative);
                 }
             }
             catch (Exception)

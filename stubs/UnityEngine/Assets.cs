@@ -195,10 +195,23 @@ namespace UnityEngine
         {
             using var doc = JsonDocument.Parse(json);
             var ids = new Dictionary<string, object>();
-            var o = ReadValue(doc.RootElement, requested, ids) as Object;
+            var root = doc.RootElement;
+            // Assets of one path and different types (in Unity a .asset and a .prefab of one name): an array, read by type.
+            if (root.ValueKind == JsonValueKind.Array)
+            {
+                root = root.EnumerateArray().FirstOrDefault(x => Fits(x, requested));
+                if (root.ValueKind == JsonValueKind.Undefined) return Placeholder(requested, name);
+            }
+            var o = ReadValue(root, requested, ids) as Object;
             if (o != null && string.IsNullOrEmpty(o.name)) o.name = name;
             if (o is GameObject go && typeof(Component).IsAssignableFrom(requested)) return go.GetComponent(requested);
             return o;
+        }
+
+        static bool Fits(JsonElement e, Type requested)
+        {
+            var t = e.TryGetProperty("$type", out var tn) ? FindType(tn.GetString()) : null;
+            return t != null && (requested.IsAssignableFrom(t) || t == typeof(GameObject) && typeof(Component).IsAssignableFrom(requested));
         }
 
         // A shipped prefab: {"$type": "UnityEngine.GameObject", "name", "tag", "layer", "active", "placeholder",
