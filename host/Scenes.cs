@@ -97,8 +97,6 @@ static partial class Scenes
         Input();
 
         var init = Placeholder("InitLayer").AddComponent<InitLayerScript>();
-        Button(init.transform, ButtonScript.ButtonLabel.INIT_UPDATE_YES, -2, -2);
-        Button(init.transform, ButtonScript.ButtonLabel.INIT_UPDATE_NO, 2, -2);
 
         var loader = Placeholder("AssetBundleLoaderLayer").AddComponent<AssetBundleLoaderLayerScript>();
         Set(loader, "m_GameInitScript", init);
