@@ -1,6 +1,6 @@
 // The start: plays the Unity player's part. It sets the data root, registers the scene builders, starts the
 // server stand-ins, loads the first scene and runs frames; it reads typed commands from standard input:
-//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME | contact A B | trigger A B | show | quit
+//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME | type TEXT | contact A B | trigger A B | show | quit
 using System;
 using System.IO;
 using System.Linq;
@@ -41,6 +41,7 @@ static class Program
             case "tap": Engine.Tap(new Vector2(F(w[1]), F(w[2]))); Engine.Frames(3); break;
             case "drag": Engine.Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4]))); Engine.Frames(14); break;
             case "press": Press(w[1]); Engine.Frames(3); break;
+            case "type": Engine.TypeText(string.Join(" ", w.Skip(1))); Engine.Frames(2); break;
             case "contact": Engine.Collide(Find(w[1]), Find(w[2])); Engine.Frames(1); break;
             case "trigger": Engine.Trigger(Find(w[1]), Find(w[2])); Engine.Frames(1); break;
             case "show": Show(); break;
