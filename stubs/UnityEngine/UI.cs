@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: UnityEvent, the event system and the uGUI components. The components hold their
-// values and raise their events (a Button click invokes onClick, a Toggle change onValueChanged), the listeners set in the
-// Inspector (serialized with the event) first; nothing is drawn.
+// values and raise their events (a Button click invokes onClick, a Toggle change onValueChanged); nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -13,76 +12,13 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
-
-    [Serializable]
-    public class ArgumentCache
-    {
-        public Object m_ObjectArgument;
-        public int m_IntArgument;
-        public float m_FloatArgument;
-        public string m_StringArgument;
-        public bool m_BoolArgument;
-    }
-
-    // A listener set in the Inspector, serialized with the event: a method of a target object with its argument
-    // (or the event's own arguments). A destroyed target or a missing method is skipped, as Unity does.
-    [Serializable]
-    public class PersistentCall
-    {
-        public Object m_Target;
-        public string m_MethodName;
-        public PersistentListenerMode m_Mode;
-        public ArgumentCache m_Arguments = new ArgumentCache();
-
-        internal void Invoke(object[] eventArgs)
-        {
-            if (m_Target == null || string.IsNullOrEmpty(m_MethodName)) return;
-            object[] args;
-            switch (m_Mode)
-            {
-                case PersistentListenerMode.EventDefined: args = eventArgs; break;
-                case PersistentListenerMode.Void: args = new object[0]; break;
-                case PersistentListenerMode.Object: args = new object[] { m_Arguments.m_ObjectArgument }; break;
-                case PersistentListenerMode.Int: args = new object[] { m_Arguments.m_IntArgument }; break;
-                case PersistentListenerMode.Float: args = new object[] { m_Arguments.m_FloatArgument }; break;
-                case PersistentListenerMode.String: args = new object[] { m_Arguments.m_StringArgument }; break;
-                default: args = new object[] { m_Arguments.m_BoolArgument }; break;
-            }
-            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-            foreach (var m in m_Target.GetType().GetMethods(flags))
-            {
-                if (m.Name != m_MethodName) continue;
-                var ps = m.GetParameters();
-                if (ps.Length != args.Length) continue;
-                bool fits = true;
-                for (int i = 0; i < ps.Length; i++)
-                    fits &= args[i] == null ? !ps[i].ParameterType.IsValueType : ps[i].ParameterType.IsInstanceOfType(args[i]);
-                if (!fits) continue;
-                m.Invoke(m_Target, args);
-                return;
-            }
-        }
-    }
-
-    [Serializable]
-    public class PersistentCallGroup
-    {
-        public List<PersistentCall> m_Calls = new List<PersistentCall>();
-    }
-
     [Serializable]
     public abstract class UnityEventBase
     {
         [NonSerialized] internal readonly List<Delegate> m_Listeners = new List<Delegate>();
-        [SerializeField] PersistentCallGroup m_PersistentCalls = new PersistentCallGroup();
         public void RemoveAllListeners() { m_Listeners.Clear(); }
-        public int GetPersistentEventCount() { return m_PersistentCalls.m_Calls.Count; }
-        public string GetPersistentMethodName(int index) { return m_PersistentCalls.m_Calls[index].m_MethodName; }
-        public Object GetPersistentTarget(int index) { return m_PersistentCalls.m_Calls[index].m_Target; }
-        // The Inspector's listeners first, then those added at run time.
-        protected void InvokePersistent(params object[] args) { foreach (var c in m_PersistentCalls.m_Calls.ToArray()) c.Invoke(args); }
-        protected void Raise(params object[] args) { InvokePersistent(args); foreach (var d in m_Listeners.ToArray()) d.DynamicInvoke(args); }
+        public int GetPersistentEventCount() { return 0; }
+        protected void Raise(params object[] args) { foreach (var d in m_Listeners.ToArray()) d.DynamicInvoke(args); }
     }
 
     [Serializable]
@@ -90,7 +26,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
-        public void Invoke() { InvokePersistent(); foreach (var d in m_Listeners.ToArray()) ((UnityAction)d)(); }
+        public void Invoke() { foreach (var d in m_Listeners.ToArray()) ((UnityAction)d)(); }
     }
 
     [Serializable]
@@ -98,7 +34,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
+        public void Invoke(T0 arg0) { foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
     }
 
     [Serializable]
@@ -106,7 +42,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1> call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction<T0, T1> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(arg0, arg1); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 
     [Serializable]
@@ -114,7 +50,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction<T0, T1, T2> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokePersistent(arg0, arg1, arg2); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
     }
 }
 
