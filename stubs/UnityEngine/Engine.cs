@@ -338,13 +338,21 @@ namespace UnityEngine
         internal static void InitSerializedFields(Object c, bool placeholder = false)
         {
             if (c.GetType().Assembly == typeof(Object).Assembly) return;
-            foreach (var f in Cloner.SerializedFields(c.GetType()))
+            // Components that refer to each other (a.b, b.a) get one placeholder each, not an endless chain.
+            bool filling = placeholder && s_Filling.Add(c.GetType());
+            try
             {
-                if (f.GetValue(c) != null) continue;
-                var v = DefaultValue(f.FieldType, f.Name, c, placeholder, 0);
-                if (v != null) f.SetValue(c, v);
+                foreach (var f in Cloner.SerializedFields(c.GetType()))
+                {
+                    if (f.GetValue(c) != null) continue;
+                    var v = DefaultValue(f.FieldType, f.Name, c, placeholder, 0);
+                    if (v != null) f.SetValue(c, v);
+                }
             }
+            finally { if (filling) s_Filling.Remove(c.GetType()); }
         }
+
+        static readonly HashSet<Type> s_Filling = new HashSet<Type>();
 
         static object DefaultValue(Type t, string name, Object owner, bool placeholder, int depth)
         {
@@ -357,7 +365,7 @@ namespace UnityEngine
                 var at = ((Component)owner).transform;
                 if (t == typeof(GameObject)) return CreatePlaceholder(name, at);
                 if (typeof(Component).IsAssignableFrom(t))
-                    return t.IsAbstract ? null : CreatePlaceholder(name, at).GetComponent(t);
+                    return t.IsAbstract || s_Filling.Contains(t) ? null : CreatePlaceholder(name, at).GetComponent(t);
                 if (t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
                 var asset = (Object)Activator.CreateInstance(t, true);
                 asset.name = name;

@@ -1,7 +1,10 @@
 // Stand-in for the Unity engine: UnityEvent, the event system and the uGUI components. The components hold their
 // values and raise their events (a Button click invokes onClick, a Toggle change onValueChanged); nothing is drawn.
+// An event's calls set in the Inspector ship in a view's data as "m_PersistentCalls": [{"m_Target": {"$ref": id},
+// "m_MethodName": name, "m_StringArgument": fixed argument or absent}] and run before the listeners scripts add.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -16,9 +19,38 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [NonSerialized] internal readonly List<Delegate> m_Listeners = new List<Delegate>();
+        [SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         public void RemoveAllListeners() { m_Listeners.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
+        public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
+        public string GetPersistentMethodName(int index) { return m_PersistentCalls[index].m_MethodName; }
         protected void Raise(params object[] args) { foreach (var d in m_Listeners.ToArray()) d.DynamicInvoke(args); }
+
+        // The calls set in the Inspector run first, then the listeners added by scripts.
+        protected void InvokePersistent(params object[] args) { foreach (var c in m_PersistentCalls.ToArray()) c.Invoke(args); }
+    }
+
+    /// <summary>A call set in the Inspector: a public method of a target, with the event's arguments or one fixed argument.</summary>
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object m_Target;
+        public string m_MethodName = "";
+        public string m_StringArgument;     // null: the method takes the event's own arguments (or none)
+
+        internal void Invoke(object[] args)
+        {
+            if (m_Target == null) return;
+            var fixedArg = m_StringArgument != null;
+            var m = m_Target.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public)
+                .FirstOrDefault(x => x.Name == m_MethodName && x.GetParameters().Length == (fixedArg ? 1 : args.Length))
+                ?? m_Target.GetType().GetMethod(m_MethodName, Type.EmptyTypes);
+            if (m == null) { Debug.LogError("Persistent call " + m_MethodName + " not found on " + m_Target.name); return; }
+            var ps = m.GetParameters();
+            object[] values = ps.Length == 0 ? null : fixedArg
+                ? new[] { Convert.ChangeType(m_StringArgument, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) } : args;
+            try { m.Invoke(m_Target, values); }
+            catch (System.Reflection.TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+        }
     }
 
     [Serializable]
@@ -26,7 +58,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
-        public void Invoke() { foreach (var d in m_Listeners.ToArray()) ((UnityAction)d)(); }
+        public void Invoke() { InvokePersistent(); foreach (var d in m_Listeners.ToArray()) ((UnityAction)d)(); }
     }
 
     [Serializable]
@@ -34,7 +66,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0) { foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
+        public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
     }
 
     [Serializable]
@@ -42,7 +74,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1> call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction<T0, T1> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(arg0, arg1); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 
     [Serializable]
@@ -50,7 +82,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction<T0, T1, T2> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokePersistent(arg0, arg1, arg2); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
     }
 }
 
