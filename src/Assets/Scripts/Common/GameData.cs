@@ -67,7 +67,7 @@ public static class GameData
 	public static bool GameInitialize { get; set; }
 	public static bool IsSubmitedKey { get; set; }
 	public static int NewQuestionAppear { get; set; }		// 0:なし 1:ページ内に新しい問題 2:新しいページ
-	public static int NewAppearPage { get; set; }
+	public static int NewAppearPage { get; set; } = -1;
 	public static List<int> NewAppearPageList = new List<int>();
 	public static Vector3 AnimationStartPos { get; set; }
 	public static Vector3 AnimationClosePos { get; set; }
