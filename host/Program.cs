@@ -15,6 +15,7 @@ static class Program
         Engine.Reset(dataRoot);
         var assets = AssetServer.Start(Path.Combine(AppContext.BaseDirectory, "AssetServer", "files"));
         jp.co.zenvelia.resman.net.DownloadQueue.BaseUrl = assets.BaseUrl;
+        HintMovieManagerScript.BaseUrl = assets.BaseUrl + "/static/movie/hint/";
         Scenes.Register();
         UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
         Engine.Frames(1);
@@ -64,6 +65,10 @@ static class Program
         if (go == null) throw new ArgumentException("no active object " + name);
         if (go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>().FirstOrDefault() is UnityEngine.EventSystems.IPointerClickHandler click)
         {
+            // The event system is off while the game takes no input (InputManagerScript turns it off).
+            if (UnityEngine.EventSystems.EventSystem.current == null) { Console.WriteLine("input is off: " + name + " not clicked"); return; }
+            // As the event system does on the pointer down: the scroll view around the button may begin a drag.
+            go.GetComponentInParent<UnityEngine.EventSystems.IInitializePotentialDragHandler>()?.OnInitializePotentialDrag(new UnityEngine.EventSystems.PointerEventData(null));
             click.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
             return;
         }

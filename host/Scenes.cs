@@ -119,7 +119,12 @@ static partial class Scenes
         var questRoot = Root("QuestRoot");
         var question = Root("QuestionManager").AddComponent<QuestionManagerScript>();
         question.m_QuestRoot = questRoot.transform;
-        Root("ObjectPoolManager").AddComponent<ObjectPoolManagerScript>();
+        // The pool of circles a drawn line is made of (and of check circles).
+        Root("ObjectPoolManager").AddComponent<ObjectPoolManagerScript>().m_PoolInfo = new[]
+        {
+            new ObjectPoolManagerScript.PoolInfo { obj = Resources.Load<GameObject>("UI/ui_000001_Sphere"), max = 300, kind = ObjectPoolManagerScript.ObjKind.DRAW_OBJ },
+            new ObjectPoolManagerScript.PoolInfo { obj = Resources.Load<GameObject>("UI/ui_000002_SphereCheck"), max = 10, kind = ObjectPoolManagerScript.ObjKind.CHECK_OBJ },
+        };
         Root("PhysicsDrawManager").AddComponent<PhysicsDrawManagerScript>();
 
         var manager = Placeholder("LayerManager", null, false);

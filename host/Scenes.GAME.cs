@@ -1,0 +1,63 @@
+// The GAME layer's content in scene 01_Q_Main: the field where lines are drawn, the clear mark, the result dialog,
+// the clear count (an Animator playing Resources "Animator/ClearCount", heard by ClearCountListener) and the hint
+// button's animator. The layer root is tagged "game" (ResultDialogScript and ResultEffectController find it so).
+using UnityEngine;
+
+static partial class Scenes
+{
+    static void GAMELayer(GameObject layer)
+    {
+        layer.tag = "game";
+        var game = layer.GetComponent("GameLayerScript");   // internal to the game's assembly
+
+        // The field: a drag over it draws (PhysicsDrawManagerScript tests the DrawAreaLayer), below the buttons.
+        var area = new GameObject(PhysicsDrawManagerScript.VALID_DRAW_OBJECT_NAME);
+        area.transform.SetParent(layer.transform, false);
+        area.transform.localPosition = new Vector3(0, -1f, 0);
+        area.layer = LayerMask.NameToLayer(PhysicsDrawManagerScript.DRAW_LAYER);
+        area.AddComponent<BoxCollider2D>().size = new Vector2(9.6f, 4.4f);
+
+        // The clear mark ("game_youdidit.png"), shown when the question is cleared.
+        var result = new GameObject("Result");
+        result.transform.SetParent(layer.transform, false);
+        result.AddComponent<SpriteRenderer>();
+        result.SetActive(false);
+        Wire(game, "m_ResultObject", result);
+
+        // The result dialog: its buttons sit on the dialog input layer.
+        var dialog = new GameObject("ResultDialog");
+        dialog.transform.SetParent(layer.transform, false);
+        var tryMe = new GameObject("TryMe");
+        tryMe.transform.SetParent(dialog.transform, false);
+        var resultDialog = dialog.AddComponent<ResultDialogScript>();
+        resultDialog.m_TryMeObject = tryMe;
+        Button(dialog.transform, ButtonScript.ButtonLabel.RESULT_CLOSE, 0, -2f, InputManagerScript.DIALOG_LAYER);
+        Button(dialog.transform, ButtonScript.ButtonLabel.RESULT_TWEET, -3f, -1f, InputManagerScript.DIALOG_LAYER);
+        Button(dialog.transform, ButtonScript.ButtonLabel.RESULT_LINE, -1f, -1f, InputManagerScript.DIALOG_LAYER);
+        Button(dialog.transform, ButtonScript.ButtonLabel.RESULT_MORE, 1f, -1f, InputManagerScript.DIALOG_LAYER);
+        Button(dialog.transform, ButtonScript.ButtonLabel.RESULT_FB, 3f, -1f, InputManagerScript.DIALOG_LAYER);
+        dialog.SetActive(false);
+        Wire(game, "m_ResultDialogObject", resultDialog);
+
+        // The hint button (made with the layer's buttons) plays "idle"/"scale".
+        var hint = layer.transform.Find(ButtonScript.ButtonLabel.GAME_HINT.ToString()).gameObject;
+        hint.AddComponent<Animator>();
+        Wire(game, "m_HintButton", hint);
+
+        // The clear count shown while a clear condition holds.
+        var count = new GameObject("ClearCount");
+        count.transform.SetParent(layer.transform, false);
+        count.transform.localPosition = new Vector3(4f, 1.5f, 0);
+        count.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/ClearCount");
+        count.AddComponent<ClearCountListener>();
+    }
+
+    // An Inspector field of a component on the layer's placeholder root: the blank it was given makes way for the part.
+    static void Wire(Component target, string field, Object part)
+    {
+        var f = target.GetType().GetField(field);
+        var blank = f.GetValue(target) as Object;
+        f.SetValue(target, part);
+        if (blank != null && blank != part) Object.Destroy(blank is Component c ? c.gameObject : blank);
+    }
+}
