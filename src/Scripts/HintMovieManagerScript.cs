@@ -13,7 +13,10 @@ public class HintMovieManagerScript : SingletonScript<HintMovieManagerScript>
 {
 	private const string MOVE_PATH_HEAD = "file://";
 	private const string BIN_EXTENSION = ".bin";
-	private const string URL_BASE = "http://cdn.hintmovie.example/static/movie/hint/";
+	/// <summary>
+	/// ヒント動画の置き場所(末尾に/付き)
+	/// </summary>
+	public static string BaseUrl { get; set; } = "http://cdn.hintmovie.example/static/movie/hint/";
 	private const string MD5_KEY = "YOUR_HMAC_KEY";
 
 	public enum HINT_MOVE_STATE
@@ -109,7 +112,7 @@ public class HintMovieManagerScript : SingletonScript<HintMovieManagerScript>
 	private IEnumerator FileCheck(string _fileName, string _label, int _questionId, int _qNo)
 	{
 		string _fileNameExt = _fileName + BIN_EXTENSION;
-		string _url = URL_BASE + _fileNameExt;
+		string _url = BaseUrl + _fileNameExt;
 
 		using (WWW _www = new WWW(_url))
 		{
@@ -187,7 +190,7 @@ public class HintMovieManagerScript : SingletonScript<HintMovieManagerScript>
 		RemoveMoveFile (_fileName);
 
 		string _fileNameExt = _fileName + BIN_EXTENSION;
-		string _url = URL_BASE + _fileNameExt;
+		string _url = BaseUrl + _fileNameExt;
 		Debug.Log ("URL = " + _url);
 
 		bool _isError = false;
