@@ -1,0 +1,52 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Job 5: a question is played: it loads with its class, a drawn line becomes a body, reset, exit.</summary>
+    public class PlayQuestionTest : PlayTest
+    {
+        [Fact]
+        public void A_drawn_line_becomes_a_body_that_reset_removes_and_exit_leaves()
+        {
+            StartToTitle();
+            OpenStage(0);
+            PlayQuestion(0);
+
+            var questions = SingletonScript<QuestionManagerScript>.Instance;
+            Assert.IsType<Question21>(questions.MainQuest);
+            Assert.Equal(questions.m_QuestRoot, questions.MainQuest.transform.parent);
+            Assert.Equal(0, GameData.PlayMenuItemIdx);
+
+            Engine.Drag(new Vector2(300, 200), new Vector2(600, 200));
+            Engine.Frames(14);
+            var line = GameObject.FindGameObjectsWithTag("draw_root").Single();
+            Assert.Equal("DRAW_ROOT", line.name);
+            var body = line.GetComponent<Rigidbody2D>();
+            Assert.NotNull(body);
+            Assert.True(line.transform.childCount > 5);
+            Assert.Equal(line.transform.childCount, body.mass);
+            foreach (Transform circle in line.transform)
+            {
+                Assert.NotNull(circle.GetComponent<CircleCollider2D>());
+                Assert.Equal(LayerMask.NameToLayer("QuestionLayer"), circle.gameObject.layer);
+            }
+            var draw = SingletonScript<PhysicsDrawManagerScript>.Instance;
+            Assert.Equal(1, draw.DrawCnt);
+
+            Press("GAME_RESET");
+            Assert.Empty(GameObject.FindGameObjectsWithTag("draw_root"));
+            Assert.Equal(0, draw.DrawCnt);
+            Assert.Equal(LayerManagerScript.MainLayer.GAME, Layer);
+
+            Press("GAME_EXIT");
+            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.QUESTION_SELECT));
+            Engine.Frames(2);
+            Assert.Null(questions.MainQuest);
+            Assert.Equal(0, questions.m_QuestRoot.childCount);
+            Assert.NotNull(QuestionButton(0, 0));
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
