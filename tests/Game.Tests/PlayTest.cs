@@ -25,6 +25,8 @@ namespace Game.Tests
 
             // What an earlier test in this process left in the game's static state.
             typeof(AssetBundleLoaderLayerScript).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            typeof(SavedataTransferCaution).GetField("ms_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            GameData.GameInitialize = false;
             GameData.IsTutorial = GameData.TutorialClear = GameData.IsScrollLock = false;
             GameData.PlayStageIndex = GameData.NewQuestionAppear = 0;
             GameData.NewAppearPage = -1;
@@ -60,21 +62,38 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.TITLE));
         }
 
-        /// <summary>From the title to the question select of a stage.</summary>
-        protected void OpenStage(int stageIndex)
+        /// <summary>From the title to the stage select, its list made.</summary>
+        protected static void ToStageSelect()
         {
             Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.STAGE_SELECT && Active("StageGroup_" + stageIndex) != null));
+            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.STAGE_SELECT && Active("StageGroup_0") != null && !InputManager.IsInvalidMode));
+        }
+
+        /// <summary>From the title (or the stage select) to the question select of a stage.</summary>
+        protected static void OpenStage(int stageIndex)
+        {
+            if (Layer == LayerManagerScript.MainLayer.TITLE) ToStageSelect();
             Click(Active("StageGroup_" + stageIndex));
+            Engine.Frames(2);
             Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.QUESTION_SELECT && !InputManager.IsInvalidMode));
         }
 
-        /// <summary>Picks a question of the page in view (its button's "page,question").</summary>
-        protected void PlayQuestion(int questionIndex)
+        /// <summary>
+        /// Picks a question of the page in view (its button's "page,question"). The question's prefab is a blank:
+        /// layout puts in its objects before the question starts, as its prefab would hold them.
+        /// </summary>
+        protected static QuestionBase PlayQuestion(int questionIndex, System.Action<GameObject> layout = null)
         {
+            var questions = SingletonScript<QuestionManagerScript>.Instance;
             Click(QuestionButton(GameData.PlayStageIndex, questionIndex));
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.GAME));
+            Assert.True(Engine.RunUntil(() => questions.MainQuest != null));
+            layout?.Invoke(questions.MainQuest.gameObject);
+            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.GAME && !InputManager.IsInvalidMode));
+            return questions.MainQuest;
         }
+
+        /// <summary>The question select page in the middle of the view.</summary>
+        protected static RectTransform Page() { return UnityEngine.Object.FindObjectOfType<InfiniteScroll>().CenterItem; }
 
         protected static CustomParamButtonScript QuestionButton(int page, int questionIndex)
         {
@@ -93,7 +112,7 @@ namespace Game.Tests
             return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
         }
 
-        /// <summary>Taps a TextMesh button where it is on screen (InputManagerScript hit-tests it).</summary>
+        /// <summary>Taps a TextMesh button where it is on screen (InputManagerScript hit-tests it) and lets it act.</summary>
         protected static void Press(string name)
         {
             var button = Active(name);
@@ -114,7 +133,6 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => EventSystem.current != null));
             button.GetComponentInParent<IInitializePotentialDragHandler>()?.OnInitializePotentialDrag(new PointerEventData(null));
             button.GetComponent<IPointerClickHandler>().OnPointerClick(new PointerEventData(null));
-            Engine.Frames(2);
         }
     }
 }
