@@ -61,8 +61,9 @@ static partial class Scenes
     {
         var f = target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
         // The blank placeholder made for the empty field on a placeholder goes: the scene file held this reference.
-        if (f.GetValue(target) is Component old && old != null && !ReferenceEquals(old, value) && old.gameObject.name == field)
-            UnityEngine.Object.DestroyImmediate(old.gameObject);
+        var old = f.GetValue(target) as GameObject ?? (f.GetValue(target) as Component)?.gameObject;
+        if (old != null && old.name == field && !ReferenceEquals(old, value as GameObject ?? (value as Component)?.gameObject))
+            UnityEngine.Object.DestroyImmediate(old);
         f.SetValue(target, value);
     }
 
