@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json.Nodes;
+using jp.co.zenvelia.resman.util;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -16,10 +18,20 @@ namespace Game.Tests
     public abstract class MenuScreenTest : EngineTest
     {
         protected readonly AssetServer Assets;
+        protected readonly string Cdn;
 
         protected MenuScreenTest()
         {
-            Assets = AssetServer.Start(Path.Combine(AppContext.BaseDirectory, "AssetServer", "files"));
+            // The asset server serves a copy of the shipped files, which a test may change as a new release would.
+            Cdn = Path.Combine(DataRoot, "cdn");
+            var shipped = Path.Combine(AppContext.BaseDirectory, "AssetServer", "files");
+            foreach (var f in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+            {
+                var to = Path.Combine(Cdn, Path.GetRelativePath(shipped, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            Assets = AssetServer.Start(Cdn);
             jp.co.zenvelia.resman.net.DownloadQueue.BaseUrl = Assets.BaseUrl;
             SNSManager.Posts.Clear();
             SNSManager.Feedbacks.Clear();
@@ -33,6 +45,48 @@ namespace Game.Tests
             Assets.Dispose();
             base.Dispose();
         }
+
+        /// <summary>
+        /// A release whose stage composition has more pages after stage 2: each a copy of stage 2's page with its own
+        /// uid, name (GameData finds the special pages by it, "SPECIAL 1", "SECRET 1") and unlock condition.
+        /// </summary>
+        protected void ServeMorePages(params (int uid, string name, string unlockCondition)[] pages)
+        {
+            const string composition = "stagecomposition/general.stagecomposition";
+            var file = Path.Combine(Cdn, composition);
+            var root = JsonNode.Parse(File.ReadAllText(file));
+            var general = root["assets"]["General"];
+            var stage2 = general["stageList"][0]["unlockCondition"]["nextStages"][0];
+            foreach (var page in pages)
+            {
+                var info = stage2.DeepClone().AsObject();
+                info["$id"] = "stage" + page.uid;
+                info["stageUID"] = page.uid;
+                info["displayedStageName"] = page.name;
+                info["displayedStageShortName"] = page.uid.ToString();
+                info["aliasStageName"] = "stage" + page.uid;
+                var questions = info["questions"].AsArray();
+                for (int i = 0; i < questions.Count; i++)
+                {
+                    questions[i]["questionUID"] = (page.uid - 1) * 20 + i + 1;
+                    questions[i]["displayedQuestionId"] = (page.uid - 1) * 20 + i + 1;
+                }
+                var unlock = JsonNode.Parse(page.unlockCondition);
+                general["stageList"].AsArray().Add(new JsonObject { ["unlockCondition"] = unlock, ["stage"] = info, ["hasEventPage"] = (bool?)unlock["hasEventPage"] ?? false });
+                general["allPlatformStageCount"] = Math.Max((int)general["allPlatformStageCount"], page.uid);
+            }
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(root.ToJsonString());
+            File.WriteAllBytes(file, data);
+
+            var list = Path.Combine(Cdn, "allassetinformations/assetinformations.infos");
+            var infos = JsonNode.Parse(File.ReadAllText(list));
+            CRCSlicingBy8.Instance.Reset();
+            infos["assets"]["assetinformations"]["assetInformations"].AsArray().First(i => (string)i["assetPath"] == composition)["crc32"] = CRCSlicingBy8.Instance.Calculate(data, -1, -1);
+            File.WriteAllText(list, infos.ToJsonString());
+        }
+
+        /// <summary>An unlock condition without a purchase: the page opens by other means.</summary>
+        protected const string NoPurchase = "{\"extUnlockCondition\": null, \"purchaseItem\": null, \"nextOpenQCount\": 10, \"nextOpenStageCount\": 0, \"hasEventPage\": false, \"nextStages\": []}";
 
         /// <summary>Starts the app on the device (data root) and runs it to the title; a first run closes the transfer-code dialog.</summary>
         protected void StartApp(string dataRoot = null)
@@ -55,7 +109,7 @@ namespace Game.Tests
         }
 
         /// <summary>From the title to the option layer: start, then the stage select header's menu button.</summary>
-        protected void OpenOptions()
+        protected static void OpenOptions()
         {
             Press("TITLE_START");
             Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT", 600), "no stage select");

@@ -73,5 +73,96 @@ namespace Game.Tests
             Assert.False(InputManagerScript.Instance.IsInvalidMode);
             NoScriptExceptions();
         }
+    
+        // The item screen from the options; from it the invite (free 1) or the balance (free 2) screen.
+        static void OpenItemScreen(string free)
+        {
+            OpenOptions();
+            Press("OPT_ITEM");
+            Assert.Equal("ITEM", Scenes.ActiveLayer());
+            Press(free);
+            Engine.Frames(3);
+        }
+
+        static bool[] KeysShown()
+        {
+            return Enumerable.Range(1, GameData.SNS_UNLOCK_KEY_MAX).Select(i => GameObject.Find("LayerManager/INVITE/UnlockKey" + i) != null).ToArray();
+        }
+
+        [Fact]
+        public void Friends_who_enter_this_devices_code_open_the_special_page_at_five_and_a_code_entered_here_counts_for_its_owner()
+        {
+            ServeMorePages((3, "SPECIAL 1", NoPurchase));
+            StartApp();
+            string myKey = GameData.UnlockKey;
+            string other = GameServer.GetUser("", "")[0];
+            string otherKey = GameServer.GetUser(other, "")[1];
+            string[] friends = Enumerable.Range(0, 5).Select(_ => GameServer.GetUser("", "")[0]).ToArray();
+            foreach (var friend in friends.Take(3)) GameServer.PostUnlockKey(friend, myKey);
+
+            OpenItemScreen("ITEM_FREE1");
+            Assert.Equal("INVITE", Scenes.ActiveLayer());
+            Assert.Equal(new[] { false, false, false, true, true }, KeysShown());
+            Assert.False(GameData.CheckUnlockQuestion(GameData.QuestionKind.SPECIAL1));
+
+            // この端末で入力するコード: 無効、自分のもの、他の人のもの
+            foreach (var (code, sprite) in new[] { ("NOSUCHKEY", "connecting_invalid.png"), (myKey, "connecting_yours.png"), (otherKey, "connecting_youdidit.png") })
+            {
+                Press("INVITE_INPUT");
+                TypeText(code);
+                Press("INVITE_SEND");
+                Assert.Equal(sprite, ResultSprite());
+                Press("INVITE_RESULT_DIALOG");
+                Assert.Null(ResultSprite());
+            }
+            Assert.True(GameData.IsSubmitedKey);
+            Assert.Null(GameObject.Find("InputArea"));            // 入力済みなので入力欄は消える
+            Assert.Equal(1, GameServer.CountUnlock(other));
+
+            foreach (var friend in friends.Skip(3)) GameServer.PostUnlockKey(friend, myKey);
+            Press("INVITE_RELOAD");
+            Assert.Equal(new[] { false, false, false, false, false }, KeysShown());
+            Assert.NotNull(GameObject.Find("LayerManager/INVITE/AllUnlocked"));
+            Assert.True(GameData.CheckUnlockQuestion(GameData.QuestionKind.SPECIAL1));
+            Press("INVITE_CLOSE");
+            Assert.Equal("STAGE_SELECT", Scenes.ActiveLayer());
+            NoScriptExceptions();
+        }
+
+        static string ResultSprite()
+        {
+            var dialog = GameObject.Find("ui_000024_InputUnlockKeyResultDialog(Clone)");
+            return dialog == null ? null : dialog.GetComponent<SpriteRenderer>().sprite?.name;
+        }
+
+        [Fact]
+        public void The_balance_app_opens_the_secret_page_only_when_it_is_installed()
+        {
+            ServeMorePages((3, "SECRET 1", NoPurchase));
+            UtilityPlugin.SetInstalled("balancekan", false);
+            StartApp();
+            OpenItemScreen("ITEM_FREE2");
+            Assert.Equal("BALANCE", Scenes.ActiveLayer());
+            int storeOpened = UtilityPlugin.OpenStoreCount;
+
+            Press("BALANCE_APP_GET");
+            Assert.Equal(storeOpened + 1, UtilityPlugin.OpenStoreCount);
+            Assert.False(GameData.CheckUnlockQuestion(GameData.QuestionKind.SECRET1));
+
+            UtilityPlugin.SetInstalled("balancekan", true);
+            try
+            {
+                Press("BALANCE_APP_GET");
+                Assert.Equal(storeOpened + 1, UtilityPlugin.OpenStoreCount);
+                Assert.True(GameData.CheckUnlockQuestion(GameData.QuestionKind.SECRET1));
+                Assert.Equal(2, GameData.NewQuestionAppear);
+                Press("BALANCE_CLOSE");
+                Assert.Equal("STAGE_SELECT", Scenes.ActiveLayer());
+                StartApp();
+                Assert.True(GameData.CheckUnlockQuestion(GameData.QuestionKind.SECRET1));   // 保存されている
+            }
+            finally { UtilityPlugin.SetInstalled("balancekan", false); }
+            NoScriptExceptions();
+        }
     }
 }
