@@ -121,7 +121,11 @@ namespace Game.Tests
         /// <summary>Clicks a uGUI button, else taps the centre of the TextMesh button's collider, as the host's "press" does.</summary>
         protected static void Press(string name)
         {
-            var go = Find(name) ?? throw new ArgumentException("no active object " + name);
+            Press(Find(name) ?? throw new ArgumentException("no active object " + name));
+        }
+
+        protected static void Press(GameObject go)
+        {
             var click = go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>().FirstOrDefault();
             if (click != null)
                 click.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));

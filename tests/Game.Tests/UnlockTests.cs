@@ -12,6 +12,7 @@ namespace Game.Tests
     public class UnlockTests : MenuScreenTest
     {
         const string Stage2Sku = "jp.co.lanvivia.physics.unlock.stage2";
+        const string Stage2PurchaseThumbnail = "{\"version\": \"1\", \"fileType\": \"AssetBundle\", \"assetName\": \"Stage02_PurchaseThumbnail\", \"assetPath\": \"sprite/stage02_purchasethumbnail.spr\", \"assetLocation\": \"Downloaded\", \"assetType\": \"Sprite\", \"crc32\": 1116780861, \"asArrayAssets\": false, \"enabledLoadAsync\": true}";
 
         // A save on this device: the first half of stage 1 open, its first questions cleared (the tutorial is over).
         static void SavedProgress()
@@ -162,6 +163,62 @@ namespace Game.Tests
                 Assert.True(GameData.CheckUnlockQuestion(GameData.QuestionKind.SECRET1));   // 保存されている
             }
             finally { UtilityPlugin.SetInstalled("balancekan", false); }
+            NoScriptExceptions();
+        }
+    
+        // Stage 1's tenth question cleared (its ball touches its goal) from the question select: the result dialog.
+        static void ClearTheTenthQuestion()
+        {
+            Press("TITLE_START");
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode));
+            Press("StageGroup_0");
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
+            var button = Object.FindObjectsOfType<CustomParamButtonScript>().First(b => b.ButtonArgs == "0,9");
+            button.GetComponentInParent<IInitializePotentialDragHandler>()?.OnInitializePotentialDrag(new PointerEventData(null));
+            Press(button.gameObject);
+            var questions = QuestionManagerScript.Instance;
+            Assert.True(Engine.RunUntil(() => questions.MainQuest != null));
+            var main = questions.MainQuest.gameObject;
+            main.tag = "quest_main";
+            var ball = new GameObject("Ball") { tag = "check_target" };
+            ball.transform.SetParent(main.transform, false);
+            ball.transform.localPosition = new Vector3(-2f, 1f, 0);
+            ball.AddComponent<SpriteRenderer>();
+            ball.AddComponent<CircleCollider2D>();
+            ball.AddComponent<Rigidbody2D>();
+            var goal = new GameObject("Goal") { tag = "clear_target" };
+            goal.transform.SetParent(main.transform, false);
+            goal.transform.localPosition = new Vector3(2f, -2f, 0);
+            goal.AddComponent<SpriteRenderer>();
+            goal.AddComponent<BoxCollider2D>();
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "GAME" && !InputManagerScript.Instance.IsInvalidMode));
+
+            Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
+            Engine.Frames(14);
+            Engine.Collide(ball, goal);
+            Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null));
+        }
+
+        [Fact]
+        public void Five_shares_of_a_clear_open_the_page_that_asks_for_them()
+        {
+            ServeMorePages((3, "Stage 3", NoPurchase.Replace("\"extUnlockCondition\": null", "\"extUnlockCondition\": {\"itemName\": \"SNS\", \"condition\": \"SNS_5Posts\", \"thumbnail\": " + Stage2PurchaseThumbnail + "}")));
+            for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) GameData.FlagOn(0, i, -1, i < 9, false);
+            GameData.Save();
+            GameData.Flush();
+            StartApp();
+            ClearTheTenthQuestion();
+
+            for (int i = 1; i <= GameData.SNS_SHARE_UNLOCK_COUNT; i++)
+            {
+                Assert.False(GameData.CheckUnlockQuestion("Stage 3"));
+                Press(i % 2 == 0 ? "RESULT_MORE" : "RESULT_LINE");
+                Assert.Equal(i, SNSManager.Posts.Count);
+                Assert.Equal(i, PlayerPrefs.GetInt("SNSShareCount"));
+            }
+            Assert.True(GameData.CheckUnlockQuestion("Stage 3"));
+            Assert.Contains(2, GameData.NewAppearPageList);
+            Assert.Equal(new[] { "line", "share", "line", "share", "line" }, SNSManager.Posts.Select(p => p.Service));
             NoScriptExceptions();
         }
     }
