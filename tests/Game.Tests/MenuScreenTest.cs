@@ -38,6 +38,7 @@ namespace Game.Tests
             SNSManager.Alerts.Clear();
             Application.OpenedURLs.Clear();
             PurchaseManager.Requests.Clear();
+            FreshProcess();     // a test's own saved progress starts from this device's (empty) data, not an earlier test's
         }
 
         public override void Dispose()

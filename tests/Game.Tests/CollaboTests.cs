@@ -1,0 +1,135 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Job 12: a collabo event page (the game server's event, its page of serial-code rewards), serial codes with
+    /// their answers, the unlock deep link; the friends' clears screen.
+    /// </summary>
+    public class CollaboTests : MenuScreenTest
+    {
+        const int Label = 27;           // 三国志コラボのステージ(stage_label_id)
+        const int Page = Label - 1;     // その保存データのページ
+
+        static string Time(double hours) { return DateTime.Now.AddHours(hours).ToString("yyyy-MM-dd HH:mm:ss"); }
+
+        // The event of stage 27 on the game server: shown a day ago, open until endHours from now; two serial codes.
+        static void AddEvent(double endHours)
+        {
+            GameServer.AddEvent(@"{""id"": 7, ""stage_label_id"": " + Label + @", ""name"": ""三国志コラボ"",
+                ""show_time"": """ + Time(-48) + @""", ""start_time"": """ + Time(-24) + @""", ""end_time"": """ + Time(endHours) + @""", ""hide_time"": """ + Time(endHours + 24) + @""",
+                ""link_url"": """", ""activate_unlock_num"": 0, ""serial_menu_index"": 0, ""links"": [],
+                ""page"": {""top_description"": ""シリアルコードを入力"", ""bot_description"": ""クリア数で報酬"", ""notachieved"": ""未達成"", ""limited"": ""期間限定"",
+                           ""icon_url"": """", ""banner_url"": """", ""end_message_format"": ""は終了しました"",
+                           ""rewards"": [{""index"": 1, ""no"": ""1"", ""neednum"": 0, ""neednumstr"": ""0問"", ""itemname"": ""武将カード"", ""imgurl"": """", ""serial"": ""CARD-0001""},
+                                       {""index"": 2, ""no"": ""2"", ""neednum"": 5, ""neednumstr"": ""5問"", ""itemname"": ""宝玉"", ""imgurl"": """", ""serial"": ""GEM-0005""}]},
+                ""serials"": {""SERIAL-A"": 3, ""SERIAL-B"": 2}}");
+        }
+
+        // Stage 1 played past the tutorial, the collabo page's first question (its event entry) open.
+        static void SavedProgress()
+        {
+            for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) GameData.FlagOn(0, i, -1, i < 3, false);
+            GameData.FlagOn(Page, 0);
+            GameData.Save();
+            GameData.Flush();
+        }
+
+        void SendSerial(string code)
+        {
+            Press("InputButton");
+            TypeText(code);
+            Press("SendButton");
+            Engine.Frames(3);
+        }
+
+        static string DialogText()
+        {
+            var dialog = GameObject.Find("ui_000017_CommonDialog(Clone)");
+            return dialog == null ? null : dialog.transform.Find("root/text").GetComponent<TextMesh>().text;
+        }
+
+        static int[] OpenQuestions()
+        {
+            return Enumerable.Range(0, GameData.QUESTION_NUM).Where(i => GameData.CheckFlag(Page, i)).ToArray();
+        }
+
+        [Fact]
+        public void The_event_page_takes_serial_codes_in_its_period_and_the_deep_link_opens_its_questions()
+        {
+            ServeMorePages((Label, "Stage 27", NoPurchase.Replace("\"hasEventPage\": false", "\"hasEventPage\": true")));
+            AddEvent(24);
+            SavedProgress();
+            StartApp();
+            Assert.Equal(jp.co.lanvivia.physics.collabo.CollaboBase.EventState.OPEN, CollaboManagerScript.Instance.IsEventState(Label.ToString()));
+            // ステージ選択 → コラボのページ → イベントの入口(1問目)
+            Press("TITLE_START");
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_2") != null && !InputManagerScript.Instance.IsInvalidMode));
+            Press("StageGroup_2");
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
+            var entry = UnityEngine.Object.FindObjectsOfType<CustomParamButtonScript>().First(b => b.ButtonArgs == "2,0");
+            entry.GetComponentInParent<IInitializePotentialDragHandler>()?.OnInitializePotentialDrag(new PointerEventData(null));
+            Press(entry.gameObject);
+            Assert.Equal("COLLABO", Scenes.ActiveLayer());
+            Assert.True(Engine.RunUntil(() => Text("WaitText") == "期間限定", 30));
+            Assert.Equal("シリアルコードを入力", Find("SerialInputArea").transform.Find("Text").GetComponent<TextMesh>().text);
+            var rewards = UnityEngine.Object.FindObjectsOfType<ThreeKingdomsListItemScript>().OrderBy(r => r.m_No.text).ToArray();
+            Assert.Equal(new[] { "CARD-0001", "未達成" }, rewards.Select(r => r.m_SerialCode.text));   // クリア数0: 2つ目はまだ
+            Press(rewards[0].m_SerialButton.gameObject);                                                  // タップでコピー
+            Assert.Equal("CARD-0001", UtilityPlugin.ClipBoard);
+            SendSerial("NOPE");
+            Assert.Equal("シリアルコードが正しくありません。", DialogText());
+            Press("ui_000022_TextButtonBig(Clone)");
+            Assert.Equal(new[] { 0 }, OpenQuestions());
+
+            SendSerial("SERIAL-A");
+            Assert.Equal("シリアルコードを受け付けました。", DialogText());
+            Press("ui_000022_TextButtonBig(Clone)");
+            Assert.Equal(new[] { 0, 1, 2, 3 }, OpenQuestions());
+
+            SendSerial("SERIAL-A");
+            Assert.Equal("このシリアルコードは使用済みです。", DialogText());
+            Press("ui_000022_TextButtonBig(Clone)");
+            Assert.Equal(new[] { 0, 1, 2, 3 }, OpenQuestions());
+
+            AddEvent(-1);                               // 受付期間が終わる
+            SendSerial("SERIAL-B");
+            Assert.Equal("シリアルコードの受付期間外です。", DialogText());
+            Press("ui_000022_TextButtonBig(Clone)");
+            Assert.Equal(new[] { 0, 1, 2, 3 }, OpenQuestions());
+
+            Press("CloseButton");
+            Assert.Equal("STAGE_SELECT", Scenes.ActiveLayer());
+
+            // アプリを開くリンク(…,unlock,last,ステージ): 後半の10問が開く
+            GameObject.Find("UtilityManager").SendMessage("TriggerURLScheme", "q,open,unlock,last," + Label);
+            Assert.Equal(new[] { 0, 1, 2, 3 }.Concat(Enumerable.Range(10, 10)), OpenQuestions());
+            Assert.Contains(Page, GameData.NewAppearPageList);
+            GameData.Load();
+            Assert.True(GameData.CheckFlag(Page, 19));  // 保存されている
+            NoScriptExceptions();
+        }
+
+        [Fact]
+        public void The_deep_link_does_nothing_during_the_tutorial_nor_for_another_action()
+        {
+            ServeMorePages((Label, "Stage 27", NoPurchase.Replace("\"hasEventPage\": false", "\"hasEventPage\": true")));
+            AddEvent(24);
+            StartApp();
+            Assert.True(GameData.IsTutorial);
+            GameObject.Find("UtilityManager").SendMessage("TriggerURLScheme", "q,open,unlock,start," + Label);
+            Assert.Empty(OpenQuestions());
+
+            GameData.IsTutorial = false;
+            GameObject.Find("UtilityManager").SendMessage("TriggerURLScheme", "q,open,share,start," + Label);
+            Assert.Empty(OpenQuestions());
+            GameObject.Find("UtilityManager").SendMessage("TriggerURLScheme", "q,open,unlock,start," + Label);
+            Assert.Equal(Enumerable.Range(1, 9), OpenQuestions());
+            NoScriptExceptions();
+        }
+    }
+}
