@@ -43,6 +43,7 @@ namespace Game.Tests
 
         public override void Dispose()
         {
+            FreshProcess();     // and leaves none of its own to the next test
             Assets.Dispose();
             base.Dispose();
         }
@@ -180,7 +181,11 @@ namespace Game.Tests
             GameData.PlayStageIndex = 0;
             GameData.PlayMenuItemIdx = 0;
             GameData.NewQuestionAppear = 0;
+            GameData.NewAppearPage = -1;
             GameData.NewAppearPageList.Clear();
+            GameData.IsScrollLock = false;
+            GameData.IsViewModeOn = false;
+            GameData.GameAssetCacheList = new CacheListScript();
             GameData.FBFriendList.Clear();
             GameData.ForceLockPage = new bool[0];
             GameData.Load();    // この端末(データの置き場)の保存データ
