@@ -131,5 +131,39 @@ namespace Game.Tests
             Assert.Equal(Enumerable.Range(1, 9), OpenQuestions());
             NoScriptExceptions();
         }
+    
+        [Fact]
+        public void The_friends_screen_lists_the_friends_who_cleared_the_question_and_plays_it()
+        {
+            for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) GameData.FlagOn(0, i, -1, i < 3, false);
+            GameData.Save();
+            StartApp();
+            // 3人の友達(Facebook)のうち2人が3問目(通し番号22)をクリアしている
+            foreach (var (fb, cleared) in new[] { ("fb-1", true), ("fb-2", false), ("fb-3", true) })
+            {
+                string user = GameServer.GetUser("", "")[0];
+                GameServer.RegisterFBUserId(user, fb);
+                if (cleared) GameServer.PostCleared(user, 22, 2);
+                GameData.FBFriendList.Add(fb);
+            }
+
+            Press("TITLE_START");
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode));
+            Press("StageGroup_0");
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
+
+            // 友達の画面へ切り替えるコードはゲームに無い(メニュー画面と同じく): レイヤー管理から開く
+            GameData.PlayMenuItemIdx = 2;
+            LayerManagerScript.Instance.SetNextLayer(LayerManagerScript.MainLayer.FRIEND);
+            Engine.Frames(3);
+            Assert.Equal("Q.23", Text("QuestionNo"));
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<ListItemScript>().Length);
+
+            Press("FB_THUMB_BUTTON");
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "GAME", 300));
+            Assert.IsType<Question23>(QuestionManagerScript.Instance.MainQuest);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<ListItemScript>());
+            NoScriptExceptions();
+        }
     }
 }
