@@ -100,10 +100,12 @@ namespace UnityEngine
             return null;
         }
 
+        // By the script class's name; as with a type, a component of a class derived from it answers too.
         public Component GetComponent(string type)
         {
             foreach (var c in m_Components)
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+                for (var t = c.GetType(); t != null && !c.m_Destroyed; t = t.BaseType)
+                    if (t.Name == type || t.FullName == type) return c;
             return null;
         }
 
