@@ -1,0 +1,190 @@
+using UnityEngine;
+using Xunit;
+using static Game.Tests.StageLayout;
+
+namespace Game.Tests
+{
+    /// <summary>Stage clear judgement (job 6): a stage of each family clears on the contact its rule asks for and not on another.</summary>
+    public class StageClearTests : EngineTest
+    {
+        static readonly Color Magenta = new Color(1, 0, 1);
+
+        // A: the helper on check_target calls the stage's GameClear(partner) when it meets clear_target.
+        [Fact]
+        public void CollisionHelperStageClearsWhenTheTargetMeetsTheGoal()
+        {
+            var s = new StageLayout();
+            var ball = s.Add("ball", "check_target", Shape.Circle, true);
+            var goal = s.Add("goal", "clear_target", Shape.Trigger);
+            var floor = s.Add("floor", "field_bottom");
+            s.Attach(132);
+
+            Assert.Equal(Magenta, ball.GetComponent<SpriteRenderer>().color);
+            Engine.Collide(ball, floor);
+            s.Frames(3);
+            Assert.False(s.Cleared);
+
+            Engine.Trigger(ball, goal);
+            s.Frames(1);
+            Assert.True(s.Cleared);
+            Assert.Equal(Magenta, goal.GetComponent<SpriteRenderer>().color);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // B: SetCollisionToField("field_left"): the first check_target must collide with the left wall.
+        [Fact]
+        public void JudgeTemplateStageClearsWhenTheTargetHitsItsField()
+        {
+            var s = new StageLayout();
+            var box = s.Add("box", "check_target", Shape.Box, true);
+            var bottom = s.Add("bottom", "field_bottom");
+            var left = s.Add("left", "field_left");
+            s.Attach(362);
+
+            Engine.Collide(box, bottom);
+            s.Frames(3);
+            Assert.False(s.Cleared);
+
+            Engine.Collide(box, left);
+            s.Frames(1);
+            Assert.True(s.Cleared);
+            Assert.Equal(Magenta, left.GetComponent<SpriteRenderer>().color);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // B with the count: TRIGGER_EXIT and isCount; the count runs once the ball leaves the area, re-entering quits it.
+        [Fact]
+        public void CountedStageClearsOnlyAfterTheCountAndQuitCountStopsIt()
+        {
+            var s = new StageLayout();
+            var area = s.Add("area", "clear_target", Shape.Trigger);
+            var ball = s.Add("ball", "check_target", Shape.Circle, true);
+            s.Attach(437);
+            Engine.Trigger(ball, area);
+            s.Frames(5);
+            Assert.False(s.Cleared);
+
+            Engine.Separate(ball, area);
+            s.Seconds(1.5f);
+            Assert.False(s.Cleared);
+            Assert.True(s.Count.GetCurrentAnimatorStateInfo(0).IsName("Count"));
+            Assert.False(ClearCountListener.IsEnableReset);
+
+            Engine.Trigger(ball, area);
+            s.Frames(2);
+            Assert.True(s.Count.GetCurrentAnimatorStateInfo(0).IsName("Idle"));
+            Assert.True(ClearCountListener.IsEnableReset);
+            s.Seconds(3);
+            Assert.False(s.Cleared);
+
+            Engine.Separate(ball, area);
+            s.Seconds(1.5f);
+            Assert.False(s.Cleared);
+            s.Seconds(0.6f);
+            Assert.True(s.Cleared);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // C: name pairs c0-c1 … c6-c7 upright (±5°), all parts on the floor, the count, then the logo animation with
+        // input off (PreventGameClear) and only then the clear.
+        [Fact]
+        public void CustomElementStageClearsAfterItsPairsJoinUprightAndItsAnimationEnds()
+        {
+            StageLayout.Managers();
+            var input = SingletonScript<InputManagerScript>.Instance;
+            var s = new StageLayout();
+            string[] names = { "D", "I", "S", "H", "slush" };
+            var parts = new GameObject[5];
+            for (int i = 0; i < 5; i++) parts[i] = s.Add("parts_dish_logo_" + names[i], "check_target", Shape.Box, true, null, i * 2);
+            var c = new GameObject[8];
+            for (int i = 0; i < 8; i++) c[i] = s.Add("c" + i, "Untagged", Shape.Trigger, false, parts[(i + 1) / 2]);
+            var floor = s.Add("floor", "field_bottom");
+            s.Add("Fade").SetActive(false);
+            var picture = s.Add("parts_dish_logo_haikei");
+            picture.SetActive(false);
+            s.Attach(441);
+
+            foreach (var p in parts) Engine.Trigger(p, floor);
+            for (int i = 0; i < 8; i += 2) if (i != 2) Engine.Trigger(c[i], c[i + 1]);
+            Engine.Trigger(c[2], c[5]);
+            s.Seconds(3);
+            Assert.False(s.Cleared);
+
+            Engine.Separate(c[2], c[5]);
+            parts[1].transform.eulerAngles = new Vector3(0, 0, 30);
+            Engine.Trigger(c[2], c[3]);
+            s.Seconds(3);
+            Assert.False(s.Cleared);
+
+            parts[1].transform.eulerAngles = new Vector3(0, 0, 358);
+            s.Seconds(2.1f);
+            Assert.False(s.Cleared);
+            Assert.True(input.IsInvalidMode);
+            s.Seconds(2);
+            Assert.True(s.Cleared);
+            Assert.True(picture.activeSelf);
+            Assert.False(input.IsInvalidMode);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // D: polls the target's angle; upright (±3°) for the count's 2 s clears, tilting on the way stops the count.
+        [Fact]
+        public void PollingStageCountsWhileUprightAndStopsWhenTilted()
+        {
+            var s = new StageLayout();
+            var board = s.Add("board", "question_root", Shape.Box, true);
+            board.GetComponent<Rigidbody2D>().isKinematic = true;
+            var target = s.Add("target", "check_target", Shape.Box, false, board);
+            board.transform.eulerAngles = new Vector3(0, 0, 20);
+            s.Attach(117);
+            Assert.False(board.GetComponent<Rigidbody2D>().isKinematic);
+
+            s.Seconds(3);
+            Assert.False(s.Cleared);
+
+            board.transform.eulerAngles = new Vector3(0, 0, 2);
+            s.Seconds(1.5f);
+            board.transform.eulerAngles = new Vector3(0, 0, 10);
+            s.Frames(2);
+            board.transform.eulerAngles = new Vector3(0, 0, 359);
+            s.Seconds(1.5f);
+            Assert.False(s.Cleared);
+            s.Seconds(0.6f);
+            Assert.True(s.Cleared);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // E: the prefab declares the judge (QuestionJudgeManagerObject on the root, QuestionElementObject on the weight);
+        // Question1047 finds the element in its Start and lets the spring go when it clears.
+        [Fact]
+        public void PrefabDrivenStageBuildsItsJudgeAndClearsOnTheDeclaredContact()
+        {
+            var s = new StageLayout();
+            var judge = s.Main.AddComponent<QuestionJudgeManagerObject>();
+            judge.templateSetting = new QuestionJudgeManagerObject.TemplateSetting();
+            var weight = s.Add("weight", "clear_target", Shape.Circle, true);
+            var spring = weight.AddComponent<SpringJoint2D>();
+            var element = weight.AddComponent<QuestionElementObject>();
+            element.targetAttribute = "check_target";
+            element.collisionType = EventTarget.CollisionType.TRIGGER_ENTER;
+            var stone = s.Add("stone", "quest_item", Shape.Circle, true);
+            var ball = s.Add("ball", "check_target", Shape.Circle, true);
+            s.Attach(1047);
+
+            Engine.Trigger(weight, stone);
+            s.Frames(3);
+            Assert.False(s.Cleared);
+            Assert.True(spring.enabled);
+
+            Engine.Trigger(weight, ball);
+            s.Frames(1);
+            Assert.True(s.Cleared);
+            Assert.False(spring.enabled);
+
+            s.Reset();
+            Assert.False(s.Cleared);
+            Assert.True(spring.enabled);
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
