@@ -132,6 +132,7 @@ namespace UnityEngine
         // One evaluation step: follow a transition whose conditions hold, else run out the state's duration.
         internal void Tick(float dt)
         {
+            if (m_State == null && m_Controller != null) Enter(m_Controller.Find(m_Controller.entry));  // given through a prefab's data
             if (m_State == null || !isActiveAndEnabled) return;
             for (int guard = 0; guard < 8; guard++)
             {

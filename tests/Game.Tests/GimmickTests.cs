@@ -384,5 +384,144 @@ namespace Game.Tests
             Assert.Equal(1f, body.gravityScale);
             Assert.Empty(Engine.Exceptions);
         }
+
+        // A monster flower blooms a moment after the target passes (and, at 100 %, calls a monster); reset closes it.
+        // A colour flower bounces a line away while it sways, not while it is idle.
+        [Fact]
+        public void FlowersBloomForTheTargetAndBounceLinesWhileSwaying()
+        {
+            var s = new StageLayout();
+            var monster = Prefab("{\"$type\": \"UnityEngine.GameObject\", \"name\": \"monster\", \"components\": [" +
+                "{\"$type\": \"UnityEngine.SpriteRenderer\"}, {\"$type\": \"UnityEngine.PolygonCollider2D\"}, {\"$type\": \"UnityEngine.Animator\"}]}");
+            s.Add("factory", "Untagged", Shape.None).AddComponent<MonsterFlowerFactory>().prefabs = new[] { monster };
+            var flower = s.Add("flower", "Untagged", Shape.Trigger, false, null, 2, 0);
+            flower.GetComponent<SpriteRenderer>().enabled = false;
+            var bloom = s.Add("bloom", "Untagged", Shape.None, false, flower);
+            bloom.AddComponent<PolygonCollider2D>().enabled = false;
+            var bloomAnimator = bloom.AddComponent<Animator>();
+            var fc = flower.AddComponent<FlowerController>();
+            fc.monsterPer = 100; fc.scale = Vector2.one;
+            var colour = s.Add("colourFlower", "Untagged", Shape.Box, false, null, -2, 0);
+            colour.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { entry = "Idle", states = {
+                new RuntimeAnimatorController.AnimatorState { name = "Idle", tag = "state_idle", duration = 1, next = "Sway" },
+                new RuntimeAnimatorController.AnimatorState { name = "Sway", duration = 1, next = "Idle" } } };
+            colour.AddComponent<EventTarget>();
+            colour.AddComponent<FlowerCollisionController>();
+            var ball = s.Add("ball", "check_target", Shape.Circle, true);
+            var item = s.Add("item", "quest_item", Shape.Circle, true);
+            s.Attach(EmptyStage);
+
+            var early = Line(-2, 0);
+            Engine.Collide(early, colour);
+            s.Frames(1);
+            Assert.Equal(Vector2.zero, early.GetComponent<Rigidbody2D>().velocity);
+            s.Seconds(1);
+            var late = Line(-2, 0);
+            Engine.Collide(late, colour);
+            Assert.True(late.GetComponent<Rigidbody2D>().velocity.y > 0);
+            Assert.True(Physics2D.GetIgnoreCollision(colour.GetComponent<Collider2D>(), late.GetComponentInChildren<Collider2D>()));
+
+            Engine.Trigger(flower, item);
+            s.Seconds(1);
+            Assert.False(flower.GetComponent<SpriteRenderer>().enabled);
+            Engine.Trigger(flower, ball);
+            s.Seconds(0.6f);
+            Assert.True(flower.GetComponent<SpriteRenderer>().enabled);
+            Assert.True(bloom.GetComponent<PolygonCollider2D>().enabled);
+            Assert.True(bloomAnimator.GetBool("IsStart"));
+            var called = s.Main.GetComponentsInChildren<Transform>().Select(t => t.gameObject).Single(g => g.name.StartsWith("monster"));
+            Assert.Equal(new Vector3(1, -5, 0), called.transform.position);
+            Assert.True(called.GetComponent<SpriteRenderer>().enabled);
+
+            s.Reset();
+            Assert.False(flower.GetComponent<SpriteRenderer>().enabled);
+            Assert.False(bloom.GetComponent<PolygonCollider2D>().enabled);
+            Assert.True(called == null);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // DrawLimitter stops drawing once the player has drawn its limit of lines (a line taken away gives none back),
+        // until reset or clear;
+        // DrawObjectReleaseArea takes a line that enters it back to the pool.
+        [Fact]
+        public void DrawLimitterStopsDrawingAtItsLimitAndReleaseAreaTakesLinesBack()
+        {
+            Managers();
+            var s = new StageLayout();
+            var judge = s.Main.AddComponent<QuestionJudgeManagerObject>();
+            judge.templateSetting = new QuestionJudgeManagerObject.TemplateSetting { template = QuestionJudgeManagerObject.JudgeTemplate.ClearAndCheck, collisionType = EventTarget.CollisionType.TRIGGER_ENTER };
+            var goal = s.Add("goal", "clear_target", Shape.Trigger);
+            var ball = s.Add("ball", "check_target", Shape.Circle, true);
+            s.Add("limitter", "Untagged", Shape.None).AddComponent<DrawLimitter>().limit = 2;
+            var release = s.Add("release", "Untagged", Shape.Trigger, false, null, 5, 0);
+            release.AddComponent<DrawObjectReleaseArea>();
+            s.Attach(EmptyStage);
+            var draw = SingletonScript<PhysicsDrawManagerScript>.Instance;
+
+            Line(0, 0);
+            s.Frames(1);
+            Assert.True(draw.IsValidDrawMode);
+            var second = Line(0, 1);
+            s.Frames(1);
+            Assert.False(draw.IsValidDrawMode);
+
+            Engine.Trigger(release, ball);
+            s.Frames(1);
+            Assert.True(ball != null);
+            var pieces = second.GetComponentsInChildren<Transform>().Where(t => t != second.transform).ToArray();
+            Engine.Trigger(release, second);
+            s.Frames(2);
+            Assert.True(second == null);
+            Assert.All(pieces, p => Assert.False(p.gameObject.activeSelf));
+            Assert.False(draw.IsValidDrawMode);
+
+            s.Reset();
+            Assert.Empty(GameObject.FindGameObjectsWithTag("draw_root"));
+            Assert.True(draw.IsValidDrawMode);
+
+            Line(0, 0); Line(0, 1);
+            Engine.Trigger(goal, ball);
+            s.Frames(2);
+            Assert.True(s.Cleared);
+            Assert.True(draw.IsValidDrawMode);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // JellySpriteExtension ties the jelly's outline points together; breaking the jelly halves its points, cuts the
+        // joints and lets its contents out; reset puts the points back whole.
+        [Fact]
+        public void JellyExtensionBreaksTheJellyAndResetMakesItWhole()
+        {
+            var s = new StageLayout();
+            var jelly = s.Add("jelly", "check_target", Shape.None);
+            jelly.AddComponent<UnityJellySprite.UnityJellySprite>().m_RadiusPoints = 4;
+            var stone = s.Add("stone", "quest_item", Shape.Circle, true);
+            var ext = jelly.AddComponent<JellySpriteExtension>();
+            ext.contents = new[] { stone };
+            ext.isConnectColliders = true;
+            ext.connectSetting = new JellySpriteExtension.JelleyOutlineSetting();
+            s.Attach(EmptyStage);
+            s.Frames(1);
+            var root = GameObject.Find("jelly Reference Points").transform;
+            var points = Enumerable.Range(0, root.childCount).Select(i => root.GetChild(i).gameObject).ToArray();
+            var outline = points[1];
+            var stoneCollider = stone.GetComponent<Collider2D>();
+            Assert.True(Physics2D.GetIgnoreCollision(points[0].GetComponent<Collider2D>(), stoneCollider));
+            Assert.Equal(4, points.Count(p => p.GetComponent<DistanceJoint2D>() != null));
+            var position = outline.transform.position;
+
+            ext.BreakJelly();
+            Assert.Equal(0.125f, outline.GetComponent<CircleCollider2D>().radius);
+            Assert.False(outline.GetComponent<DistanceJoint2D>().enabled);
+            Assert.True(Physics2D.GetIgnoreCollision(outline.GetComponent<Collider2D>(), stoneCollider));
+            outline.transform.position += new Vector3(3, 0, 0);
+
+            s.Reset();
+            Assert.Equal(0.25f, outline.GetComponent<CircleCollider2D>().radius);
+            Assert.True(outline.GetComponent<DistanceJoint2D>().enabled);
+            Assert.False(Physics2D.GetIgnoreCollision(outline.GetComponent<Collider2D>(), stoneCollider));
+            Assert.Equal(position, outline.transform.position);
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.StageLayout;
@@ -185,6 +187,73 @@ namespace Game.Tests
             Assert.False(s.Cleared);
             Assert.True(spring.enabled);
             Assert.Empty(Engine.Exceptions);
+        }
+
+        // The reset button puts every body of the stage back (place, turn, speed, kinematic) and the stage uncleared;
+        // the helper forgets its hit, so the stage clears again only on a new contact.
+        [Fact]
+        public void ResetPutsTheBodiesBackAndTheStageUncleared()
+        {
+            var s = new StageLayout();
+            var ball = s.Add("ball", "check_target", Shape.Circle, true, null, -2, 3);
+            var body = ball.GetComponent<Rigidbody2D>();
+            body.isKinematic = true;
+            var goal = s.Add("goal", "clear_target", Shape.Trigger, false, null, 2, -3);
+            s.Attach(132);
+            body.isKinematic = false;
+            ball.transform.position = new Vector3(2, -3, 0);
+            ball.transform.eulerAngles = new Vector3(0, 0, 90);
+            body.velocity = new Vector2(3, -5);
+            body.angularVelocity = 20;
+            Engine.Trigger(ball, goal);
+            s.Frames(1);
+            Assert.True(s.Cleared);
+
+            s.Reset();
+            Assert.False(s.Cleared);
+            Assert.Equal(new Vector3(-2, 3, 0), ball.transform.localPosition);
+            Assert.Equal(0f, ball.transform.eulerAngles.z);
+            Assert.Equal(Vector2.zero, body.velocity);
+            Assert.Equal(0f, body.angularVelocity);
+            Assert.True(body.isKinematic);
+            s.Frames(3);
+            Assert.False(s.Cleared);
+
+            Engine.Separate(ball, goal);
+            Engine.Trigger(ball, goal);
+            s.Frames(1);
+            Assert.True(s.Cleared);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // question_families.tsv: every stage class, as ranges of its number.
+        const string Stages = "2-9 11 14-40 44-85 89-99 101-118 130-401 434-645 650-652 654 658 660-663 666 670-671 673 675-676 678-680 682 684 " +
+            "687 689 692 694 696-697 699-700 702 704 709 712 714-715 717 719 722 728-729 733 746 768 781-782 785 788-789 792-794 796 802 " +
+            "808-811 815 817 825 827-828 831 833 840-842 847-848 895 898 900-901 904 914-916 921 929 958-959 961 964 966-981 985-986 " +
+            "988-989 992 1001-1010 1012 1014-1015 1026 1030 1040 1043 1045 1047-1048 1056 1058 1061 1082 1087 1119 1137 1140 1143 1147 1155 1166";
+
+        // Every stage class resolves the way QuestionManagerScript finds it and attaches to a stage root, uncleared.
+        [Fact]
+        public void EveryStageClassResolvesAndAttaches()
+        {
+            var layer = new GameObject("QuestRoot");
+            layer.SetActive(false);
+            int count = 0;
+            foreach (var range in Stages.Split(' '))
+            {
+                var ends = range.Split('-').Select(int.Parse).ToArray();
+                for (int uid = ends[0]; uid <= ends[ends.Length - 1]; uid++, count++)
+                {
+                    var type = Type.GetType("Question" + uid + ", Assembly-CSharp");
+                    Assert.True(type != null && type.IsSubclassOf(typeof(QuestionBase)), "Question" + uid);
+                    var main = new GameObject("Question" + uid) { tag = "quest_main" };
+                    main.transform.SetParent(layer.transform, false);
+                    var question = (QuestionBase)main.AddComponent(type);
+                    Assert.Same(question, main.GetComponent<QuestionBase>());
+                    Assert.False(question.CheckClear());
+                }
+            }
+            Assert.Equal(726, count);
         }
     }
 }

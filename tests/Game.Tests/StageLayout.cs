@@ -63,31 +63,34 @@ namespace Game.Tests
         /// <summary>Runs frames for the given seconds of game time.</summary>
         public void Seconds(float seconds) { Engine.Frames(Mathf.CeilToInt(seconds / Time.Step)); }
 
-        /// <summary>The reset button's path: QuestionManagerScript.Reset → ResetQuestion, then a frame.</summary>
+        /// <summary>The reset button's path (GameLayerScript.Reset): ResetQuestion, then the drawn lines cleared, then a frame.</summary>
         public void Reset()
         {
             Question.ResetQuestion();
+            SingletonScript<PhysicsDrawManagerScript>.Instance?.Reset();
             Engine.Frame();
         }
 
-        /// <summary>A line drawn by the player as PhysicsDrawManagerScript leaves it: DRAW_ROOT (draw_root, body) with circle pieces.</summary>
+        /// <summary>A line drawn by the player as PhysicsDrawManagerScript leaves it: DRAW_ROOT (draw_root, body) with circle
+        /// pieces, taken from the object pool when there is one.</summary>
         public static GameObject Line(float x, float y, int pieces = 3)
         {
             var root = new GameObject("DRAW_ROOT") { tag = "draw_root" };
+            var pool = SingletonScript<ObjectPoolManagerScript>.Instance;
             for (int i = 0; i < pieces; i++)
             {
-                var piece = new GameObject("DrawObj");
+                var at = new Vector3(x + i * 0.2f, y, 0);
+                var piece = pool != null ? pool.GetInstance(ObjectPoolManagerScript.ObjKind.DRAW_OBJ, at, null, Color.white) : new GameObject("DrawObj");
                 piece.transform.SetParent(root.transform, false);
-                piece.transform.position = new Vector3(x + i * 0.2f, y, 0);
-                piece.AddComponent<SpriteRenderer>();
-                piece.AddComponent<CircleCollider2D>();
+                piece.transform.position = at;
+                if (pool == null) { piece.AddComponent<SpriteRenderer>(); piece.AddComponent<CircleCollider2D>(); }
             }
             root.AddComponent<Rigidbody2D>();
             return root;
         }
 
         /// <summary>The game's managers that stages and gimmicks reach: input, layers (blank layer scripts, TITLE open),
-        /// drawing (idle outside the GAME layer), questions and gravity.</summary>
+        /// drawing (idle outside the GAME layer) with its pool of line pieces, questions and gravity.</summary>
         public static void Managers()
         {
             new GameObject("InputManager").AddComponent<InputManagerScript>();
@@ -104,6 +107,12 @@ namespace Game.Tests
             }
             layers.SetActive(true);
             new GameObject("PhysicsDrawManager").AddComponent<PhysicsDrawManagerScript>();
+            var pools = new GameObject("ObjectPool");
+            pools.SetActive(false);
+            pools.AddComponent<ObjectPoolManagerScript>().m_PoolInfo = new[] { new ObjectPoolManagerScript.PoolInfo {
+                kind = ObjectPoolManagerScript.ObjKind.DRAW_OBJ, max = 30,
+                obj = Prefab("{\"$type\": \"UnityEngine.GameObject\", \"name\": \"DrawObj\", \"components\": [{\"$type\": \"UnityEngine.SpriteRenderer\"}, {\"$type\": \"UnityEngine.CircleCollider2D\"}]}") } };
+            pools.SetActive(true);
             new GameObject("QuestionManager").AddComponent<QuestionManagerScript>();
             new GameObject("GravityManager").AddComponent<GravityManagerScript>();
         }
