@@ -156,11 +156,13 @@ namespace Game.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // E: the prefab declares the judge (QuestionJudgeManagerObject on the root, QuestionElementObject on the weight);
-        // Question1047 finds the element in its Start and lets the spring go when it clears.
+        // E: the prefab declares the judge (QuestionJudgeManagerObject on the root, QuestionElementObject and an
+        // OnClearBehavior on the weight); Question1047 finds the element in its Start and lets the spring go when it
+        // clears; SetTransformOnClear moves the weight and holds the clear for its wait.
         [Fact]
         public void PrefabDrivenStageBuildsItsJudgeAndClearsOnTheDeclaredContact()
         {
+            StageLayout.Managers();
             var s = new StageLayout();
             var judge = s.Main.AddComponent<QuestionJudgeManagerObject>();
             judge.templateSetting = new QuestionJudgeManagerObject.TemplateSetting();
@@ -169,6 +171,12 @@ namespace Game.Tests
             var element = weight.AddComponent<QuestionElementObject>();
             element.targetAttribute = "check_target";
             element.collisionType = EventTarget.CollisionType.TRIGGER_ENTER;
+            var move = weight.AddComponent<SetTransformOnClear>();
+            move.stopRigidbody = true;
+            move.targetPosition = new SetTransformOnClear.Vector3Item { isUse = true, value = new Vector3(0, -2, 0) };
+            move.targetRotation = new SetTransformOnClear.Vector3Item();
+            move.targetScale = new SetTransformOnClear.Vector3Item();
+            move.clearEvent = new SetTransformOnClear.ClearWaitSetting { waitClearEvent = true, waitTime = 0.5f };
             var stone = s.Add("stone", "quest_item", Shape.Circle, true);
             var ball = s.Add("ball", "check_target", Shape.Circle, true);
             s.Attach(1047);
@@ -180,12 +188,18 @@ namespace Game.Tests
 
             Engine.Trigger(weight, ball);
             s.Frames(1);
-            Assert.True(s.Cleared);
             Assert.False(spring.enabled);
+            Assert.Equal(new Vector3(0, -2, 0), weight.transform.position);
+            Assert.True(weight.GetComponent<Rigidbody2D>().isKinematic);
+            Assert.False(s.Cleared);
+            s.Seconds(0.6f);
+            Assert.True(s.Cleared);
 
             s.Reset();
             Assert.False(s.Cleared);
             Assert.True(spring.enabled);
+            Assert.Equal(Vector3.zero, weight.transform.position);
+            Assert.False(weight.GetComponent<Rigidbody2D>().isKinematic);
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -223,6 +237,33 @@ namespace Game.Tests
             Engine.Trigger(ball, goal);
             s.Frames(1);
             Assert.True(s.Cleared);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // Reset goes back to the stage as its Start left it: the board Question117 frees stays free, the text Question24
+        // moves down stays down.
+        [Fact]
+        public void ResetKeepsWhatTheStageSetUpInItsStart()
+        {
+            var s = new StageLayout();
+            var board = s.Add("board", "question_root", Shape.Box, true);
+            board.GetComponent<Rigidbody2D>().isKinematic = true;
+            s.Add("target", "check_target", Shape.Box, false, board);
+            s.Attach(117);
+            board.transform.eulerAngles = new Vector3(0, 0, 40);
+            s.Reset();
+            Assert.False(board.GetComponent<Rigidbody2D>().isKinematic);
+            Assert.Equal(0f, board.transform.eulerAngles.z);
+
+            Engine.Reset(DataRoot);
+            s = new StageLayout();
+            s.TextArea.transform.localPosition = new Vector3(0, 3, 0);
+            s.Add("goal", "clear_target", Shape.Trigger);
+            s.Attach(24);
+            s.Frames(1);
+            Assert.Equal(2.5f, s.TextArea.transform.localPosition.y, 3);
+            s.Reset();
+            Assert.Equal(2.5f, s.TextArea.transform.localPosition.y, 3);
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -35,6 +35,7 @@ public abstract class QuestionBase : MonoBehaviour
 	private Transform	m_TextArea;
 	private Vector3		m_AppliedTextPos;
 	private bool		m_Started;
+	private bool		m_Logged;
 	private readonly List<Action> m_StartDelegates = new List<Action>();
 	private readonly List<Action> m_ResetDelegates = new List<Action>();
 
@@ -71,9 +72,25 @@ public abstract class QuestionBase : MonoBehaviour
 			m_TextPos = m_AppliedTextPos = m_TextArea.localPosition;
 		}
 
-		// リセット用に問題内の物体の状態を保存
+		// リセット用の物体の状態は、問題のStart(base.Start()の後の設定も)が終わってから保存する(FixedUpdate)
 		m_Logs.Clear();
+		m_Logged = false;
+
+		m_Started = true;
+		Action[] _delegates = m_StartDelegates.ToArray();
+		m_StartDelegates.Clear();
+		foreach( Action _d in _delegates ){
+			_d();
+		}
+	}
+
+	// 最初の物理更新の前に、問題内の物体の状態を保存(問題文の位置は m_TextPos と問題のStartが決めるので除く)
+	private void FixedUpdate()
+	{
+		if( m_Logged ){ return; }
+		m_Logged = true;
 		foreach( Transform _t in gameObject.GetComponentsInChildren<Transform>(true) ){
+			if( _t == m_TextArea ){ continue; }
 			BodyLog _log = new BodyLog();
 			_log.transform = _t;
 			_log.localPosition = _t.localPosition;
@@ -86,13 +103,6 @@ public abstract class QuestionBase : MonoBehaviour
 				_log.isKinematic = _log.body.isKinematic;
 			}
 			m_Logs.Add(_log);
-		}
-
-		m_Started = true;
-		Action[] _delegates = m_StartDelegates.ToArray();
-		m_StartDelegates.Clear();
-		foreach( Action _d in _delegates ){
-			_d();
 		}
 	}
 
