@@ -523,5 +523,78 @@ namespace Game.Tests
             Assert.Equal(position, outline.transform.position);
             Assert.Empty(Engine.Exceptions);
         }
+
+        // FieldController hides the game's wall of its side while the stage is up; leaving the stage (the prefab destroyed,
+        // as QuestionManagerScript.ClearQuestion does) brings it back.
+        [Fact]
+        public void FieldControllerHidesItsWallWhileTheStageIsUp()
+        {
+            GameObject Wall(string tag)
+            {
+                var wall = new GameObject(tag) { tag = tag };
+                wall.AddComponent<SpriteRenderer>();
+                wall.AddComponent<BoxCollider2D>();
+                return wall;
+            }
+            var bottom = Wall("field_bottom");
+            var left = Wall("field_left");
+            var s = new StageLayout();
+            s.Add("field", "Untagged", Shape.None).AddComponent<FieldController>().field = FieldController.FieldType.Bottom;
+            s.Attach(EmptyStage);
+            Assert.False(bottom.GetComponent<SpriteRenderer>().enabled);
+            Assert.False(bottom.GetComponent<Collider2D>().enabled);
+            Assert.True(left.GetComponent<Collider2D>().enabled);
+
+            Object.Destroy(s.Main);
+            s.Frames(1);
+            Assert.True(bottom.GetComponent<SpriteRenderer>().enabled);
+            Assert.True(bottom.GetComponent<Collider2D>().enabled);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // ScalableQuestion switches the game layer's scalable field on (its walls, camera size, drawing camera, layers and
+        // scale) for the stage's lifetime.
+        [Fact]
+        public void ScalableQuestionUsesTheScaledFieldWhileTheStageIsUp()
+        {
+            Managers();
+            var root = new GameObject("ScalableRoot") { tag = "scalable_root" };
+            var manager = root.AddComponent<ScalableQuestionManager>();
+            var contents = new GameObject("contents");
+            contents.SetActive(false);
+            var block = new GameObject("block");
+            var camera = new GameObject("FieldCamera").AddComponent<Camera>();
+            var scaledWall = new GameObject("scaledWall");
+            scaledWall.AddComponent<SpriteRenderer>();
+            scaledWall.SetActive(false);
+            Serialized(manager, "contents", contents);
+            Serialized(manager, "block", block);
+            Serialized(manager, "fieldCamera", camera);
+            Serialized(manager, "walls", new[] { scaledWall });
+            var wall = new GameObject("field_bottom") { tag = "field_bottom" };
+            wall.AddComponent<SpriteRenderer>();
+            var s = new StageLayout();
+            s.Add("scaler", "Untagged", Shape.None).AddComponent<ScalableQuestion>().scale = 0.5f;
+            s.Attach(EmptyStage);
+            var draw = SingletonScript<PhysicsDrawManagerScript>.Instance;
+            Assert.True(contents.activeSelf);
+            Assert.Equal(new Vector3(0.5f, 0.5f, 1), block.transform.localScale);
+            Assert.Equal(2.5f, camera.orthographicSize);
+            Assert.Same(camera, draw.renderCamera);
+            Assert.Equal(0.5f, draw.drawScale);
+            Assert.Equal(ScalableQuestionManager.QUESTION_LAYER, draw.ignoreDrawLayer);
+            Assert.False(wall.activeSelf);
+            Assert.True(scaledWall.activeSelf);
+
+            Object.Destroy(s.Main);
+            s.Frames(1);
+            Assert.False(contents.activeSelf);
+            Assert.Equal(Vector3.one, block.transform.localScale);
+            Assert.Equal(1f, draw.drawScale);
+            Assert.Equal("QuestionLayer", draw.ignoreDrawLayer);
+            Assert.True(wall.activeSelf);
+            Assert.False(scaledWall.activeSelf);
+            Assert.Empty(Engine.Exceptions);
+        }
     }
 }
