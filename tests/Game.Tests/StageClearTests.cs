@@ -10,6 +10,7 @@ namespace Game.Tests
     public class StageClearTests : EngineTest
     {
         static readonly Color Magenta = new Color(1, 0, 1);
+        const int EmptyStage = 382;
 
         // A: the helper on check_target calls the stage's GameClear(partner) when it meets clear_target.
         [Fact]
@@ -200,6 +201,78 @@ namespace Game.Tests
             Assert.True(spring.enabled);
             Assert.Equal(Vector3.zero, weight.transform.position);
             Assert.False(weight.GetComponent<Rigidbody2D>().isKinematic);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // ThroughJudgeElement (Question848): the target must pass the gate from one end to the other; going in and
+        // turning back does not count.
+        [Fact]
+        public void ThroughJudgeStageClearsWhenTheTargetPassesThroughNotWhenItTurnsBack()
+        {
+            var s = new StageLayout();
+            s.Main.AddComponent<QuestionJudgeManagerObject>().templateSetting = new QuestionJudgeManagerObject.TemplateSetting();
+            var gate = s.Add("gate", "Untagged", Shape.None);
+            GameObject Part(string name)
+            {
+                var part = s.Add(name, "Untagged", Shape.Trigger, false, gate);
+                part.AddComponent<EventTarget>();
+                return part;
+            }
+            var area = Part("area");
+            var head = Part("head");
+            var tail = Part("tail");
+            var through = gate.AddComponent<ThroughJudgeElement>();
+            through.area = area.GetComponent<Collider2D>();
+            through.head = head.GetComponent<Collider2D>();
+            through.tail = tail.GetComponent<Collider2D>();
+            through.targetTag = "check_target";
+            var ball = s.Add("ball", "check_target", Shape.Circle, true);
+            s.Attach(848);
+
+            Engine.Trigger(area, ball);
+            Engine.Trigger(head, ball);
+            Engine.Separate(head, ball);
+            Engine.Separate(area, ball);
+            s.Frames(2);
+            Assert.False(s.Cleared);
+
+            Engine.Trigger(area, ball);
+            Engine.Trigger(head, ball);
+            Engine.Separate(head, ball);
+            Engine.Trigger(tail, ball);
+            Engine.Separate(tail, ball);
+            Engine.Separate(area, ball);
+            s.Frames(1);
+            Assert.True(s.Cleared);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // ClearAnimationController (prefab root): when the judge clears, input goes off and the root's animator plays;
+        // the stage clears when the animation's end event comes.
+        [Fact]
+        public void ClearAnimationHoldsTheClearUntilItsAnimationEnds()
+        {
+            StageLayout.Managers();
+            var input = SingletonScript<InputManagerScript>.Instance;
+            var s = new StageLayout();
+            s.Main.AddComponent<QuestionJudgeManagerObject>().templateSetting = new QuestionJudgeManagerObject.TemplateSetting {
+                template = QuestionJudgeManagerObject.JudgeTemplate.ClearAndCheck, collisionType = EventTarget.CollisionType.TRIGGER_ENTER };
+            s.Main.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { entry = "Idle", states = {
+                new RuntimeAnimatorController.AnimatorState { name = "Idle", transitions = { new RuntimeAnimatorController.AnimatorTransition { to = "Play", trigger = "Start" } } },
+                new RuntimeAnimatorController.AnimatorState { name = "Play", duration = 1, next = "Done" },
+                new RuntimeAnimatorController.AnimatorState { name = "Done", enterEvent = "OnAnimationEnd" } } };
+            s.Main.AddComponent<ClearAnimationController>();
+            var goal = s.Add("goal", "clear_target", Shape.Trigger);
+            var ball = s.Add("ball", "check_target", Shape.Circle, true);
+            s.Attach(EmptyStage);
+
+            Engine.Trigger(goal, ball);
+            s.Frames(2);
+            Assert.False(s.Cleared);
+            Assert.True(input.IsInvalidMode);
+            s.Seconds(1.1f);
+            Assert.True(s.Cleared);
+            Assert.False(input.IsInvalidMode);
             Assert.Empty(Engine.Exceptions);
         }
 
