@@ -132,7 +132,10 @@ namespace UnityEngine
         // One evaluation step: follow a transition whose conditions hold, else run out the state's duration.
         internal void Tick(float dt)
         {
-            if (m_State == null || !isActiveAndEnabled) return;
+            if (m_Controller == null || !isActiveAndEnabled) return;
+            // A controller given by the prefab's data starts in its entry state when the animator first runs.
+            if (m_State == null) Enter(m_Controller.Find(m_Controller.entry));
+            if (m_State == null) return;
             for (int guard = 0; guard < 8; guard++)
             {
                 var t = m_State.transitions.FirstOrDefault(Holds);

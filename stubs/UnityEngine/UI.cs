@@ -1,7 +1,11 @@
 // Stand-in for the Unity engine: UnityEvent, the event system and the uGUI components. The components hold their
 // values and raise their events (a Button click invokes onClick, a Toggle change onValueChanged); nothing is drawn.
+// UnityEvents hold the editor's listeners (persistent calls) as a prefab's data gives them. The event system sends
+// touches to the pointer handlers that a Physics2DRaycaster finds under them (colliders; graphics have no layout).
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -12,13 +16,75 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
+    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
+
+    // The listeners set in the editor (a prefab or scene file): a target object, a method name and how it is called
+    // (with the event's own arguments, with none, or with one fixed argument).
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object m_Target;
+        public string m_MethodName = "";
+        public PersistentListenerMode m_Mode = PersistentListenerMode.EventDefined;
+        public ArgumentCache m_Arguments = new ArgumentCache();
+
+        internal void Invoke(object[] eventArgs)
+        {
+            if (m_Target == null || string.IsNullOrEmpty(m_MethodName)) return;
+            object[] args;
+            Type[] types;
+            switch (m_Mode)
+            {
+                case PersistentListenerMode.Void: args = new object[0]; break;
+                case PersistentListenerMode.Object: args = new object[] { m_Arguments.m_ObjectArgument }; break;
+                case PersistentListenerMode.Int: args = new object[] { m_Arguments.m_IntArgument }; break;
+                case PersistentListenerMode.Float: args = new object[] { m_Arguments.m_FloatArgument }; break;
+                case PersistentListenerMode.String: args = new object[] { m_Arguments.m_StringArgument }; break;
+                case PersistentListenerMode.Bool: args = new object[] { m_Arguments.m_BoolArgument }; break;
+                default: args = eventArgs; break;
+            }
+            types = args.Select(a => a?.GetType()).ToArray();
+            var method = m_Target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(m => m.Name == m_MethodName && m.GetParameters().Length == args.Length
+                    && m.GetParameters().Select((p, i) => types[i] == null ? !p.ParameterType.IsValueType : p.ParameterType.IsAssignableFrom(types[i])).All(ok => ok));
+            if (method == null) throw new MissingMethodException(m_Target.GetType().Name, m_MethodName);
+            try { method.Invoke(m_Target, args); }
+            catch (TargetInvocationException e) when (e.InnerException != null) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+        }
+    }
+
+    [Serializable]
+    public class ArgumentCache
+    {
+        public Object m_ObjectArgument;
+        public int m_IntArgument;
+        public float m_FloatArgument;
+        public string m_StringArgument = "";
+        public bool m_BoolArgument;
+    }
+
+    [Serializable]
+    public class PersistentCallGroup
+    {
+        public List<PersistentCall> m_Calls = new List<PersistentCall>();
+    }
+
     [Serializable]
     public abstract class UnityEventBase
     {
         [NonSerialized] internal readonly List<Delegate> m_Listeners = new List<Delegate>();
+        [SerializeField] PersistentCallGroup m_PersistentCalls = new PersistentCallGroup();
         public void RemoveAllListeners() { m_Listeners.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
+        public int GetPersistentEventCount() { return m_PersistentCalls?.m_Calls.Count ?? 0; }
+        public string GetPersistentMethodName(int index) { return m_PersistentCalls.m_Calls[index].m_MethodName; }
+        public Object GetPersistentTarget(int index) { return m_PersistentCalls.m_Calls[index].m_Target; }
         protected void Raise(params object[] args) { foreach (var d in m_Listeners.ToArray()) d.DynamicInvoke(args); }
+        // The editor's listeners are called first, then those added by code.
+        internal void InvokePersistent(params object[] args)
+        {
+            if (m_PersistentCalls == null) return;
+            foreach (var c in m_PersistentCalls.m_Calls.ToArray()) c.Invoke(args);
+        }
     }
 
     [Serializable]
@@ -26,7 +92,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
-        public void Invoke() { foreach (var d in m_Listeners.ToArray()) ((UnityAction)d)(); }
+        public void Invoke() { InvokePersistent(); foreach (var d in m_Listeners.ToArray()) ((UnityAction)d)(); }
     }
 
     [Serializable]
@@ -34,7 +100,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0) { foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
+        public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
     }
 
     [Serializable]
@@ -42,7 +108,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1> call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction<T0, T1> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(arg0, arg1); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 
     [Serializable]
@@ -50,7 +116,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction<T0, T1, T2> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokePersistent(arg0, arg1, arg2); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
     }
 }
 
@@ -100,11 +166,86 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
         protected override void OnEnable() { current = this; }
-        protected override void OnDisable() { if (current == this) current = null; }
+        protected override void OnDisable() { if (current == this) current = null; m_Press = null; }
         public GameObject currentSelectedGameObject { get; private set; }
         public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
         public bool IsPointerOverGameObject() { return false; }
         public bool IsPointerOverGameObject(int pointerId) { return false; }
+
+        // The first touch, as the standalone input module sends it: down and up to the handler under the press,
+        // drags to the drag handler found at the press, a click when it is let go without a drag.
+        PointerEventData m_Press;
+        GameObject m_Down, m_Drag, m_Click;
+        bool m_Dragging;
+
+        protected virtual void Update()
+        {
+            if (Input.touchCount == 0) return;
+            var touch = Input.GetTouch(0);
+            if (touch.phase == TouchPhase.Began)
+            {
+                var hit = Physics2DRaycaster.RaycastAll(touch.position);
+                m_Press = new PointerEventData(this) { position = touch.position, pressPosition = touch.position, pointerId = touch.fingerId };
+                m_Down = Handler<IPointerDownHandler>(hit);
+                m_Drag = Handler<IDragHandler>(hit);
+                m_Click = Handler<IPointerClickHandler>(hit);
+                m_Dragging = false;
+                m_Press.pointerPress = m_Down ?? m_Click;
+                if (m_Down != null) foreach (var h in m_Down.GetComponents<IPointerDownHandler>()) h.OnPointerDown(m_Press);
+                return;
+            }
+            if (m_Press == null) return;
+            m_Press.delta = touch.position - m_Press.position;
+            m_Press.position = touch.position;
+            if (touch.phase == TouchPhase.Moved && m_Drag != null)
+            {
+                if (!m_Dragging)
+                {
+                    m_Dragging = true;
+                    foreach (var h in m_Drag.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(m_Press);
+                }
+                foreach (var h in m_Drag.GetComponents<IDragHandler>()) h.OnDrag(m_Press);
+            }
+            if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+            {
+                var press = m_Press;
+                m_Press = null;
+                if (m_Down != null) foreach (var h in m_Down.GetComponents<IPointerUpHandler>()) h.OnPointerUp(press);
+                if (!m_Dragging && m_Click != null && Handler<IPointerClickHandler>(Physics2DRaycaster.RaycastAll(touch.position)) == m_Click)
+                    foreach (var h in m_Click.GetComponents<IPointerClickHandler>()) h.OnPointerClick(press);
+                if (m_Dragging && m_Drag != null) foreach (var h in m_Drag.GetComponents<IEndDragHandler>()) h.OnEndDrag(press);
+            }
+        }
+
+        // ExecuteEvents.GetEventHandler: the nearest object up from the hit that handles the event.
+        static GameObject Handler<T>(GameObject hit) where T : class
+        {
+            for (var t = hit != null ? hit.transform : null; t != null; t = t.parent)
+                if (t.gameObject.activeInHierarchy && t.GetComponents<Component>().Any(c => c is T && (!(c is Behaviour b) || b.enabled)))
+                    return t.gameObject;
+            return null;
+        }
+    }
+
+    // Finds the colliders under a screen point for the event system: through each camera that has one, on its event
+    // mask, the nearest to the camera first.
+    public class Physics2DRaycaster : UIBehaviour
+    {
+        [SerializeField] int m_EventMask = -1;
+        public LayerMask eventMask { get { return m_EventMask; } set { m_EventMask = value; } }
+
+        internal static GameObject RaycastAll(Vector2 screen)
+        {
+            foreach (var r in FindObjectsOfType<Physics2DRaycaster>())
+            {
+                var cam = r.GetComponent<Camera>();
+                if (cam == null || !r.isActiveAndEnabled) continue;
+                var p = cam.ScreenToWorldPoint(new Vector3(screen.x, screen.y, 0));
+                var hit = Physics2D.OverlapPointAll(p, r.m_EventMask & cam.cullingMask).OrderBy(c => c.transform.position.z).FirstOrDefault();
+                if (hit != null) return hit.gameObject;
+            }
+            return null;
+        }
     }
 }
 
@@ -200,12 +341,31 @@ namespace UnityEngine.UI
         public bool isOn
         {
             get { return m_IsOn; }
-            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+            set
+            {
+                // in a group that must keep one on, the last one on stays on; one turned on turns the others off
+                if (!value && group != null && !group.allowSwitchOff && m_IsOn && !group.OthersOn(this)) return;
+                if (m_IsOn == value) return;
+                m_IsOn = value;
+                if (value && group != null) group.NotifyToggleOn(this);
+                onValueChanged.Invoke(value);
+            }
         }
         public virtual void OnPointerClick(PointerEventData eventData) { if (IsInteractable()) isOn = !isOn; }
     }
 
-    public class ToggleGroup : UIBehaviour { public bool allowSwitchOff; }
+    public class ToggleGroup : UIBehaviour
+    {
+        public bool allowSwitchOff;
+        internal bool OthersOn(Toggle toggle) { return FindObjectsOfType<Toggle>().Any(t => t != toggle && t.group == this && t.isOn); }
+        public void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (var t in FindObjectsOfType<Toggle>())
+                if (t != toggle && t.group == this && t.isOn) { var keep = allowSwitchOff; allowSwitchOff = true; t.isOn = false; allowSwitchOff = keep; }
+        }
+        public bool AnyTogglesOn() { return FindObjectsOfType<Toggle>().Any(t => t.group == this && t.isOn); }
+        public void SetAllTogglesOff() { var keep = allowSwitchOff; allowSwitchOff = true; foreach (var t in FindObjectsOfType<Toggle>()) if (t.group == this) t.isOn = false; allowSwitchOff = keep; }
+    }
 
     public class Slider : Selectable
     {
@@ -235,7 +395,8 @@ namespace UnityEngine.UI
         }
     }
 
-    public class InputField : Selectable
+    // On a phone a tap opens the device keyboard; what is typed there becomes the text when the keyboard is closed.
+    public class InputField : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class SubmitEvent : UnityEvent<string> { }
@@ -246,10 +407,28 @@ namespace UnityEngine.UI
         public Text textComponent;
         public int characterLimit;
         [SerializeField] string m_Text = "";
+        [NonSerialized] TouchScreenKeyboard m_Keyboard;
         public string text
         {
             get { return m_Text; }
-            set { var v = value ?? ""; if (v == m_Text) return; m_Text = v; onValueChanged.Invoke(v); }
+            set
+            {
+                var v = value ?? "";
+                if (v == m_Text) return;
+                m_Text = v;
+                if (textComponent != null) textComponent.text = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+        public bool isFocused { get { return m_Keyboard != null; } }
+        public virtual void OnPointerClick(PointerEventData eventData) { if (IsInteractable()) m_Keyboard = TouchScreenKeyboard.Open(m_Text); }
+        protected virtual void LateUpdate()
+        {
+            if (m_Keyboard == null || !m_Keyboard.done) return;
+            var k = m_Keyboard;
+            m_Keyboard = null;
+            if (!k.wasCanceled) text = k.text;
+            onEndEdit.Invoke(m_Text);
         }
     }
 
