@@ -20,7 +20,7 @@ using System.Threading.Tasks;
 
 namespace CraftServerStandIn
 {
-    public sealed class CraftServer : IDisposable
+    public sealed partial class CraftServer : IDisposable
     {
         // QCraftWebApiErrorCode
         const int OK = 0, BAD_REQUEST = 400, UNAUTHORIZED = 401, NOT_FOUND = 404;
