@@ -1,6 +1,7 @@
 // The start: plays the Unity player's part. It sets the data root, registers the scene builders, starts the
 // server stand-ins, loads the first scene and runs frames; it reads typed commands from standard input:
-//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME | contact A B | trigger A B | show | quit
+//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME [N] | type TEXT | contact A B | trigger A B | show | quit
+// (press NAME N: the N-th of the objects so named, in the order of the hierarchy; type: on the device keyboard.)
 using System;
 using System.IO;
 using System.Linq;
@@ -8,16 +9,26 @@ using UnityEngine;
 
 static class Program
 {
+    // The scene the argument names (the craft part's first scene): entered once the app has started.
+    static string s_Then;
+
     static int Main(string[] args)
     {
-        var scene = args.Length > 0 ? args[0] : "00_Q_Initialize";
         var dataRoot = Environment.GetEnvironmentVariable("Q_DATA_ROOT") ?? Path.Combine(Path.GetTempPath(), "q-host-data");
         Engine.Reset(dataRoot);
         var assets = AssetServer.Start(Path.Combine(AppContext.BaseDirectory, "AssetServer", "files"));
         jp.co.zenvelia.resman.net.DownloadQueue.BaseUrl = assets.BaseUrl;
+        var craft = CraftServerStandIn.CraftServer.Start();
+        craft.Seed(Path.Combine(AppContext.BaseDirectory, "CraftServer", "seed"));
+        jp.co.lanvivia.physics.craft.webapi.QCraftWebApiPreference.BaseUrl = craft.BaseUrl;
+        Console.WriteLine("craft server: " + craft.BaseUrl);
         Scenes.Register();
-        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
-        Engine.Frames(1);
+        // The app starts with its first scene. The craft part runs inside the started app (it reads the downloaded
+        // parts and the ad setting that the start loads) and nothing in the main game loads its first scene, so a
+        // scene named as the argument is entered in its place once the main scene is up.
+        s_Then = args.Length > 0 && args[0] != "00_Q_Initialize" ? args[0] : null;
+        UnityEngine.SceneManagement.SceneManager.LoadScene("00_Q_Initialize");
+        Frames(1);
 
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
@@ -33,16 +44,30 @@ static class Program
 
     static float F(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
+    static void Frames(int count)
+    {
+        for (int i = 0; i < count && !Engine.QuitRequested; i++)
+        {
+            Engine.Frame();
+            if (s_Then != null && Engine.ActiveScene == "01_Q_Main")
+            {
+                UnityEngine.SceneManagement.SceneManager.LoadScene(s_Then);
+                s_Then = null;
+            }
+        }
+    }
+
     static void Run(string[] w)
     {
         switch (w[0])
         {
-            case "frames": Engine.Frames(int.Parse(w[1])); break;
-            case "tap": Engine.Tap(new Vector2(F(w[1]), F(w[2]))); Engine.Frames(3); break;
-            case "drag": Engine.Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4]))); Engine.Frames(14); break;
-            case "press": Press(w[1]); Engine.Frames(3); break;
-            case "contact": Engine.Collide(Find(w[1]), Find(w[2])); Engine.Frames(1); break;
-            case "trigger": Engine.Trigger(Find(w[1]), Find(w[2])); Engine.Frames(1); break;
+            case "frames": Frames(int.Parse(w[1])); break;
+            case "tap": Engine.Tap(new Vector2(F(w[1]), F(w[2]))); Frames(3); break;
+            case "drag": Engine.Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4]))); Frames(14); break;
+            case "press": Press(w[1], w.Length > 2 ? int.Parse(w[2]) : 1); Frames(3); break;
+            case "type": Engine.TypeText(string.Join(" ", w.Skip(1))); Frames(2); break;
+            case "contact": Engine.Collide(Find(w[1]), Find(w[2])); Frames(1); break;
+            case "trigger": Engine.Trigger(Find(w[1]), Find(w[2])); Frames(1); break;
             case "show": Show(); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("unknown command: " + w[0]); break;
@@ -57,11 +82,14 @@ static class Program
     }
 
     // A uGUI button is clicked; a toggle flips; anything else with a collider is tapped where it is on screen.
-    static void Press(string name)
+    static void Press(string name, int nth)
     {
-        var candidates = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToList();
-        var go = candidates.FirstOrDefault(g => Has<UnityEngine.UI.Selectable>(g.transform)) ?? candidates.FirstOrDefault(g => Has<Collider2D>(g.transform)) ?? candidates.FirstOrDefault();
-        if (go == null) throw new ArgumentException("no active object " + name);
+        var candidates = Hierarchy().Where(g => g.name == name).ToList();
+        var pick = candidates.Where(g => Has<UnityEngine.UI.Selectable>(g.transform)).ToList();
+        if (pick.Count == 0) pick = candidates.Where(g => Has<Collider2D>(g.transform)).ToList();
+        if (pick.Count == 0) pick = candidates;
+        var go = pick.ElementAtOrDefault(nth - 1);
+        if (go == null) throw new ArgumentException("no active object " + name + (nth > 1 ? " #" + nth : ""));
         if (go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>().FirstOrDefault() is UnityEngine.EventSystems.IPointerClickHandler click)
         {
             click.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
@@ -71,6 +99,19 @@ static class Program
         if (col == null || Camera.main == null) throw new ArgumentException(name + " is not a button");
         Engine.Tap(Camera.main.WorldToScreenPoint(col.bounds.center));
         Engine.Frames(2);
+    }
+
+    // The active objects, depth first in the order of the hierarchy.
+    static System.Collections.Generic.IEnumerable<GameObject> Hierarchy()
+    {
+        System.Collections.Generic.IEnumerable<GameObject> Below(Transform t)
+        {
+            yield return t.gameObject;
+            for (int i = 0; i < t.childCount; i++)
+                if (t.GetChild(i).gameObject.activeInHierarchy)
+                    foreach (var g in Below(t.GetChild(i))) yield return g;
+        }
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(Below).ToList();
     }
 
     // Without GetComponent, which makes a placeholder's missing component.

@@ -12,6 +12,7 @@ static partial class Scenes
     {
         Engine.RegisterScene("00_Q_Initialize", BuildInitialize);
         Engine.RegisterScene("01_Q_Main", BuildMain);
+        RegisterCraft();
     }
 
     public static string ActiveLayer()
