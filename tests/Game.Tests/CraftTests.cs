@@ -1,33 +1,46 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using CraftServerStandIn;
 using jp.co.lanvivia.physics.craft;
 using jp.co.lanvivia.physics.craft.define;
 using jp.co.lanvivia.physics.craft.webapi;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Craft (jobs 14-16): the game's CraftConnectManager and web API classes against the craft server stand-in.</summary>
+    /// <summary>Craft (jobs 14-16): the craft screens (and the admin calls through the game's API classes) against the
+    /// craft server stand-in.</summary>
     public class CraftTests : EngineTest
     {
         readonly CraftServer m_Server;
-        readonly CraftUser m_Creator;
+        readonly AssetServer m_Assets;
 
         public CraftTests()
         {
             m_Server = CraftServer.Start();
             QCraftWebApiPreference.BaseUrl = m_Server.BaseUrl;
-            m_Creator = m_Server.AddUser("たろう");
-            m_Server.AddCategoryTag(1, "アクション");
-            m_Server.AddCategoryTag(2, "パズル");
+            m_Assets = AssetServer.Start(Path.Combine(AppContext.BaseDirectory, "AssetServer", "files"));
+            jp.co.zenvelia.resman.net.DownloadQueue.BaseUrl = m_Assets.BaseUrl;
+            // state of the game's classes that outlives a world: the start runs once a process, the craft managers
+            typeof(AssetBundleLoaderLayerScript).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            typeof(SavedataTransferCaution).GetField("ms_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            GameData.GameInitialize = false;
+            CraftUtility.RemoveCraftManagers();
+            SceneStraideData.IsShowingDetailDialog = false;
+            SceneStraideData.SelectSaveSlotID = 0;
+            ClearCountListener.Reset();
         }
 
         public override void Dispose()
         {
             m_Server.Stop();
+            m_Assets.Dispose();
             var ex = Engine.Exceptions.ToList();
             base.Dispose();
             Assert.Empty(ex.Select(e => e.ToString()));
@@ -66,108 +79,247 @@ namespace Game.Tests
 
         static long Now { get { return DateTime.Now.ToUnixTime(); } }
 
-        [Fact]
-        public void Job14_LogInBrowseSearchAndActOnADetail()
+        // ---- The screens, from the craft start as the host enters it: the app's start (download, ad setting) up to
+        // the main scene, then the craft part's first scene. The server holds the shipped demo data.
+
+        Dictionary<string, CraftUser> SeedAndStartCraft()
         {
-            var ball = m_Server.AddStage(m_Creator.UserId, StageFile("ボールを箱へ", 1, "ボールを箱に入れよう"), createdAt: DateTime.Now.AddHours(-1), featured: true);
-            var slope = m_Server.AddStage(m_Creator.UserId, StageFile("坂道", 2, "転がして届けよう"), createdAt: DateTime.Now.AddDays(-3));
+            var users = m_Server.Seed(Path.Combine(AppContext.BaseDirectory, "CraftServer", "seed"));
+            Scenes.Register();
+            SceneManager.LoadScene("00_Q_Initialize");
+            // the save-data migration dialog of a first start is closed
+            Assert.True(Engine.RunUntil(() => Find("INIT_MIGRATION_DIALOG_CLOSE") != null || Engine.ActiveScene == "01_Q_Main", 3000), "the start did not finish");
+            if (Find("INIT_MIGRATION_DIALOG_CLOSE") != null)
+                Engine.Tap(Camera.main.WorldToScreenPoint(Find("INIT_MIGRATION_DIALOG_CLOSE").GetComponent<Collider2D>().bounds.center));
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "01_Q_Main", 1000), "no main scene");
+            SceneManager.LoadScene(Scenes.CraftStart);
+            return users;
+        }
 
-            // First start: no UUID yet, so an account is registered and kept on the device.
-            LogIn();
-            var me = m_Server.FindUser(QCraftWebApiPreference.UUID);
-            Assert.Equal(me.UserId, QCraftWebApiPreference.UserIdAsInteger);
-            Assert.Equal(me.DisplayId, QCraftWebApiPreference.DisplayId);
-            Wait<bool>(cb => CategoryTagManager.Initialize(() => cb(true)));
-            Assert.Equal("パズル", CategoryTagManager.GetCategoryTagName(2));
+        void WaitForMenu()
+        {
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "01_CraftMainMenu" && Rows().Length > 0 && !DialogManager.IsOpenDialog(), 600), "no craft menu");
+            Engine.Frames(30);
+        }
 
-            // Pick-up, new (24 h), ranking (newest first), search.
-            Assert.Equal(new[] { ball.CraftId }, Wait<List<CraftSummaryData>>(cb => CraftConnectManager.Instance.GetPickup(0, 20, 1, 2, Now, cb)).Select(s => s.CraftID));
-            Assert.Equal(new[] { ball.CraftId }, Wait<List<CraftSummaryData>>(cb => CraftConnectManager.Instance.GetNewArrival(0, 20, 1, 2, Now, cb)).Select(s => s.CraftID));
-            var ranking = Wait<List<CraftSummaryData>>(cb => CraftConnectManager.Instance.GetRanking(0, 20, 1, 2, Now, cb));
-            Assert.Equal(new[] { ball.CraftId, slope.CraftId }, ranking.Select(s => s.CraftID));
-            var found = Wait<List<CraftSummaryData>>(cb => CraftConnectManager.Instance.GetSearch(new List<int> { 1, 2, 3 }, "届けよう".Split(' '), 0, 20, 1, 2,
-                new List<FilterData> { new FilterData { TargetID = (int)FilterImageList.TargetID.TAG, Value = 2 } }, Now, cb));
-            Assert.Equal(new[] { slope.CraftId }, found.Select(s => s.CraftID));
+        // The active objects of a name, in the order of the hierarchy.
+        static List<GameObject> All(string name)
+        {
+            IEnumerable<GameObject> Below(Transform t)
+            {
+                yield return t.gameObject;
+                for (int i = 0; i < t.childCount; i++)
+                    if (t.GetChild(i).gameObject.activeInHierarchy)
+                        foreach (var g in Below(t.GetChild(i))) yield return g;
+            }
+            return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(Below).Where(g => g.name == name).ToList();
+        }
 
-            // A row becomes a CraftDataInfo; its thumbnail arrives through the thumbnail queue.
-            var info = CraftDataManager.UpdateCraftDataInfo(ranking[0]);
-            Assert.True(Engine.RunUntil(() => info.Thumbnail != null, 100));
-            Assert.Equal(120f, info.Thumbnail.rect.width);
+        static GameObject Find(string name) { return All(name).FirstOrDefault(); }
 
-            // Detail, then like, my-list, vote, report and follow, as the detail dialog does.
-            Assert.True(Wait<bool>(cb => info.LoadDetailData(cb)));
-            Assert.Equal("たろう", info.CraftUserName);
-            Assert.True(Wait<bool>(cb => CraftConnectManager.Instance.SendThumbsup(info.CraftID, cb)));
-            Assert.True(CraftDataManager.AddMylist(info));
-            Assert.True(Wait<bool>(cb => CraftConnectManager.Instance.RegisterMylist(info.CraftID, cb)));
-            Assert.True(Wait<bool>(cb => CraftConnectManager.Instance.SendReview(info.CraftID, 4, cb)));
-            Assert.True(Wait<bool>(cb => CraftConnectManager.Instance.SendReport(info.CraftID, cb)));
-            Assert.True(Wait<bool>(cb => CraftConnectManager.Instance.UserFollowRegister(info.CraftUserID, cb)));
+        // A tap on a uGUI button or toggle, then the frames of its animations.
+        static void Press(string name, int frames = 30)
+        {
+            var go = All(name).FirstOrDefault(g => g.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>().Length > 0);
+            Assert.True(go != null, "no button " + name);
+            go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()[0].OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+            Engine.Frames(frames);
+        }
 
-            Assert.True(Wait<bool>(cb => info.LoadDetailData(cb)));
-            Assert.True(info.ThumbsUpFlag);
-            Assert.True(info.MylistFlag);
-            Assert.True(info.FollowFlag);
-            Assert.Equal(1, info.ThumbsUpCount);
-            Assert.Equal(4f, info.Star);
-            Assert.Equal(new[] { 0, 0, 0, 1, 0 }, info.StarCountList);
-            Assert.Equal(1, m_Server.GetStage(ball.CraftId).ReportCount);
-            Assert.Equal(new[] { ball.CraftId, slope.CraftId },
-                Wait<List<CraftSummaryData>>(cb => CraftConnectManager.Instance.GetFollowList(0, 20, 1, 2, Now, cb)).Select(s => s.CraftID));
+        static string Text(string path)
+        {
+            var t = UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(x => PathOf(x.transform).EndsWith(path));
+            return t != null ? t.text : null;
+        }
+
+        static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+        // The list's rows: their titles, top down.
+        static string[] Rows()
+        {
+            return All("RankingCraftItem(Clone)").Select(r => r.GetComponent<RankingCraftItem>().titleText.text).ToArray();
+        }
+
+        CraftUser Me { get { return m_Server.FindUser(QCraftWebApiPreference.UUID); } }
+
+        [Fact]
+        public void Job14_LogInBrowseSearchAndActOnADetailThroughTheScreens()
+        {
+            var users = SeedAndStartCraft();
+            WaitForMenu();
+            // logged in with a new account; the pick-up list first
+            Assert.NotNull(Me);
+            Assert.Equal(new[] { "ボールをゴールへ" }, Rows());
+            Assert.Equal("おすすめのクラフトを表示しています", Text("HeaderArea/HeaderText"));
+
+            Press("MenuNew");
+            Assert.Equal(new[] { "ボールをゴールへ", "箱をささえろ" }, Rows());
+            Press("MenuRanking");
+            Assert.Equal(new[] { "ボールをゴールへ", "箱をささえろ", "坂道" }, Rows());
+            Press("MenuFollow");
+            Assert.Empty(Rows());
+
+            // search: a keyword typed on the device keyboard, in the titles, descriptions and creators
+            Press("MenuSearch");
+            Press("SearchInput", frames: 1);
+            Engine.TypeText("ころがして");
+            Engine.Frames(2);
+            Press("SearchButton");
+            Assert.Equal(new[] { "坂道" }, Rows());
+
+            // the detail: like, my-list, follow the creator, vote the difficulty, report
+            Press("ItemDetail", frames: 60);
+            Assert.Equal("坂道", Text("DialogCraftDataDetail(Clone)/Title"));
+            Assert.Equal("なかま", Text("DialogCraftDataDetail(Clone)/Creator"));
+            var slope = m_Server.GetStage(3);
+            Press("DetailLike");
+            Assert.Equal("いいねしました。", Text("DialogCommon(Clone)/Message"));
+            Press("CommonOk");
+            Press("DetailMylist");
+            Press("CommonOk");
+            Press("DetailFollow");
+            Press("TabReview", frames: 5);
+            Press("DetailVote", frames: 60);
+            Press("VoteStar4", frames: 1);
+            Press("VoteSend", frames: 60);
+            Press("DetailReport", frames: 60);
+            Assert.Equal("タイトル：坂道", Text("DialogSendReport(Clone)/CraftTitle"));
+            Press("ReportSend", frames: 60);
+            Press("CommonOk", frames: 60);
+
+            Assert.Equal(1, slope.ThumbsupCount);
+            Assert.Equal(new[] { 3 }, Me.MylistIds);
+            Assert.Equal(new[] { 3 }, CraftDataManager.GetMylistIDList());
+            Assert.Equal(new[] { users["friend"].UserId }, Me.FollowIds);
+            Assert.Equal(new[] { 0, 0, 0, 1, 0 }, slope.StarCounts);
+            Assert.Equal(1, slope.ReportCount);
+            // the detail is open again, on its review tab, with the counts from the server
+            Assert.Equal("1 件", Text("DialogCraftDataDetail(Clone)/Review/LikeCount"));
+            Assert.Equal("評価件数 1 件", Text("DialogCraftDataDetail(Clone)/Review/VoteSum"));
+            Assert.False(Find("DetailLike").GetComponent<Button>().interactable);
+
+            Press("DetailClose");
+            Press("MenuFollow");
+            Assert.Equal(new[] { "坂道" }, Rows());
         }
 
         [Fact]
-        public void Job15_DownloadPlayAndRecordAStageAndKeepItOnTheMylist()
+        public void Job15_PlayAStageFromTheListDrawAndClearItThenSendThePlayRecord()
         {
-            var stage = m_Server.AddStage(m_Creator.UserId, StageFile("ボールを箱へ", 1, "ボールを箱に入れよう"));
-            LogIn();
+            SeedAndStartCraft();
+            WaitForMenu();
+            Press("ItemPlay", frames: 1);
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "03_CraftPhysics" && Find("ball") != null && Playing(), 600), "the stage did not load");
+            Engine.Frames(60);
 
-            // Download: the stage file comes back as the creator saved it.
-            var info = CraftDataManager.GetCraftDataInfo(stage.CraftId, true);
-            var loaded = Wait<bool>(cb => info.LoadCraftData((ok, code) => cb(ok && code == QCraftWebApiErrorCode.OK)));
-            Assert.True(loaded);
-            Assert.Equal(new[] { "Q_Craft_ClearTarget", "Q_Craft_ClearRange" }, info.CraftData.PartsList.Select(p => p.PartsTag));
-            Assert.Equal(3f, info.CraftData.PartsList[0].Position.y);
+            // the stage as its creator saved it: parts from the parts master at their places
+            Assert.Equal(new Vector3(-3f, 2f, 0f), Find("ball").transform.position);
+            Assert.Equal("12", Find("ball").GetComponent<PhysicsParts>().Uuid);
+            Assert.NotNull(Find("goal").GetComponentInChildren<HitCheckWall>());
 
-            // Play: the stage's goal drives the clear judgement; on clear the play record goes out as CraftPhysicsManager sends it.
-            new GameObject("PhysicsPersonalManager").AddComponent<PhysicsPersonalManager>();
-            bool recorded = false;
-            PhysicsPersonalManager.ProcessCleared = () =>
-                CraftConnectManager.Instance.SendPlayData(info.CraftID, info.UserPlayCount, info.UserReplayCount, true, 2, 30, b => recorded = b);
-            info.IncrementUserPlayCount();
-            info.IncrementUserReplayCount();
-            GoalManager.ParseFromJSON(info.CraftData.GoalConditon);
-            CraftStateManager.PlayMode = CraftStateManager.PLAY_MODE.PHYSICS;
-            var target = Part<CircleCollider2D>(info.CraftData.PartsList[0]);
-            var range = Part<BoxCollider2D>(info.CraftData.PartsList[1], true);
-            range.PrefabParts.AddComponent<HitCheckWall>().SelectClearInRange(GoalManager.GetClearType() == (int)CLEAR_TYPE.INRANGE);
-            GoalManager.StartClearCheck();
-            Engine.Frames(3);
-            Assert.Equal(GoalManager.GOAL_STATE.IDLE, GoalManager.State);
+            // a line drawn across the screen becomes a body
+            Engine.Drag(new Vector2(300, 400), new Vector2(600, 250));
+            Engine.Frames(14);
+            var line = Find("DRAW_ROOT");
+            Assert.NotNull(line.GetComponent<Rigidbody2D>());
+            Assert.True(line.transform.childCount > 5);
+            Assert.Equal(1, PhysicsDrawManager.DrawCount);
 
-            Engine.Trigger(range.PrefabParts, target.PrefabParts);
-            Assert.True(Engine.RunUntil(() => recorded, 100));
-            Assert.Equal(GoalManager.GOAL_STATE.CLEAR, GoalManager.State);
-            Assert.Equal(1, m_Server.GetStage(stage.CraftId).PlayedCount);
-            Assert.Equal(1, m_Server.GetStage(stage.CraftId).ClearedCount);
-            Assert.True(Wait<bool>(cb => info.LoadDetailData(cb)));
-            Assert.True(info.ClearFlag);
-            Assert.Equal(100f, info.GetClearRate());
+            // the ball rolls along the line into the goal: cleared, the play record goes out, the post layer opens
+            Engine.Collide(line.transform.GetChild(0).gameObject, Find("ball"));
+            Engine.Trigger(Find("goal"), Find("ball"));
+            Assert.True(Engine.RunUntil(() => Find("SNSPostClose") != null, 300), "no clear");
+            Assert.Equal(GoalManager.GOAL_STATE.END, GoalManager.State);
+            var stage = m_Server.GetStage(1);
+            Assert.Equal(1, stage.PlayedCount);
+            Assert.Equal(1, stage.ClearedCount);
 
-            // My-list: kept on the device (CraftPlayerPrefs) and on the server; deleting removes it from both.
-            Assert.True(CraftDataManager.AddMylist(info));
-            Assert.True(Wait<bool>(cb => CraftConnectManager.Instance.RegisterMylist(info.CraftID, cb)));
-            CraftDataManager.Release();
-            Assert.Equal(new[] { stage.CraftId }, CraftDataManager.GetMylistIDList());
-            Assert.Equal(1, m_Server.GetStage(stage.CraftId).MylistCount);
-            var saved = CraftDataManager.GetMylist(0);
-            Assert.True(saved.ClearFlag);
+            Engine.Frames(60);
+            Press("SNSPostClose", frames: 1);
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "01_CraftMainMenu", 300));
+            WaitForMenu();
+            Press("ReloadButton");
+            Assert.Equal("1 (100.00%)", Text("RankingCraftItem(Clone)/PlayCount"));
+        }
 
-            CraftDataManager.SetDeleteList(new List<CraftDataInfo> { saved });
-            Assert.True(Wait<bool>(cb => CraftConnectManager.Instance.DeleteMylist(new List<int> { saved.CraftID }, cb)));
-            CraftDataManager.ApplyDeleteList();
+        // the stage is loaded and played (PartsManager has put its parts out)
+        static bool Playing() { return CraftStateManager.PlayMode == CraftStateManager.PLAY_MODE.PHYSICS; }
+
+        [Fact]
+        public void Job15_MylistPagePlaysAStageAndDeletesIt()
+        {
+            SeedAndStartCraft();
+            WaitForMenu();
+            Press("ItemDetail", frames: 60);
+            Press("DetailMylist");
+            Press("CommonOk");
+            Press("DetailClose");
+
+            // the my-list page: 5 pages of 20 slots, the stage in the first
+            Press("HeaderCraft", frames: 60);
+            Assert.Equal(100, All("SlotButton").Count);
+            Assert.True(Find("Slot_1").GetComponent<MylistSlot>().Info.CraftID == 1);
+            Assert.Null(Find("Slot_2").GetComponent<MylistSlot>().Info);
+
+            // played from its slot and left with "exit": the play record without a clear
+            Press("SlotButton", frames: 1);
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "03_CraftPhysics" && Find("ball") != null && Playing(), 600));
+            Engine.Frames(60);
+            Press("PhysicsExit", frames: 1);
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "01_CraftMainMenu", 300));
+            Assert.Equal(1, m_Server.GetStage(1).PlayedCount);
+            Assert.Equal(0, m_Server.GetStage(1).ClearedCount);
+
+            // back on the my-list page (the menu opens on it): delete the stage from the list
+            Assert.True(Engine.RunUntil(() => Find("MylistEdit") != null && !DialogManager.IsOpenDialog(), 300));
+            Engine.Frames(30);
+            Press("MylistEdit", frames: 5);
+            Press("SlotDeleteCheck", frames: 1);
+            Press("MylistDelete", frames: 60);
+            Assert.Equal("現在1個の問題が選択されています。", Text("DialogDeleteCheck(Clone)/DeleteCount"));
+            Press("DeleteApply", frames: 60);
+            Assert.Empty(Me.MylistIds);
             Assert.Equal(0, CraftDataManager.CountMylist());
-            Assert.Equal(0, m_Server.GetStage(stage.CraftId).MylistCount);
+            Assert.Null(Find("Slot_1").GetComponent<MylistSlot>().Info);
+        }
+
+        [Fact]
+        public void LogIn_FailsForAUuidTheServerDoesNotKnowAndGoesBackToTheMainGame()
+        {
+            QCraftWebApiPreference.UUID = "00000000-0000-0000-0000-000000000000";
+            SeedAndStartCraft();
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == Scenes.CraftStart, 10));
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "01_Q_Main", 300), "not back in the main game");
+            Assert.Equal("/user/auth", m_Server.Calls.Last());
+            Assert.Equal(0, QCraftWebApiPreference.UserIdAsInteger);
+        }
+
+        [Fact]
+        public void DeletedStage_PlayFromTheListOpensDialogNoCraftData()
+        {
+            SeedAndStartCraft();
+            WaitForMenu();
+            m_Server.SetState(1, CraftStage.DELETED);
+            Press("ItemPlay", frames: 60);
+            Assert.Equal("01_CraftMainMenu", Engine.ActiveScene);
+            Assert.Equal("この問題は「削除」されたためプレイできません。", Text("DialogNoCraftData(Clone)/Reason"));
+            Press("NoCraftDataClose", frames: 60);
+            Assert.Null(Find("DialogNoCraftData(Clone)"));
+        }
+
+        [Fact]
+        public void ServerErrorCode_ReportOnAStageDeletedMeanwhileShowsTheErrorDialog()
+        {
+            SeedAndStartCraft();
+            WaitForMenu();
+            Press("ItemDetail", frames: 60);
+            Press("TabReview", frames: 5);
+            Press("DetailReport", frames: 60);
+            m_Server.SetState(1, CraftStage.DELETED);
+            Press("ReportSend", frames: 60);
+            Assert.Equal("通信エラーが発生しました。\n(エラーコード：" + QCraftWebApiErrorCode.ERROR_BAD_REQUEST + ")", Text("DialogCommon(Clone)/Message"));
+            Assert.Null(Find("DialogSendReport(Clone)"));
+            Assert.Equal(0, m_Server.GetStage(1).ReportCount);
         }
 
         // A deployed part as PartsManager builds it: the parts object with its prefab (the collider) as a child.
@@ -187,8 +339,9 @@ namespace Game.Tests
         [Fact]
         public void Job16_AdminFindsAllAndReportedThenRejectsAndCloses()
         {
-            var first = m_Server.AddStage(m_Creator.UserId, StageFile("ひとつめ", 1, ""), createdAt: DateTime.Now.AddHours(-2));
-            var second = m_Server.AddStage(m_Creator.UserId, StageFile("ふたつめ", 1, ""), createdAt: DateTime.Now.AddHours(-1));
+            var creator = m_Server.AddUser("たろう");
+            var first = m_Server.AddStage(creator.UserId, StageFile("ひとつめ", 1, ""), createdAt: DateTime.Now.AddHours(-2));
+            var second = m_Server.AddStage(creator.UserId, StageFile("ふたつめ", 1, ""), createdAt: DateTime.Now.AddHours(-1));
             LogIn();
             Assert.True(Wait<bool>(cb => CraftConnectManager.Instance.SendReport(first.CraftId, cb)));
 
@@ -231,14 +384,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LogIn_FailsForAUuidTheServerDoesNotKnow()
-        {
-            QCraftWebApiPreference.UUID = "00000000-0000-0000-0000-000000000000";
-            Assert.False(Wait<bool>(cb => CraftConnectManager.Instance.Login(cb)));
-            Assert.Equal(0, QCraftWebApiPreference.UserIdAsInteger);
-        }
-
-        [Fact]
         public void LogIn_AgainWithTheKeptUuidAuthenticatesTheSameUser()
         {
             LogIn();
@@ -247,33 +392,6 @@ namespace Game.Tests
             LogIn();
             Assert.Equal(userId, QCraftWebApiPreference.UserIdAsInteger);
             Assert.Equal("/user/auth", m_Server.Calls.Last());
-        }
-
-        [Fact]
-        public void DeletedStage_DownloadIsABadRequestAndTheDetailTellsWhy()
-        {
-            var stage = m_Server.AddStage(m_Creator.UserId, StageFile("消された問題", 1, ""));
-            LogIn();
-            m_Server.SetState(stage.CraftId, CraftStage.DELETED);
-
-            var info = CraftDataManager.GetCraftDataInfo(stage.CraftId, true);
-            int error = Wait<int>(cb => info.LoadCraftData((ok, code) => cb(ok ? 0 : code)));
-            Assert.Equal(QCraftWebApiErrorCode.ERROR_BAD_REQUEST, error);
-            Assert.Null(info.CraftData);
-
-            // What RankingManager.OnPressPlay does next: load the detail for DialogNoCraftData's reason.
-            Assert.True(Wait<bool>(cb => info.LoadDetailData(cb)));
-            Assert.Equal((int)RELEASE_STATE.DELETED, info.ReleaseStateCurrent);
-        }
-
-        [Fact]
-        public void ServerErrorCode_ASecondLikeIsRefused()
-        {
-            var stage = m_Server.AddStage(m_Creator.UserId, StageFile("いいね", 1, ""));
-            LogIn();
-            Assert.True(Wait<bool>(cb => CraftConnectManager.Instance.SendThumbsup(stage.CraftId, cb)));
-            Assert.False(Wait<bool>(cb => CraftConnectManager.Instance.SendThumbsup(stage.CraftId, cb)));
-            Assert.Equal(1, m_Server.GetStage(stage.CraftId).ThumbsupCount);
         }
 
         [Fact]
