@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: an Animator that plays a controller given as plain data (states, bool and
-// trigger conditions, a duration, the state that follows, an animation event on entry). Without a controller it
-// stays in its entry state.
+// trigger conditions, a duration, the state that follows, an animation event on entry, the bool parameters'
+// defaults). Without a controller it stays in its entry state.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +13,15 @@ namespace UnityEngine
     {
         public string entry = "";
         public List<AnimatorState> states = new List<AnimatorState>();
+        public List<AnimatorParameter> parameters = new List<AnimatorParameter>();
+
+        // A parameter's value before the scripts set it (bools, as the controller's parameter list gives them).
+        [Serializable]
+        public class AnimatorParameter
+        {
+            public string name = "";
+            public bool defaultBool;
+        }
 
         [Serializable]
         public class AnimatorState
@@ -64,7 +73,7 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get { return m_Controller; }
-            set { m_Controller = value; Enter(value?.Find(value.entry)); }
+            set { m_Controller = value; Defaults(); Enter(value?.Find(value.entry)); }
         }
 
         public bool isInitialized { get { return m_Controller != null; } }
@@ -115,6 +124,13 @@ namespace UnityEngine
         public void Rebind() { Enter(m_Controller?.Find(m_Controller.entry)); }
         public void Update(float deltaTime) { Tick(deltaTime); }
 
+        void Defaults()
+        {
+            if (m_Controller == null) return;
+            foreach (var p in m_Controller.parameters)
+                if (!m_Params.ContainsKey(p.name)) m_Params[p.name] = p.defaultBool;
+        }
+
         void Enter(RuntimeAnimatorController.AnimatorState s)
         {
             m_State = s;
@@ -134,7 +150,7 @@ namespace UnityEngine
         {
             if (m_Controller == null || !isActiveAndEnabled) return;
             // A controller given by the prefab's data starts in its entry state when the animator first runs.
-            if (m_State == null) Enter(m_Controller.Find(m_Controller.entry));
+            if (m_State == null) { Defaults(); Enter(m_Controller.Find(m_Controller.entry)); }
             if (m_State == null) return;
             for (int guard = 0; guard < 8; guard++)
             {
