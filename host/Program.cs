@@ -123,7 +123,7 @@ static class Program
     {
         Console.WriteLine("scene: " + Engine.ActiveScene);
         Console.WriteLine("layer: " + Scenes.ActiveLayer());
-        var all = UnityEngine.Object.FindObjectsOfType<Transform>();
+        var all = Hierarchy().Select(g => g.transform).ToArray();
         Console.WriteLine("objects: " + all.Length);
         foreach (var t in all.Where(t => Has<Rigidbody2D>(t)))
             Console.WriteLine("  body " + PathOf(t) + " at " + t.position);
