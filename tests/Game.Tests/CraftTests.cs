@@ -226,7 +226,6 @@ namespace Game.Tests
             Assert.Equal(1, PhysicsDrawManager.DrawCount);
 
             // the ball rolls along the line into the goal: cleared, the play record goes out, the post layer opens
-            Engine.Collide(line.transform.GetChild(0).gameObject, Find("ball"));
             Engine.Trigger(Find("goal"), Find("ball"));
             Assert.True(Engine.RunUntil(() => Find("SNSPostClose") != null, 300), "no clear");
             Assert.Equal(GoalManager.GOAL_STATE.END, GoalManager.State);
@@ -258,7 +257,7 @@ namespace Game.Tests
             // the my-list page: 5 pages of 20 slots, the stage in the first
             Press("HeaderCraft", frames: 60);
             Assert.Equal(100, All("SlotButton").Count);
-            Assert.True(Find("Slot_1").GetComponent<MylistSlot>().Info.CraftID == 1);
+            Assert.Equal(1, Find("Slot_1").GetComponent<MylistSlot>().Info.CraftID);
             Assert.Null(Find("Slot_2").GetComponent<MylistSlot>().Info);
 
             // played from its slot and left with "exit": the play record without a clear
