@@ -99,5 +99,10 @@ static class Program
         }
         foreach (var t in all.Where(t => Has<UnityEngine.UI.Selectable>(t) || t.CompareTag("button") || t.CompareTag("toggle_button")))
             Console.WriteLine("  button " + t.name + " (" + PathOf(t) + ")");
+        // The ad SDK's native views over the game (screen pixels, top left origin), and the interstitials shown.
+        foreach (var ad in UnityEngine.Object.FindObjectsOfType<jp.co.lanvivia.ad.ViewAd>().Where(a => a.IsVisible))
+            Console.WriteLine("  ad " + ad.SpotIdentifier + " at " + ad.Position + " size " + Vector2.Scale(ad.Size, ad.GetScale()));
+        foreach (var ad in UnityEngine.Object.FindObjectsOfType<jp.co.lanvivia.ad.InterstitialAd>().Where(a => a.ShowCount > 0))
+            Console.WriteLine("  interstitial " + ad.SpotIdentifier + " shown " + ad.ShowCount + " times");
     }
 }

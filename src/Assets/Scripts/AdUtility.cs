@@ -5,9 +5,10 @@ using jp.co.lanvivia.ad;
 /// <summary>
 /// 広告の設定と配置の計算
 /// 
-/// 画面は横向き。ゲームは基準の 960x640 を画面の高さ(細長くない画面では幅)に合わせて中央に置き、
-/// 左右に余った所(iPhone5なら88ピクセルずつ)に縦の広告を置く。左側の上にはゲームのボタン(3つ)が並ぶ。
-/// 広告の位置と大きさは画面のピクセル(左上が原点)。
+/// 画面は横向き。ゲームは基準の 960x640 を画面の高さ(細長くない画面では幅)に合わせて中央に置く。
+/// ゲーム画面の左右の端には1ユニット(64ピクセル)幅の列があり(左の列の上にゲームのボタンが3つ並ぶ)、
+/// 画面が基準より横長なら余った所(iPhone5なら88ピクセルずつ)の分だけ列が広がる。ゲーム画面の縦の広告はこの列に置く。
+/// ステージ選択・問題選択の縦の広告は余った所に置く。広告の位置と大きさは画面のピクセル(左上が原点)。
 /// </summary>
 public static class AdUtility
 {
@@ -17,6 +18,7 @@ public static class AdUtility
 	private const float HEADER_HEIGHT			= 96f;		// ステージ選択・問題選択のヘッダーの高さ(基準)
 	private const float CRAFT_MENU_WIDTH		= 200f;		// クラフト一覧の左メニューの幅(基準)
 	private const int	SIDE_BUTTON_NUM			= 3;		// ゲーム画面の左に並ぶボタンの数(やり直し・ヒント(情報)・終了)
+	private const float SIDE_COLUMN_WIDTH		= 64f;		// ゲーム画面の左右の列の幅とボタンの大きさ(基準、1ユニット)
 	private const float SIDE_AD_MARGIN_POINT	= 10f;		// 横の広告と画面の端の間(ポイント)
 
 	/// <summary>
@@ -118,11 +120,11 @@ public static class AdUtility
 	}
 
 	/// <summary>
-	/// ゲーム画面の横の広告: 左はボタンの下、右は高さいっぱいの空きに収まるように
+	/// ゲーム画面の横の広告: 左はボタンの下、右は高さいっぱいの列に収まるように
 	/// </summary>
 	public static Vector2 CalcGameSideAdScale( ViewAd _ad, bool _isLeft )
 	{
-		return Fit( _ad, SideSpace, Screen.height - ( _isLeft ? GetCraftGameSideButtonPixels().y : 0f ) );
+		return Fit( _ad, SideColumn, Screen.height - ( _isLeft ? GetCraftGameSideButtonPixels().y : 0f ) );
 	}
 
 	/// <summary>
@@ -135,27 +137,27 @@ public static class AdUtility
 
 	// ---------------------- << 位置 >> --------------------------- //
 	/// <summary>
-	/// ゲーム画面の横の広告の位置: 空きの中央(左はボタンの下の空きの中央)。拡大率を決めてから呼ぶ
+	/// ゲーム画面の横の広告の位置: 列の中央(左はボタンの下の中央)。拡大率を決めてから呼ぶ
 	/// </summary>
 	public static Vector2 CalcGameSideAdPosition( ViewAd _ad, bool _isLeft )
 	{
 		float _width = _ad.Size.x * _ad.GetScale().x;
 		float _height = _ad.Size.y * _ad.GetScale().y;
 		float _top = _isLeft ? GetCraftGameSideButtonPixels().y : 0f;
-		float _x = ( SideSpace - _width ) / 2f;
+		float _x = ( SideColumn - _width ) / 2f;
 		if( !_isLeft )
 		{
-			_x += Screen.width - SideSpace;
+			_x += Screen.width - SideColumn;
 		}
 		return new Vector2( _x, _top + ( Screen.height - _top - _height ) / 2f );
 	}
 
 	/// <summary>
-	/// ゲーム画面の左に並ぶボタンの領域(ピクセル、画面の上から): 空きの幅の正方形が縦に並ぶ
+	/// ゲーム画面の左に並ぶボタンの領域(ピクセル、画面の上から): 左の列に1ユニットの正方形が縦に並ぶ
 	/// </summary>
 	public static Vector2 GetCraftGameSideButtonPixels()
 	{
-		return new Vector2( SideSpace, SideSpace * SIDE_BUTTON_NUM );
+		return new Vector2( SideColumn, SIDE_COLUMN_WIDTH * Rate * SIDE_BUTTON_NUM );
 	}
 
 	// ---------------------- << 内部関数 >> --------------------------- //
@@ -169,6 +171,12 @@ public static class AdUtility
 	private static float SideSpace
 	{
 		get { return ( Screen.width - BASE_WIDTH * Rate ) / 2f; }
+	}
+
+	// ゲーム画面の左右それぞれの列の幅(ピクセル)
+	private static float SideColumn
+	{
+		get { return SideSpace + SIDE_COLUMN_WIDTH * Rate; }
 	}
 
 	// ゲームの上の空き(ピクセル)
