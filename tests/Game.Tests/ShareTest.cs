@@ -1,0 +1,94 @@
+using System.IO;
+using System.Linq;
+using jp.co.lanvivia.physics.data;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Job 13, sharing: a clear's result posted to Twitter (with the screenshot), LINE and the share sheet, with the
+    /// text the game builds; the posts count toward the page that opens after five of them.
+    /// </summary>
+    public class ShareTest : PlayTest
+    {
+        // Question 30 (the 10th of stage 1): the ball touches the goal.
+        static void LayOut(GameObject main)
+        {
+            main.tag = "quest_main";
+            var ball = new GameObject("Ball") { tag = "check_target" };
+            ball.transform.SetParent(main.transform, false);
+            ball.AddComponent<SpriteRenderer>();
+            ball.AddComponent<CircleCollider2D>();
+            ball.AddComponent<Rigidbody2D>();
+            var goal = new GameObject("Goal") { tag = "clear_target" };
+            goal.transform.SetParent(main.transform, false);
+            goal.AddComponent<SpriteRenderer>();
+            goal.AddComponent<BoxCollider2D>();
+        }
+
+        // A page that opens after five posts (the shipped composition has none): the third page.
+        static void AddSharePage()
+        {
+            var page = new StageComposition.Data
+            {
+                stage = ScriptableObject.CreateInstance<StageInformation>(),
+                unlockCondition = ScriptableObject.CreateInstance<UnlockStageCondition>(),
+            };
+            page.stage.stageUID = 3;
+            page.stage.displayedStageName = "Share";
+            page.unlockCondition.extUnlockCondition = ScriptableObject.CreateInstance<ExtUnlockCondition>();
+            page.unlockCondition.extUnlockCondition.condition = ExtUnlockCondition.Condition.SNS_5Posts;
+            GameData.Composition.stageList.Add(page);
+        }
+
+        [Fact]
+        public void A_clear_is_tweeted_with_its_screenshot_sent_to_line_and_shared_and_five_posts_open_the_share_page()
+        {
+            SNSManager.Posts.Clear();
+            SavedProgress(9);
+            StartToTitle();
+            OpenStage(0);
+            PlayQuestion(9, LayOut);
+            Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
+            Engine.Frames(14);
+            Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));
+            Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null));
+            AddSharePage();
+
+            // The screenshot taken at the clear goes with the tweet and to the share sheet.
+            string screenshot = SingletonScript<UtilityManagerScript>.Instance.GetScreenShotPath;
+            Assert.True(File.Exists(screenshot));
+
+            Press("RESULT_TWEET");
+            Assert.True(Engine.RunUntil(() => SNSManager.Posts.Count == 1));
+            var tweet = SNSManager.Posts[0];
+            Assert.Equal("twitter", tweet.Service);
+            Assert.Equal("“I did it !!”\nstage1 Q.30\n\nhttp://share.example/tw\n #lanviviaQ", tweet.Text);
+            Assert.Equal(File.ReadAllBytes(screenshot), tweet.Image);
+            Assert.False(InputManager.IsInvalidMode);
+
+            Press("RESULT_LINE");
+            Press("RESULT_MORE");
+            Assert.Equal(new[] { "twitter", "line", "share" }, SNSManager.Posts.Select(p => p.Service));
+            Assert.Equal("“I did it !!”\nstage1 Q.30\n\nhttp://share.example/line", SNSManager.Posts[1].Text);
+            Assert.Equal("“I did it !!”\nstage1 Q.30\n\nhttp://share.example/more", SNSManager.Posts[2].Text);
+            Assert.Equal(screenshot, SNSManager.Posts[2].ImagePath);
+
+            // Four posts leave the share page shut; the fifth opens it, as news for the question select.
+            Press("RESULT_LINE");
+            Assert.False(GameData.CheckFlag(2, 0));
+            Press("RESULT_MORE");
+            Assert.Equal(5, SNSManager.Posts.Count);
+            Assert.True(GameData.CheckFlag(2, 0));
+            Assert.Contains(2, GameData.NewAppearPageList);
+            Assert.Equal(2, GameData.NewQuestionAppear);
+
+            // Saved: the count and the open page.
+            GameData.Load();
+            Assert.True(GameData.CheckFlag(2, 0));
+            Assert.Equal(5, PlayerPrefs.GetInt("SNSShareCount"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
