@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using jp.co.lanvivia.physics.data;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +7,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// Job 13, sharing: a clear's result posted to Twitter (with the screenshot), LINE and the share sheet, with the
-    /// text the game builds; the posts count toward the page that opens after five of them.
+    /// text the game builds; each post counts toward the page that opens after five of them (UnlockTests opens it).
     /// </summary>
     public class ShareTest : PlayTest
     {
@@ -27,23 +26,8 @@ namespace Game.Tests
             goal.AddComponent<BoxCollider2D>();
         }
 
-        // A page that opens after five posts (the shipped composition has none): the third page.
-        static void AddSharePage()
-        {
-            var page = new StageComposition.Data
-            {
-                stage = ScriptableObject.CreateInstance<StageInformation>(),
-                unlockCondition = ScriptableObject.CreateInstance<UnlockStageCondition>(),
-            };
-            page.stage.stageUID = 3;
-            page.stage.displayedStageName = "Share";
-            page.unlockCondition.extUnlockCondition = ScriptableObject.CreateInstance<ExtUnlockCondition>();
-            page.unlockCondition.extUnlockCondition.condition = ExtUnlockCondition.Condition.SNS_5Posts;
-            GameData.Composition.stageList.Add(page);
-        }
-
         [Fact]
-        public void A_clear_is_tweeted_with_its_screenshot_sent_to_line_and_shared_and_five_posts_open_the_share_page()
+        public void A_clear_is_tweeted_with_its_screenshot_sent_to_line_and_shared_and_each_post_is_counted()
         {
             SNSManager.Posts.Clear();
             SavedProgress(9);
@@ -54,7 +38,6 @@ namespace Game.Tests
             Engine.Frames(14);
             Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));
             Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null));
-            AddSharePage();
 
             // The screenshot taken at the clear goes with the tweet and to the share sheet.
             string screenshot = SingletonScript<UtilityManagerScript>.Instance.GetScreenShotPath;
@@ -75,19 +58,10 @@ namespace Game.Tests
             Assert.Equal("“I did it !!”\nstage1 Q.30\n\nhttp://share.example/more", SNSManager.Posts[2].Text);
             Assert.Equal(screenshot, SNSManager.Posts[2].ImagePath);
 
-            // Four posts leave the share page shut; the fifth opens it, as news for the question select.
+            // Each post is counted (the fifth opens a page that asks for five).
+            Assert.Equal(3, PlayerPrefs.GetInt("SNSShareCount"));
             Press("RESULT_LINE");
-            Assert.False(GameData.CheckFlag(2, 0));
-            Press("RESULT_MORE");
-            Assert.Equal(5, SNSManager.Posts.Count);
-            Assert.True(GameData.CheckFlag(2, 0));
-            Assert.Contains(2, GameData.NewAppearPageList);
-            Assert.Equal(2, GameData.NewQuestionAppear);
-
-            // Saved: the count and the open page.
-            GameData.Load();
-            Assert.True(GameData.CheckFlag(2, 0));
-            Assert.Equal(5, PlayerPrefs.GetInt("SNSShareCount"));
+            Assert.Equal(4, PlayerPrefs.GetInt("SNSShareCount"));
             Assert.Empty(Engine.Exceptions);
         }
     }
