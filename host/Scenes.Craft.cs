@@ -214,8 +214,8 @@ static partial class Scenes
         Set(manager, "m_RankingContent", content.GetComponent<RectTransform>());
         Set(manager, "m_RankingMoreButton", UIButton(content.transform, "RankingMore", "もっと見る", manager.OnPressMore).GetComponent<RectTransform>());
         Set(manager, "m_RankingConnectingItem", UIText(content.transform, "RankingConnecting", "通信中").GetComponent<RectTransform>());
-        var ad = UI("RankingAdBottom", content.transform);
-        ad.AddComponent<NativeAd>();
+        var ad = Placeholder("RankingAdBottom", content.transform);
+        ad.AddComponent<iMobileListNativeAdScript>();
         Set(manager, "m_RankingAdBottomItem", ad.GetComponent<RectTransform>());
         Set(manager, "m_RankingScrollbar", UI("RankingScrollbar", view.transform).AddComponent<Scrollbar>());
 

@@ -234,6 +234,13 @@ namespace Game.Tests
             Assert.Equal(1, stage.ClearedCount);
 
             Engine.Frames(60);
+            // the clear posted to LINE and the share sheet, with the text made from the layer's template
+            SNSManager.Posts.Clear();
+            Press("SNSPostLine", frames: 60);
+            Press("SNSPostMore", frames: 60);
+            Assert.Equal(new[] { "line", "share" }, SNSManager.Posts.Select(p => p.Service));
+            Assert.All(SNSManager.Posts, p => Assert.StartsWith("「ボールをゴールへ」", p.Text));
+            Assert.All(SNSManager.Posts, p => Assert.Contains("ID:1\n", p.Text));
             Press("SNSPostClose", frames: 1);
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "01_CraftMainMenu", 300));
             WaitForMenu();
