@@ -9,28 +9,13 @@ namespace Game.Tests
     /// Job 13, ads: the spots of the shipped ad setting, loaded and shown by the screens that call them (question
     /// select, game, result) and hidden when the player leaves; the side banners of the select screens on a 16:9 screen.
     /// </summary>
-    public class AdsTest : PlayTest
+    public class AdsTest : GameTest
     {
         public override void Dispose()
         {
             Screen.width = 960;
             Screen.height = 640;
             base.Dispose();
-        }
-
-        // Question 30 (the 10th of stage 1): the ball touches the goal.
-        static void LayOut(GameObject main)
-        {
-            main.tag = "quest_main";
-            var ball = new GameObject("Ball") { tag = "check_target" };
-            ball.transform.SetParent(main.transform, false);
-            ball.AddComponent<SpriteRenderer>();
-            ball.AddComponent<CircleCollider2D>();
-            ball.AddComponent<Rigidbody2D>();
-            var goal = new GameObject("Goal") { tag = "clear_target" };
-            goal.transform.SetParent(main.transform, false);
-            goal.AddComponent<SpriteRenderer>();
-            goal.AddComponent<BoxCollider2D>();
         }
 
         static ViewAd Ad(string spot)
@@ -61,7 +46,7 @@ namespace Game.Tests
             Assert.Equal(640f, bottom.yMax);
             Assert.Equal(480f, bottom.center.x);
 
-            PlayQuestion(9, LayOut);
+            PlayQuestion(9, LayOutQuestion30);
             Assert.True(Engine.RunUntil(() => Shown("Q_InGame_Vertical_Left") && Shown("Q_InGame_Vertical_Right")));
             Assert.False(Ad("QuestionSelect_Horizontal_Center").IsVisible);
             // On the 960x640 screen the side ads fill the game's side columns (64 px), the left one below the three buttons.

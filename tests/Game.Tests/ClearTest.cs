@@ -5,34 +5,15 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Job 7: a question cleared: the result, the clear saved, the next questions open on the way back.</summary>
-    public class ClearTest : PlayTest
+    public class ClearTest : GameTest
     {
-        // Question 30 (the 10th of stage 1): the ball (check_target) must touch the goal (clear_target).
-        static void LayOut(GameObject main)
-        {
-            main.tag = "quest_main";
-            var ball = Part(main, "Ball", "check_target", new Vector3(-2f, 1f, 0));
-            ball.AddComponent<CircleCollider2D>();
-            ball.AddComponent<Rigidbody2D>();
-            Part(main, "Goal", "clear_target", new Vector3(2f, -2f, 0)).AddComponent<BoxCollider2D>();
-        }
-
-        static GameObject Part(GameObject main, string name, string tag, Vector3 position)
-        {
-            var part = new GameObject(name) { tag = tag };
-            part.transform.SetParent(main.transform, false);
-            part.transform.localPosition = position;
-            part.AddComponent<SpriteRenderer>();
-            return part;
-        }
-
         [Fact]
         public void The_tenth_clear_is_saved_and_opens_the_second_half_and_the_next_stage()
         {
             SavedProgress(9);
             StartToTitle();
             OpenStage(0);
-            var question = PlayQuestion(9, LayOut);
+            var question = PlayQuestion(9, LayOutQuestion30);
             Assert.IsType<Question30>(question);
 
             Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));          // one line
@@ -61,13 +42,13 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.QUESTION_SELECT && !InputManager.IsInvalidMode));
 
             // The page shows the news over the items; the second half is playable (its curtain lifts after the news).
-            var news = Page().GetComponentsInChildren<Transform>().Single(t => t.name == "NewQuestionAppear");
+            var news = PageInView().GetComponentsInChildren<Transform>().Single(t => t.name == "NewQuestionAppear");
             Assert.True(GameData.IsScrollLock);
             Click(news);
-            Assert.True(Engine.RunUntil(() => Page().GetComponentsInChildren<Transform>().All(t => t.name != "LatterTextBG") && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => PageInView().GetComponentsInChildren<Transform>().All(t => t.name != "LatterTextBG") && !InputManager.IsInvalidMode));
             Assert.False(GameData.IsScrollLock);
             Assert.Equal(0, GameData.NewQuestionAppear);
-            Assert.Equal(10, Page().GetComponentsInChildren<QuestionClearItemScript>().Length);
+            Assert.Equal(10, PageInView().GetComponentsInChildren<QuestionClearItemScript>().Length);
             Assert.IsType<Question31>(PlayQuestion(10, main => Part(main, "Ball", "check_target", Vector3.zero).AddComponent<CircleCollider2D>()));
             Engine.Frames(2);
             Assert.Empty(Engine.Exceptions);

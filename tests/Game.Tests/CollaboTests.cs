@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests
@@ -10,7 +9,7 @@ namespace Game.Tests
     /// Job 12: a collabo event page (the game server's event, its page of serial-code rewards), serial codes with
     /// their answers, the unlock deep link; the friends' clears screen.
     /// </summary>
-    public class CollaboTests : MenuScreenTest
+    public class CollaboTests : GameTest
     {
         const int Label = 27;           // 三国志コラボのステージ(stage_label_id)
         const int Page = Label - 1;     // その保存データのページ
@@ -67,13 +66,8 @@ namespace Game.Tests
             StartApp();
             Assert.Equal(jp.co.lanvivia.physics.collabo.CollaboBase.EventState.OPEN, CollaboManagerScript.Instance.IsEventState(Label.ToString()));
             // ステージ選択 → コラボのページ → イベントの入口(1問目)
-            Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_2") != null && !InputManagerScript.Instance.IsInvalidMode));
-            Press("StageGroup_2");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
-            var entry = UnityEngine.Object.FindObjectsOfType<CustomParamButtonScript>().First(b => b.ButtonArgs == "2,0");
-            entry.GetComponentInParent<IInitializePotentialDragHandler>()?.OnInitializePotentialDrag(new PointerEventData(null));
-            Press(entry.gameObject);
+            OpenStage(2);
+            Press(QuestionButton(2, 0).gameObject);
             Assert.Equal("COLLABO", Scenes.ActiveLayer());
             Assert.True(Engine.RunUntil(() => Text("WaitText") == "期間限定", 30));
             Assert.Equal("シリアルコードを入力", Find("SerialInputArea").transform.Find("Text").GetComponent<TextMesh>().text);
@@ -147,10 +141,7 @@ namespace Game.Tests
                 GameData.FBFriendList.Add(fb);
             }
 
-            Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode));
-            Press("StageGroup_0");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
+            OpenStage(0);
 
             // 友達の画面へ切り替えるコードはゲームに無い(メニュー画面と同じく): レイヤー管理から開く
             GameData.PlayMenuItemIdx = 2;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using CraftServerStandIn;
 using jp.co.lanvivia.physics.craft;
 using jp.co.lanvivia.physics.craft.define;
@@ -16,21 +15,15 @@ namespace Game.Tests
 {
     /// <summary>Craft (jobs 14-16): the craft screens (and the admin calls through the game's API classes) against the
     /// craft server stand-in.</summary>
-    public class CraftTests : EngineTest
+    public class CraftTests : GameTest
     {
         readonly CraftServer m_Server;
-        readonly AssetServer m_Assets;
 
         public CraftTests()
         {
             m_Server = CraftServer.Start();
             QCraftWebApiPreference.BaseUrl = m_Server.BaseUrl;
-            m_Assets = AssetServer.Start(Path.Combine(AppContext.BaseDirectory, "AssetServer", "files"));
-            jp.co.zenvelia.resman.net.DownloadQueue.BaseUrl = m_Assets.BaseUrl;
-            // state of the game's classes that outlives a world: the start runs once a process, the craft managers
-            typeof(AssetBundleLoaderLayerScript).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            typeof(SavedataTransferCaution).GetField("ms_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            GameData.GameInitialize = false;
+            // state of the craft classes that outlives a world: the craft managers
             CraftUtility.RemoveCraftManagers();
             SceneStraideData.IsShowingDetailDialog = false;
             SceneStraideData.SelectSaveSlotID = 0;
@@ -40,7 +33,6 @@ namespace Game.Tests
         public override void Dispose()
         {
             m_Server.Stop();
-            m_Assets.Dispose();
             var ex = Engine.Exceptions.ToList();
             base.Dispose();
             Assert.Empty(ex.Select(e => e.ToString()));
@@ -85,13 +77,7 @@ namespace Game.Tests
         Dictionary<string, CraftUser> SeedAndStartCraft()
         {
             var users = m_Server.Seed(Path.Combine(AppContext.BaseDirectory, "CraftServer", "seed"));
-            Scenes.Register();
-            SceneManager.LoadScene("00_Q_Initialize");
-            // the save-data migration dialog of a first start is closed
-            Assert.True(Engine.RunUntil(() => Find("INIT_MIGRATION_DIALOG_CLOSE") != null || Engine.ActiveScene == "01_Q_Main", 3000), "the start did not finish");
-            if (Find("INIT_MIGRATION_DIALOG_CLOSE") != null)
-                Engine.Tap(Camera.main.WorldToScreenPoint(Find("INIT_MIGRATION_DIALOG_CLOSE").GetComponent<Collider2D>().bounds.center));
-            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "01_Q_Main", 1000), "no main scene");
+            StartApp();
             SceneManager.LoadScene(Scenes.CraftStart);
             return users;
         }
@@ -102,31 +88,15 @@ namespace Game.Tests
             Engine.Frames(30);
         }
 
-        // The active objects of a name, in the order of the hierarchy.
-        static List<GameObject> All(string name)
-        {
-            IEnumerable<GameObject> Below(Transform t)
-            {
-                yield return t.gameObject;
-                for (int i = 0; i < t.childCount; i++)
-                    if (t.GetChild(i).gameObject.activeInHierarchy)
-                        foreach (var g in Below(t.GetChild(i))) yield return g;
-            }
-            return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(Below).Where(g => g.name == name).ToList();
-        }
-
-        static GameObject Find(string name) { return All(name).FirstOrDefault(); }
-
-        // A tap on a uGUI button or toggle, then the frames of its animations.
+        // A tap on a uGUI button or toggle, then the frames of its animations (more than GameTest's Press waits).
         static void Press(string name, int frames = 30)
         {
-            var go = All(name).FirstOrDefault(g => g.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>().Length > 0);
-            Assert.True(go != null, "no button " + name);
-            go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()[0].OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+            Click(Find(name));
             Engine.Frames(frames);
         }
 
-        static string Text(string path)
+        // The text of the uGUI Text at the end of that path.
+        static string TextAt(string path)
         {
             var t = UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(x => PathOf(x.transform).EndsWith(path));
             return t != null ? t.text : null;
@@ -150,7 +120,7 @@ namespace Game.Tests
             // logged in with a new account; the pick-up list first
             Assert.NotNull(Me);
             Assert.Equal(new[] { "ボールをゴールへ" }, Rows());
-            Assert.Equal("おすすめのクラフトを表示しています", Text("HeaderArea/HeaderText"));
+            Assert.Equal("おすすめのクラフトを表示しています", TextAt("HeaderArea/HeaderText"));
 
             Press("MenuNew");
             Assert.Equal(new[] { "ボールをゴールへ", "箱をささえろ" }, Rows());
@@ -169,11 +139,11 @@ namespace Game.Tests
 
             // the detail: like, my-list, follow the creator, vote the difficulty, report
             Press("ItemDetail", frames: 60);
-            Assert.Equal("坂道", Text("DialogCraftDataDetail(Clone)/Title"));
-            Assert.Equal("なかま", Text("DialogCraftDataDetail(Clone)/Creator"));
+            Assert.Equal("坂道", TextAt("DialogCraftDataDetail(Clone)/Title"));
+            Assert.Equal("なかま", TextAt("DialogCraftDataDetail(Clone)/Creator"));
             var slope = m_Server.GetStage(3);
             Press("DetailLike");
-            Assert.Equal("いいねしました。", Text("DialogCommon(Clone)/Message"));
+            Assert.Equal("いいねしました。", TextAt("DialogCommon(Clone)/Message"));
             Press("CommonOk");
             Press("DetailMylist");
             Press("CommonOk");
@@ -183,7 +153,7 @@ namespace Game.Tests
             Press("VoteStar4", frames: 1);
             Press("VoteSend", frames: 60);
             Press("DetailReport", frames: 60);
-            Assert.Equal("タイトル：坂道", Text("DialogSendReport(Clone)/CraftTitle"));
+            Assert.Equal("タイトル：坂道", TextAt("DialogSendReport(Clone)/CraftTitle"));
             Press("ReportSend", frames: 60);
             Press("CommonOk", frames: 60);
 
@@ -194,8 +164,8 @@ namespace Game.Tests
             Assert.Equal(new[] { 0, 0, 0, 1, 0 }, slope.StarCounts);
             Assert.Equal(1, slope.ReportCount);
             // the detail is open again, on its review tab, with the counts from the server
-            Assert.Equal("1 件", Text("DialogCraftDataDetail(Clone)/Review/LikeCount"));
-            Assert.Equal("評価件数 1 件", Text("DialogCraftDataDetail(Clone)/Review/VoteSum"));
+            Assert.Equal("1 件", TextAt("DialogCraftDataDetail(Clone)/Review/LikeCount"));
+            Assert.Equal("評価件数 1 件", TextAt("DialogCraftDataDetail(Clone)/Review/VoteSum"));
             Assert.False(Find("DetailLike").GetComponent<Button>().interactable);
 
             Press("DetailClose");
@@ -245,7 +215,7 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "01_CraftMainMenu", 300));
             WaitForMenu();
             Press("ReloadButton");
-            Assert.Equal("1 (100.00%)", Text("RankingCraftItem(Clone)/PlayCount"));
+            Assert.Equal("1 (100.00%)", TextAt("RankingCraftItem(Clone)/PlayCount"));
         }
 
         // the stage is loaded and played (PartsManager has put its parts out)
@@ -282,7 +252,7 @@ namespace Game.Tests
             Press("MylistEdit", frames: 5);
             Press("SlotDeleteCheck", frames: 1);
             Press("MylistDelete", frames: 60);
-            Assert.Equal("現在1個の問題が選択されています。", Text("DialogDeleteCheck(Clone)/DeleteCount"));
+            Assert.Equal("現在1個の問題が選択されています。", TextAt("DialogDeleteCheck(Clone)/DeleteCount"));
             Press("DeleteApply", frames: 60);
             Assert.Empty(Me.MylistIds);
             Assert.Equal(0, CraftDataManager.CountMylist());
@@ -308,7 +278,7 @@ namespace Game.Tests
             m_Server.SetState(1, CraftStage.DELETED);
             Press("ItemPlay", frames: 60);
             Assert.Equal("01_CraftMainMenu", Engine.ActiveScene);
-            Assert.Equal("この問題は「削除」されたためプレイできません。", Text("DialogNoCraftData(Clone)/Reason"));
+            Assert.Equal("この問題は「削除」されたためプレイできません。", TextAt("DialogNoCraftData(Clone)/Reason"));
             Press("NoCraftDataClose", frames: 60);
             Assert.Null(Find("DialogNoCraftData(Clone)"));
         }
@@ -323,7 +293,7 @@ namespace Game.Tests
             Press("DetailReport", frames: 60);
             m_Server.SetState(1, CraftStage.DELETED);
             Press("ReportSend", frames: 60);
-            Assert.Equal("通信エラーが発生しました。\n(エラーコード：" + QCraftWebApiErrorCode.ERROR_BAD_REQUEST + ")", Text("DialogCommon(Clone)/Message"));
+            Assert.Equal("通信エラーが発生しました。\n(エラーコード：" + QCraftWebApiErrorCode.ERROR_BAD_REQUEST + ")", TextAt("DialogCommon(Clone)/Message"));
             Assert.Null(Find("DialogSendReport(Clone)"));
             Assert.Equal(0, m_Server.GetStage(1).ReportCount);
         }

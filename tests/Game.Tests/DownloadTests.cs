@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using jp.co.zenvelia.resman.util;
 using UnityEngine;
 using Xunit;
@@ -8,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The start's download: only what changed (CRC or version) comes again; a broken file is reported.</summary>
-    public class DownloadTests : GameStartTest
+    public class DownloadTests : GameTest
     {
         const string ListPath = "allassetinformations/assetinformations.infos";
         const string MenuBgm = "audio/stage01_menubgm.aud";
@@ -21,18 +20,12 @@ namespace Game.Tests
             StartToTitle();
             byte[] data = File.ReadAllBytes(Path.Combine(Cdn, MenuBgm)).Concat(new[] { (byte)'\n' }).ToArray();
             if (change == "crc32")
-            {
-                File.WriteAllBytes(Path.Combine(Cdn, MenuBgm), data);
-                CRCSlicingBy8.Instance.Reset();
-                SetInList(MenuBgm, change, CRCSlicingBy8.Instance.Calculate(data, -1, -1));
-            }
+                Serve(MenuBgm, data);
             else
-            {
                 SetInList(MenuBgm, change, "2");
-            }
             int served = Assets.Served.Length;
 
-            Boot();
+            Launch();
             Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "TITLE"));
 
             Assert.Equal(new[] { ListPath, "assetbundlemanifest/assetbundlemanifest.abmanifest", MenuBgm }.OrderBy(p => p),
@@ -47,30 +40,20 @@ namespace Game.Tests
             byte[] good = File.ReadAllBytes(Path.Combine(Cdn, MenuBgm));
             File.WriteAllBytes(Path.Combine(Cdn, MenuBgm), good.Concat(new[] { (byte)'\n' }).ToArray());
 
-            Boot();
-            Assert.True(Engine.RunUntil(() => Active("OK") != null));
+            Launch();
+            Assert.True(Engine.RunUntil(() => Find("OK") != null));
             Assert.Contains(Log, l => l.Contains("CRC32 invalid"));
             Assert.False(File.Exists(Downloaded(MenuBgm)));
 
             Press("OK");
-            Assert.True(Engine.RunUntil(() => Active("OK") != null));
+            Assert.True(Engine.RunUntil(() => Find("OK") != null));
             Assert.Equal(2, Assets.Served.Count(p => p == MenuBgm));
 
             File.WriteAllBytes(Path.Combine(Cdn, MenuBgm), good);
             Press("OK");
-            Assert.True(Engine.RunUntil(() => Active("INIT_MIGRATION_DIALOG_CLOSE") != null));
+            Assert.True(Engine.RunUntil(() => Find("INIT_MIGRATION_DIALOG_CLOSE") != null));
             Assert.Equal(good, File.ReadAllBytes(Downloaded(MenuBgm)));
             Assert.Empty(Engine.Exceptions);
-        }
-
-        // The asset server's list, one entry's field changed as a new release would.
-        void SetInList(string assetPath, string field, JsonNode value)
-        {
-            var file = Path.Combine(Cdn, ListPath);
-            var root = JsonNode.Parse(File.ReadAllText(file));
-            var infos = root["assets"]["assetinformations"]["assetInformations"].AsArray();
-            infos.First(i => (string)i["assetPath"] == assetPath)[field] = value;
-            File.WriteAllText(file, root.ToJsonString());
         }
 
         string Downloaded(string assetPath)

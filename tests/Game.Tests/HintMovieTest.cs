@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Job 8: the hint of a question: a rewarded video, then the movie downloaded, decoded, played; the hint is watched.</summary>
-    public class HintMovieTest : PlayTest
+    public class HintMovieTest : GameTest
     {
         [Fact]
         public void A_watched_video_brings_the_hint_movie_and_marks_the_question()

@@ -8,17 +8,11 @@ namespace Game.Tests
     /// Job 11: the legacy 20-tile menu. Nothing in the game switches to it (the question select replaced it), so the
     /// test opens it with the layer manager, as a switch to it would.
     /// </summary>
-    public class MenuLayerTests : MenuScreenTest
+    public class MenuLayerTests : GameTest
     {
         static ButtonScript Tile(int number)
         {
             return Object.FindObjectsOfType<ButtonScript>().Single(b => (int)b.m_ButtonLabel == number);
-        }
-
-        static void Tap(Component button)
-        {
-            Engine.Tap(Camera.main.WorldToScreenPoint(button.GetComponent<Collider2D>().bounds.center));
-            Engine.Frames(5);
         }
 
         [Fact]
@@ -27,10 +21,7 @@ namespace Game.Tests
             for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) GameData.FlagOn(0, i, -1, i < 3, false);
             GameData.Save();
             StartApp();
-            Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode));
-            Press("StageGroup_0");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
+            OpenStage(0);
 
             LayerManagerScript.Instance.SetNextLayer(LayerManagerScript.MainLayer.MENU);
             Engine.Frames(5);
@@ -40,7 +31,7 @@ namespace Game.Tests
             Assert.Equal(Enumerable.Repeat(true, 10).Concat(Enumerable.Repeat(false, 10)), tiles.Select(t => t.GetComponentInChildren<TextMesh>().GetComponent<Renderer>().enabled));
 
             // 次のページ: ステージ2は購入で開くページ(購入の窓)
-            Tap(Tile((int)ButtonScript.ButtonLabel.MENU_NEXT));
+            Press(Tile((int)ButtonScript.ButtonLabel.MENU_NEXT).gameObject);
             Assert.True(Engine.RunUntil(() => GameData.PlayStageIndex == 1 && !InputManagerScript.Instance.IsInvalidMode, 300));
             var shop = Object.FindObjectsOfType<ShopInfoScript>().Single();
             Assert.Equal("¥120", shop.m_Price.text);
@@ -49,9 +40,9 @@ namespace Game.Tests
             Assert.Equal(new[] { "jp.co.lanvivia.physics.unlock.stage2" }, PurchaseManager.Requests);
 
             // 前のページに戻り、開いている3問目を遊ぶ
-            Tap(Tile((int)ButtonScript.ButtonLabel.MENU_BACK));
+            Press(Tile((int)ButtonScript.ButtonLabel.MENU_BACK).gameObject);
             Assert.True(Engine.RunUntil(() => GameData.PlayStageIndex == 0 && !InputManagerScript.Instance.IsInvalidMode, 300));
-            Tap(Tile(3));
+            Press(Tile(3).gameObject);
             Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "GAME", 300));
             Assert.IsType<Question23>(QuestionManagerScript.Instance.MainQuest);
             NoScriptExceptions();

@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Job 9: the option layer, reached from the title through the stage select header's menu button.</summary>
-    public class OptionsTests : MenuScreenTest
+    public class OptionsTests : GameTest
     {
         [Fact]
         public void Sound_off_is_saved_and_restored_on_the_next_start_links_feedback_and_close_work()

@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Job 5: a question is played: it loads with its class, a drawn line becomes a body, reset, exit.</summary>
-    public class PlayQuestionTest : PlayTest
+    public class PlayQuestionTest : GameTest
     {
         [Fact]
         public void A_drawn_line_becomes_a_body_that_reset_removes_and_exit_leaves()

@@ -1,13 +1,12 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>Job 4: question select lists the open questions of the page in view; locked pages and questions stay shut.</summary>
-    public class QuestionSelectTest : PlayTest
+    public class QuestionSelectTest : GameTest
     {
         [Fact]
         public void A_page_lists_its_open_questions_and_a_scroll_brings_the_locked_page_with_its_shop()
@@ -16,7 +15,7 @@ namespace Game.Tests
             StartToTitle();
             OpenStage(0);
 
-            var page = Page();
+            var page = PageInView();
             Assert.Equal(3, page.GetComponentsInChildren<QuestionClearItemScript>().Length);
             Assert.Equal(17, page.GetComponentsInChildren<QuestionNotClearItemScript>().Length);
             Assert.Equal(Enumerable.Range(21, 20).Select(n => n.ToString()),
@@ -29,18 +28,9 @@ namespace Game.Tests
             Assert.True(curtain.Find("LatterText").gameObject.activeSelf);
 
             // One page up: stage 2, shut; its page offers the purchase.
-            var scroll = Object.FindObjectOfType<QuestionCustomScrollRect>();
-            var drag = new PointerEventData(null) { position = new Vector2(480, 100) };
-            scroll.OnInitializePotentialDrag(drag);
-            scroll.OnBeginDrag(drag);
-            Engine.Frames(1);
-            drag.position = new Vector2(480, 100 + QuestionCustomScrollRect.PAGE_HEIGHT);
-            scroll.OnDrag(drag);
-            Engine.Frames(1);
-            scroll.OnEndDrag(drag);
-            Assert.True(Engine.RunUntil(() => GameData.PlayStageIndex == 1 && scroll.State == QuestionCustomScrollRect.ScrollState.IDLE));
+            ScrollOnePageUpTo(1);
 
-            page = Page();
+            page = PageInView();
             Assert.Null(page.GetComponentInChildren<QuestionUnlockListScript>());
             var shop = page.GetComponentInChildren<ShopInfoScript>();
             Assert.Equal("¥120", shop.m_Price.text);
@@ -59,15 +49,15 @@ namespace Game.Tests
             StartToTitle();
             ToStageSelect();
 
-            Assert.False(Active("StageGroup_1").GetComponent<Button>().interactable);
-            Active("StageGroup_1").GetComponent<CustomParamButtonScript>().ClickEvent("1");   // even if a tap got through
+            Assert.False(Find("StageGroup_1").GetComponent<Button>().interactable);
+            Find("StageGroup_1").GetComponent<CustomParamButtonScript>().ClickEvent("1");   // even if a tap got through
             Engine.Frames(2);
             Assert.Equal(LayerManagerScript.MainLayer.STAGE_SELECT, Layer);
             Assert.Equal(0, GameData.PlayStageIndex);
 
             OpenStage(0);
             Assert.NotNull(QuestionButton(0, 0));
-            Assert.Equal(1, Page().GetComponentsInChildren<QuestionItemBaseScript>().Length);
+            Assert.Equal(1, PageInView().GetComponentsInChildren<QuestionItemBaseScript>().Length);
             Assert.Null(QuestionButton(0, 1));
             Assert.Empty(Engine.Exceptions);
         }

@@ -10,7 +10,7 @@ namespace Game.Tests
     /// Job 10: a save transfer from one device (data root) to another through the game server: the code is published
     /// in the options and entered on the other device's first start (or in its options).
     /// </summary>
-    public class SaveTransferTests : MenuScreenTest
+    public class SaveTransferTests : GameTest
     {
         string DeviceA { get { return Path.Combine(DataRoot, "deviceA"); } }
         string DeviceB { get { return Path.Combine(DataRoot, "deviceB"); } }

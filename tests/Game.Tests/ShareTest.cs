@@ -9,23 +9,8 @@ namespace Game.Tests
     /// Job 13, sharing: a clear's result posted to Twitter (with the screenshot), LINE and the share sheet, with the
     /// text the game builds; each post counts toward the page that opens after five of them (UnlockTests opens it).
     /// </summary>
-    public class ShareTest : PlayTest
+    public class ShareTest : GameTest
     {
-        // Question 30 (the 10th of stage 1): the ball touches the goal.
-        static void LayOut(GameObject main)
-        {
-            main.tag = "quest_main";
-            var ball = new GameObject("Ball") { tag = "check_target" };
-            ball.transform.SetParent(main.transform, false);
-            ball.AddComponent<SpriteRenderer>();
-            ball.AddComponent<CircleCollider2D>();
-            ball.AddComponent<Rigidbody2D>();
-            var goal = new GameObject("Goal") { tag = "clear_target" };
-            goal.transform.SetParent(main.transform, false);
-            goal.AddComponent<SpriteRenderer>();
-            goal.AddComponent<BoxCollider2D>();
-        }
-
         [Fact]
         public void A_clear_is_tweeted_with_its_screenshot_sent_to_line_and_shared_and_each_post_is_counted()
         {
@@ -33,7 +18,7 @@ namespace Game.Tests
             SavedProgress(9);
             StartToTitle();
             OpenStage(0);
-            PlayQuestion(9, LayOut);
+            PlayQuestion(9, LayOutQuestion30);
             Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
             Engine.Frames(14);
             Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));

@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Job 3: a tap on an open stage opens its questions.</summary>
-    public class StageSelectTest : PlayTest
+    public class StageSelectTest : GameTest
     {
         [Fact]
         public void A_stage_tap_opens_question_select_on_that_stage()

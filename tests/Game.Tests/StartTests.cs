@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Job 1: from "00_Q_Initialize" through the asset download to the title.</summary>
-    public class StartTests : GameStartTest
+    public class StartTests : GameTest
     {
         [Fact]
         public void First_start_downloads_the_assets_loads_the_composition_and_reaches_the_title()
@@ -32,7 +32,7 @@ namespace Game.Tests
             StartToTitle();
             int served = Assets.Served.Length;
 
-            Boot();
+            Launch();
             Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "TITLE"));
 
             Assert.Equal(new[] { "allassetinformations/assetinformations.infos", "assetbundlemanifest/assetbundlemanifest.abmanifest" },

@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Job 2: the title's start (news pop-ups, then stage select) and its unlock code.</summary>
-    public class TitleTests : GameStartTest
+    public class TitleTests : GameTest
     {
         const string ResultDialog = "ui_000024_InputUnlockKeyResultDialog(Clone)";
 

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests
@@ -9,45 +8,23 @@ namespace Game.Tests
     /// Job 11: stages opened by a purchase (billing answers unpaid unless the test pays), restored after a
     /// reinstall; by invites, by sharing, by another app; the item, invite and balance screens.
     /// </summary>
-    public class UnlockTests : MenuScreenTest
+    public class UnlockTests : GameTest
     {
         const string Stage2Sku = "jp.co.lanvivia.physics.unlock.stage2";
         const string Stage2PurchaseThumbnail = "{\"version\": \"1\", \"fileType\": \"AssetBundle\", \"assetName\": \"Stage02_PurchaseThumbnail\", \"assetPath\": \"sprite/stage02_purchasethumbnail.spr\", \"assetLocation\": \"Downloaded\", \"assetType\": \"Sprite\", \"crc32\": 1116780861, \"asArrayAssets\": false, \"enabledLoadAsync\": true}";
 
-        // A save on this device: the first half of stage 1 open, its first questions cleared (the tutorial is over).
-        static void SavedProgress()
-        {
-            for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) GameData.FlagOn(0, i);
-            for (int i = 0; i < 3; i++) GameData.FlagOn(0, i, -1, true, false);
-            GameData.Save();
-            GameData.Flush();
-        }
-
         // From the title: stage 1's questions, then one page up to stage 2's shop window.
         static ShopInfoScript Stage2Shop()
         {
-            Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode));
-            Press("StageGroup_0");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
-
-            var scroll = Object.FindObjectOfType<QuestionCustomScrollRect>();
-            var drag = new PointerEventData(null) { position = new Vector2(480, 100) };
-            scroll.OnInitializePotentialDrag(drag);
-            scroll.OnBeginDrag(drag);
-            Engine.Frames(1);
-            drag.position = new Vector2(480, 100 + QuestionCustomScrollRect.PAGE_HEIGHT);
-            scroll.OnDrag(drag);
-            Engine.Frames(1);
-            scroll.OnEndDrag(drag);
-            Assert.True(Engine.RunUntil(() => GameData.PlayStageIndex == 1 && scroll.State == QuestionCustomScrollRect.ScrollState.IDLE));
-            return Object.FindObjectOfType<InfiniteScroll>().CenterItem.GetComponentInChildren<ShopInfoScript>();
+            OpenStage(0);
+            ScrollOnePageUpTo(1);
+            return PageInView().GetComponentInChildren<ShopInfoScript>();
         }
 
         [Fact]
         public void An_unpaid_purchase_leaves_stage_2_shut_a_paid_one_opens_it_and_a_reinstall_restores_it()
         {
-            SavedProgress();
+            SavedProgress(3);
             StartApp();
             var shop = Stage2Shop();
 
@@ -169,33 +146,11 @@ namespace Game.Tests
         // Stage 1's tenth question cleared (its ball touches its goal) from the question select: the result dialog.
         static void ClearTheTenthQuestion()
         {
-            Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode));
-            Press("StageGroup_0");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
-            var button = Object.FindObjectsOfType<CustomParamButtonScript>().First(b => b.ButtonArgs == "0,9");
-            button.GetComponentInParent<IInitializePotentialDragHandler>()?.OnInitializePotentialDrag(new PointerEventData(null));
-            Press(button.gameObject);
-            var questions = QuestionManagerScript.Instance;
-            Assert.True(Engine.RunUntil(() => questions.MainQuest != null));
-            var main = questions.MainQuest.gameObject;
-            main.tag = "quest_main";
-            var ball = new GameObject("Ball") { tag = "check_target" };
-            ball.transform.SetParent(main.transform, false);
-            ball.transform.localPosition = new Vector3(-2f, 1f, 0);
-            ball.AddComponent<SpriteRenderer>();
-            ball.AddComponent<CircleCollider2D>();
-            ball.AddComponent<Rigidbody2D>();
-            var goal = new GameObject("Goal") { tag = "clear_target" };
-            goal.transform.SetParent(main.transform, false);
-            goal.transform.localPosition = new Vector3(2f, -2f, 0);
-            goal.AddComponent<SpriteRenderer>();
-            goal.AddComponent<BoxCollider2D>();
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "GAME" && !InputManagerScript.Instance.IsInvalidMode));
-
+            OpenStage(0);
+            PlayQuestion(9, LayOutQuestion30);
             Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
             Engine.Frames(14);
-            Engine.Collide(ball, goal);
+            Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));
             Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null));
         }
 
