@@ -8,42 +8,7 @@ namespace jp.co.lanvivia.physics.craft.webapi
     //
     // ランキング取得 API のレスポンスデータを格納するクラス
     //
-    public class QCraftWebApiGetRankingResponse : WebApiResponse
+    public class QCraftWebApiGetRankingResponse : QCraftWebApiCraftListResponse
     {
-        //. Swift var craft_summary_data_list: [ CraftSummaryData ] { get set }
-        public List<CraftSummaryData>
-        CraftSummaryDataList { get; set; }
-
-        public
-        QCraftWebApiGetRankingResponse()
-            : base()
-        {
-            this.CraftSummaryDataList = new List<CraftSummaryData>() ;
-        }
-
-        //. Swift func ParseFromJSON( json: NSMutableDictionary ) -> Bool
-        public override bool
-        ParseFromJSON( Dictionary<string, object> json )
-        {
-            if ( ! base.ParseFromJSON( json ) )
-            {
-                return false ;
-            }
-
-            if ( GetLastErrorCode() != QCraftWebApiErrorCode.OK )
-            {
-                return true ;
-            }
-
-            this.CraftSummaryDataList = CraftSummaryData.ParseFromJsonArray( ( List<object> ) json[ "craft_summary_data_list" ] ) ;
-            return true ;
-        }
-
-        //. Swift func ToJSON() -> NSMutableDictionary
-        public override void
-        ToJSON( Dictionary<string, object> target )
-        {
-            target.Add( "craft_summary_data_list", CraftSummaryData.ToJsonArray( this.CraftSummaryDataList ) ) ;
-        }
     }
 }
