@@ -72,8 +72,7 @@ public static class SystemLanguageManager
 
 	private static void Load()
 	{
-		TextAsset _asset = Resources.Load<TextAsset>(TEXT_PATH);
-		s_Texts = Json.Deserialize(_asset.text) as Dictionary<string, object>;
+		s_Texts = LoadTextTable(TEXT_PATH);
 	}
 
 	public static string GetText( TextIndex _index )
@@ -81,17 +80,34 @@ public static class SystemLanguageManager
 		if( s_Texts == null ){
 			Load();
 		}
-		object _entry;
-		if( !s_Texts.TryGetValue(_index.ToString(), out _entry) ){
-			return _index.ToString();
-		}
-		Dictionary<string, object> _langs = (Dictionary<string, object>)_entry;
-		return (string)_langs[GetDeviceLanguage() == "ja_JP" ? "ja" : "en"];
+		return GetTableText(s_Texts, _index.ToString()) ?? _index.ToString();
 	}
 
 	public static string GetText( int _index )
 	{
 		return GetText((TextIndex)_index);
+	}
+
+	/// <summary>
+	/// 文言表(Resources内のJSON: キー→{ja, en})を読み込む
+	/// </summary>
+	public static Dictionary<string, object> LoadTextTable( string _path )
+	{
+		TextAsset _asset = Resources.Load<TextAsset>(_path);
+		return Json.Deserialize(_asset.text) as Dictionary<string, object>;
+	}
+
+	/// <summary>
+	/// 文言表の_keyの文言を端末の言語で返す(_keyが無ければnull)
+	/// </summary>
+	public static string GetTableText( Dictionary<string, object> _table, string _key )
+	{
+		object _entry;
+		if( !_table.TryGetValue(_key, out _entry) ){
+			return null;
+		}
+		Dictionary<string, object> _langs = (Dictionary<string, object>)_entry;
+		return (string)_langs[GetDeviceLanguage() == "ja_JP" ? "ja" : "en"];
 	}
 
 	/// <summary>

@@ -1,6 +1,4 @@
-using UnityEngine;
 using System.Collections.Generic;
-using MiniJSON;
 
 /// <summary>
 /// 画面の説明文(t1〜)を端末の言語で返す
@@ -14,17 +12,11 @@ public static class OtherStringDataFactory
 
 	public static void Load()
 	{
-		TextAsset _asset = Resources.Load<TextAsset>(TEXT_PATH);
-		s_Texts = Json.Deserialize(_asset.text) as Dictionary<string, object>;
+		s_Texts = SystemLanguageManager.LoadTextTable(TEXT_PATH);
 	}
 
 	public static string GetText( string _key )
 	{
-		object _entry;
-		if( !s_Texts.TryGetValue(_key, out _entry) ){
-			return string.Empty;
-		}
-		Dictionary<string, object> _langs = (Dictionary<string, object>)_entry;
-		return (string)_langs[SystemLanguageManager.GetDeviceLanguage() == "ja_JP" ? "ja" : "en"];
+		return SystemLanguageManager.GetTableText(s_Texts, _key) ?? string.Empty;
 	}
 }
