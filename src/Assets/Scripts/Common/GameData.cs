@@ -179,9 +179,7 @@ public static class GameData
 		int _stage = _sd.stage.stageUID - 1;
 		UnlockStageCondition _cond = _sd.unlockCondition;
 
-		if( !CheckFlag(_stage, 0, false, true) && _cond != null && _cond.extUnlockCondition != null
-			&& _cond.extUnlockCondition.condition == ExtUnlockCondition.Condition.SNS_5Posts
-			&& s_SNSShareCount >= SNS_SHARE_UNLOCK_COUNT ){
+		if( IsSNSUnlockReady(_stage, _cond) ){
 			OpenPage(_stage);
 		}
 		if( !CheckFlag(_stage, 0, false, true) || _cond == null ){ return; }
@@ -233,11 +231,8 @@ public static class GameData
 		PlayerPrefs.SetInt(KEY_SNS_SHARE, s_SNSShareCount);
 		if( Composition == null ){ return; }
 		foreach( StageComposition.Data _sd in Composition.stageList ){
-			UnlockStageCondition _cond = _sd.unlockCondition;
 			int _stage = _sd.stage.stageUID - 1;
-			if( _cond == null || _cond.extUnlockCondition == null ){ continue; }
-			if( _cond.extUnlockCondition.condition == ExtUnlockCondition.Condition.SNS_5Posts
-				&& s_SNSShareCount >= SNS_SHARE_UNLOCK_COUNT && !CheckFlag(_stage, 0, false, true) ){
+			if( IsSNSUnlockReady(_stage, _sd.unlockCondition) ){
 				OpenPage(_stage);
 				NewAppearPageList.Add(_stage);
 				NewQuestionAppear = 2;
@@ -422,6 +417,14 @@ public static class GameData
 				s_Flags[_stage][i] = FLAG_OPEN;
 			}
 		}
+	}
+
+	// SNS投稿数の条件(SNS_5Posts)を満たした、まだ開いていないページか
+	private static bool IsSNSUnlockReady( int _stage, UnlockStageCondition _cond )
+	{
+		return _cond != null && _cond.extUnlockCondition != null
+			&& _cond.extUnlockCondition.condition == ExtUnlockCondition.Condition.SNS_5Posts
+			&& s_SNSShareCount >= SNS_SHARE_UNLOCK_COUNT && !CheckFlag(_stage, 0, false, true);
 	}
 
 	// ページを開放する(前半の問題が遊べるようになる)
