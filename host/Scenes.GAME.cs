@@ -22,7 +22,7 @@ static partial class Scenes
         result.transform.SetParent(layer.transform, false);
         result.AddComponent<SpriteRenderer>();
         result.SetActive(false);
-        Wire(game, "m_ResultObject", result);
+        Set(game, "m_ResultObject", result);
 
         // The result dialog: its buttons sit on the dialog input layer.
         var dialog = new GameObject("ResultDialog");
@@ -37,12 +37,12 @@ static partial class Scenes
         Button(dialog.transform, ButtonScript.ButtonLabel.RESULT_MORE, 1f, -1f, InputManagerScript.DIALOG_LAYER);
         Button(dialog.transform, ButtonScript.ButtonLabel.RESULT_FB, 3f, -1f, InputManagerScript.DIALOG_LAYER);
         dialog.SetActive(false);
-        Wire(game, "m_ResultDialogObject", resultDialog);
+        Set(game, "m_ResultDialogObject", resultDialog);
 
         // The hint button (made with the layer's buttons) plays "idle"/"scale".
         var hint = layer.transform.Find(ButtonScript.ButtonLabel.GAME_HINT.ToString()).gameObject;
         hint.AddComponent<Animator>();
-        Wire(game, "m_HintButton", hint);
+        Set(game, "m_HintButton", hint);
 
         // The clear count shown while a clear condition holds.
         var count = new GameObject("ClearCount");
@@ -50,14 +50,5 @@ static partial class Scenes
         count.transform.localPosition = new Vector3(4f, 1.5f, 0);
         count.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/ClearCount");
         count.AddComponent<ClearCountListener>();
-    }
-
-    // An Inspector field of a component on the layer's placeholder root: the blank it was given makes way for the part.
-    static void Wire(Component target, string field, Object part)
-    {
-        var f = target.GetType().GetField(field);
-        var blank = f.GetValue(target) as Object;
-        f.SetValue(target, part);
-        if (blank != null && blank != part) Object.Destroy(blank is Component c ? c.gameObject : blank);
     }
 }

@@ -57,7 +57,7 @@ static partial class Scenes
         return button;
     }
 
-    // An Inspector field that the script keeps private ([SerializeField]).
+    // An Inspector field, by name (the script keeps it private, [SerializeField], or is internal, as GameLayerScript).
     static void Set(object target, string field, object value)
     {
         var f = target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
