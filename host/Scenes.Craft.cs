@@ -24,8 +24,7 @@ static partial class Scenes
     // ---- helpers: uGUI objects
     static GameObject UI(string name, Transform parent, bool active = true)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
+        var go = Child(parent.gameObject, name);
         go.SetActive(active);
         return go;
     }

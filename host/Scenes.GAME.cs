@@ -11,24 +11,20 @@ static partial class Scenes
         var game = layer.GetComponent("GameLayerScript");   // internal to the game's assembly
 
         // The field: a drag over it draws (PhysicsDrawManagerScript tests the DrawAreaLayer), below the buttons.
-        var area = new GameObject(PhysicsDrawManagerScript.VALID_DRAW_OBJECT_NAME);
-        area.transform.SetParent(layer.transform, false);
+        var area = Child(layer, PhysicsDrawManagerScript.VALID_DRAW_OBJECT_NAME);
         area.transform.localPosition = new Vector3(0, -1f, 0);
         area.layer = LayerMask.NameToLayer(PhysicsDrawManagerScript.DRAW_LAYER);
         area.AddComponent<BoxCollider2D>().size = new Vector2(9.6f, 4.4f);
 
         // The clear mark ("game_youdidit.png"), shown when the question is cleared.
-        var result = new GameObject("Result");
-        result.transform.SetParent(layer.transform, false);
+        var result = Child(layer, "Result");
         result.AddComponent<SpriteRenderer>();
         result.SetActive(false);
         Set(game, "m_ResultObject", result);
 
         // The result dialog: its buttons sit on the dialog input layer.
-        var dialog = new GameObject("ResultDialog");
-        dialog.transform.SetParent(layer.transform, false);
-        var tryMe = new GameObject("TryMe");
-        tryMe.transform.SetParent(dialog.transform, false);
+        var dialog = Child(layer, "ResultDialog");
+        var tryMe = Child(dialog, "TryMe");
         var resultDialog = dialog.AddComponent<ResultDialogScript>();
         resultDialog.m_TryMeObject = tryMe;
         Button(dialog.transform, ButtonScript.ButtonLabel.RESULT_CLOSE, 0, -2f, InputManagerScript.DIALOG_LAYER);
@@ -45,8 +41,7 @@ static partial class Scenes
         Set(game, "m_HintButton", hint);
 
         // The clear count shown while a clear condition holds.
-        var count = new GameObject("ClearCount");
-        count.transform.SetParent(layer.transform, false);
+        var count = Child(layer, "ClearCount");
         count.transform.localPosition = new Vector3(4f, 1.5f, 0);
         count.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/ClearCount");
         count.AddComponent<ClearCountListener>();

@@ -34,11 +34,4 @@ static partial class Scenes
         foreach (var b in layer.GetComponentsInChildren<ButtonScript>(true).Where(b => labels.Contains(b.m_ButtonLabel)).ToList())
             Object.DestroyImmediate(b.gameObject);
     }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
 }

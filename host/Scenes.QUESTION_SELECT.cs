@@ -6,8 +6,7 @@ static partial class Scenes
 {
     static void QUESTION_SELECTLayer(GameObject layer)
     {
-        var bg = new GameObject("BackGround");
-        bg.transform.SetParent(layer.transform, false);
+        var bg = Child(layer, "BackGround");
         var control = bg.AddComponent<BackGroundControllerScript>();
         control.m_Front = BackGroundSprite(bg.transform, "Front", out control.m_FrontBlackBGScript);
         control.m_Back = BackGroundSprite(bg.transform, "Back", out control.m_BackBlackBGScript);
@@ -15,14 +14,12 @@ static partial class Scenes
 
     static SpriteRenderer BackGroundSprite(Transform parent, string name, out QuestionBigBGControllerScript blackBG)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
+        var go = Child(parent.gameObject, name);
         var sprite = go.AddComponent<SpriteRenderer>();
         var squares = new System.Collections.Generic.List<SpriteRenderer>();
         for (int i = 0; i < GameData.QUESTION_NUM; i++)
         {
-            var square = new GameObject("BlackSquare" + i);
-            square.transform.SetParent(go.transform, false);
+            var square = Child(go, "BlackSquare" + i);
             square.transform.localPosition = new Vector3(-3.2f + (i % 5) * 1.6f, 1.6f - (i / 5) * 1.1f, 0);
             squares.Add(square.AddComponent<SpriteRenderer>());
         }

@@ -29,6 +29,14 @@ static partial class Scenes
         return go;
     }
 
+    // An object of the scene below another.
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
     // A scene object whose content is not shipped: its missing children and fields are blank placeholders.
     static GameObject Placeholder(string name, Transform parent = null, bool active = true)
     {
@@ -42,8 +50,7 @@ static partial class Scenes
     // A TextMesh button that InputManagerScript hit-tests: tag "button", a collider on the input layer, a label.
     static ButtonScript Button(Transform parent, ButtonScript.ButtonLabel label, float x, float y, string layer = InputManagerScript.NORMAL_LAYER)
     {
-        var go = new GameObject(label.ToString());
-        go.transform.SetParent(parent, false);
+        var go = Child(parent.gameObject, label.ToString());
         go.transform.localPosition = new Vector3(x, y, 0);
         go.tag = "button";
         go.layer = LayerMask.NameToLayer(layer);
@@ -51,9 +58,7 @@ static partial class Scenes
         go.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 0.6f);
         var button = go.AddComponent<ButtonScript>();
         button.m_ButtonLabel = label;
-        var text = new GameObject("Text");
-        text.transform.SetParent(go.transform, false);
-        text.AddComponent<TextMesh>();
+        Child(go, "Text").AddComponent<TextMesh>();
         return button;
     }
 
