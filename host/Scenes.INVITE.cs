@@ -26,9 +26,6 @@ static partial class Scenes
         foreach (var label in new[] { ButtonScript.ButtonLabel.INVITE_INPUT, ButtonScript.ButtonLabel.INVITE_SEND })
             layer.transform.Find(label.ToString()).SetParent(invite.m_InputArea.transform, true);
 
-        var close = layer.transform.Find(ButtonScript.ButtonLabel.INVITE_RESULT_DIALOG.ToString()).gameObject;
-        close.layer = LayerMask.NameToLayer(InputManagerScript.CONNECT_LAYER);
-        close.transform.localPosition = Vector3.zero;
-        close.GetComponent<BoxCollider2D>().size = new Vector2(9.6f, 6.4f);
+        ResultDialogClose(layer, ButtonScript.ButtonLabel.INVITE_RESULT_DIALOG);
     }
 }

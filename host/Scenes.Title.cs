@@ -8,9 +8,6 @@ static partial class Scenes
     // layer (TitleLayerScript switches InputManagerScript to it while the result shows, and back on the tap).
     static void TITLELayer(GameObject layer)
     {
-        var close = layer.transform.Find(ButtonScript.ButtonLabel.TITLE_RESULT_DIALOG.ToString()).gameObject;
-        close.layer = LayerMask.NameToLayer(InputManagerScript.CONNECT_LAYER);
-        close.transform.localPosition = Vector3.zero;
-        close.GetComponent<BoxCollider2D>().size = new Vector2(9.6f, 6.4f);
+        ResultDialogClose(layer, ButtonScript.ButtonLabel.TITLE_RESULT_DIALOG);
     }
 }

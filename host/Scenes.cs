@@ -62,6 +62,16 @@ static partial class Scenes
         return button;
     }
 
+    // The layer's button that closes a result dialog by a tap anywhere: full screen, on the connection dialog's input
+    // layer (which the layer's script switches InputManagerScript to while the result shows).
+    static void ResultDialogClose(GameObject layer, ButtonScript.ButtonLabel label)
+    {
+        var close = layer.transform.Find(label.ToString()).gameObject;
+        close.layer = LayerMask.NameToLayer(InputManagerScript.CONNECT_LAYER);
+        close.transform.localPosition = Vector3.zero;
+        close.GetComponent<BoxCollider2D>().size = new Vector2(9.6f, 6.4f);
+    }
+
     // An Inspector field, by name (the script keeps it private, [SerializeField], or is internal, as GameLayerScript).
     static void Set(object target, string field, object value)
     {
