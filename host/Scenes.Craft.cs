@@ -55,11 +55,6 @@ static partial class Scenes
         return toggle;
     }
 
-    static RuntimeAnimatorController Controller(string name)
-    {
-        return Resources.Load<RuntimeAnimatorController>("Animator/" + name);
-    }
-
     // The objects every craft scene holds: camera, event system, the manager root (sound).
     static Camera CraftCommon()
     {

@@ -43,7 +43,7 @@ static partial class Scenes
         // The clear count shown while a clear condition holds.
         var count = Child(layer, "ClearCount");
         count.transform.localPosition = new Vector3(4f, 1.5f, 0);
-        count.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/ClearCount");
+        count.AddComponent<Animator>().runtimeAnimatorController = Controller("ClearCount");
         count.AddComponent<ClearCountListener>();
     }
 }

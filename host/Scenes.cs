@@ -83,6 +83,12 @@ static partial class Scenes
         f.SetValue(target, value);
     }
 
+    // An animator controller shipped as plain data (Resources/Animator/<name>.json).
+    static RuntimeAnimatorController Controller(string name)
+    {
+        return Resources.Load<RuntimeAnimatorController>("Animator/" + name);
+    }
+
     static Camera MainCamera()
     {
         var cam = Root("Main Camera", typeof(Camera)).GetComponent<Camera>();
