@@ -1,7 +1,8 @@
 // Stand-in for the craft web API server (the server behind QCraftWebApiPreference.BaseUrl): an HTTP server on
 // 127.0.0.1, on a port chosen at start, that answers every path the game's QCraftWebApi* classes call, from users,
 // stages and the players' likes, reviews, reports, follows and my-lists kept in memory, plus the admin calls.
-// Not a project: the host and the tests link this folder's files in.
+// Not a project: the host and the tests link this folder's files in, and with them stubs/AssetServer's (LoopbackServer,
+// the listener).
 //
 // Wire format (as the game's WebApi classes send it): POST <BaseUrl><path>, body = the request's JSON, the caller's
 // UUID in the "UUID" header; the answer is HTTP 200 with { "error_code": 0 | 400 | 401 | 404, ...data... }.
@@ -13,14 +14,12 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
-using System.Threading.Tasks;
 
 namespace CraftServerStandIn
 {
-    public sealed partial class CraftServer : IDisposable
+    public sealed partial class CraftServer : LoopbackServer
     {
         // QCraftWebApiErrorCode
         const int OK = 0, BAD_REQUEST = 400, UNAUTHORIZED = 401, NOT_FOUND = 404;
@@ -31,49 +30,24 @@ namespace CraftServerStandIn
         // search target_id: 1 title, 2 description, 3 creator name
         const int SEARCH_TITLE = 1, SEARCH_DESCRIPTION = 2, SEARCH_CREATOR = 3;
 
-        readonly HttpListener m_Listener;
         readonly object m_Lock = new object();
         readonly Dictionary<int, CraftUser> m_Users = new Dictionary<int, CraftUser>();
         readonly Dictionary<int, CraftStage> m_Stages = new Dictionary<int, CraftStage>();
         readonly List<Dictionary<string, object>> m_Tags = new List<Dictionary<string, object>>();
         int m_NextUserId = 1, m_NextCraftId = 1;
 
-        /// <summary>"http://127.0.0.1:PORT": what QCraftWebApiPreference.BaseUrl is set to.</summary>
-        public string BaseUrl { get; }
-
         /// <summary>Paths asked, in order (for tests and the host's log).</summary>
         public readonly List<string> Calls = new List<string>();
 
-        CraftServer(HttpListener listener, int port)
-        {
-            m_Listener = listener;
-            BaseUrl = "http://127.0.0.1:" + port;
-            Task.Run(Serve);
-        }
+        CraftServer() { Listen(); }
 
-        /// <summary>Starts a server on 127.0.0.1 on a free port.</summary>
+        /// <summary>Starts a server on 127.0.0.1 on a free port (BaseUrl: what QCraftWebApiPreference.BaseUrl is set to).</summary>
         public static CraftServer Start()
         {
-            for (int attempt = 0; ; attempt++)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                var listener = new HttpListener();
-                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-                try { listener.Start(); return new CraftServer(listener, port); }
-                catch (HttpListenerException) when (attempt < 5) { listener.Close(); }
-            }
+            return new CraftServer();
         }
 
-        public void Stop()
-        {
-            if (m_Listener.IsListening) m_Listener.Stop();
-            m_Listener.Close();
-        }
-
-        public void Dispose() { Stop(); }
+        public void Stop() { Dispose(); }
 
         // ---- Seeding and inspection (host and tests)
 
@@ -146,22 +120,7 @@ namespace CraftServerStandIn
 
         // ---- HTTP
 
-        async Task Serve()
-        {
-            while (m_Listener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try { ctx = await m_Listener.GetContextAsync(); }
-                catch (Exception) { return; }
-                try { Answer(ctx); }
-                catch (Exception e)
-                {
-                    try { ctx.Response.StatusCode = 500; ctx.Response.Close(Encoding.UTF8.GetBytes(e.Message), false); } catch (Exception) { }
-                }
-            }
-        }
-
-        void Answer(HttpListenerContext ctx)
+        protected override void Answer(HttpListenerContext ctx)
         {
             string path = ctx.Request.Url.AbsolutePath;
             string body;
@@ -178,13 +137,9 @@ namespace CraftServerStandIn
             if (result == null)
             {
                 ctx.Response.StatusCode = 404;
-                ctx.Response.Close();
                 return;
             }
-            var bytes = Encoding.UTF8.GetBytes(JsonOut.Write(result));
-            ctx.Response.StatusCode = 200;
-            ctx.Response.ContentType = "application/json; charset=utf-8";
-            ctx.Response.Close(bytes, false);
+            Reply(ctx.Response, "application/json; charset=utf-8", Encoding.UTF8.GetBytes(JsonOut.Write(result)));
         }
 
         Dictionary<string, object> Route(string path, JsonElement req, CraftUser user)
