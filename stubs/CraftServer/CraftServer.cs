@@ -153,41 +153,37 @@ namespace CraftServerStandIn
                 case "/admin/reject": return AdminSetState(req, CraftStage.DELETED);
                 case "/admin/close": return AdminSetState(req, CraftStage.UNPUBLISHED);
             }
-            bool known = true;
+            // The players' calls: for a logged-in user only.
+            Func<Dictionary<string, object>> call;
             switch (path)
             {
-                case "/master/categorytag": case "/craft/featuring": case "/craft/newarrival": case "/craft/ranking":
-                case "/craft/search": case "/follow/timeline": case "/craft/download": case "/craft/detail":
-                case "/craft/thumbnail": case "/craft/thumbnaillarge": case "/craft/review": case "/craft/report":
-                case "/craft/thumbsup": case "/craft/playdata": case "/mylist/register": case "/mylist/delete":
-                case "/follow/register": case "/follow/delete": break;
-                default: known = false; break;
-            }
-            if (!known) return null;
-            if (user == null) return Error(UNAUTHORIZED);
-            switch (path)
-            {
-                case "/master/categorytag": return Ok("tag_data_list", m_Tags);
-                case "/craft/featuring": return List(req, user, s => s.Featured);
+                case "/master/categorytag": call = () => Ok("tag_data_list", m_Tags); break;
+                case "/craft/featuring": call = () => List(req, user, s => s.Featured); break;
                 case "/craft/newarrival":
-                    var origin = Origin(req);
-                    return List(req, user, s => s.CreatedAt > origin.AddHours(-24));
-                case "/craft/ranking": return List(req, user, s => true);
-                case "/follow/timeline": return List(req, user, s => user.Follows.Contains(s.CreatorId));
-                case "/craft/search": return Search(req, user);
-                case "/craft/download": return Download(req);
-                case "/craft/detail": return Detail(req, user);
-                case "/craft/thumbnail": return Thumbnail(req, false);
-                case "/craft/thumbnaillarge": return Thumbnail(req, true);
-                case "/craft/review": return Review(req, user);
-                case "/craft/report": return Report(req, user);
-                case "/craft/thumbsup": return Thumbsup(req, user);
-                case "/craft/playdata": return PlayData(req, user);
-                case "/mylist/register": return MylistRegister(req, user);
-                case "/mylist/delete": return MylistDelete(req, user);
-                case "/follow/register": return Follow(req, user, true);
-                default: return Follow(req, user, false);
+                    call = () =>
+                    {
+                        var origin = Origin(req);
+                        return List(req, user, s => s.CreatedAt > origin.AddHours(-24));
+                    };
+                    break;
+                case "/craft/ranking": call = () => List(req, user, s => true); break;
+                case "/follow/timeline": call = () => List(req, user, s => user.Follows.Contains(s.CreatorId)); break;
+                case "/craft/search": call = () => Search(req, user); break;
+                case "/craft/download": call = () => Download(req); break;
+                case "/craft/detail": call = () => Detail(req, user); break;
+                case "/craft/thumbnail": call = () => Thumbnail(req, false); break;
+                case "/craft/thumbnaillarge": call = () => Thumbnail(req, true); break;
+                case "/craft/review": call = () => Review(req, user); break;
+                case "/craft/report": call = () => Report(req, user); break;
+                case "/craft/thumbsup": call = () => Thumbsup(req, user); break;
+                case "/craft/playdata": call = () => PlayData(req, user); break;
+                case "/mylist/register": call = () => MylistRegister(req, user); break;
+                case "/mylist/delete": call = () => MylistDelete(req, user); break;
+                case "/follow/register": call = () => Follow(req, user, true); break;
+                case "/follow/delete": call = () => Follow(req, user, false); break;
+                default: return null;
             }
+            return user == null ? Error(UNAUTHORIZED) : call();
         }
 
         // ---- Accounts
