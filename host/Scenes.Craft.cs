@@ -24,8 +24,7 @@ static partial class Scenes
     // ---- helpers: uGUI objects
     static GameObject UI(string name, Transform parent, bool active = true)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
+        var go = Child(parent.gameObject, name);
         go.SetActive(active);
         return go;
     }
@@ -54,11 +53,6 @@ static partial class Scenes
         var toggle = go.AddComponent<Toggle>();
         UIText(go.transform, "Label", label);
         return toggle;
-    }
-
-    static RuntimeAnimatorController Controller(string name)
-    {
-        return Resources.Load<RuntimeAnimatorController>("Animator/" + name);
     }
 
     // The objects every craft scene holds: camera, event system, the manager root (sound).

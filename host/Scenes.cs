@@ -29,6 +29,14 @@ static partial class Scenes
         return go;
     }
 
+    // An object of the scene below another.
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
     // A scene object whose content is not shipped: its missing children and fields are blank placeholders.
     static GameObject Placeholder(string name, Transform parent = null, bool active = true)
     {
@@ -42,8 +50,7 @@ static partial class Scenes
     // A TextMesh button that InputManagerScript hit-tests: tag "button", a collider on the input layer, a label.
     static ButtonScript Button(Transform parent, ButtonScript.ButtonLabel label, float x, float y, string layer = InputManagerScript.NORMAL_LAYER)
     {
-        var go = new GameObject(label.ToString());
-        go.transform.SetParent(parent, false);
+        var go = Child(parent.gameObject, label.ToString());
         go.transform.localPosition = new Vector3(x, y, 0);
         go.tag = "button";
         go.layer = LayerMask.NameToLayer(layer);
@@ -51,13 +58,21 @@ static partial class Scenes
         go.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 0.6f);
         var button = go.AddComponent<ButtonScript>();
         button.m_ButtonLabel = label;
-        var text = new GameObject("Text");
-        text.transform.SetParent(go.transform, false);
-        text.AddComponent<TextMesh>();
+        Child(go, "Text").AddComponent<TextMesh>();
         return button;
     }
 
-    // An Inspector field that the script keeps private ([SerializeField]).
+    // The layer's button that closes a result dialog by a tap anywhere: full screen, on the connection dialog's input
+    // layer (which the layer's script switches InputManagerScript to while the result shows).
+    static void ResultDialogClose(GameObject layer, ButtonScript.ButtonLabel label)
+    {
+        var close = layer.transform.Find(label.ToString()).gameObject;
+        close.layer = LayerMask.NameToLayer(InputManagerScript.CONNECT_LAYER);
+        close.transform.localPosition = Vector3.zero;
+        close.GetComponent<BoxCollider2D>().size = new Vector2(9.6f, 6.4f);
+    }
+
+    // An Inspector field, by name (the script keeps it private, [SerializeField], or is internal, as GameLayerScript).
     static void Set(object target, string field, object value)
     {
         var f = target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
@@ -66,6 +81,12 @@ static partial class Scenes
         if (old != null && old.name == field && !ReferenceEquals(old, value as GameObject ?? (value as Component)?.gameObject))
             UnityEngine.Object.DestroyImmediate(old);
         f.SetValue(target, value);
+    }
+
+    // An animator controller shipped as plain data (Resources/Animator/<name>.json).
+    static RuntimeAnimatorController Controller(string name)
+    {
+        return Resources.Load<RuntimeAnimatorController>("Animator/" + name);
     }
 
     static Camera MainCamera()

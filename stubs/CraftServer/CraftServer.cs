@@ -1,7 +1,8 @@
 // Stand-in for the craft web API server (the server behind QCraftWebApiPreference.BaseUrl): an HTTP server on
 // 127.0.0.1, on a port chosen at start, that answers every path the game's QCraftWebApi* classes call, from users,
 // stages and the players' likes, reviews, reports, follows and my-lists kept in memory, plus the admin calls.
-// Not a project: the host and the tests link this folder's files in.
+// Not a project: the host and the tests link this folder's files in, and with them stubs/AssetServer's (LoopbackServer,
+// the listener).
 //
 // Wire format (as the game's WebApi classes send it): POST <BaseUrl><path>, body = the request's JSON, the caller's
 // UUID in the "UUID" header; the answer is HTTP 200 with { "error_code": 0 | 400 | 401 | 404, ...data... }.
@@ -13,14 +14,12 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
-using System.Threading.Tasks;
 
 namespace CraftServerStandIn
 {
-    public sealed partial class CraftServer : IDisposable
+    public sealed partial class CraftServer : LoopbackServer
     {
         // QCraftWebApiErrorCode
         const int OK = 0, BAD_REQUEST = 400, UNAUTHORIZED = 401, NOT_FOUND = 404;
@@ -31,49 +30,24 @@ namespace CraftServerStandIn
         // search target_id: 1 title, 2 description, 3 creator name
         const int SEARCH_TITLE = 1, SEARCH_DESCRIPTION = 2, SEARCH_CREATOR = 3;
 
-        readonly HttpListener m_Listener;
         readonly object m_Lock = new object();
         readonly Dictionary<int, CraftUser> m_Users = new Dictionary<int, CraftUser>();
         readonly Dictionary<int, CraftStage> m_Stages = new Dictionary<int, CraftStage>();
         readonly List<Dictionary<string, object>> m_Tags = new List<Dictionary<string, object>>();
         int m_NextUserId = 1, m_NextCraftId = 1;
 
-        /// <summary>"http://127.0.0.1:PORT": what QCraftWebApiPreference.BaseUrl is set to.</summary>
-        public string BaseUrl { get; }
-
         /// <summary>Paths asked, in order (for tests and the host's log).</summary>
         public readonly List<string> Calls = new List<string>();
 
-        CraftServer(HttpListener listener, int port)
-        {
-            m_Listener = listener;
-            BaseUrl = "http://127.0.0.1:" + port;
-            Task.Run(Serve);
-        }
+        CraftServer() { Listen(); }
 
-        /// <summary>Starts a server on 127.0.0.1 on a free port.</summary>
+        /// <summary>Starts a server on 127.0.0.1 on a free port (BaseUrl: what QCraftWebApiPreference.BaseUrl is set to).</summary>
         public static CraftServer Start()
         {
-            for (int attempt = 0; ; attempt++)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                var listener = new HttpListener();
-                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-                try { listener.Start(); return new CraftServer(listener, port); }
-                catch (HttpListenerException) when (attempt < 5) { listener.Close(); }
-            }
+            return new CraftServer();
         }
 
-        public void Stop()
-        {
-            if (m_Listener.IsListening) m_Listener.Stop();
-            m_Listener.Close();
-        }
-
-        public void Dispose() { Stop(); }
+        public void Stop() { Dispose(); }
 
         // ---- Seeding and inspection (host and tests)
 
@@ -146,22 +120,7 @@ namespace CraftServerStandIn
 
         // ---- HTTP
 
-        async Task Serve()
-        {
-            while (m_Listener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try { ctx = await m_Listener.GetContextAsync(); }
-                catch (Exception) { return; }
-                try { Answer(ctx); }
-                catch (Exception e)
-                {
-                    try { ctx.Response.StatusCode = 500; ctx.Response.Close(Encoding.UTF8.GetBytes(e.Message), false); } catch (Exception) { }
-                }
-            }
-        }
-
-        void Answer(HttpListenerContext ctx)
+        protected override void Answer(HttpListenerContext ctx)
         {
             string path = ctx.Request.Url.AbsolutePath;
             string body;
@@ -178,13 +137,9 @@ namespace CraftServerStandIn
             if (result == null)
             {
                 ctx.Response.StatusCode = 404;
-                ctx.Response.Close();
                 return;
             }
-            var bytes = Encoding.UTF8.GetBytes(JsonOut.Write(result));
-            ctx.Response.StatusCode = 200;
-            ctx.Response.ContentType = "application/json; charset=utf-8";
-            ctx.Response.Close(bytes, false);
+            Reply(ctx.Response, "application/json; charset=utf-8", Encoding.UTF8.GetBytes(JsonOut.Write(result)));
         }
 
         Dictionary<string, object> Route(string path, JsonElement req, CraftUser user)
@@ -198,41 +153,37 @@ namespace CraftServerStandIn
                 case "/admin/reject": return AdminSetState(req, CraftStage.DELETED);
                 case "/admin/close": return AdminSetState(req, CraftStage.UNPUBLISHED);
             }
-            bool known = true;
+            // The players' calls: for a logged-in user only.
+            Func<Dictionary<string, object>> call;
             switch (path)
             {
-                case "/master/categorytag": case "/craft/featuring": case "/craft/newarrival": case "/craft/ranking":
-                case "/craft/search": case "/follow/timeline": case "/craft/download": case "/craft/detail":
-                case "/craft/thumbnail": case "/craft/thumbnaillarge": case "/craft/review": case "/craft/report":
-                case "/craft/thumbsup": case "/craft/playdata": case "/mylist/register": case "/mylist/delete":
-                case "/follow/register": case "/follow/delete": break;
-                default: known = false; break;
-            }
-            if (!known) return null;
-            if (user == null) return Error(UNAUTHORIZED);
-            switch (path)
-            {
-                case "/master/categorytag": return Ok("tag_data_list", m_Tags);
-                case "/craft/featuring": return List(req, user, s => s.Featured);
+                case "/master/categorytag": call = () => Ok("tag_data_list", m_Tags); break;
+                case "/craft/featuring": call = () => List(req, user, s => s.Featured); break;
                 case "/craft/newarrival":
-                    var origin = Origin(req);
-                    return List(req, user, s => s.CreatedAt > origin.AddHours(-24));
-                case "/craft/ranking": return List(req, user, s => true);
-                case "/follow/timeline": return List(req, user, s => user.Follows.Contains(s.CreatorId));
-                case "/craft/search": return Search(req, user);
-                case "/craft/download": return Download(req);
-                case "/craft/detail": return Detail(req, user);
-                case "/craft/thumbnail": return Thumbnail(req, false);
-                case "/craft/thumbnaillarge": return Thumbnail(req, true);
-                case "/craft/review": return Review(req, user);
-                case "/craft/report": return Report(req, user);
-                case "/craft/thumbsup": return Thumbsup(req, user);
-                case "/craft/playdata": return PlayData(req, user);
-                case "/mylist/register": return MylistRegister(req, user);
-                case "/mylist/delete": return MylistDelete(req, user);
-                case "/follow/register": return Follow(req, user, true);
-                default: return Follow(req, user, false);
+                    call = () =>
+                    {
+                        var origin = Origin(req);
+                        return List(req, user, s => s.CreatedAt > origin.AddHours(-24));
+                    };
+                    break;
+                case "/craft/ranking": call = () => List(req, user, s => true); break;
+                case "/follow/timeline": call = () => List(req, user, s => user.Follows.Contains(s.CreatorId)); break;
+                case "/craft/search": call = () => Search(req, user); break;
+                case "/craft/download": call = () => Download(req); break;
+                case "/craft/detail": call = () => Detail(req, user); break;
+                case "/craft/thumbnail": call = () => Thumbnail(req, false); break;
+                case "/craft/thumbnaillarge": call = () => Thumbnail(req, true); break;
+                case "/craft/review": call = () => Review(req, user); break;
+                case "/craft/report": call = () => Report(req, user); break;
+                case "/craft/thumbsup": call = () => Thumbsup(req, user); break;
+                case "/craft/playdata": call = () => PlayData(req, user); break;
+                case "/mylist/register": call = () => MylistRegister(req, user); break;
+                case "/mylist/delete": call = () => MylistDelete(req, user); break;
+                case "/follow/register": call = () => Follow(req, user, true); break;
+                case "/follow/delete": call = () => Follow(req, user, false); break;
+                default: return null;
             }
+            return user == null ? Error(UNAUTHORIZED) : call();
         }
 
         // ---- Accounts
