@@ -258,26 +258,16 @@ public class Question185_Collision : QuestionCollision
 /// </summary>
 public class Question186_Collision : QuestionCollision
 {
-	private bool m_Counted;
-
 	protected override string[] PartnerTags { get { return new string[]{ TagManager.CHECK_TARGET }; } }
 
-	protected override void OnPartnerEnter( GameObject _partner )
+	protected override void OnFirstHit( GameObject _partner )
 	{
-		if( m_Counted ){ return; }
-		m_Counted = true;
 		Call("HitBall", this);
 	}
 
 	public void ResetObject()
 	{
-		m_Counted = false;
-	}
-
-	public override void Reset()
-	{
-		base.Reset();
-		ResetObject();
+		Reset();
 	}
 }
 
@@ -286,19 +276,9 @@ public class Question186_Collision : QuestionCollision
 /// </summary>
 public class Question187_Collision : QuestionCollision
 {
-	private bool m_In;
-
-	protected override void OnPartnerEnter( GameObject _partner )
+	protected override void OnFirstHit( GameObject _partner )
 	{
-		if( m_In ){ return; }
-		m_In = true;
 		Call("BallIn");
-	}
-
-	public override void Reset()
-	{
-		base.Reset();
-		m_In = false;
 	}
 }
 

@@ -130,25 +130,17 @@ public class Question215_Collision : Question161_Collision
 /// </summary>
 public class Question218_Collision : Question161_Collision
 {
-	private bool m_Counted;
-
 	protected override string[] PartnerTags
 	{
 		get { return new string[]{ CompareTag("right_check_target") ? TagManager.FIELD_RIGHT : TagManager.FIELD_LEFT }; }
 	}
 
-	protected override void OnPartnerEnter( GameObject _partner )
+	protected override void OnFirstHit( GameObject _partner )
 	{
-		if( m_Counted ){ return; }
-		m_Counted = true;
 		Call("SetClearCount", _partner.GetComponent<SpriteRenderer>());
 	}
 
-	public override void Reset()
-	{
-		base.Reset();
-		m_Counted = false;
-	}
+	protected override void OnPartnerEnter( GameObject _partner ) {}
 }
 
 /// <summary>clear_target: 触れたボール(check_target)ごとに CountUp(ボールの番号)(問題はすべて触れたらクリア)</summary>
@@ -227,16 +219,13 @@ public class Question242_Collision : QuestionCollision
 public class Question243_Collision : QuestionCollision
 {
 	private readonly List<Joint2D> m_CutJoints = new List<Joint2D>();
-	private bool m_Cutted;
 
-	public bool isCutted { get { return m_Cutted; } }
+	public bool isCutted { get { return IsHit(); } }
 
 	protected override string[] PartnerTags { get { return new string[]{ DRAW_ROOT }; } }
 
-	protected override void OnPartnerEnter( GameObject _partner )
+	protected override void OnFirstHit( GameObject _partner )
 	{
-		if( m_Cutted ){ return; }
-		m_Cutted = true;
 		Rigidbody2D _body = gameObject.GetRigidbody();
 		foreach( Joint2D _joint in FindObjectsOfType<Joint2D>() ){
 			bool _mine = _joint.gameObject == gameObject || (_body != null && (_joint.gameObject == _body.gameObject || _joint.connectedBody == _body));
@@ -254,7 +243,6 @@ public class Question243_Collision : QuestionCollision
 			if( _joint != null ){ _joint.enabled = true; }
 		}
 		m_CutJoints.Clear();
-		m_Cutted = false;
 	}
 }
 public class Question246_Collision : Question243_Collision {}
@@ -378,12 +366,8 @@ public class Question255_Collision : Question161_Collision
 /// </summary>
 public class Question256_Collision : QuestionCollision
 {
-	private bool m_Counted;
-
-	protected override void OnPartnerEnter( GameObject _partner )
+	protected override void OnFirstHit( GameObject _partner )
 	{
-		if( m_Counted ){ return; }
-		m_Counted = true;
 		SetColor(Color.white);
 		Call("Count");
 	}
@@ -391,7 +375,6 @@ public class Question256_Collision : QuestionCollision
 	public override void Reset()
 	{
 		base.Reset();
-		m_Counted = false;
 		Question256 _question = Question as Question256;
 		if( _question != null ){
 			SetColor(_question.Color);

@@ -90,6 +90,8 @@ public abstract class QuestionCollision : MonoBehaviour
 
 	/// <summary>相手が判定相手かに関係なく、接触が始まったとき</summary>
 	protected virtual void OnContactEnter( Collider2D _other ) {}
+	/// <summary>(最後の Reset() から)初めて判定相手に触れたとき(OnPartnerEnter の前に一度)</summary>
+	protected virtual void OnFirstHit( GameObject _partner ) {}
 	/// <summary>判定相手と触れ始めたとき(相手ごとに一度)</summary>
 	protected virtual void OnPartnerEnter( GameObject _partner ) {}
 	/// <summary>判定相手と触れている間(毎フレーム)</summary>
@@ -293,7 +295,9 @@ public abstract class QuestionCollision : MonoBehaviour
 		m_ContactCount[_other] = _count + 1;
 		m_ContactPartner[_other] = _partner;
 		if( _isNew ){
+			bool _isFirst = !m_Hit;
 			m_Hit = true;
+			if( _isFirst ){ OnFirstHit(_partner); }
 			OnPartnerEnter(_partner);
 		}
 	}
