@@ -198,29 +198,16 @@ public class Question170_Collision : Question161_Collision
 }
 
 /// <summary>
-/// check_area(赤枠): 入った check_target を指定色に塗り、すべて塗ったら GameClear()。
+/// check_area(赤枠): 入った check_target を指定色に塗り、すべて塗ったら GameClear()(数え方は Question70 と同じ)。
 /// Reset() で塗った記録を消す(色は問題が白に戻す)
 /// </summary>
-public class Question174_Collision : QuestionCollision
+public class Question174_Collision : Question70_Collision
 {
-	private readonly List<GameObject> m_Painted = new List<GameObject>();
-
 	protected override void OnPartnerEnter( GameObject _partner )
 	{
-		if( !m_Painted.Contains(_partner) ){
-			m_Painted.Add(_partner);
-			SpriteRenderer _renderer = _partner.GetComponent<SpriteRenderer>();
-			if( _renderer != null ){ _renderer.color = CLEAR_COLOR; }
-		}
-		if( m_Painted.Count >= GameObject.FindGameObjectsWithTag(TagManager.CHECK_TARGET).Length ){
-			Call("GameClear");
-		}
-	}
-
-	public override void Reset()
-	{
-		base.Reset();
-		m_Painted.Clear();
+		SpriteRenderer _renderer = _partner.GetComponent<SpriteRenderer>();
+		if( _renderer != null ){ _renderer.color = CLEAR_COLOR; }
+		base.OnPartnerEnter(_partner);
 	}
 }
 
