@@ -43,11 +43,8 @@ public class Question188_Collision : ClearChecker {}
 public class Question189_Collision : ClearChecker {}
 public class Question195_Collision : ClearChecker {}
 
-/// <summary>check_target が色を付けた判定エリア(check_area)に触れたら GameClear()</summary>
-public class Question105_Collision : ClearChecker
-{
-	protected override string[] PartnerTags { get { return new string[]{ TagManager.CHECK_AREA }; } }
-}
+/// <summary>check_target が色を付けた判定エリア(check_area)に触れたら GameClear()(Question89 と同じ)</summary>
+public class Question105_Collision : Question89_Collision {}
 
 // ---- Question161 系: 同じ種類の補助すべてが判定相手に触れたら GameClear(相手) ----
 public class Question167_Collision : Question161_Collision {}

@@ -10,11 +10,8 @@ public class Question563_Collision : ClearChecker {}	// プレハブ(同上)
 public class Question564_Collision : ClearChecker {}	// プレハブ(同上)
 public class Question915_Collision : ClearChecker {}	// clear_target
 
-/// <summary>check_target が判定エリア(check_area)に触れたら GameClear()</summary>
-public class Question958_Collision : ClearChecker
-{
-	protected override string[] PartnerTags { get { return new string[]{ TagManager.CHECK_AREA }; } }
-}
+/// <summary>check_target が判定エリア(check_area)に触れたら GameClear()(Question89 と同じ)</summary>
+public class Question958_Collision : Question89_Collision {}
 
 /// <summary>無重力で、check_target(パーツ)にほかのパーツ以外が触れたら IsActive でなくなる(問題はすべて触れたらクリア)</summary>
 public class Question594_Collision : Question184_Collision {}
