@@ -43,11 +43,8 @@ public class Question188_Collision : ClearChecker {}
 public class Question189_Collision : ClearChecker {}
 public class Question195_Collision : ClearChecker {}
 
-/// <summary>check_target が色を付けた判定エリア(check_area)に触れたら GameClear()</summary>
-public class Question105_Collision : ClearChecker
-{
-	protected override string[] PartnerTags { get { return new string[]{ TagManager.CHECK_AREA }; } }
-}
+/// <summary>check_target が色を付けた判定エリア(check_area)に触れたら GameClear()(Question89 と同じ)</summary>
+public class Question105_Collision : Question89_Collision {}
 
 // ---- Question161 系: 同じ種類の補助すべてが判定相手に触れたら GameClear(相手) ----
 public class Question167_Collision : Question161_Collision {}
@@ -198,29 +195,16 @@ public class Question170_Collision : Question161_Collision
 }
 
 /// <summary>
-/// check_area(赤枠): 入った check_target を指定色に塗り、すべて塗ったら GameClear()。
+/// check_area(赤枠): 入った check_target を指定色に塗り、すべて塗ったら GameClear()(数え方は Question70 と同じ)。
 /// Reset() で塗った記録を消す(色は問題が白に戻す)
 /// </summary>
-public class Question174_Collision : QuestionCollision
+public class Question174_Collision : Question70_Collision
 {
-	private readonly List<GameObject> m_Painted = new List<GameObject>();
-
 	protected override void OnPartnerEnter( GameObject _partner )
 	{
-		if( !m_Painted.Contains(_partner) ){
-			m_Painted.Add(_partner);
-			SpriteRenderer _renderer = _partner.GetComponent<SpriteRenderer>();
-			if( _renderer != null ){ _renderer.color = CLEAR_COLOR; }
-		}
-		if( m_Painted.Count >= GameObject.FindGameObjectsWithTag(TagManager.CHECK_TARGET).Length ){
-			Call("GameClear");
-		}
-	}
-
-	public override void Reset()
-	{
-		base.Reset();
-		m_Painted.Clear();
+		SpriteRenderer _renderer = _partner.GetComponent<SpriteRenderer>();
+		if( _renderer != null ){ _renderer.color = CLEAR_COLOR; }
+		base.OnPartnerEnter(_partner);
 	}
 }
 
@@ -258,26 +242,16 @@ public class Question185_Collision : QuestionCollision
 /// </summary>
 public class Question186_Collision : QuestionCollision
 {
-	private bool m_Counted;
-
 	protected override string[] PartnerTags { get { return new string[]{ TagManager.CHECK_TARGET }; } }
 
-	protected override void OnPartnerEnter( GameObject _partner )
+	protected override void OnFirstHit( GameObject _partner )
 	{
-		if( m_Counted ){ return; }
-		m_Counted = true;
 		Call("HitBall", this);
 	}
 
 	public void ResetObject()
 	{
-		m_Counted = false;
-	}
-
-	public override void Reset()
-	{
-		base.Reset();
-		ResetObject();
+		Reset();
 	}
 }
 
@@ -286,19 +260,9 @@ public class Question186_Collision : QuestionCollision
 /// </summary>
 public class Question187_Collision : QuestionCollision
 {
-	private bool m_In;
-
-	protected override void OnPartnerEnter( GameObject _partner )
+	protected override void OnFirstHit( GameObject _partner )
 	{
-		if( m_In ){ return; }
-		m_In = true;
 		Call("BallIn");
-	}
-
-	public override void Reset()
-	{
-		base.Reset();
-		m_In = false;
 	}
 }
 
