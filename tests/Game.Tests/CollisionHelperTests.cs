@@ -67,8 +67,7 @@ namespace Game.Tests
         public void HitHelperIsPolledUntilEveryTargetWasHit()
         {
             var s = new StageLayout();
-            var board = s.Add("board", "question_root", Shape.Box, true);
-            board.GetComponent<Rigidbody2D>().isKinematic = true;
+            var board = s.Board();
             var pegs = new[] { s.Add("peg0", "check_target", Shape.Circle, false, null, -1), s.Add("peg1", "check_target", Shape.Circle, false, null, 1) };
             var ball = s.Add("ball", "quest_item", Shape.Circle, true);
             s.Attach(78);

@@ -373,9 +373,7 @@ namespace Game.Tests
         [Fact]
         public void Goal_TouchContinueClearsOnlyWhenTheTargetStaysThroughTheClearCount()
         {
-            var counter = new GameObject("ClearCount");
-            counter.AddComponent<ClearCountListener>();
-            counter.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/ClearCount");
+            StageLayout.ClearCount();
             new GameObject("PhysicsPersonalManager").AddComponent<PhysicsPersonalManager>();
             bool cleared = false;
             PhysicsPersonalManager.ProcessCleared = () => cleared = true;

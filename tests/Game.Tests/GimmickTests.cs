@@ -8,8 +8,6 @@ namespace Game.Tests
     /// <summary>The stage gimmicks' rules (job 6), each on a stage laid out as its prefab would be.</summary>
     public class GimmickTests : EngineTest
     {
-        const int EmptyStage = 382;
-
         [Fact]
         public void BombLitByALinePushesBodiesInItsAreaExceptIgnoredTagsThenVanishesAndResetRebuildsIt()
         {
@@ -448,8 +446,7 @@ namespace Game.Tests
         {
             Managers();
             var s = new StageLayout();
-            var judge = s.Main.AddComponent<QuestionJudgeManagerObject>();
-            judge.templateSetting = new QuestionJudgeManagerObject.TemplateSetting { template = QuestionJudgeManagerObject.JudgeTemplate.ClearAndCheck, collisionType = EventTarget.CollisionType.TRIGGER_ENTER };
+            s.Judge(QuestionJudgeManagerObject.JudgeTemplate.ClearAndCheck, EventTarget.CollisionType.TRIGGER_ENTER);
             var goal = s.Add("goal", "clear_target", Shape.Trigger);
             var ball = s.Add("ball", "check_target", Shape.Circle, true);
             s.Add("limitter", "Untagged", Shape.None).AddComponent<DrawLimitter>().limit = 2;

@@ -23,8 +23,7 @@ namespace Game.Tests
         public void LinesPressingTheButtonSlashEveryWaveAndTheBossClearsTheStage()
         {
             var s = new StageLayout();
-            var judge = s.Main.AddComponent<QuestionJudgeManagerObject>();
-            judge.templateSetting = new QuestionJudgeManagerObject.TemplateSetting();
+            s.Judge();
             var game = s.Main.AddComponent<SGGameController>();
             game.enemyAmount = 2;
             game.totalGauge = s.Add("total", "Untagged", Shape.None).AddComponent<SGGauge>();
@@ -49,7 +48,7 @@ namespace Game.Tests
             game.normal = Prefab(Enemy("normal"));
             game.mediumBoss = Prefab(Enemy("mediumBoss"));
             game.boss = Prefab(Enemy("boss"));
-            s.Attach(382);
+            s.Attach(EmptyStage);
             s.Frames(2);
             var first = GameObject.FindGameObjectsWithTag("quest_item");
             Assert.InRange(first.Length, 1, 2);

@@ -10,7 +10,6 @@ namespace Game.Tests
     public class StageClearTests : EngineTest
     {
         static readonly Color Magenta = new Color(1, 0, 1);
-        const int EmptyStage = 382;
 
         // A: the helper on check_target calls the stage's GameClear(partner) when it meets clear_target.
         [Fact]
@@ -135,8 +134,7 @@ namespace Game.Tests
         public void PollingStageCountsWhileUprightAndStopsWhenTilted()
         {
             var s = new StageLayout();
-            var board = s.Add("board", "question_root", Shape.Box, true);
-            board.GetComponent<Rigidbody2D>().isKinematic = true;
+            var board = s.Board();
             var target = s.Add("target", "check_target", Shape.Box, false, board);
             board.transform.eulerAngles = new Vector3(0, 0, 20);
             s.Attach(117);
@@ -165,8 +163,7 @@ namespace Game.Tests
         {
             StageLayout.Managers();
             var s = new StageLayout();
-            var judge = s.Main.AddComponent<QuestionJudgeManagerObject>();
-            judge.templateSetting = new QuestionJudgeManagerObject.TemplateSetting();
+            s.Judge();
             var weight = s.Add("weight", "clear_target", Shape.Circle, true);
             var spring = weight.AddComponent<SpringJoint2D>();
             var element = weight.AddComponent<QuestionElementObject>();
@@ -210,7 +207,7 @@ namespace Game.Tests
         public void ThroughJudgeStageClearsWhenTheTargetPassesThroughNotWhenItTurnsBack()
         {
             var s = new StageLayout();
-            s.Main.AddComponent<QuestionJudgeManagerObject>().templateSetting = new QuestionJudgeManagerObject.TemplateSetting();
+            s.Judge();
             var gate = s.Add("gate", "Untagged", Shape.None);
             GameObject Part(string name)
             {
@@ -255,8 +252,7 @@ namespace Game.Tests
             StageLayout.Managers();
             var input = SingletonScript<InputManagerScript>.Instance;
             var s = new StageLayout();
-            s.Main.AddComponent<QuestionJudgeManagerObject>().templateSetting = new QuestionJudgeManagerObject.TemplateSetting {
-                template = QuestionJudgeManagerObject.JudgeTemplate.ClearAndCheck, collisionType = EventTarget.CollisionType.TRIGGER_ENTER };
+            s.Judge(QuestionJudgeManagerObject.JudgeTemplate.ClearAndCheck, EventTarget.CollisionType.TRIGGER_ENTER);
             s.Main.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { entry = "Idle", states = {
                 new RuntimeAnimatorController.AnimatorState { name = "Idle", transitions = { new RuntimeAnimatorController.AnimatorTransition { to = "Play", trigger = "Start" } } },
                 new RuntimeAnimatorController.AnimatorState { name = "Play", duration = 1, next = "Done" },
@@ -319,8 +315,7 @@ namespace Game.Tests
         public void ResetKeepsWhatTheStageSetUpInItsStart()
         {
             var s = new StageLayout();
-            var board = s.Add("board", "question_root", Shape.Box, true);
-            board.GetComponent<Rigidbody2D>().isKinematic = true;
+            var board = s.Board();
             s.Add("target", "check_target", Shape.Box, false, board);
             s.Attach(117);
             board.transform.eulerAngles = new Vector3(0, 0, 40);

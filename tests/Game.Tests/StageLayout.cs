@@ -16,16 +16,16 @@ namespace Game.Tests
     {
         public enum Shape { None, Box, Circle, Trigger }
 
+        /// <summary>A stage class with no rule of its own (Question382): the prefab's parts alone make the stage.</summary>
+        public const int EmptyStage = 382;
+
         public readonly GameObject QuestRoot, Main, TextArea;
         public readonly Animator Count;
         public QuestionBase Question { get; private set; }
 
         public StageLayout()
         {
-            var counter = new GameObject("ClearCount");
-            Count = counter.AddComponent<Animator>();
-            Count.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/ClearCount");
-            counter.AddComponent<ClearCountListener>();
+            Count = ClearCount();
 
             QuestRoot = new GameObject("QuestRoot");
             QuestRoot.SetActive(false);
@@ -45,6 +45,20 @@ namespace Game.Tests
             else if (shape != Shape.None) go.AddComponent<BoxCollider2D>().isTrigger = shape == Shape.Trigger;
             if (body) go.AddComponent<Rigidbody2D>();
             return go;
+        }
+
+        /// <summary>The judge the prefab root declares (QuestionJudgeManagerObject), with its template (none by default).</summary>
+        public void Judge(QuestionJudgeManagerObject.JudgeTemplate template = QuestionJudgeManagerObject.JudgeTemplate.None, EventTarget.CollisionType collisionType = default)
+        {
+            Main.AddComponent<QuestionJudgeManagerObject>().templateSetting = new QuestionJudgeManagerObject.TemplateSetting { template = template, collisionType = collisionType };
+        }
+
+        /// <summary>The board (question_root, a box body) that a stage such as Question78 or Question117 finds kinematic and frees in its Start.</summary>
+        public GameObject Board()
+        {
+            var board = Add("board", "question_root", Shape.Box, true);
+            board.GetComponent<Rigidbody2D>().isKinematic = true;
+            return board;
         }
 
         /// <summary>Adds the stage class as QuestionManagerScript does, opens the layer and runs the first frame (Start).</summary>
@@ -69,6 +83,16 @@ namespace Game.Tests
             Question.ResetQuestion();
             SingletonScript<PhysicsDrawManagerScript>.Instance?.Reset();
             Engine.Frame();
+        }
+
+        /// <summary>The game layer's clear-count object: an Animator playing the shipped ClearCount controller, ClearCountListener.</summary>
+        public static Animator ClearCount()
+        {
+            var counter = new GameObject("ClearCount");
+            var count = counter.AddComponent<Animator>();
+            count.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/ClearCount");
+            counter.AddComponent<ClearCountListener>();
+            return count;
         }
 
         /// <summary>A line drawn by the player as PhysicsDrawManagerScript leaves it: DRAW_ROOT (draw_root, body) with circle
