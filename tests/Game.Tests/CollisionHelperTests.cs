@@ -26,10 +26,7 @@ namespace Game.Tests
             Engine.Collide(wheel, stick);
             s.Frames(2);
             Engine.Separate(wheel, stick);
-            s.Seconds(1.5f);
-            Assert.False(s.Cleared);
-            s.Seconds(0.6f);
-            Assert.True(s.Cleared);
+            s.ClearsWhenTheCountEnds();
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -105,10 +102,7 @@ namespace Game.Tests
             Engine.Separate(p1, goal);
             s.Frames(2);
             Engine.Collide(p1, goal);
-            s.Seconds(1.5f);
-            Assert.False(s.Cleared);
-            s.Seconds(0.6f);
-            Assert.True(s.Cleared);
+            s.ClearsWhenTheCountEnds();
             Assert.Empty(Engine.Exceptions);
         }
 

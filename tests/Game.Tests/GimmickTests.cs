@@ -255,10 +255,7 @@ namespace Game.Tests
             Assert.False(s.Cleared);
 
             Engine.Collide(balloons[1], pin);
-            s.Seconds(1.5f);
-            Assert.False(s.Cleared);
-            s.Seconds(0.6f);
-            Assert.True(s.Cleared);
+            s.ClearsWhenTheCountEnds();
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -321,10 +318,7 @@ namespace Game.Tests
             Assert.True(item.GetComponent<SpriteRenderer>().enabled);
             Assert.Equal(Color.yellow, item.GetComponent<SpriteRenderer>().color);
             foreach (var go in targets) Engine.Collide(line, go);
-            s.Seconds(1.5f);
-            Assert.False(s.Cleared);
-            s.Seconds(0.6f);
-            Assert.True(s.Cleared);
+            s.ClearsWhenTheCountEnds();
             Assert.Empty(Engine.Exceptions);
         }
 

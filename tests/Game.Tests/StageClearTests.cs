@@ -80,10 +80,7 @@ namespace Game.Tests
             Assert.False(s.Cleared);
 
             Engine.Separate(ball, area);
-            s.Seconds(1.5f);
-            Assert.False(s.Cleared);
-            s.Seconds(0.6f);
-            Assert.True(s.Cleared);
+            s.ClearsWhenTheCountEnds();
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -148,10 +145,7 @@ namespace Game.Tests
             board.transform.eulerAngles = new Vector3(0, 0, 10);
             s.Frames(2);
             board.transform.eulerAngles = new Vector3(0, 0, 359);
-            s.Seconds(1.5f);
-            Assert.False(s.Cleared);
-            s.Seconds(0.6f);
-            Assert.True(s.Cleared);
+            s.ClearsWhenTheCountEnds();
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using Xunit;
 
 namespace Game.Tests
 {
@@ -76,6 +77,15 @@ namespace Game.Tests
 
         /// <summary>Runs frames for the given seconds of game time.</summary>
         public void Seconds(float seconds) { Engine.Frames(Mathf.CeilToInt(seconds / Time.Step)); }
+
+        /// <summary>The clear count (the ClearCount animation's 2 s) from its start: no clear 1.5 s in, the clear by 2.1 s.</summary>
+        public void ClearsWhenTheCountEnds()
+        {
+            Seconds(1.5f);
+            Assert.False(Cleared);
+            Seconds(0.6f);
+            Assert.True(Cleared);
+        }
 
         /// <summary>The reset button's path (GameLayerScript.Reset): ResetQuestion, then the drawn lines cleared, then a frame.</summary>
         public void Reset()
