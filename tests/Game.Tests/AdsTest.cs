@@ -55,9 +55,7 @@ namespace Game.Tests
             Assert.Equal(new Rect(0f, 211.2f, 64f, 409.6f).ToString(), left.ToString());
             Assert.Equal(new Rect(896f, 115.2f, 64f, 409.6f).ToString(), right.ToString());
 
-            Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
-            Engine.Frames(14);
-            Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));
+            SolveQuestion30();
             Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null && Shown("Q_Result_Banner")));
             var banner = Frame(Ad("Q_Result_Banner"));
             Assert.Equal(640f, banner.yMax);

@@ -16,9 +16,7 @@ namespace Game.Tests
             var question = PlayQuestion(9, LayOutQuestion30);
             Assert.IsType<Question30>(question);
 
-            Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));          // one line
-            Engine.Frames(14);
-            Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));
+            SolveQuestion30();
             Engine.Frames(1);
 
             Assert.True(question.CheckClear());

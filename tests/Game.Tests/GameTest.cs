@@ -152,6 +152,23 @@ namespace Game.Tests
             Part(main, "Goal", "clear_target", new Vector3(2f, -2f, 0)).AddComponent<BoxCollider2D>();
         }
 
+        /// <summary>Question 30 solved as a player does: one line drawn, then the ball touches the goal.</summary>
+        protected static void SolveQuestion30()
+        {
+            Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
+            Engine.Frames(14);
+            Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));
+        }
+
+        /// <summary>Stage 1's tenth question (question 30) cleared from the question select: the result dialog.</summary>
+        protected static void ClearTheTenthQuestion()
+        {
+            OpenStage(0);
+            PlayQuestion(9, LayOutQuestion30);
+            SolveQuestion30();
+            Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null));
+        }
+
         /// <summary>An object of a question's prefab: a sprite at its place.</summary>
         protected static GameObject Part(GameObject main, string name, string tag, Vector3 position)
         {

@@ -17,12 +17,7 @@ namespace Game.Tests
             SNSManager.Posts.Clear();
             SavedProgress(9);
             StartToTitle();
-            OpenStage(0);
-            PlayQuestion(9, LayOutQuestion30);
-            Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
-            Engine.Frames(14);
-            Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));
-            Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null));
+            ClearTheTenthQuestion();
 
             // The screenshot taken at the clear goes with the tweet and to the share sheet.
             string screenshot = SingletonScript<UtilityManagerScript>.Instance.GetScreenShotPath;

@@ -143,17 +143,6 @@ namespace Game.Tests
             NoScriptExceptions();
         }
     
-        // Stage 1's tenth question cleared (its ball touches its goal) from the question select: the result dialog.
-        static void ClearTheTenthQuestion()
-        {
-            OpenStage(0);
-            PlayQuestion(9, LayOutQuestion30);
-            Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
-            Engine.Frames(14);
-            Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));
-            Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null));
-        }
-
         [Fact]
         public void Five_shares_of_a_clear_open_the_page_that_asks_for_them()
         {
