@@ -32,10 +32,8 @@ namespace Game.Tests
         // Stage 1 played past the tutorial, the collabo page's first question (its event entry) open.
         static void SavedProgress()
         {
-            for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) GameData.FlagOn(0, i, -1, i < 3, false);
             GameData.FlagOn(Page, 0);
-            GameData.Save();
-            GameData.Flush();
+            SavedProgress(3);
         }
 
         void SendSerial(string code)
@@ -129,8 +127,7 @@ namespace Game.Tests
         [Fact]
         public void The_friends_screen_lists_the_friends_who_cleared_the_question_and_plays_it()
         {
-            for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) GameData.FlagOn(0, i, -1, i < 3, false);
-            GameData.Save();
+            SavedProgress(3);
             StartApp();
             // 3人の友達(Facebook)のうち2人が3問目(通し番号22)をクリアしている
             foreach (var (fb, cleared) in new[] { ("fb-1", true), ("fb-2", false), ("fb-3", true) })

@@ -18,8 +18,7 @@ namespace Game.Tests
         [Fact]
         public void The_tiles_show_the_pages_questions_play_an_open_one_and_the_next_page_offers_its_purchase()
         {
-            for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) GameData.FlagOn(0, i, -1, i < 3, false);
-            GameData.Save();
+            SavedProgress(3);
             StartApp();
             OpenStage(0);
 

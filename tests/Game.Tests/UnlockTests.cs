@@ -147,9 +147,7 @@ namespace Game.Tests
         public void Five_shares_of_a_clear_open_the_page_that_asks_for_them()
         {
             ServeMorePages((3, "Stage 3", NoPurchase.Replace("\"extUnlockCondition\": null", "\"extUnlockCondition\": {\"itemName\": \"SNS\", \"condition\": \"SNS_5Posts\", \"thumbnail\": " + Stage2PurchaseThumbnail + "}")));
-            for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) GameData.FlagOn(0, i, -1, i < 9, false);
-            GameData.Save();
-            GameData.Flush();
+            SavedProgress(9);
             StartApp();
             ClearTheTenthQuestion();
 
