@@ -68,7 +68,7 @@ namespace Game.Tests
             Assert.False(Ad("Q_Result_Banner").IsVisible);
 
             Engine.Tap(new Vector2(480, 320));                                  // a tap goes back
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.QUESTION_SELECT && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
             Assert.False(Ad("Q_InGame_Vertical_Left").IsVisible);
             Assert.False(Ad("Q_InGame_Vertical_Right").IsVisible);
             Assert.True(Shown("QuestionSelect_Horizontal_Center"));

@@ -37,13 +37,13 @@ namespace Game.Tests
             Engine.Frames(2);
             Assert.Null(GameObject.Find("ResultDialog"));
             Engine.Tap(new Vector2(480, 320));                                  // a tap anywhere goes back
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.QUESTION_SELECT && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
 
             // The page shows the news over the items; the second half is playable (its curtain lifts after the news).
             var news = PageInView().GetComponentsInChildren<Transform>().Single(t => t.name == "NewQuestionAppear");
             Assert.True(GameData.IsScrollLock);
             Click(news);
-            Assert.True(Engine.RunUntil(() => PageInView().GetComponentsInChildren<Transform>().All(t => t.name != "LatterTextBG") && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => PageInView().GetComponentsInChildren<Transform>().All(t => t.name != "LatterTextBG") && !InputManagerScript.Instance.IsInvalidMode));
             Assert.False(GameData.IsScrollLock);
             Assert.Equal(0, GameData.NewQuestionAppear);
             Assert.Equal(10, PageInView().GetComponentsInChildren<QuestionClearItemScript>().Length);

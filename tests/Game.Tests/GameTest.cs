@@ -106,7 +106,7 @@ namespace Game.Tests
         protected static void ToStageSelect()
         {
             Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.STAGE_SELECT && Find("StageGroup_0") != null && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode));
         }
 
         /// <summary>From the title to the option layer: start, then the stage select header's menu button.</summary>
@@ -122,10 +122,10 @@ namespace Game.Tests
         /// <summary>From the title (or the stage select) to the question select of a stage.</summary>
         protected static void OpenStage(int stageIndex)
         {
-            if (Layer == LayerManagerScript.MainLayer.TITLE) ToStageSelect();
+            if (Scenes.ActiveLayer() == "TITLE") ToStageSelect();
             Click(Find("StageGroup_" + stageIndex));
             Engine.Frames(2);
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.QUESTION_SELECT && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Game.Tests
             Click(QuestionButton(GameData.PlayStageIndex, questionIndex));
             Assert.True(Engine.RunUntil(() => questions.MainQuest != null));
             layout?.Invoke(questions.MainQuest.gameObject);
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.GAME && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "GAME" && !InputManagerScript.Instance.IsInvalidMode));
             return questions.MainQuest;
         }
 
@@ -201,13 +201,6 @@ namespace Game.Tests
         {
             return UnityEngine.Object.FindObjectsOfType<CustomParamButtonScript>().FirstOrDefault(b => b.ButtonArgs == page + "," + questionIndex);
         }
-
-        protected static LayerManagerScript.MainLayer Layer
-        {
-            get { var m = UnityEngine.Object.FindObjectOfType<LayerManagerScript>(); return m != null ? m.ActiveLayer : LayerManagerScript.MainLayer.UNKNOWN; }
-        }
-
-        protected static InputManagerScript InputManager { get { return UnityEngine.Object.FindObjectOfType<InputManagerScript>(); } }
 
         // ---- The asset server's files, changed as a new release would change them
 

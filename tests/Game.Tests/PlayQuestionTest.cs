@@ -38,10 +38,10 @@ namespace Game.Tests
             Press("GAME_RESET");
             Assert.Empty(GameObject.FindGameObjectsWithTag("draw_root"));
             Assert.Equal(0, draw.DrawCnt);
-            Assert.Equal(LayerManagerScript.MainLayer.GAME, Layer);
+            Assert.Equal("GAME", Scenes.ActiveLayer());
 
             Press("GAME_EXIT");
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.QUESTION_SELECT));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT"));
             Engine.Frames(2);
             Assert.Null(questions.MainQuest);
             Assert.Equal(0, questions.m_QuestRoot.childCount);

@@ -52,7 +52,7 @@ namespace Game.Tests
             Assert.False(Find("StageGroup_1").GetComponent<Button>().interactable);
             Find("StageGroup_1").GetComponent<CustomParamButtonScript>().ClickEvent("1");   // even if a tap got through
             Engine.Frames(2);
-            Assert.Equal(LayerManagerScript.MainLayer.STAGE_SELECT, Layer);
+            Assert.Equal("STAGE_SELECT", Scenes.ActiveLayer());
             Assert.Equal(0, GameData.PlayStageIndex);
 
             OpenStage(0);

@@ -29,7 +29,7 @@ namespace Game.Tests
             Assert.Equal("twitter", tweet.Service);
             Assert.Equal("“I did it !!”\nstage1 Q.30\n\nhttp://share.example/tw\n #lanviviaQ", tweet.Text);
             Assert.Equal(File.ReadAllBytes(screenshot), tweet.Image);
-            Assert.False(InputManager.IsInvalidMode);
+            Assert.False(InputManagerScript.Instance.IsInvalidMode);
 
             Press("RESULT_LINE");
             Press("RESULT_MORE");
