@@ -106,15 +106,13 @@ namespace Game.Tests
         protected static void ToStageSelect()
         {
             Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode, 600), "no stage select");
         }
 
         /// <summary>From the title to the option layer: start, then the stage select header's menu button.</summary>
         protected static void OpenOptions()
         {
-            Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT", 600), "no stage select");
-            Engine.Frames(5);
+            ToStageSelect();
             Press("MenuButton");
             Assert.Equal("OPTION", Scenes.ActiveLayer());
         }
