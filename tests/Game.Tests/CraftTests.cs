@@ -132,8 +132,7 @@ namespace Game.Tests
             // search: a keyword typed on the device keyboard, in the titles, descriptions and creators
             Press("MenuSearch");
             Press("SearchInput", frames: 1);
-            Engine.TypeText("ころがして");
-            Engine.Frames(2);
+            TypeText("ころがして");
             Press("SearchButton");
             Assert.Equal(new[] { "坂道" }, Rows());
 

@@ -51,7 +51,7 @@ namespace Game.Tests
 
             File.WriteAllBytes(Path.Combine(Cdn, MenuBgm), good);
             Press("OK");
-            Assert.True(Engine.RunUntil(() => Find("INIT_MIGRATION_DIALOG_CLOSE") != null));
+            Assert.True(Engine.RunUntil(() => Find(MigrationDialogClose) != null));
             Assert.Equal(good, File.ReadAllBytes(Downloaded(MenuBgm)));
             Assert.Empty(Engine.Exceptions);
         }

@@ -77,8 +77,8 @@ namespace Game.Tests
 
             // 発行した端末を起動し直す: コード入力のダイアログを閉じるとコードが出るが、引き継ぎ済みなので取り消せない
             Launch(DeviceA);
-            Assert.True(Engine.RunUntil(() => Find("INIT_MIGRATION_DIALOG_CLOSE") != null, 3000));
-            Press("INIT_MIGRATION_DIALOG_CLOSE");
+            Assert.True(Engine.RunUntil(() => Find(MigrationDialogClose) != null, 3000));
+            Press(MigrationDialogClose);
             Assert.True(Engine.RunUntil(() => Find("INIT_TRANSFER_CANCEL") != null, 100));
             Press("INIT_TRANSFER_CANCEL");
             Engine.Frames(5);

@@ -58,8 +58,7 @@ namespace Game.Tests
         static string Send(string code)
         {
             Press("TITLE_CODE_INPUT");
-            Engine.TypeText(code);
-            Engine.Frames(2);
+            TypeText(code);
             Press("TITLE_CODE_SEND");
             Assert.True(Engine.RunUntil(() => GameObject.Find(ResultDialog) != null));
             string picture = GameObject.Find(ResultDialog).GetComponent<SpriteRenderer>().sprite.name;
