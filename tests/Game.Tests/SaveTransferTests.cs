@@ -44,10 +44,10 @@ namespace Game.Tests
             return code;
         }
 
-        // On device B's first start: the transfer-code dialog, the code typed and sent.
-        void EnterCodeOnFirstStart(string code)
+        // On device B's (or the given device's) first start: the transfer-code dialog, the code typed and sent.
+        void EnterCodeOnFirstStart(string code, string device = null)
         {
-            Launch(DeviceB);
+            Launch(device ?? DeviceB);
             Assert.True(Engine.RunUntil(() => Find("INIT_MIGRATION_CODE_SEND") != null, 3000), "no transfer-code dialog");
             Press("INIT_MIGRATION_CODE_INPUT");
             TypeText(code);
@@ -108,12 +108,7 @@ namespace Game.Tests
             EnterCodeOnFirstStart(code);
             Press("ui_000022_TextButtonBig(Clone)");
 
-            Launch(Path.Combine(DataRoot, "deviceC"));
-            Assert.True(Engine.RunUntil(() => Find("INIT_MIGRATION_CODE_SEND") != null, 3000));
-            Press("INIT_MIGRATION_CODE_INPUT");
-            TypeText(code);
-            Press("INIT_MIGRATION_CODE_SEND");
-            Engine.Frames(10);
+            EnterCodeOnFirstStart(code, Path.Combine(DataRoot, "deviceC"));
             Assert.Contains("[553]", Text("text"));
             Assert.False(GameData.CheckFlag(0, 1, true));
             NoScriptExceptions();
