@@ -55,9 +55,7 @@ namespace Game.Tests
             Assert.Equal(new Rect(0f, 211.2f, 64f, 409.6f).ToString(), left.ToString());
             Assert.Equal(new Rect(896f, 115.2f, 64f, 409.6f).ToString(), right.ToString());
 
-            Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
-            Engine.Frames(14);
-            Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));
+            SolveQuestion30();
             Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null && Shown("Q_Result_Banner")));
             var banner = Frame(Ad("Q_Result_Banner"));
             Assert.Equal(640f, banner.yMax);
@@ -70,7 +68,7 @@ namespace Game.Tests
             Assert.False(Ad("Q_Result_Banner").IsVisible);
 
             Engine.Tap(new Vector2(480, 320));                                  // a tap goes back
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.QUESTION_SELECT && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
             Assert.False(Ad("Q_InGame_Vertical_Left").IsVisible);
             Assert.False(Ad("Q_InGame_Vertical_Right").IsVisible);
             Assert.True(Shown("QuestionSelect_Horizontal_Center"));

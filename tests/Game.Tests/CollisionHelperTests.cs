@@ -26,10 +26,7 @@ namespace Game.Tests
             Engine.Collide(wheel, stick);
             s.Frames(2);
             Engine.Separate(wheel, stick);
-            s.Seconds(1.5f);
-            Assert.False(s.Cleared);
-            s.Seconds(0.6f);
-            Assert.True(s.Cleared);
+            s.ClearsWhenTheCountEnds();
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -67,8 +64,7 @@ namespace Game.Tests
         public void HitHelperIsPolledUntilEveryTargetWasHit()
         {
             var s = new StageLayout();
-            var board = s.Add("board", "question_root", Shape.Box, true);
-            board.GetComponent<Rigidbody2D>().isKinematic = true;
+            var board = s.Board();
             var pegs = new[] { s.Add("peg0", "check_target", Shape.Circle, false, null, -1), s.Add("peg1", "check_target", Shape.Circle, false, null, 1) };
             var ball = s.Add("ball", "quest_item", Shape.Circle, true);
             s.Attach(78);
@@ -106,10 +102,7 @@ namespace Game.Tests
             Engine.Separate(p1, goal);
             s.Frames(2);
             Engine.Collide(p1, goal);
-            s.Seconds(1.5f);
-            Assert.False(s.Cleared);
-            s.Seconds(0.6f);
-            Assert.True(s.Cleared);
+            s.ClearsWhenTheCountEnds();
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -132,8 +132,7 @@ namespace Game.Tests
             // search: a keyword typed on the device keyboard, in the titles, descriptions and creators
             Press("MenuSearch");
             Press("SearchInput", frames: 1);
-            Engine.TypeText("ころがして");
-            Engine.Frames(2);
+            TypeText("ころがして");
             Press("SearchButton");
             Assert.Equal(new[] { "坂道" }, Rows());
 
@@ -373,9 +372,7 @@ namespace Game.Tests
         [Fact]
         public void Goal_TouchContinueClearsOnlyWhenTheTargetStaysThroughTheClearCount()
         {
-            var counter = new GameObject("ClearCount");
-            counter.AddComponent<ClearCountListener>();
-            counter.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/ClearCount");
+            StageLayout.ClearCount();
             new GameObject("PhysicsPersonalManager").AddComponent<PhysicsPersonalManager>();
             bool cleared = false;
             PhysicsPersonalManager.ProcessCleared = () => cleared = true;

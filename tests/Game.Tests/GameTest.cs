@@ -106,15 +106,13 @@ namespace Game.Tests
         protected static void ToStageSelect()
         {
             Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.STAGE_SELECT && Find("StageGroup_0") != null && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT" && Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode, 600), "no stage select");
         }
 
         /// <summary>From the title to the option layer: start, then the stage select header's menu button.</summary>
         protected static void OpenOptions()
         {
-            Press("TITLE_START");
-            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "STAGE_SELECT", 600), "no stage select");
-            Engine.Frames(5);
+            ToStageSelect();
             Press("MenuButton");
             Assert.Equal("OPTION", Scenes.ActiveLayer());
         }
@@ -122,10 +120,10 @@ namespace Game.Tests
         /// <summary>From the title (or the stage select) to the question select of a stage.</summary>
         protected static void OpenStage(int stageIndex)
         {
-            if (Layer == LayerManagerScript.MainLayer.TITLE) ToStageSelect();
+            if (Scenes.ActiveLayer() == "TITLE") ToStageSelect();
             Click(Find("StageGroup_" + stageIndex));
             Engine.Frames(2);
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.QUESTION_SELECT && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
         }
 
         /// <summary>
@@ -138,7 +136,7 @@ namespace Game.Tests
             Click(QuestionButton(GameData.PlayStageIndex, questionIndex));
             Assert.True(Engine.RunUntil(() => questions.MainQuest != null));
             layout?.Invoke(questions.MainQuest.gameObject);
-            Assert.True(Engine.RunUntil(() => Layer == LayerManagerScript.MainLayer.GAME && !InputManager.IsInvalidMode));
+            Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "GAME" && !InputManagerScript.Instance.IsInvalidMode));
             return questions.MainQuest;
         }
 
@@ -150,6 +148,23 @@ namespace Game.Tests
             ball.AddComponent<CircleCollider2D>();
             ball.AddComponent<Rigidbody2D>();
             Part(main, "Goal", "clear_target", new Vector3(2f, -2f, 0)).AddComponent<BoxCollider2D>();
+        }
+
+        /// <summary>Question 30 solved as a player does: one line drawn, then the ball touches the goal.</summary>
+        protected static void SolveQuestion30()
+        {
+            Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
+            Engine.Frames(14);
+            Engine.Collide(GameObject.Find("Ball"), GameObject.Find("Goal"));
+        }
+
+        /// <summary>Stage 1's tenth question (question 30) cleared from the question select: the result dialog.</summary>
+        protected static void ClearTheTenthQuestion()
+        {
+            OpenStage(0);
+            PlayQuestion(9, LayOutQuestion30);
+            SolveQuestion30();
+            Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null));
         }
 
         /// <summary>An object of a question's prefab: a sprite at its place.</summary>
@@ -184,13 +199,6 @@ namespace Game.Tests
         {
             return UnityEngine.Object.FindObjectsOfType<CustomParamButtonScript>().FirstOrDefault(b => b.ButtonArgs == page + "," + questionIndex);
         }
-
-        protected static LayerManagerScript.MainLayer Layer
-        {
-            get { var m = UnityEngine.Object.FindObjectOfType<LayerManagerScript>(); return m != null ? m.ActiveLayer : LayerManagerScript.MainLayer.UNKNOWN; }
-        }
-
-        protected static InputManagerScript InputManager { get { return UnityEngine.Object.FindObjectOfType<InputManagerScript>(); } }
 
         // ---- The asset server's files, changed as a new release would change them
 

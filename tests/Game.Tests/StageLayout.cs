@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using Xunit;
 
 namespace Game.Tests
 {
@@ -16,16 +17,16 @@ namespace Game.Tests
     {
         public enum Shape { None, Box, Circle, Trigger }
 
+        /// <summary>A stage class with no rule of its own (Question382): the prefab's parts alone make the stage.</summary>
+        public const int EmptyStage = 382;
+
         public readonly GameObject QuestRoot, Main, TextArea;
         public readonly Animator Count;
         public QuestionBase Question { get; private set; }
 
         public StageLayout()
         {
-            var counter = new GameObject("ClearCount");
-            Count = counter.AddComponent<Animator>();
-            Count.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/ClearCount");
-            counter.AddComponent<ClearCountListener>();
+            Count = ClearCount();
 
             QuestRoot = new GameObject("QuestRoot");
             QuestRoot.SetActive(false);
@@ -47,6 +48,20 @@ namespace Game.Tests
             return go;
         }
 
+        /// <summary>The judge the prefab root declares (QuestionJudgeManagerObject), with its template (none by default).</summary>
+        public void Judge(QuestionJudgeManagerObject.JudgeTemplate template = QuestionJudgeManagerObject.JudgeTemplate.None, EventTarget.CollisionType collisionType = default)
+        {
+            Main.AddComponent<QuestionJudgeManagerObject>().templateSetting = new QuestionJudgeManagerObject.TemplateSetting { template = template, collisionType = collisionType };
+        }
+
+        /// <summary>The board (question_root, a box body) that a stage such as Question78 or Question117 finds kinematic and frees in its Start.</summary>
+        public GameObject Board()
+        {
+            var board = Add("board", "question_root", Shape.Box, true);
+            board.GetComponent<Rigidbody2D>().isKinematic = true;
+            return board;
+        }
+
         /// <summary>Adds the stage class as QuestionManagerScript does, opens the layer and runs the first frame (Start).</summary>
         public QuestionBase Attach(int uid)
         {
@@ -63,12 +78,31 @@ namespace Game.Tests
         /// <summary>Runs frames for the given seconds of game time.</summary>
         public void Seconds(float seconds) { Engine.Frames(Mathf.CeilToInt(seconds / Time.Step)); }
 
+        /// <summary>The clear count (the ClearCount animation's 2 s) from its start: no clear 1.5 s in, the clear by 2.1 s.</summary>
+        public void ClearsWhenTheCountEnds()
+        {
+            Seconds(1.5f);
+            Assert.False(Cleared);
+            Seconds(0.6f);
+            Assert.True(Cleared);
+        }
+
         /// <summary>The reset button's path (GameLayerScript.Reset): ResetQuestion, then the drawn lines cleared, then a frame.</summary>
         public void Reset()
         {
             Question.ResetQuestion();
             SingletonScript<PhysicsDrawManagerScript>.Instance?.Reset();
             Engine.Frame();
+        }
+
+        /// <summary>The game layer's clear-count object: an Animator playing the shipped ClearCount controller, ClearCountListener.</summary>
+        public static Animator ClearCount()
+        {
+            var counter = new GameObject("ClearCount");
+            var count = counter.AddComponent<Animator>();
+            count.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/ClearCount");
+            counter.AddComponent<ClearCountListener>();
+            return count;
         }
 
         /// <summary>A line drawn by the player as PhysicsDrawManagerScript leaves it: DRAW_ROOT (draw_root, body) with circle
