@@ -55,11 +55,7 @@ namespace UnityEngine
         public bool IsTag(string tag) { return m_Tag != null && tag == m_Tag; }
         public int fullPathHash { get { return Animator.StringToHash("Base Layer." + m_Name); } }
         public int nameHash { get { return fullPathHash; } }
-        public int shortNameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
-        public int tagHash { get { return Animator.StringToHash(m_Tag ?? ""); } }
         public float normalizedTime { get { return m_Length > 0 ? m_Time / m_Length : 1f; } }
-        public float length { get { return m_Length; } }
-        public bool loop { get { return false; } }
     }
 
     public sealed class Animator : Behaviour
@@ -76,8 +72,6 @@ namespace UnityEngine
             set { m_Controller = value; Defaults(); Enter(value?.Find(value.entry)); }
         }
 
-        public bool isInitialized { get { return m_Controller != null; } }
-
         public static int StringToHash(string name)
         {
             uint c = 0xFFFFFFFF;
@@ -90,39 +84,21 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { m_Params[name] = value; }
-        public void SetBool(int id, bool value) { m_Params[NameOf(id)] = value; }
         public bool GetBool(string name) { return m_Params.TryGetValue(name, out var v) && v is bool b && b; }
         public void SetTrigger(string name) { m_Params[name] = true; }
         public void ResetTrigger(string name) { m_Params[name] = false; }
-        public void SetFloat(string name, float value) { m_Params[name] = value; }
-        public float GetFloat(string name) { return m_Params.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public void SetInteger(string name, int value) { m_Params[name] = value; }
-        public int GetInteger(string name) { return m_Params.TryGetValue(name, out var v) && v is int i ? i : 0; }
-
-        string NameOf(int hash) { return m_Params.Keys.FirstOrDefault(k => StringToHash(k) == hash) ?? hash.ToString(); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo { m_Name = m_State?.name, m_Tag = m_State?.tag, m_Time = m_Time, m_Length = m_State?.duration ?? 0f };
         }
 
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            var s = m_Controller?.Find(stateName.StartsWith("Base Layer.") ? stateName.Substring(11) : stateName);
-            if (s != null) { Enter(s); m_Time = normalizedTime * s.duration; }
-        }
         public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
-        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
             var s = m_Controller?.states.FirstOrDefault(x => StringToHash(x.name) == stateNameHash || StringToHash("Base Layer." + x.name) == stateNameHash);
             if (s != null) { Enter(s); m_Time = normalizedTime * s.duration; }
         }
-
-        public void Rebind() { Enter(m_Controller?.Find(m_Controller.entry)); }
-        public void Update(float deltaTime) { Tick(deltaTime); }
 
         void Defaults()
         {

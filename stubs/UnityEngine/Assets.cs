@@ -24,11 +24,6 @@ namespace UnityEngine
             return o;
         }
         public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-        public static ScriptableObject CreateInstance(string className)
-        {
-            var t = DataFile.FindType(className);
-            return t == null ? null : CreateInstance(t);
-        }
     }
 
     public class TextAsset : Object
@@ -38,7 +33,6 @@ namespace UnityEngine
         public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
         public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
-        public byte[] bytes { get { return m_Bytes; } }
     }
 
     public class ResourceRequest : AsyncOperation
@@ -65,8 +59,6 @@ namespace UnityEngine
             return o;
         }
 
-        public static ResourceRequest LoadAsync(string path) { return new ResourceRequest { asset = Load(path) }; }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest { asset = Load<T>(path) }; }
         public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type) }; }
 
         public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
@@ -81,7 +73,6 @@ namespace UnityEngine
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-        public static void UnloadAsset(Object asset) { }
 
         internal static Object LoadFile(string pathNoExt, Type type, string name)
         {
@@ -106,14 +97,7 @@ namespace UnityEngine
         public AssetBundle assetBundle { get; internal set; }
     }
 
-    public sealed class AssetBundleManifest : Object
-    {
-        public string[] GetAllAssetBundles() { return new string[0]; }
-        public string[] GetAllDependencies(string assetBundleName) { return new string[0]; }
-        public Hash128 GetAssetBundleHash(string assetBundleName) { return new Hash128(); }
-    }
-
-    public struct Hash128 { }
+    public sealed class AssetBundleManifest : Object { }
 
     public sealed class AssetBundle : Object
     {
@@ -141,13 +125,8 @@ namespace UnityEngine
             return b;
         }
 
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) }; }
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) }; }
 
-        public bool Contains(string name) { return m_Assets.ContainsKey(name); }
-        public string[] GetAllAssetNames() { return m_Assets.Keys.ToArray(); }
-
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
         public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
         public Object LoadAsset(string name, Type type)
         {
@@ -158,7 +137,6 @@ namespace UnityEngine
             return o;
         }
 
-        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
@@ -166,13 +144,10 @@ namespace UnityEngine
             return new AssetBundleRequest { asset = a, allAssets = new[] { a } };
         }
 
-        public Object[] LoadAllAssets() { return LoadAllAssets(typeof(Object)); }
-        public T[] LoadAllAssets<T>() where T : Object { return LoadAllAssets(typeof(T)).Cast<T>().ToArray(); }
         public Object[] LoadAllAssets(Type type)
         {
             return m_Assets.Keys.Select(k => LoadAsset(k, type)).Where(type.IsInstanceOfType).ToArray();
         }
-        public AssetBundleRequest LoadAllAssetsAsync<T>() where T : Object { return new AssetBundleRequest { allAssets = LoadAllAssets(typeof(T)) }; }
         public AssetBundleRequest LoadAllAssetsAsync(Type type) { return new AssetBundleRequest { allAssets = LoadAllAssets(type) }; }
 
         public void Unload(bool unloadAllLoadedObjects) { m_Loaded.Clear(); m_Destroyed = true; }

@@ -517,7 +517,6 @@ namespace UnityEngine
             if (endOfFrame) return false;
             if (w is Coroutine other) return other.m_Done;
             if (co.m_YieldFrame == Time.frameCount) return false;
-            if (w == null || w is WaitForFixedUpdate) return true;
             if (w is WaitForSeconds) return Time.time >= co.m_WakeTime - 1e-5f;
             if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
             if (w is AsyncOperation op) return op.isDone;
@@ -528,12 +527,6 @@ namespace UnityEngine
         {
             foreach (var mb in Snapshot()) if (mb.m_Awoken) Call(mb, "OnApplicationQuit", null);
             QuitRequested = true;
-        }
-
-        /// <summary>Tells the scripts that the application goes to the background or comes back.</summary>
-        public static void Pause(bool paused)
-        {
-            foreach (var mb in Snapshot()) if (mb.m_Awoken && mb.gameObject.activeInHierarchy) Send(mb, "OnApplicationPause", paused, true);
         }
     }
 }

@@ -23,10 +23,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         internal GameObject(string name, bool active, bool asset = false)
         {
@@ -79,8 +75,7 @@ namespace UnityEngine
             if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type))
                 throw new ArgumentException("AddComponent asking for invalid type " + type.FullName);
             foreach (var req in type.GetCustomAttributes(typeof(RequireComponent), true).Cast<RequireComponent>())
-                foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (rt != null && GetComponent(rt) == null && !rt.IsAbstract) AddComponentInternal(rt, initSerialized);
+                if (GetComponent(req.m_Type0) == null && !req.m_Type0.IsAbstract) AddComponentInternal(req.m_Type0, initSerialized);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             m_Components.Add(c);
@@ -119,19 +114,11 @@ namespace UnityEngine
             if (found == null && m_Placeholder) return GetComponent<T>();
             return (T)(object)found;
         }
-        public Component GetComponentInChildren(Type type)
-        {
-            return Walk(false).SelectMany(g => g.m_Components).FirstOrDefault(c => !c.m_Destroyed && type.IsInstanceOfType(c));
-        }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return Walk(includeInactive).SelectMany(g => g.m_Components).Where(c => !c.m_Destroyed && c is T).Cast<T>().ToArray();
-        }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            return Walk(includeInactive).SelectMany(g => g.m_Components).Where(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray();
         }
 
         public T GetComponentInParent<T>()
@@ -140,15 +127,6 @@ namespace UnityEngine
                 foreach (var c in t.gameObject.m_Components)
                     if (!c.m_Destroyed && c is T) return (T)(object)c;
             return default(T);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = m_Transform; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                    list.AddRange(t.gameObject.m_Components.Where(c => !c.m_Destroyed && c is T).Cast<T>());
-            return list.ToArray();
         }
 
         // This object and its descendants, depth first (inactive ones only when asked, as GetComponentsInChildren does).
@@ -163,7 +141,6 @@ namespace UnityEngine
         }
 
         // ---- Messages
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -179,11 +156,6 @@ namespace UnityEngine
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             for (var t = m_Transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Walk(false).ToList()) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         // ---- Finding objects
@@ -219,11 +191,7 @@ namespace UnityEngine
         {
             if (string.IsNullOrEmpty(tag)) throw new UnityException("Tag: " + tag + " is not defined.");
         }
-
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
-
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class UnityException : Exception
     {
@@ -234,9 +202,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 }

@@ -10,15 +10,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public sealed class WWWForm
-    {
-        readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", m_Fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)))); } }
-        public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
-    }
-
     public sealed class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
@@ -33,8 +24,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !isDone; } }
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
@@ -89,11 +78,6 @@ namespace UnityEngine
             get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; }
         }
 
-        public AssetBundle assetBundle { get { return AssetBundle.LoadFromMemory(bytes); } }
-
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
-
         public void Dispose() { }
     }
 
@@ -107,9 +91,6 @@ namespace UnityEngine
         public string text { get; set; }
         public bool done { get; internal set; }
         public bool wasCanceled { get; internal set; }
-        public bool active { get; set; } = true;
-        public static bool hideInput { get; set; }
-        public static bool visible { get { return s_Open != null && !s_Open.done; } }
 
         public static TouchScreenKeyboard Open(string text) { return Open(text, TouchScreenKeyboardType.Default); }
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
@@ -117,13 +98,11 @@ namespace UnityEngine
             s_Open = new TouchScreenKeyboard { text = text ?? "" };
             return s_Open;
         }
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection) { return Open(text, keyboardType); }
     }
 
     public static class GUI
     {
         public static bool Button(Rect position, string text) { return false; }
-        public static void Label(Rect position, string text) { }
     }
 
     // The Java side of the device: android.os.Environment, the activity's folders, java.io.File and the web view
@@ -142,8 +121,6 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args) { Answer(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { return (T)Answer(methodName, args); }
         public T GetStatic<T>(string fieldName) { return (T)Answer(fieldName, null); }
-        public T Get<T>(string fieldName) { return m_State.TryGetValue(fieldName, out var v) ? (T)v : default(T); }
-        public void CallStatic(string methodName, params object[] args) { Answer(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return (T)Answer(methodName, args); }
         public void Dispose() { }
 

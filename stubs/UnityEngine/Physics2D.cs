@@ -6,7 +6,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum ForceMode2D { Force = 0, Impulse = 1 }
-    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
 
     public sealed class Rigidbody2D : Component
     {
@@ -19,41 +18,23 @@ namespace UnityEngine
         public Vector2 centerOfMass;
         public bool isKinematic;
         public bool freezeRotation;
-        public bool simulated = true;
-        bool m_Sleeping;
 
         public bool fixedAngle { get { return freezeRotation; } set { freezeRotation = value; } }
-        public RigidbodyType2D bodyType
-        {
-            get { return isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-            set { isKinematic = value != RigidbodyType2D.Dynamic; }
-        }
-        public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
-        public float rotation { get { return transform.eulerAngles.z; } set { var e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); } }
 
         public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             if (isKinematic || mass <= 0f) return;
             velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
-            m_Sleeping = false;
         }
         public void AddTorque(float torque) { AddTorque(torque, ForceMode2D.Force); }
         public void AddTorque(float torque, ForceMode2D mode) { if (!isKinematic && mass > 0f) angularVelocity += torque / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f); }
-        public void MovePosition(Vector2 p) { position = p; }
-        public void MoveRotation(float angle) { rotation = angle; }
-        public void Sleep() { m_Sleeping = true; velocity = Vector2.zero; angularVelocity = 0f; }
-        public void WakeUp() { m_Sleeping = false; }
-        public bool IsSleeping() { return m_Sleeping; }
-        public bool IsAwake() { return !m_Sleeping; }
+        public void Sleep() { velocity = Vector2.zero; angularVelocity = 0f; }
     }
 
     public class PhysicsMaterial2D : Object
     {
-        public float friction = 0.4f;
-        public float bounciness;
         public PhysicsMaterial2D() { }
-        public PhysicsMaterial2D(string name) { this.name = name; }
     }
 
     public class Collider2D : Behaviour
@@ -61,7 +42,6 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
         public PhysicsMaterial2D sharedMaterial;
-        public bool usedByEffector;
 
         public Rigidbody2D attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody2D>(); } }
 
@@ -83,7 +63,6 @@ namespace UnityEngine
         }
 
         public virtual bool OverlapPoint(Vector2 point) { return isActiveAndEnabled && bounds.Contains(new Vector3(point.x, point.y, 0)); }
-        public bool IsTouching(Collider2D other) { return Physics2D.Touching(this, other); }
     }
 
     public sealed class BoxCollider2D : Collider2D
@@ -118,18 +97,6 @@ namespace UnityEngine
                 return new Vector2(w * 2, h * 2);
             }
         }
-        public int pathCount { get { return 1; } }
-        public Vector2[] GetPath(int index) { return points; }
-        public void SetPath(int index, Vector2[] path) { points = path; }
-    }
-
-    public sealed class EdgeCollider2D : Collider2D
-    {
-        public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
-        internal override Vector2 LocalSize
-        {
-            get { return new Vector2(points.Max(p => Mathf.Abs(p.x)) * 2, points.Max(p => Mathf.Abs(p.y)) * 2); }
-        }
     }
 
     public class Collision2D
@@ -154,7 +121,6 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public Vector2 relativeVelocity { get; }
         public ContactPoint2D[] contacts { get; } = new ContactPoint2D[0];
-        public bool enabled { get { return true; } }
     }
 
     public struct ContactPoint2D
@@ -173,30 +139,18 @@ namespace UnityEngine
         public float fraction { get; set; }
         public Collider2D collider { get; set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public struct JointMotor2D
     {
         public float motorSpeed { get; set; }
-        public float maxMotorTorque { get; set; }
-    }
-
-    public struct JointAngleLimits2D
-    {
-        public float min { get; set; }
-        public float max { get; set; }
     }
 
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
         public bool enableCollision;
-        public float breakForce = float.PositiveInfinity;
-        public float breakTorque = float.PositiveInfinity;
-        public Vector2 reactionForce { get { return Vector2.zero; } }
-        public float reactionTorque { get { return 0f; } }
     }
 
     public class AnchoredJoint2D : Joint2D
@@ -210,10 +164,6 @@ namespace UnityEngine
     {
         public JointMotor2D motor;
         public bool useMotor;
-        public bool useLimits;
-        public JointAngleLimits2D limits;
-        public float jointAngle { get { return transform.eulerAngles.z; } }
-        public float jointSpeed { get { return 0f; } }
     }
 
     public sealed class SpringJoint2D : AnchoredJoint2D
@@ -227,22 +177,11 @@ namespace UnityEngine
     public sealed class DistanceJoint2D : AnchoredJoint2D
     {
         public float distance = 1f;
-        public bool maxDistanceOnly;
-        public bool autoConfigureDistance = true;
     }
-
-    public sealed class FixedJoint2D : AnchoredJoint2D
-    {
-        public float frequency;
-        public float dampingRatio;
-    }
-
-    public sealed class SliderJoint2D : AnchoredJoint2D { public float angle; }
 
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = -1;
         public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
 
         static readonly HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
@@ -269,11 +208,6 @@ namespace UnityEngine
             return a != null && b != null && a != b && a.isActiveAndEnabled && b.isActiveAndEnabled && !GetIgnoreCollision(a, b);
         }
 
-        internal static bool Touching(Collider2D a, Collider2D b)
-        {
-            return CanTouch(a, b) && a.bounds.Intersects(b.bounds);
-        }
-
         static IEnumerable<Collider2D> Colliders(int layerMask)
         {
             return Object.FindObjectsOfType<Collider2D>().Where(c => c.isActiveAndEnabled && (layerMask & (1 << c.gameObject.layer)) != 0);
@@ -289,7 +223,6 @@ namespace UnityEngine
             return Colliders(layerMask).Where(c => c.OverlapPoint(point)).Reverse().ToArray();
         }
 
-        public static Collider2D OverlapCircle(Vector2 point, float radius) { return OverlapCircle(point, radius, DefaultRaycastLayers); }
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
         {
             var area = new Bounds(point, new Vector3(radius * 2, radius * 2, 0));
@@ -297,7 +230,6 @@ namespace UnityEngine
         }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             return RaycastAll(origin, direction, distance, layerMask).FirstOrDefault();
@@ -351,7 +283,5 @@ namespace UnityEngine
         public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 
         public static int NameToLayer(string layerName) { return System.Array.IndexOf(s_Names, layerName ?? "") is var i && i >= 0 && layerName != "" ? i : -1; }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_Names[layer] : ""; }
-        public static int GetMask(params string[] layerNames) { int m = 0; foreach (var n in layerNames) { var l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
     }
 }

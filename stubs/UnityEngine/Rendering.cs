@@ -11,11 +11,8 @@ namespace UnityEngine
         bool m_Enabled = true;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public int sortingLayerID;
         Material m_Material;
         public Material material { get { return m_Material ?? (m_Material = new Material((Shader)null) { name = "Default" }); } set { m_Material = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials { get { return new[] { material }; } set { if (value != null && value.Length > 0) material = value[0]; } }
         public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
         internal virtual Vector2 LocalSize { get { return Vector2.one; } }
@@ -33,7 +30,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
         internal override Vector2 LocalSize { get { return sprite != null ? (Vector2)sprite.bounds.size : Vector2.zero; } }
     }
 
@@ -42,7 +38,6 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         public Mesh sharedMesh;
-        public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
     }
 
     public sealed class Mesh : Object
@@ -61,7 +56,6 @@ namespace UnityEngine
             foreach (var v in vertices) b.Encapsulate(v);
             bounds = b;
         }
-        public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; }
     }
 
     public sealed class LineRenderer : Renderer
@@ -69,12 +63,9 @@ namespace UnityEngine
         Vector3[] m_Positions = new Vector3[2];
         public float startWidth = 1f, endWidth = 1f;
         public Color startColor = Color.white, endColor = Color.white;
-        public bool useWorldSpace = true;
         public int positionCount { get { return m_Positions.Length; } set { Array.Resize(ref m_Positions, value); } }
-        public int numPositions { get { return positionCount; } set { positionCount = value; } }
         public void SetVertexCount(int count) { positionCount = count; }
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
@@ -83,7 +74,6 @@ namespace UnityEngine
     public enum TextAlignment { Left, Center, Right }
     public enum HorizontalWrapMode { Wrap, Overflow }
     public enum VerticalWrapMode { Truncate, Overflow }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
     [RequireComponent(typeof(MeshRenderer))]
     public sealed class TextMesh : Component
@@ -92,20 +82,15 @@ namespace UnityEngine
         public Color color = Color.white;
         public int fontSize;
         public float lineSpacing = 1f;
-        public float characterSize = 1f;
-        public float offsetZ;
         public TextAnchor anchor;
         public TextAlignment alignment;
-        public FontStyle fontStyle;
         public Font font;
-        public bool richText = true;
     }
 
     public sealed class Font : Object
     {
         public Material material = new Material((Shader)null);
         public Font() { }
-        public Font(string name) { this.name = name; }
     }
 
     public struct TextGenerationSettings
@@ -140,22 +125,14 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
+    public class Shader : Object { }
 
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
         public Shader shader;
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; }
         internal Material() { }
-        public void SetColor(string name, Color value) { color = value; }
-        public Color GetColor(string name) { return color; }
-        public void SetFloat(string name, float value) { }
     }
 
     public class Texture : Object
@@ -200,11 +177,6 @@ namespace UnityEngine
             return true;
         }
 
-        public void Apply() { }
-        public void SetPixel(int x, int y, Color c) { }
-        public Color GetPixel(int x, int y) { return Color.clear; }
-        public void ReadPixels(Rect source, int destX, int destY) { }
-
         static void WriteInt(byte[] b, int at, int v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
 
         static void Chunk(Stream s, string type, byte[] data)
@@ -233,7 +205,6 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
         public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)); } }
@@ -247,17 +218,11 @@ namespace UnityEngine
         }
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public sealed class Camera : Behaviour
     {
         public float orthographicSize = 3.2f;
-        public bool orthographic = true;
-        public Color backgroundColor = Color.black;
         public Rect rect = new Rect(0, 0, 1, 1);
-        public float depth;
         public int cullingMask = -1;
-        public CameraClearFlags clearFlags = CameraClearFlags.SolidColor;
 
         public static Camera main
         {
@@ -269,8 +234,6 @@ namespace UnityEngine
         }
 
         public float aspect { get { return Screen.width / (float)Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -285,9 +248,6 @@ namespace UnityEngine
             return new Vector3(((p.x - c.x) / (orthographicSize * aspect) + 1f) / 2f * Screen.width,
                                ((p.y - c.y) / orthographicSize + 1f) / 2f * Screen.height, p.z - c.z);
         }
-
-        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-        public Vector3 WorldToViewportPoint(Vector3 p) { return ScreenToViewportPoint(WorldToScreenPoint(p)); }
     }
 
     public sealed class ParticleSystem : Component
@@ -295,79 +255,36 @@ namespace UnityEngine
         bool m_Playing;
         public bool enableEmission = true;
         public bool isPlaying { get { return m_Playing; } }
-        public bool isStopped { get { return !m_Playing; } }
-        public bool loop;
         public void Play() { m_Playing = true; }
-        public void Play(bool withChildren) { m_Playing = true; }
         public void Stop() { m_Playing = false; }
-        public void Stop(bool withChildren) { m_Playing = false; }
-        public void Pause() { m_Playing = false; }
-        public void Clear() { }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-    public sealed class Canvas : Behaviour
-    {
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public bool overrideSorting;
-        public float planeDistance = 100f;
-        public float scaleFactor = 1f;
-    }
+    public sealed class Canvas : Behaviour { }
 
     public sealed class CanvasGroup : Behaviour
     {
-        public float alpha = 1f;
         public bool interactable = true;
         public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 
-    public sealed class AudioClip : Object
-    {
-        public float length { get; set; }
-        public int samples { get; set; }
-    }
+    public sealed class AudioClip : Object { }
 
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool mute;
         public bool loop;
-        public bool playOnAwake = true;
-        public float time;
         bool m_Playing;
         public bool isPlaying { get { return m_Playing; } }
         public void Play() { m_Playing = clip != null; }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { m_Playing = false; }
-        public void Pause() { m_Playing = false; }
-        public void UnPause() { m_Playing = clip != null; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
     }
-
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
-
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
 
     public static class Handheld
     {
         /// <summary>The movies asked to play, newest last (nothing is shown).</summary>
         public static readonly System.Collections.Generic.List<string> PlayedMovies = new System.Collections.Generic.List<string>();
         public static bool PlayFullScreenMovie(string path) { PlayedMovies.Add(path); return true; }
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return PlayFullScreenMovie(path); }
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return PlayFullScreenMovie(path); }
-        public static void Vibrate() { }
     }
 }

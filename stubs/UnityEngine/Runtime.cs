@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = Step;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get; private set; }
 
         internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; fixedDeltaTime = Step; }
@@ -45,7 +44,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : System.Collections.IEnumerator
     {
@@ -72,11 +70,8 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; } = true;
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public enum SystemLanguage
@@ -104,11 +99,7 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return Path.Combine(Engine.ContentRoot, "StreamingAssets"); } }
         public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static string version { get; set; } = "1.9.0";
-        public static string bundleIdentifier { get; set; } = "jp.co.lanvivia.physics";
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         /// <summary>The URLs the game asked to open, newest last (there is no browser).</summary>
@@ -150,7 +141,6 @@ namespace UnityEngine
         public static void DeleteAll() { s_Values.Clear(); Save(); }
         public static void SetString(string key, string value) { s_Values[key] = JsonSerializer.SerializeToElement(value ?? ""); Save(); }
         public static void SetInt(string key, int value) { s_Values[key] = JsonSerializer.SerializeToElement(value); Save(); }
-        public static void SetFloat(string key, float value) { s_Values[key] = JsonSerializer.SerializeToElement(value); Save(); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
         {
@@ -161,16 +151,10 @@ namespace UnityEngine
         {
             return s_Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out var i) ? i : defaultValue;
         }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return s_Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
-        }
     }
 
     public interface ILogger
     {
-        void Log(object message);
         bool logEnabled { get; set; }
     }
 
@@ -179,11 +163,9 @@ namespace UnityEngine
         sealed class Logger : ILogger
         {
             public bool logEnabled { get; set; } = true;
-            public void Log(object message) { Debug.Log(message); }
         }
 
         public static ILogger logger { get; } = new Logger();
-        public static ILogger unityLogger { get { return logger; } }
         public static bool isDebugBuild { get; set; } = true;
 
         /// <summary>Where the log goes (the host prints it; tests may collect it).</summary>
@@ -201,7 +183,6 @@ namespace UnityEngine
         public static void LogError(object message) { Write("Error: ", message); }
         public static void LogError(object message, Object context) { Write("Error: ", message); }
         public static void LogException(Exception exception) { Write("Exception: ", exception); }
-        public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
@@ -225,12 +206,11 @@ namespace UnityEngine
     {
         static Touch[] s_Touches = new Touch[0];
         static Vector3 s_Mouse;
-        static bool s_Down, s_WasDown;
+        static bool s_Down;
 
         internal static void Set(Touch[] touches)
         {
             s_Touches = touches ?? new Touch[0];
-            s_WasDown = s_Down;
             if (s_Touches.Length > 0)
             {
                 s_Mouse = s_Touches[0].position;
@@ -241,12 +221,9 @@ namespace UnityEngine
 
         public static int touchCount { get { return s_Touches.Length; } }
         public static Touch GetTouch(int index) { return s_Touches[index]; }
-        public static Touch[] touches { get { return s_Touches; } }
         public static Vector3 mousePosition { get { return s_Mouse; } }
         public static bool GetMouseButton(int button) { return button == 0 && s_Down; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down && !s_WasDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_Touches.Length > 0 && !s_Down; }
-        public static bool multiTouchEnabled { get; set; }
     }
 
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
@@ -257,24 +234,13 @@ namespace UnityEngine
         public static int height { get; set; } = 640;
         public static float dpi { get { return 320f; } }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout { get; set; }
     }
-
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public bool isLoaded { get { return true; } }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Debug.LogError("scene index " + sceneBuildIndex); }
-        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
     }
 }

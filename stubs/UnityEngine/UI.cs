@@ -13,7 +13,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
@@ -75,10 +74,6 @@ namespace UnityEngine.Events
         [NonSerialized] internal readonly List<Delegate> m_Listeners = new List<Delegate>();
         [SerializeField] PersistentCallGroup m_PersistentCalls = new PersistentCallGroup();
         public void RemoveAllListeners() { m_Listeners.Clear(); }
-        public int GetPersistentEventCount() { return m_PersistentCalls?.m_Calls.Count ?? 0; }
-        public string GetPersistentMethodName(int index) { return m_PersistentCalls.m_Calls[index].m_MethodName; }
-        public Object GetPersistentTarget(int index) { return m_PersistentCalls.m_Calls[index].m_Target; }
-        protected void Raise(params object[] args) { foreach (var d in m_Listeners.ToArray()) d.DynamicInvoke(args); }
         // The editor's listeners are called first, then those added by code.
         internal void InvokePersistent(params object[] args)
         {
@@ -91,31 +86,19 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
         public void Invoke() { InvokePersistent(); foreach (var d in m_Listeners.ToArray()) ((UnityAction)d)(); }
     }
 
     [Serializable]
     public abstract class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
         public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
-    }
-
-    [Serializable]
-    public abstract class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { m_Listeners.Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(arg0, arg1); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 
     [Serializable]
     public abstract class UnityEvent<T0, T1, T2> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { m_Listeners.Remove(call); }
         public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokePersistent(arg0, arg1, arg2); foreach (var d in m_Listeners.ToArray()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
     }
 }
@@ -135,11 +118,7 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public void Use() { used = true; }
-        public bool used { get; private set; }
     }
-
-    public enum PointerInputButton { Left, Right, Middle }
 
     public class PointerEventData : BaseEventData
     {
@@ -149,7 +128,6 @@ namespace UnityEngine.EventSystems
         public Vector2 pressPosition { get; set; }
         public int pointerId { get; set; }
         public GameObject pointerPress { get; set; }
-        public PointerInputButton button { get; set; }
     }
 
     public interface IEventSystemHandler { }
@@ -167,10 +145,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; set; }
         protected override void OnEnable() { current = this; }
         protected override void OnDisable() { if (current == this) current = null; m_Press = null; }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
-        public bool IsPointerOverGameObject() { return false; }
-        public bool IsPointerOverGameObject(int pointerId) { return false; }
 
         // The first touch, as the standalone input module sends it: down and up to the handler under the press,
         // drags to the drag handler found at the press, a click when it is let go without a drag.
@@ -254,32 +228,19 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public Material material;
-        public bool raycastTarget = true;
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
-        public void SetAllDirty() { }
-        public void SetNativeSize() { }
     }
 
-    public class MaskableGraphic : Graphic { public bool maskable = true; }
+    public class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite;
-        public Sprite overrideSprite;
-        public Type type;
-        public float fillAmount = 1f;
-        public FillMethod fillMethod;
-        public bool preserveAspect;
     }
 
     public class RawImage : MaskableGraphic
     {
         public Texture texture;
-        public Rect uvRect = new Rect(0, 0, 1, 1);
     }
 
     public class Text : MaskableGraphic
@@ -287,35 +248,23 @@ namespace UnityEngine.UI
         public string text = "";
         public int fontSize = 14;
         public Font font;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
         public float lineSpacing = 1f;
-        public bool supportRichText = true;
-        public bool resizeTextForBestFit;
         public HorizontalWrapMode horizontalOverflow;
         public VerticalWrapMode verticalOverflow;
         readonly TextGenerator m_Generator = new TextGenerator();
         public TextGenerator cachedTextGenerator { get { m_Generator.Populate(text, GetGenerationSettings(rectTransform.rect.size)); return m_Generator; } }
-        public float preferredWidth { get { return text.Length * fontSize * 0.75f; } }
-        public float preferredHeight { get { return cachedTextGenerator.lineCount * fontSize * lineSpacing; } }
         public TextGenerationSettings GetGenerationSettings(Vector2 extents)
         {
             return new TextGenerationSettings { font = font, fontSize = fontSize, lineSpacing = lineSpacing, generationExtents = extents, horizontalOverflow = horizontalOverflow, verticalOverflow = verticalOverflow };
         }
     }
 
-    public class Outline : UIBehaviour { public Color effectColor = Color.black; }
-    public class Shadow : UIBehaviour { public Color effectColor = Color.black; }
-    public class Mask : UIBehaviour { public bool showMaskGraphic = true; }
-    public class RectMask2D : UIBehaviour { }
-    public class CanvasScaler : UIBehaviour { }
-    public class GraphicRaycaster : UIBehaviour { }
+    public class Mask : UIBehaviour { }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
         public Graphic targetGraphic;
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
         public bool IsInteractable() { return interactable && isActiveAndEnabled; }
     }
 
@@ -335,7 +284,6 @@ namespace UnityEngine.UI
         [Serializable]
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public Graphic graphic;
         public ToggleGroup group;
         [SerializeField] bool m_IsOn;
         public bool isOn
@@ -363,8 +311,6 @@ namespace UnityEngine.UI
             foreach (var t in FindObjectsOfType<Toggle>())
                 if (t != toggle && t.group == this && t.isOn) { var keep = allowSwitchOff; allowSwitchOff = true; t.isOn = false; allowSwitchOff = keep; }
         }
-        public bool AnyTogglesOn() { return FindObjectsOfType<Toggle>().Any(t => t.group == this && t.isOn); }
-        public void SetAllTogglesOff() { var keep = allowSwitchOff; allowSwitchOff = true; foreach (var t in FindObjectsOfType<Toggle>()) if (t.group == this) t.isOn = false; allowSwitchOff = keep; }
     }
 
     public class Slider : Selectable
@@ -387,7 +333,6 @@ namespace UnityEngine.UI
         public class ScrollEvent : UnityEvent<float> { }
         public ScrollEvent onValueChanged = new ScrollEvent();
         [SerializeField] float m_Value;
-        public float size = 0.2f;
         public float value
         {
             get { return m_Value; }
@@ -405,7 +350,6 @@ namespace UnityEngine.UI
         public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public Text textComponent;
-        public int characterLimit;
         [SerializeField] string m_Text = "";
         [NonSerialized] TouchScreenKeyboard m_Keyboard;
         public string text
@@ -420,7 +364,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-        public bool isFocused { get { return m_Keyboard != null; } }
         public virtual void OnPointerClick(PointerEventData eventData) { if (IsInteractable()) m_Keyboard = TouchScreenKeyboard.Open(m_Text); }
         protected virtual void LateUpdate()
         {
@@ -456,21 +399,15 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IEndDragHandler, IDragHandler, IInitializePotentialDragHandler, IScrollHandler
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
-        public enum ScrollbarVisibility { Permanent, AutoHide, AutoHideAndExpandViewport }
 
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         public RectTransform content;
-        public RectTransform viewport;
         public bool horizontal = true;
         public bool vertical = true;
         public MovementType movementType = MovementType.Elastic;
-        public float elasticity = 0.1f;
-        public bool inertia = true;
         public float decelerationRate = 0.135f;
-        public float scrollSensitivity = 1f;
-        public Scrollbar horizontalScrollbar, verticalScrollbar;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         public Vector2 velocity;
         bool m_Dragging;
@@ -508,43 +445,21 @@ namespace UnityEngine.UI
             velocity *= Mathf.Pow(decelerationRate, Time.unscaledDeltaTime);
             if (velocity.magnitude < 1f) velocity = Vector2.zero;
         }
-        public virtual void Rebuild() { }
     }
 
     public class LayoutElement : UIBehaviour
     {
         public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
-        public bool ignoreLayout;
     }
 
     public abstract class LayoutGroup : UIBehaviour
     {
         public RectOffset padding = new RectOffset();
-        public TextAnchor childAlignment;
     }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing;
-        public bool childForceExpandWidth = true, childForceExpandHeight = true;
-    }
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
 
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
-    public class GridLayoutGroup : LayoutGroup
-    {
-        public Vector2 cellSize = new Vector2(100, 100);
-        public Vector2 spacing;
-    }
-
-    public class ContentSizeFitter : UIBehaviour { }
-
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
-    }
 }
 
 namespace UnityEngine
@@ -554,8 +469,5 @@ namespace UnityEngine
     {
         public int left, right, top, bottom;
         public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-        public int horizontal { get { return left + right; } }
-        public int vertical { get { return top + bottom; } }
     }
 }

@@ -7,8 +7,6 @@ public abstract class JellySprite : MonoBehaviour
 {
     public int m_RadiusPoints = 8;
     public float m_SphereRadius = 0.25f;
-    public float m_Stiffness = 2.5f;
-    public float m_DampingRatio;
     public float m_Mass = 1f;
     public float m_GravityScale = 1f;
     public bool m_LockRotation = true;
