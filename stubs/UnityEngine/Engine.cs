@@ -20,7 +20,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> s_Deferred = new List<MonoBehaviour>();
         static readonly Queue<Touch[]> s_Input = new Queue<Touch[]>();
         static readonly List<Contact> s_Contacts = new List<Contact>();
-        static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
         static bool s_Defer;
         static string s_PendingScene;
 
@@ -392,13 +392,12 @@ namespace UnityEngine
         // ---- Messages: methods of any accessibility, called by name.
         internal static MethodInfo FindMethod(Type type, string name)
         {
-            var key = type.AssemblyQualifiedName + ":" + name;
-            if (s_Methods.TryGetValue(key, out var m)) return m;
+            if (s_Methods.TryGetValue((type, name), out var m)) return m;
             for (var t = type; t != null && t != typeof(MonoBehaviour) && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                      .Where(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethodDefinition)
                      .OrderBy(x => x.GetParameters().Length).FirstOrDefault();
-            s_Methods[key] = m;
+            s_Methods[(type, name)] = m;
             return m;
         }
 
