@@ -58,18 +58,20 @@ namespace UnityEngine
         {
             Time.BeginFrame();
             Input.Set(s_Input.Count > 0 ? s_Input.Dequeue() : null);
-            foreach (var mb in Snapshot())
+            // One list for the frame: a behaviour added during it has not started, so no later loop would run it.
+            var behaviours = Snapshot();
+            foreach (var mb in behaviours)
                 if (!mb.m_Started && mb.m_Awoken && mb.isActiveAndEnabled && !mb.m_Destroyed)
                 {
                     mb.m_Started = true;
                     if (Call(mb, "Start", null) is IEnumerator e) StartCoroutine(mb, e, "Start");
                 }
-            foreach (var mb in Snapshot()) if (Runs(mb)) Call(mb, "FixedUpdate", null);
+            foreach (var mb in behaviours) if (Runs(mb)) Call(mb, "FixedUpdate", null);
             foreach (var c in s_Contacts.ToList()) c.Stay();
-            foreach (var mb in Snapshot()) if (Runs(mb)) Call(mb, "Update", null);
+            foreach (var mb in behaviours) if (Runs(mb)) Call(mb, "Update", null);
             RunCoroutines(false);
             Animator.TickAll();
-            foreach (var mb in Snapshot()) if (Runs(mb)) Call(mb, "LateUpdate", null);
+            foreach (var mb in behaviours) if (Runs(mb)) Call(mb, "LateUpdate", null);
             RunCoroutines(true);
             foreach (var p in s_PendingDestroy.ToList())
                 if (p.Value <= Time.time) { s_PendingDestroy.Remove(p); DestroyNow(p.Key); }
