@@ -73,8 +73,7 @@ namespace UnityEngine
             Animator.TickAll();
             foreach (var mb in behaviours) if (Runs(mb)) Call(mb, "LateUpdate", null);
             RunCoroutines(true);
-            foreach (var p in s_PendingDestroy.ToList())
-                if (p.Value <= Time.time) { s_PendingDestroy.Remove(p); DestroyNow(p.Key); }
+            DestroyDue();
             if (s_PendingScene != null) { var s = s_PendingScene; s_PendingScene = null; BuildScene(s); }
             Time.EndFrame();
         }
@@ -271,6 +270,13 @@ namespace UnityEngine
             s_PendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
         }
 
+        // Destroy(obj, t) whose time has come.
+        static void DestroyDue()
+        {
+            foreach (var p in s_PendingDestroy.ToList())
+                if (p.Value <= Time.time) { s_PendingDestroy.Remove(p); DestroyNow(p.Key); }
+        }
+
         internal static void DestroyNow(Object obj)
         {
             if (obj.m_Destroyed) return;
@@ -326,8 +332,7 @@ namespace UnityEngine
             catch (Exception e) { Record(e); }
             finally { EndDefer(was); }
             // What the new scene's objects destroyed in their Awake (a second singleton) goes before its first Start/Update.
-            foreach (var p in s_PendingDestroy.ToList())
-                if (p.Value <= Time.time) { s_PendingDestroy.Remove(p); DestroyNow(p.Key); }
+            DestroyDue();
         }
 
         // ---- Placeholders and serialized defaults
