@@ -171,7 +171,7 @@ namespace UnityEngine
                 if (body != null && body.gameObject != self.gameObject) targets.Add(body.gameObject);
                 foreach (var go in targets)
                     foreach (var mb in go.m_Components.OfType<MonoBehaviour>().ToList())
-                        if (!mb.m_Destroyed && go.activeInHierarchy) Engine.Send(mb, message, arg, false);
+                        if (!mb.m_Destroyed && go.activeInHierarchy) Engine.Send(mb, message, arg);
             }
         }
 
@@ -415,7 +415,7 @@ namespace UnityEngine
             return Invoke(mb, m, arg);
         }
 
-        internal static bool Send(MonoBehaviour mb, string name, object arg, bool preferArg)
+        internal static bool Send(MonoBehaviour mb, string name, object arg)
         {
             var m = FindMethod(mb.GetType(), name);
             if (m == null) return false;

@@ -148,7 +148,7 @@ namespace UnityEngine
             bool received = false;
             foreach (var c in m_Components.ToList())
                 if (c is MonoBehaviour mb && !c.m_Destroyed)
-                    received |= Engine.Send(mb, methodName, value, true);
+                    received |= Engine.Send(mb, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
