@@ -69,7 +69,7 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get { return m_Controller; }
-            set { m_Controller = value; Defaults(); Enter(value?.Find(value.entry)); }
+            set { m_Controller = value; EnterEntry(); }
         }
 
         public static int StringToHash(string name)
@@ -100,11 +100,13 @@ namespace UnityEngine
             if (s != null) { Enter(s); m_Time = normalizedTime * s.duration; }
         }
 
-        void Defaults()
+        // The controller's start: the bool parameters take their defaults and the entry state is entered.
+        void EnterEntry()
         {
-            if (m_Controller == null) return;
-            foreach (var p in m_Controller.parameters)
-                if (!m_Params.ContainsKey(p.name)) m_Params[p.name] = p.defaultBool;
+            if (m_Controller != null)
+                foreach (var p in m_Controller.parameters)
+                    if (!m_Params.ContainsKey(p.name)) m_Params[p.name] = p.defaultBool;
+            Enter(m_Controller?.Find(m_Controller.entry));
         }
 
         void Enter(RuntimeAnimatorController.AnimatorState s)
@@ -126,7 +128,7 @@ namespace UnityEngine
         {
             if (m_Controller == null || !isActiveAndEnabled) return;
             // A controller given by the prefab's data starts in its entry state when the animator first runs.
-            if (m_State == null) { Defaults(); Enter(m_Controller.Find(m_Controller.entry)); }
+            if (m_State == null) EnterEntry();
             if (m_State == null) return;
             for (int guard = 0; guard < 8; guard++)
             {
