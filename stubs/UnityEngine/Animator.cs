@@ -72,16 +72,7 @@ namespace UnityEngine
             set { m_Controller = value; EnterEntry(); }
         }
 
-        public static int StringToHash(string name)
-        {
-            uint c = 0xFFFFFFFF;
-            foreach (var b in Encoding.UTF8.GetBytes(name ?? ""))
-            {
-                c ^= b;
-                for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
-            }
-            return (int)(c ^ 0xFFFFFFFF);
-        }
+        public static int StringToHash(string name) { return (int)Mathf.Crc32(Encoding.UTF8.GetBytes(name ?? "")); }
 
         public void SetBool(string name, bool value) { m_Params[name] = value; }
         public bool GetBool(string name) { return m_Params.TryGetValue(name, out var v) && v is bool b && b; }

@@ -186,18 +186,7 @@ namespace UnityEngine
             for (int i = 0; i < 4; i++) td[i] = (byte)type[i];
             Buffer.BlockCopy(data, 0, td, 4, data.Length);
             s.Write(td);
-            var crc = new byte[4]; WriteInt(crc, 0, (int)Crc(td)); s.Write(crc);
-        }
-
-        static uint Crc(byte[] data)
-        {
-            uint c = 0xFFFFFFFF;
-            foreach (var b in data)
-            {
-                c ^= b;
-                for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
-            }
-            return c ^ 0xFFFFFFFF;
+            var crc = new byte[4]; WriteInt(crc, 0, (int)Mathf.Crc32(td)); s.Write(crc);
         }
     }
 
