@@ -196,6 +196,12 @@ namespace UnityEngine
             if (!(c is MonoBehaviour mb)) return;
             s_Behaviours.Add(mb);
             if (!c.gameObject.activeInHierarchy) return;
+            WakeOrDefer(mb);
+        }
+
+        // While a scene is built or a hierarchy copied, the behaviours wake when it is complete (EndDefer).
+        static void WakeOrDefer(MonoBehaviour mb)
+        {
             if (s_Defer) s_Deferred.Add(mb); else Wake(mb);
         }
 
@@ -232,7 +238,7 @@ namespace UnityEngine
         {
             if (b is Collider2D col && !b.m_Enabled) EndContacts(c => c.A == col || c.B == col);
             if (!(b is MonoBehaviour mb) || !b.gameObject.activeInHierarchy) return;
-            if (b.m_Enabled) { if (s_Defer) s_Deferred.Add(mb); else Wake(mb); }
+            if (b.m_Enabled) WakeOrDefer(mb);
             else Sleep(mb);
         }
 
@@ -249,7 +255,7 @@ namespace UnityEngine
                 foreach (var mb in g.m_Components.OfType<MonoBehaviour>().ToList()) { Sleep(mb); StopCoroutines(mb, c => true); }
                 EndContacts(c => c.A != null && c.A.gameObject == g || c.B != null && c.B.gameObject == g);
             }
-            foreach (var mb in woke) { if (s_Defer) s_Deferred.Add(mb); else Wake(mb); }
+            foreach (var mb in woke) WakeOrDefer(mb);
         }
 
         static void Refresh(GameObject go, List<MonoBehaviour> woke, List<GameObject> slept)
