@@ -119,7 +119,7 @@ namespace UnityEngine
         public static void Separate(GameObject a, GameObject b) { Separate(ColliderOf(a), ColliderOf(b)); }
         public static void Separate(Collider2D a, Collider2D b)
         {
-            var c = s_Contacts.FirstOrDefault(x => (x.A == a && x.B == b) || (x.A == b && x.B == a));
+            var c = s_Contacts.FirstOrDefault(x => x.Joins(a, b));
             if (c != null) c.End();
         }
 
@@ -133,7 +133,7 @@ namespace UnityEngine
         static void Touching(Collider2D a, Collider2D b, bool trigger)
         {
             if (!Physics2D.CanTouch(a, b)) return;
-            if (s_Contacts.Any(x => (x.A == a && x.B == b) || (x.A == b && x.B == a))) return;
+            if (s_Contacts.Any(x => x.Joins(a, b))) return;
             var c = new Contact { A = a, B = b, IsTrigger = trigger };
             s_Contacts.Add(c);
             c.Send("Enter");
@@ -148,6 +148,8 @@ namespace UnityEngine
         {
             internal Collider2D A, B;
             internal bool IsTrigger;
+
+            internal bool Joins(Collider2D a, Collider2D b) { return A == a && B == b || A == b && B == a; }
 
             internal void End() { s_Contacts.Remove(this); Send("Exit"); }
 

@@ -198,7 +198,7 @@ namespace UnityEngine
         public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore)
         {
             if (a == null || b == null) return;
-            if (ignore) { s_Ignored.Add(Key(a, b)); Engine.EndContacts(c => c.A == a && c.B == b || c.A == b && c.B == a); }
+            if (ignore) { s_Ignored.Add(Key(a, b)); Engine.EndContacts(c => c.Joins(a, b)); }
             else s_Ignored.Remove(Key(a, b));
         }
         public static bool GetIgnoreCollision(Collider2D a, Collider2D b) { return s_Ignored.Contains(Key(a, b)); }
