@@ -247,11 +247,7 @@ namespace UnityEngine
                 }
                 finally { Engine.CreatingAssets = was; }
             }
-            if (type.IsAbstract || typeof(ScriptableObject).IsAssignableFrom(type) || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
-                return null;
-            var o = (Object)Activator.CreateInstance(type, true);
-            o.name = name;
-            return o;
+            return typeof(ScriptableObject).IsAssignableFrom(type) ? null : Engine.BlankAsset(type, name);
         }
 
         static object ReadValue(JsonElement e, Type type, Dictionary<string, object> ids)

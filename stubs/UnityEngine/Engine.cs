@@ -372,6 +372,15 @@ namespace UnityEngine
 
         static readonly HashSet<Type> s_Filling = new HashSet<Type>();
 
+        // A new engine asset (a material, a clip...) of the type, named; none where the type cannot be made.
+        internal static Object BlankAsset(Type t, string name)
+        {
+            if (t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+            var asset = (Object)Activator.CreateInstance(t, true);
+            asset.name = name;
+            return asset;
+        }
+
         static object DefaultValue(Type t, string name, Object owner, bool placeholder, int depth)
         {
             if (t == typeof(string)) return "";
@@ -384,10 +393,7 @@ namespace UnityEngine
                 if (t == typeof(GameObject)) return CreatePlaceholder(name, at);
                 if (typeof(Component).IsAssignableFrom(t))
                     return t.IsAbstract || s_Filling.Contains(t) ? null : CreatePlaceholder(name, at).GetComponent(t);
-                if (t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
-                var asset = (Object)Activator.CreateInstance(t, true);
-                asset.name = name;
-                return asset;
+                return BlankAsset(t, name);
             }
             if (depth < 5 && !t.IsAbstract && !t.IsInterface && t.IsClass && t.IsDefined(typeof(SerializableAttribute), false)
                 && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
