@@ -20,7 +20,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> s_Deferred = new List<MonoBehaviour>();
         static readonly Queue<Touch[]> s_Input = new Queue<Touch[]>();
         static readonly List<Contact> s_Contacts = new List<Contact>();
-        static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
         static bool s_Defer;
         static string s_PendingScene;
 
@@ -58,21 +58,22 @@ namespace UnityEngine
         {
             Time.BeginFrame();
             Input.Set(s_Input.Count > 0 ? s_Input.Dequeue() : null);
-            foreach (var mb in Snapshot())
+            // One list for the frame: a behaviour added during it has not started, so no later loop would run it.
+            var behaviours = Snapshot();
+            foreach (var mb in behaviours)
                 if (!mb.m_Started && mb.m_Awoken && mb.isActiveAndEnabled && !mb.m_Destroyed)
                 {
                     mb.m_Started = true;
                     if (Call(mb, "Start", null) is IEnumerator e) StartCoroutine(mb, e, "Start");
                 }
-            foreach (var mb in Snapshot()) if (Runs(mb)) Call(mb, "FixedUpdate", null);
+            foreach (var mb in behaviours) if (Runs(mb)) Call(mb, "FixedUpdate", null);
             foreach (var c in s_Contacts.ToList()) c.Stay();
-            foreach (var mb in Snapshot()) if (Runs(mb)) Call(mb, "Update", null);
+            foreach (var mb in behaviours) if (Runs(mb)) Call(mb, "Update", null);
             RunCoroutines(false);
             Animator.TickAll();
-            foreach (var mb in Snapshot()) if (Runs(mb)) Call(mb, "LateUpdate", null);
+            foreach (var mb in behaviours) if (Runs(mb)) Call(mb, "LateUpdate", null);
             RunCoroutines(true);
-            foreach (var p in s_PendingDestroy.ToList())
-                if (p.Value <= Time.time) { s_PendingDestroy.Remove(p); DestroyNow(p.Key); }
+            DestroyDue();
             if (s_PendingScene != null) { var s = s_PendingScene; s_PendingScene = null; BuildScene(s); }
             Time.EndFrame();
         }
@@ -118,7 +119,7 @@ namespace UnityEngine
         public static void Separate(GameObject a, GameObject b) { Separate(ColliderOf(a), ColliderOf(b)); }
         public static void Separate(Collider2D a, Collider2D b)
         {
-            var c = s_Contacts.FirstOrDefault(x => (x.A == a && x.B == b) || (x.A == b && x.B == a));
+            var c = s_Contacts.FirstOrDefault(x => x.Joins(a, b));
             if (c != null) c.End();
         }
 
@@ -132,7 +133,7 @@ namespace UnityEngine
         static void Touching(Collider2D a, Collider2D b, bool trigger)
         {
             if (!Physics2D.CanTouch(a, b)) return;
-            if (s_Contacts.Any(x => (x.A == a && x.B == b) || (x.A == b && x.B == a))) return;
+            if (s_Contacts.Any(x => x.Joins(a, b))) return;
             var c = new Contact { A = a, B = b, IsTrigger = trigger };
             s_Contacts.Add(c);
             c.Send("Enter");
@@ -147,6 +148,8 @@ namespace UnityEngine
         {
             internal Collider2D A, B;
             internal bool IsTrigger;
+
+            internal bool Joins(Collider2D a, Collider2D b) { return A == a && B == b || A == b && B == a; }
 
             internal void End() { s_Contacts.Remove(this); Send("Exit"); }
 
@@ -170,7 +173,7 @@ namespace UnityEngine
                 if (body != null && body.gameObject != self.gameObject) targets.Add(body.gameObject);
                 foreach (var go in targets)
                     foreach (var mb in go.m_Components.OfType<MonoBehaviour>().ToList())
-                        if (!mb.m_Destroyed && go.activeInHierarchy) Engine.Send(mb, message, arg, false);
+                        if (!mb.m_Destroyed && go.activeInHierarchy) Engine.Send(mb, message, arg);
             }
         }
 
@@ -195,6 +198,12 @@ namespace UnityEngine
             if (!(c is MonoBehaviour mb)) return;
             s_Behaviours.Add(mb);
             if (!c.gameObject.activeInHierarchy) return;
+            WakeOrDefer(mb);
+        }
+
+        // While a scene is built or a hierarchy copied, the behaviours wake when it is complete (EndDefer).
+        static void WakeOrDefer(MonoBehaviour mb)
+        {
             if (s_Defer) s_Deferred.Add(mb); else Wake(mb);
         }
 
@@ -231,7 +240,7 @@ namespace UnityEngine
         {
             if (b is Collider2D col && !b.m_Enabled) EndContacts(c => c.A == col || c.B == col);
             if (!(b is MonoBehaviour mb) || !b.gameObject.activeInHierarchy) return;
-            if (b.m_Enabled) { if (s_Defer) s_Deferred.Add(mb); else Wake(mb); }
+            if (b.m_Enabled) WakeOrDefer(mb);
             else Sleep(mb);
         }
 
@@ -248,7 +257,7 @@ namespace UnityEngine
                 foreach (var mb in g.m_Components.OfType<MonoBehaviour>().ToList()) { Sleep(mb); StopCoroutines(mb, c => true); }
                 EndContacts(c => c.A != null && c.A.gameObject == g || c.B != null && c.B.gameObject == g);
             }
-            foreach (var mb in woke) { if (s_Defer) s_Deferred.Add(mb); else Wake(mb); }
+            foreach (var mb in woke) WakeOrDefer(mb);
         }
 
         static void Refresh(GameObject go, List<MonoBehaviour> woke, List<GameObject> slept)
@@ -267,6 +276,13 @@ namespace UnityEngine
         {
             if (obj is GameObject g && g.m_IsAsset || s_PendingDestroy.Any(p => ReferenceEquals(p.Key, obj))) return;
             s_PendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+        }
+
+        // Destroy(obj, t) whose time has come.
+        static void DestroyDue()
+        {
+            foreach (var p in s_PendingDestroy.ToList())
+                if (p.Value <= Time.time) { s_PendingDestroy.Remove(p); DestroyNow(p.Key); }
         }
 
         internal static void DestroyNow(Object obj)
@@ -324,8 +340,7 @@ namespace UnityEngine
             catch (Exception e) { Record(e); }
             finally { EndDefer(was); }
             // What the new scene's objects destroyed in their Awake (a second singleton) goes before its first Start/Update.
-            foreach (var p in s_PendingDestroy.ToList())
-                if (p.Value <= Time.time) { s_PendingDestroy.Remove(p); DestroyNow(p.Key); }
+            DestroyDue();
         }
 
         // ---- Placeholders and serialized defaults
@@ -357,6 +372,15 @@ namespace UnityEngine
 
         static readonly HashSet<Type> s_Filling = new HashSet<Type>();
 
+        // A new engine asset (a material, a clip...) of the type, named; none where the type cannot be made.
+        internal static Object BlankAsset(Type t, string name)
+        {
+            if (t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+            var asset = (Object)Activator.CreateInstance(t, true);
+            asset.name = name;
+            return asset;
+        }
+
         static object DefaultValue(Type t, string name, Object owner, bool placeholder, int depth)
         {
             if (t == typeof(string)) return "";
@@ -369,10 +393,7 @@ namespace UnityEngine
                 if (t == typeof(GameObject)) return CreatePlaceholder(name, at);
                 if (typeof(Component).IsAssignableFrom(t))
                     return t.IsAbstract || s_Filling.Contains(t) ? null : CreatePlaceholder(name, at).GetComponent(t);
-                if (t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
-                var asset = (Object)Activator.CreateInstance(t, true);
-                asset.name = name;
-                return asset;
+                return BlankAsset(t, name);
             }
             if (depth < 5 && !t.IsAbstract && !t.IsInterface && t.IsClass && t.IsDefined(typeof(SerializableAttribute), false)
                 && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
@@ -392,13 +413,12 @@ namespace UnityEngine
         // ---- Messages: methods of any accessibility, called by name.
         internal static MethodInfo FindMethod(Type type, string name)
         {
-            var key = type.AssemblyQualifiedName + ":" + name;
-            if (s_Methods.TryGetValue(key, out var m)) return m;
+            if (s_Methods.TryGetValue((type, name), out var m)) return m;
             for (var t = type; t != null && t != typeof(MonoBehaviour) && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                      .Where(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethodDefinition)
                      .OrderBy(x => x.GetParameters().Length).FirstOrDefault();
-            s_Methods[key] = m;
+            s_Methods[(type, name)] = m;
             return m;
         }
 
@@ -409,7 +429,7 @@ namespace UnityEngine
             return Invoke(mb, m, arg);
         }
 
-        internal static bool Send(MonoBehaviour mb, string name, object arg, bool preferArg)
+        internal static bool Send(MonoBehaviour mb, string name, object arg)
         {
             var m = FindMethod(mb.GetType(), name);
             if (m == null) return false;
@@ -517,7 +537,6 @@ namespace UnityEngine
             if (endOfFrame) return false;
             if (w is Coroutine other) return other.m_Done;
             if (co.m_YieldFrame == Time.frameCount) return false;
-            if (w == null || w is WaitForFixedUpdate) return true;
             if (w is WaitForSeconds) return Time.time >= co.m_WakeTime - 1e-5f;
             if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
             if (w is AsyncOperation op) return op.isDone;
@@ -528,12 +547,6 @@ namespace UnityEngine
         {
             foreach (var mb in Snapshot()) if (mb.m_Awoken) Call(mb, "OnApplicationQuit", null);
             QuitRequested = true;
-        }
-
-        /// <summary>Tells the scripts that the application goes to the background or comes back.</summary>
-        public static void Pause(bool paused)
-        {
-            foreach (var mb in Snapshot()) if (mb.m_Awoken && mb.gameObject.activeInHierarchy) Send(mb, "OnApplicationPause", paused, true);
         }
     }
 }
