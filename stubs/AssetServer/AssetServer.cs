@@ -15,9 +15,6 @@ public sealed class AssetServer : LoopbackServer
     readonly string m_Root;
     readonly List<string> m_Served = new List<string>();
 
-    /// <summary>The folder it serves.</summary>
-    public string Root { get { return m_Root; } }
-
     /// <summary>The paths it has answered with a file, in order.</summary>
     public string[] Served { get { lock (m_Served) return m_Served.ToArray(); } }
 

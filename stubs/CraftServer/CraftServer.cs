@@ -108,11 +108,6 @@ namespace CraftServerStandIn
             lock (m_Lock) return m_Stages.TryGetValue(craftId, out var s) ? s : null;
         }
 
-        public CraftUser GetUser(int userId)
-        {
-            lock (m_Lock) return m_Users.TryGetValue(userId, out var u) ? u : null;
-        }
-
         public CraftUser FindUser(string uuid)
         {
             lock (m_Lock) return m_Users.Values.FirstOrDefault(u => u.Uuid == uuid);

@@ -1,5 +1,5 @@
 // Stand-in for the LANVIVIA ad SDK: what its ad objects (ViewAd, UnityNativeAd, InterstitialAd) share. An ad holds the
-// spot and the network information AdManager chose (and the spot information JSON the SDK hands to the network); a
+// spot AdManager chose; a
 // load succeeds on the next frame and then calls callback.onAdLoaded.
 using System;
 using System.Collections;
@@ -22,19 +22,14 @@ namespace jp.co.lanvivia.ad
 
 		public string SpotIdentifier { get; private set; }
 		public AdType Type { get; private set; }
-		public AdNetwork Network { get; private set; }
-		public string SpotInfoJson { get; private set; }
 		public bool IsLoaded { get; private set; }
-		public int LoadCount { get; private set; }
 
 		private bool m_IsLoading = false;
 
-		internal void Setup( string _spotIdentifier, AdType _type, AdInformation _information )
+		internal void Setup( string _spotIdentifier, AdType _type )
 		{
 			SpotIdentifier = _spotIdentifier;
 			Type = _type;
-			Network = _information.GetAdNetwork();
-			SpotInfoJson = _information.SerializeSpotInfoJson();
 		}
 
 		public void Load()
@@ -56,7 +51,6 @@ namespace jp.co.lanvivia.ad
 			yield return null;
 			m_IsLoading = false;
 			IsLoaded = true;
-			LoadCount++;
 			OnLoaded();
 			if( callback.onAdLoaded != null )
 			{

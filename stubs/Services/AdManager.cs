@@ -29,11 +29,6 @@ namespace jp.co.lanvivia.ad
 
 		private SpotInformationMaster m_Setting;
 
-		public bool IsInitialized
-		{
-			get { return m_Setting != null; }
-		}
-
 		public void Init( SpotInformationMaster _setting )
 		{
 			m_Setting = _setting;
@@ -73,7 +68,7 @@ namespace jp.co.lanvivia.ad
 			GameObject _object = new GameObject( _spotIdentifier );
 			_object.transform.parent = transform;
 			T _ad = _object.AddComponent<T>();
-			_ad.Setup( _spotIdentifier, _type, _information );
+			_ad.Setup( _spotIdentifier, _type );
 			return _ad;
 		}
 

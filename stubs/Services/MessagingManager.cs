@@ -26,8 +26,6 @@ namespace jp.co.lanvivia.physics.messaging
 		/// </summary>
 		public event Action<bool> OnSetupResult;
 
-		public bool IsEnabled { get; private set; }
-
 		public void SetupMessaging( string _appId, bool _isDebug )
 		{
 			Debug.Log( "[Messaging] Setup " + _appId + ": no push service" );
@@ -39,7 +37,6 @@ namespace jp.co.lanvivia.physics.messaging
 
 		public void SetEnable( bool _enable )
 		{
-			IsEnabled = _enable;
 		}
 	}
 }

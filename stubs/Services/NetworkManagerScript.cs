@@ -1,8 +1,7 @@
 // Stand-in for the game's server client NetworkManagerScript (the whole class is missing and no server URL appears in
 // the code). It builds each request from the device's data as the client did, asks the server stand-in GameServer
 // (GameServer.cs beside this file), and answers on the next frame, as an answer from the network arrives; what it
-// receives it writes into GameData as the callers expect. The connect views (the "connecting" indicators) only log and
-// keep their state.
+// receives it writes into GameData as the callers expect. The connect views (the "connecting" indicators) only log.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,12 +10,6 @@ using MiniJSON;
 
 public class NetworkManagerScript : SingletonScript<NetworkManagerScript>
 {
-	/// <summary>
-	/// 通信中の表示
-	/// </summary>
-	public bool IsConnectViewShown { get; private set; }
-	public bool IsConnectSmallViewShown { get; private set; }
-
 	void Awake()
 	{
 		if( this != SingletonScript<NetworkManagerScript>.Instance )
@@ -249,25 +242,21 @@ public class NetworkManagerScript : SingletonScript<NetworkManagerScript>
 	// ---------------------- << 通信中の表示 >> --------------------------- //
 	public void ShowConnectView()
 	{
-		IsConnectViewShown = true;
 		Debug.Log( "[Network] connect view shown" );
 	}
 
 	public void HideConnectView()
 	{
-		IsConnectViewShown = false;
 		Debug.Log( "[Network] connect view hidden" );
 	}
 
 	public void ShowConnectSmallView()
 	{
-		IsConnectSmallViewShown = true;
 		Debug.Log( "[Network] small connect view shown" );
 	}
 
 	public void HideConnectSmallView()
 	{
-		IsConnectSmallViewShown = false;
 		Debug.Log( "[Network] small connect view hidden" );
 	}
 

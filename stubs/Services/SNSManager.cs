@@ -1,8 +1,7 @@
 // Stand-in for the sharing plug-in's wrapper SNSManager (Twitter, LINE, mail and native dialogs).
-// Nothing is sent: each post is kept in SNSManager.Posts (with DataShareManager's shares), each alert in Alerts and
-// each feedback mail in Feedbacks, for a test to see. Twitter access is granted when asked (OAuthRequest). The store
-// review dialog closes at once with the button in ReviewDialogAnswer (0 open, 2 review; 3, the close button, unless a
-// test chooses another).
+// Nothing is sent: each post is kept in SNSManager.Posts (with DataShareManager's shares), alerts are logged and
+// each feedback mail is kept in Feedbacks, for a test to see. Twitter access is granted when asked (OAuthRequest). The
+// store review dialog closes at once with its close button (3).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,13 +19,7 @@ public class SharedPost
 public static class SNSManager
 {
 	public static readonly List<SharedPost> Posts = new List<SharedPost>();
-	public static readonly List<string> Alerts = new List<string>();
 	public static readonly List<string> Feedbacks = new List<string>();
-
-	/// <summary>
-	/// レビューダイアログで押されるボタン(1:不具合報告 2:レビュー 3:閉じる)
-	/// </summary>
-	public static int ReviewDialogAnswer = 3;
 
 	private static bool s_IsAccessTwitter = false;
 	private static int s_ReviewDialogState = 0;
@@ -63,7 +56,6 @@ public static class SNSManager
 
 	public static void AlertView( string _title, string _message )
 	{
-		Alerts.Add( _title + ": " + _message );
 		Debug.Log( "[SNS] Alert " + _title + ": " + _message );
 	}
 
@@ -76,15 +68,7 @@ public static class SNSManager
 	public static void ViewReviewDialog( string _imageName, string _subject, string _address, string _reviewUrl, string[] _buttons )
 	{
 		Debug.Log( "[SNS] Review dialog " + _imageName + " (" + string.Join( " / ", _buttons ) + ")" );
-		s_ReviewDialogState = ReviewDialogAnswer;
-		if( s_ReviewDialogState == 1 )
-		{
-			SendFeedback( _subject, _address, string.Empty );
-		}
-		else if( s_ReviewDialogState == 2 )
-		{
-			Application.OpenURL( _reviewUrl );
-		}
+		s_ReviewDialogState = 3;
 	}
 
 	/// <summary>

@@ -18,13 +18,10 @@ namespace jp.co.lanvivia.ad
 		}
 
 		/// <summary>
-		/// タップで広告を開くオブジェクト
+		/// タップで広告を開くオブジェクト(開く広告はない)
 		/// </summary>
-		public GameObject ClickTarget { get; private set; }
-
 		public void RegisterClickTarget( GameObject _target )
 		{
-			ClickTarget = _target;
 		}
 
 		public Contents GetContents()

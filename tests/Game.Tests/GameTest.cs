@@ -42,7 +42,6 @@ namespace Game.Tests
             UnityEngine.Debug.Output = Log.Add;
             SNSManager.Posts.Clear();
             SNSManager.Feedbacks.Clear();
-            SNSManager.Alerts.Clear();
             Application.OpenedURLs.Clear();
             PurchaseManager.Requests.Clear();
             FreshProcess();     // a test's own saved progress starts from this device's (empty) data, not an earlier test's

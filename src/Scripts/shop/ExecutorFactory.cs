@@ -1,4 +1,3 @@
-using UnityEngine;
 using jp.co.lanvivia.physics.data;
 
 namespace jp.co.lanvivia.physics.shop
@@ -52,37 +51,6 @@ namespace jp.co.lanvivia.physics.shop
 		}
 	}
 
-	/// <summary>
-	/// 広告の削除
-	/// </summary>
-	public class RemoveAdsExecutor : Executor
-	{
-		public const string KEY = "RemoveAds";
-
-		public RemoveAdsExecutor(IAPItemInformation _item) : base(_item) {
-		}
-		public override void Exec() {
-			PlayerPrefs.SetInt(KEY, 1);
-			PlayerPrefs.Save();
-		}
-	}
-
-	/// <summary>
-	/// ポイントの追加(applyOtherParams[0]:ポイント数)
-	/// </summary>
-	public class AddPointExecutor : Executor
-	{
-		public const string KEY = "Point";
-
-		public AddPointExecutor(IAPItemInformation _item) : base(_item) {
-		}
-		public override void Exec() {
-			int point = int.Parse(m_Item.applyOtherParams[0]);
-			PlayerPrefs.SetInt(KEY, PlayerPrefs.GetInt(KEY, 0) + point);
-			PlayerPrefs.Save();
-		}
-	}
-
 	public static class ExecutorFactory
 	{
 		private class NullExecutor : Executor
@@ -108,10 +76,6 @@ namespace jp.co.lanvivia.physics.shop
 			switch (item.applyType) {
 			case IAPItemInformation.ApplyType.UnlockStage:
 				return new UnlockStageExecutor(item);
-			case IAPItemInformation.ApplyType.RemoveAds:
-				return new RemoveAdsExecutor(item);
-			case IAPItemInformation.ApplyType.AddPoint:
-				return new AddPointExecutor(item);
 			default:
 				return NULL;
 			}
