@@ -397,8 +397,10 @@ public static class GameData
 		if( ForceLockPage.Length < s_Flags.Count ){
 			Array.Resize(ref ForceLockPage, s_Flags.Count);
 		}
-		if( StageSummary.Length < s_Flags.Count * QUESTION_NUM ){
-			Array.Resize(ref StageSummary, s_Flags.Count * QUESTION_NUM);
+		// 問題の通し番号はページの並びより大きいことがある(ステージ構成の問題の番号まで)
+		int _length = Math.Max(s_Flags.Count * QUESTION_NUM, Composition == null ? 0 : Composition.stageList.SelectMany(_sd => _sd.stage.questions).Max(_q => (int)_q.questionUID));
+		if( StageSummary.Length < _length ){
+			Array.Resize(ref StageSummary, _length);
 		}
 	}
 
