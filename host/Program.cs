@@ -1,6 +1,6 @@
 // The start: plays the Unity player's part. It sets the data root, registers the scene builders, starts the
 // server stand-ins, loads the first scene and runs frames; it reads typed commands from standard input:
-//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME [N] | type TEXT | contact A B | trigger A B | show | quit
+//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME [N] | type TEXT | contact A B | trigger A B | separate A B | show | quit
 // (press NAME N: the N-th of the objects so named, in the order of the hierarchy; type: on the device keyboard.)
 using System;
 using System.IO;
@@ -69,6 +69,7 @@ static class Program
             case "type": Engine.TypeText(string.Join(" ", w.Skip(1))); Frames(2); break;
             case "contact": Engine.Collide(Find(w[1]), Find(w[2])); Frames(1); break;
             case "trigger": Engine.Trigger(Find(w[1]), Find(w[2])); Frames(1); break;
+            case "separate": Engine.Separate(Find(w[1]), Find(w[2])); Frames(1); break;
             case "show": Show(); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("unknown command: " + w[0]); break;
@@ -132,6 +133,9 @@ static class Program
         Console.WriteLine("objects: " + all.Length);
         foreach (var t in all.Where(t => Has<Rigidbody2D>(t)))
             Console.WriteLine("  body " + PathOf(t) + " at " + t.position);
+        // The question's parts (the prefab root is tagged quest_main), with their tags.
+        foreach (var t in all.Where(t => t.parent != null && t.parent.CompareTag("quest_main")))
+            Console.WriteLine("  part " + t.name + " (" + t.tag + ") at " + t.position);
         foreach (var t in all)
         {
             var text = t.GetComponents<TextMesh>().FirstOrDefault()?.text ?? t.GetComponents<UnityEngine.UI.Text>().FirstOrDefault()?.text;

@@ -1,4 +1,5 @@
-// The GAME layer's content in scene 01_Q_Main: the field where lines are drawn, the clear mark, the result dialog,
+// The GAME layer's content in scene 01_Q_Main: the root the question's prefab is put under (it comes alive when the
+// layer opens, so a prefab's judge finds the stage class added after Instantiate), the field where lines are drawn, the clear mark, the result dialog,
 // the clear count (an Animator playing Resources "Animator/ClearCount", heard by ClearCountListener) and the hint
 // button's animator. The layer root is tagged "game" (ResultDialogScript and ResultEffectController find it so).
 using UnityEngine;
@@ -9,6 +10,7 @@ static partial class Scenes
     {
         layer.tag = "game";
         var game = layer.GetComponent("GameLayerScript");   // internal to the game's assembly
+        UnityEngine.Object.FindObjectOfType<QuestionManagerScript>().m_QuestRoot = Child(layer, "QuestRoot").transform;
 
         // The field: a drag over it draws (PhysicsDrawManagerScript tests the DrawAreaLayer), below the buttons.
         var area = Child(layer, PhysicsDrawManagerScript.VALID_DRAW_OBJECT_NAME);

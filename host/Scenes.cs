@@ -144,9 +144,7 @@ static partial class Scenes
         Root("GravityManager", typeof(GravityManagerScript));
         Root("HintMovieManager", typeof(HintMovieManagerScript));
 
-        var questRoot = Root("QuestRoot");
-        var question = Root("QuestionManager").AddComponent<QuestionManagerScript>();
-        question.m_QuestRoot = questRoot.transform;
+        Root("QuestionManager").AddComponent<QuestionManagerScript>();
         // The pool of circles a drawn line is made of (and of check circles).
         Root("ObjectPoolManager").AddComponent<ObjectPoolManagerScript>().m_PoolInfo = new[]
         {
