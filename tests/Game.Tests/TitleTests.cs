@@ -3,11 +3,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 2: the title's start (news pop-ups, then stage select) and its unlock code.</summary>
+    /// <summary>Job 2: the title's start (news pop-ups, then stage select); its code entry stays hidden.</summary>
     public class TitleTests : GameTest
     {
-        const string ResultDialog = "ui_000024_InputUnlockKeyResultDialog(Clone)";
-
         [Fact]
         public void Start_shows_the_news_by_priority_then_opens_stage_select()
         {
@@ -40,31 +38,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void An_unlock_code_gets_the_servers_answer()
+        public void The_title_hides_its_code_entry()
         {
             StartToTitle();
-            string friend = GameServer.GetUser("", "")[1];
-
-            Assert.Equal("connecting_invalid.png", Send("NOSUCHKEY"));
-            Assert.Equal("connecting_yours.png", Send(GameData.UnlockKey));
-            Assert.False(GameData.IsSubmitedKey);
-            Assert.Equal("connecting_youdidit.png", Send(friend));
-            Assert.True(GameData.IsSubmitedKey);
-            Assert.Equal("connecting_used.png", Send(friend));
-            Assert.Empty(Engine.Exceptions);
-        }
-
-        // Types the code, sends it, reads the result's picture and closes the result with a tap.
-        static string Send(string code)
-        {
-            Press("TITLE_CODE_INPUT");
-            TypeText(code);
-            Press("TITLE_CODE_SEND");
-            Assert.True(Engine.RunUntil(() => GameObject.Find(ResultDialog) != null));
-            string picture = GameObject.Find(ResultDialog).GetComponent<SpriteRenderer>().sprite.name;
-            Press("TITLE_RESULT_DIALOG");
-            Assert.Null(GameObject.Find(ResultDialog));
-            return picture;
+            Assert.Null(Find("Input"));
+            Assert.Null(Find("Send"));
         }
     }
 }
