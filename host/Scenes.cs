@@ -136,7 +136,9 @@ static partial class Scenes
     // ---- 01_Q_Main: the layers (title, stage and question select, game, options, ...)
     static void BuildMain()
     {
-        MainCamera();
+        // The uGUI views' drags reach their handlers through the camera: the stand-in's views have no layout, the
+        // scroll view that a finger drags holds a collider over the screen on the layer "UI".
+        MainCamera().gameObject.AddComponent<Physics2DRaycaster>().eventMask = 1 << LayerMask.NameToLayer("UI");
         Root("GAv4", typeof(GoogleAnalyticsV4));
         Root("ManagerRoot", typeof(ManagerRootScript));
         Input();

@@ -147,7 +147,7 @@ namespace UnityEngine.EventSystems
         protected override void OnDisable() { if (current == this) current = null; m_Press = null; }
 
         // The first touch, as the standalone input module sends it: down and up to the handler under the press,
-        // drags to the drag handler found at the press, a click when it is let go without a drag.
+        // the potential drag and the drags to the drag handler found at the press, a click when it is let go without a drag.
         PointerEventData m_Press;
         GameObject m_Down, m_Drag, m_Click;
         bool m_Dragging;
@@ -166,6 +166,7 @@ namespace UnityEngine.EventSystems
                 m_Dragging = false;
                 m_Press.pointerPress = m_Down ?? m_Click;
                 if (m_Down != null) foreach (var h in m_Down.GetComponents<IPointerDownHandler>()) h.OnPointerDown(m_Press);
+                if (m_Drag != null) foreach (var h in m_Drag.GetComponents<IInitializePotentialDragHandler>()) h.OnInitializePotentialDrag(m_Press);
                 return;
             }
             if (m_Press == null) return;

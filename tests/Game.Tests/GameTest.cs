@@ -176,19 +176,11 @@ namespace Game.Tests
             return part;
         }
 
-        /// <summary>Drags the question select one page up as a finger does, to the page of that stage, and lets it settle.</summary>
-        protected static void ScrollOnePageUpTo(int stageIndex)
+        /// <summary>Drags the question select one page up (or down) as a finger does, to the page of that stage, and lets it settle.</summary>
+        protected static void ScrollOnePageUpTo(int stageIndex, bool down = false)
         {
-            var scroll = UnityEngine.Object.FindObjectOfType<QuestionCustomScrollRect>();
-            var drag = new PointerEventData(null) { position = new Vector2(480, 100) };
-            scroll.OnInitializePotentialDrag(drag);
-            scroll.OnBeginDrag(drag);
-            Engine.Frames(1);
-            drag.position = new Vector2(480, 100 + QuestionCustomScrollRect.PAGE_HEIGHT);
-            scroll.OnDrag(drag);
-            Engine.Frames(1);
-            scroll.OnEndDrag(drag);
-            Assert.True(Engine.RunUntil(() => GameData.PlayStageIndex == stageIndex && scroll.State == QuestionCustomScrollRect.ScrollState.IDLE));
+            Engine.Drag(new Vector2(480, down ? 500 : 100), new Vector2(480, down ? 100 : 500));
+            Assert.True(Engine.RunUntil(() => GameData.PlayStageIndex == stageIndex && UnityEngine.Object.FindObjectOfType<QuestionCustomScrollRect>().State == QuestionCustomScrollRect.ScrollState.IDLE && !InputManagerScript.Instance.IsInvalidMode));
         }
 
         /// <summary>The question select page in the middle of the view.</summary>

@@ -40,6 +40,8 @@ namespace Game.Tests
             Engine.Frames(2);
             Assert.Equal("jp.co.lanvivia.physics.unlock.stage2", PurchaseManager.Requests.Last());
             Assert.False(GameData.CheckUnlockQuestion("Stage 2"));
+            ScrollOnePageUpTo(0, true);                                         // and back down to stage 1
+            Assert.NotNull(QuestionButton(0, 0));
             Assert.Empty(Engine.Exceptions);
         }
 
