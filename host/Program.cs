@@ -22,6 +22,7 @@ static class Program
         var craft = CraftServerStandIn.CraftServer.Start();
         craft.Seed(Path.Combine(AppContext.BaseDirectory, "CraftServer", "seed"));
         jp.co.lanvivia.physics.craft.webapi.QCraftWebApiPreference.BaseUrl = craft.BaseUrl;
+        GameServer.Seed(Path.Combine(AppContext.BaseDirectory, "GameServer.seed.json"));
         Console.WriteLine("craft server: " + craft.BaseUrl);
         Scenes.Register();
         // The app starts with its first scene. The craft part runs inside the started app (it reads the downloaded

@@ -2,8 +2,9 @@
 // (no URL of it appears anywhere in the code). It answers as a server with this machine's devices' data would: from
 // what the devices told it (users and their invite keys, keys entered, clears posted, Facebook ids, published save
 // transfers, serial codes used) and what its operator told it (app versions, news, collabo events), with no fixed
-// answers. Everything is kept in one JSON file, server.json, in GameServer.Root: $Q_SERVER_ROOT, else "q-server" in the
-// system temp folder, which every data root on this machine shares, so that two hosts with different data roots
+// answers. The host gives it the operator's news and collabo event shipped beside it (GameServer.seed.json).
+// Everything is kept in one JSON file, server.json, in GameServer.Root: $Q_SERVER_ROOT, else "q-server" in the system
+// temp folder, which every data root on this machine shares, so that two hosts with different data roots
 // exchange a save transfer code through it. A test points Root at a folder of its own.
 using System;
 using System.Collections.Generic;
@@ -104,6 +105,16 @@ public static class GameServer
 			_events.Add(_event);
 			return 0;
 		});
+	}
+
+	/// <summary>
+	/// 運営のデータ(JSONファイル {informations:[{priority, url}], events:[AddEventのJSON]})を入れる。お知らせは置き換える
+	/// </summary>
+	public static void Seed( string _file )
+	{
+		var _seed = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(_file));
+		Transact(_db => { _db["informations"] = _seed["informations"]; return 0; });
+		foreach( object _event in (List<object>)_seed["events"] ){ AddEvent(Json.Serialize(_event)); }
 	}
 
 	// ---------------------- << ユーザー >> --------------------------- //

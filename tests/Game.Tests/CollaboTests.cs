@@ -58,7 +58,6 @@ namespace Game.Tests
         [Fact]
         public void The_event_page_takes_serial_codes_in_its_period_and_the_deep_link_opens_its_questions()
         {
-            ServeMorePages((Label, "Stage 27", NoPurchase.Replace("\"hasEventPage\": false", "\"hasEventPage\": true")));
             AddEvent(24);
             SavedProgress();
             StartApp();
@@ -109,8 +108,7 @@ namespace Game.Tests
         [Fact]
         public void The_deep_link_does_nothing_during_the_tutorial_nor_for_another_action()
         {
-            ServeMorePages((Label, "Stage 27", NoPurchase.Replace("\"hasEventPage\": false", "\"hasEventPage\": true")));
-            AddEvent(24);
+            GameServer.Seed(System.IO.Path.Combine(AppContext.BaseDirectory, "GameServer.seed.json"));
             StartApp();
             Assert.True(GameData.IsTutorial);
             GameObject.Find("UtilityManager").SendMessage("TriggerURLScheme", "q,open,unlock,start," + Label);

@@ -9,8 +9,7 @@ namespace Game.Tests
         [Fact]
         public void Start_shows_the_news_by_priority_then_opens_stage_select()
         {
-            GameServer.AddInformation(2, "http://news.example/2");
-            GameServer.AddInformation(1, "http://news.example/1");
+            GameServer.Seed(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServer.seed.json"));
             StartToTitle();
 
             Press("TITLE_START");
