@@ -37,6 +37,7 @@ namespace Game.Tests
             Assert.True(GameData.TutorialClear);
             Assert.True(GameData.CheckFlag(0, GameData.HALF_QUESTION_NUM - 1));
             Assert.False(GameData.CheckFlag(0, GameData.HALF_QUESTION_NUM));
+            Assert.True(GameData.CheckFlag(26, 0));         // and the collabo event's page (stage 27)
         }
 
         [Fact]
