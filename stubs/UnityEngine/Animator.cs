@@ -108,6 +108,13 @@ namespace UnityEngine
                 gameObject.SendMessage(s.enterEvent, SendMessageOptions.DontRequireReceiver);
         }
 
+        // Deactivated with its object, it forgets its state and parameters: it starts again in its entry state.
+        internal void Rebind()
+        {
+            m_State = null;
+            m_Params.Clear();
+        }
+
         bool Holds(RuntimeAnimatorController.AnimatorTransition t)
         {
             if (t.trigger.Length > 0 && !GetBool(t.trigger)) return false;

@@ -255,6 +255,7 @@ namespace UnityEngine
             foreach (var g in slept)
             {
                 foreach (var mb in g.m_Components.OfType<MonoBehaviour>().ToList()) { Sleep(mb); StopCoroutines(mb, c => true); }
+                foreach (var animator in g.m_Components.OfType<Animator>()) animator.Rebind();
                 EndContacts(c => c.A != null && c.A.gameObject == g || c.B != null && c.B.gameObject == g);
             }
             foreach (var mb in woke) WakeOrDefer(mb);

@@ -35,6 +35,7 @@ namespace Game.Tests
 
             Assert.False(GameData.IsTutorial);
             Assert.True(GameData.TutorialClear);
+            Assert.Equal(2, GameData.NewQuestionAppear);    // announced on the question select, whose tap unlocks the scroll
             Assert.True(GameData.CheckFlag(0, GameData.HALF_QUESTION_NUM - 1));
             Assert.False(GameData.CheckFlag(0, GameData.HALF_QUESTION_NUM));
             Assert.True(GameData.CheckFlag(26, 0));         // and the collabo event's page (stage 27)

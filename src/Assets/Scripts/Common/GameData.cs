@@ -446,6 +446,7 @@ public static class GameData
 			}
 			IsTutorial = false;
 			TutorialClear = true;
+			NewQuestionAppear = 2;	// 開いた問題を知らせる(タップでスクロールのロックを解いてステージ選択へ)
 			OpenPage(_stage);
 			foreach( StageInformation _next in _tutorial.unlockStages ){
 				OpenPage(_next.stageUID - 1);
