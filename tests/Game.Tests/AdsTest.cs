@@ -46,7 +46,7 @@ namespace Game.Tests
             Assert.Equal(640f, bottom.yMax);
             Assert.Equal(480f, bottom.center.x);
 
-            PlayQuestion(9, LayOutQuestion30);
+            PlayQuestion(9);
             Assert.True(Engine.RunUntil(() => Shown("Q_InGame_Vertical_Left") && Shown("Q_InGame_Vertical_Right")));
             Assert.False(Ad("QuestionSelect_Horizontal_Center").IsVisible);
             // On the 960x640 screen the side ads fill the game's side columns (64 px), the left one below the three buttons.

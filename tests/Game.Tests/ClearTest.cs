@@ -13,7 +13,7 @@ namespace Game.Tests
             SavedProgress(9);
             StartToTitle();
             OpenStage(0);
-            var question = PlayQuestion(9, LayOutQuestion30);
+            var question = PlayQuestion(9);
             Assert.IsType<Question30>(question);
 
             SolveQuestion30();
@@ -47,7 +47,7 @@ namespace Game.Tests
             Assert.False(GameData.IsScrollLock);
             Assert.Equal(0, GameData.NewQuestionAppear);
             Assert.Equal(10, PageInView().GetComponentsInChildren<QuestionClearItemScript>().Length);
-            Assert.IsType<Question31>(PlayQuestion(10, main => Part(main, "Ball", "check_target", Vector3.zero).AddComponent<CircleCollider2D>()));
+            Assert.IsType<Question31>(PlayQuestion(10));
             Engine.Frames(2);
             Assert.Empty(Engine.Exceptions);
         }

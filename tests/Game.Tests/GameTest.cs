@@ -125,31 +125,17 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
         }
 
-        /// <summary>
-        /// Picks a question of the page in view (its button's "page,question"). The question's prefab is a blank:
-        /// layout puts in its objects before the question starts, as its prefab would hold them.
-        /// </summary>
-        protected static QuestionBase PlayQuestion(int questionIndex, Action<GameObject> layout = null)
+        /// <summary>Picks a question of the page in view (its button's "page,question"): its shipped prefab and class.</summary>
+        protected static QuestionBase PlayQuestion(int questionIndex)
         {
             var questions = SingletonScript<QuestionManagerScript>.Instance;
             Click(QuestionButton(GameData.PlayStageIndex, questionIndex));
             Assert.True(Engine.RunUntil(() => questions.MainQuest != null));
-            layout?.Invoke(questions.MainQuest.gameObject);
             Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "GAME" && !InputManagerScript.Instance.IsInvalidMode));
             return questions.MainQuest;
         }
 
-        /// <summary>Question 30 (the 10th of stage 1) as its prefab holds it: the ball (check_target) must touch the goal (clear_target).</summary>
-        protected static void LayOutQuestion30(GameObject main)
-        {
-            main.tag = "quest_main";
-            var ball = Part(main, "Ball", "check_target", new Vector3(-2f, 1f, 0));
-            ball.AddComponent<CircleCollider2D>();
-            ball.AddComponent<Rigidbody2D>();
-            Part(main, "Goal", "clear_target", new Vector3(2f, -2f, 0)).AddComponent<BoxCollider2D>();
-        }
-
-        /// <summary>Question 30 solved as a player does: one line drawn, then the ball touches the goal.</summary>
+        /// <summary>Question 30 (the 10th of stage 1: the ball, check_target, must touch the goal, clear_target) solved as a player does: one line drawn, then the ball touches the goal.</summary>
         protected static void SolveQuestion30()
         {
             Engine.Drag(new Vector2(300, 150), new Vector2(500, 150));
@@ -161,19 +147,9 @@ namespace Game.Tests
         protected static void ClearTheTenthQuestion()
         {
             OpenStage(0);
-            PlayQuestion(9, LayOutQuestion30);
+            PlayQuestion(9);
             SolveQuestion30();
             Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null));
-        }
-
-        /// <summary>An object of a question's prefab: a sprite at its place.</summary>
-        protected static GameObject Part(GameObject main, string name, string tag, Vector3 position)
-        {
-            var part = new GameObject(name) { tag = tag };
-            part.transform.SetParent(main.transform, false);
-            part.transform.localPosition = position;
-            part.AddComponent<SpriteRenderer>();
-            return part;
         }
 
         /// <summary>Drags the question select one page up (or down) as a finger does, to the page of that stage, and lets it settle.</summary>

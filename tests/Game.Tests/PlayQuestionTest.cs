@@ -48,5 +48,30 @@ namespace Game.Tests
             Assert.NotNull(QuestionButton(0, 0));
             Assert.Empty(Engine.Exceptions);
         }
+
+        // Every question of the shipped composition starts from the question select: its class on its prefab, which
+        // holds the objects the class looks up in its Start.
+        [Fact]
+        public void Every_shipped_question_starts_on_its_prefab()
+        {
+            for (int stage = 0; stage < 2; stage++)
+                for (int i = 0; i < GameData.QUESTION_NUM; i++) GameData.FlagOn(stage, i);
+            SavedProgress(1);
+            StartToTitle();
+            OpenStage(0);
+            for (int stage = 0; stage < 2; stage++)
+            {
+                if (stage == 1) ScrollOnePageUpTo(1);
+                for (int i = 0; i < GameData.QUESTION_NUM; i++)
+                {
+                    var question = PlayQuestion(i);
+                    Engine.Frames(2);
+                    Assert.Equal("Question" + GameData.Composition.stageList[stage].stage.questions[i].questionUID, question.GetType().Name);
+                    Assert.True(Engine.Exceptions.Count == 0, question.GetType().Name + ": " + string.Join("\n", Engine.Exceptions));
+                    Press("GAME_EXIT");
+                    Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "QUESTION_SELECT" && !InputManagerScript.Instance.IsInvalidMode));
+                }
+            }
+        }
     }
 }
