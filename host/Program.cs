@@ -1,7 +1,7 @@
 // The start: plays the Unity player's part. It sets the data root, registers the scene builders, starts the
 // server stand-ins, loads the first scene and runs frames; it reads typed commands from standard input:
-//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME [N] | type TEXT | contact A B | trigger A B | separate A B | show | quit
-// (press NAME N: the N-th of the objects so named, in the order of the hierarchy; type: on the device keyboard.)
+//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME [N] | type TEXT | contact A B [N] | trigger A B [N] | separate A B [N] | show | quit
+// (press NAME N, contact A B N: the N-th of the objects so named (A), in the order of the hierarchy; type: on the device keyboard.)
 using System;
 using System.IO;
 using System.Linq;
@@ -68,19 +68,19 @@ static class Program
             case "drag": Engine.Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4]))); Frames(14); break;
             case "press": Press(w[1], w.Length > 2 ? int.Parse(w[2]) : 1); Frames(3); break;
             case "type": Engine.TypeText(string.Join(" ", w.Skip(1))); Frames(2); break;
-            case "contact": Engine.Collide(Find(w[1]), Find(w[2])); Frames(1); break;
-            case "trigger": Engine.Trigger(Find(w[1]), Find(w[2])); Frames(1); break;
-            case "separate": Engine.Separate(Find(w[1]), Find(w[2])); Frames(1); break;
+            case "contact": Engine.Collide(Find(w[1], w.Length > 3 ? int.Parse(w[3]) : 1), Find(w[2])); Frames(1); break;
+            case "trigger": Engine.Trigger(Find(w[1], w.Length > 3 ? int.Parse(w[3]) : 1), Find(w[2])); Frames(1); break;
+            case "separate": Engine.Separate(Find(w[1], w.Length > 3 ? int.Parse(w[3]) : 1), Find(w[2])); Frames(1); break;
             case "show": Show(); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("unknown command: " + w[0]); break;
         }
     }
 
-    static GameObject Find(string name)
+    static GameObject Find(string name, int nth = 1)
     {
-        var go = GameObject.Find(name);
-        if (go == null) throw new ArgumentException("no active object " + name);
+        var go = nth == 1 ? GameObject.Find(name) : Hierarchy().Where(g => g.name == name).ElementAtOrDefault(nth - 1);
+        if (go == null) throw new ArgumentException("no active object " + name + (nth > 1 ? " #" + nth : ""));
         return go;
     }
 
