@@ -142,8 +142,14 @@ static class Program
             var text = t.GetComponents<TextMesh>().FirstOrDefault()?.text ?? t.GetComponents<UnityEngine.UI.Text>().FirstOrDefault()?.text;
             if (!string.IsNullOrEmpty(text)) Console.WriteLine("  text " + PathOf(t) + ": " + text.Replace("\n", "\\n"));
         }
+        // A button's N for "press NAME N" where names repeat, and a question button's "page,question".
+        var seen = new System.Collections.Generic.Dictionary<string, int>();
         foreach (var t in all.Where(t => Has<UnityEngine.UI.Selectable>(t) || t.CompareTag("button") || t.CompareTag("toggle_button")))
-            Console.WriteLine("  button " + t.name + " (" + PathOf(t) + ")");
+        {
+            seen[t.name] = seen.TryGetValue(t.name, out var n) ? n + 1 : 1;
+            var args = t.GetComponents<CustomParamButtonScript>().FirstOrDefault()?.ButtonArgs;
+            Console.WriteLine("  button " + t.name + (seen[t.name] > 1 ? " " + seen[t.name] : "") + (args != null ? " [" + args + "]" : "") + " (" + PathOf(t) + ")");
+        }
         // The ad SDK's native views over the game (screen pixels, top left origin), and the interstitials shown.
         foreach (var ad in UnityEngine.Object.FindObjectsOfType<jp.co.lanvivia.ad.ViewAd>().Where(a => a.IsVisible))
             Console.WriteLine("  ad " + ad.SpotIdentifier + " at " + ad.Position + " size " + Vector2.Scale(ad.Size, ad.GetScale()));
