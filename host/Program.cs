@@ -66,16 +66,19 @@ static class Program
             case "frames": Frames(int.Parse(w[1])); break;
             case "tap": Engine.Tap(new Vector2(F(w[1]), F(w[2]))); Frames(3); break;
             case "drag": Engine.Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4]))); Frames(14); break;
-            case "press": Press(w[1], w.Length > 2 ? int.Parse(w[2]) : 1); Frames(3); break;
+            case "press": Press(w[1], Nth(w, 2)); Frames(3); break;
             case "type": Engine.TypeText(string.Join(" ", w.Skip(1))); Frames(2); break;
-            case "contact": Engine.Collide(Find(w[1], w.Length > 3 ? int.Parse(w[3]) : 1), Find(w[2])); Frames(1); break;
-            case "trigger": Engine.Trigger(Find(w[1], w.Length > 3 ? int.Parse(w[3]) : 1), Find(w[2])); Frames(1); break;
-            case "separate": Engine.Separate(Find(w[1], w.Length > 3 ? int.Parse(w[3]) : 1), Find(w[2])); Frames(1); break;
+            case "contact": Engine.Collide(Find(w[1], Nth(w, 3)), Find(w[2])); Frames(1); break;
+            case "trigger": Engine.Trigger(Find(w[1], Nth(w, 3)), Find(w[2])); Frames(1); break;
+            case "separate": Engine.Separate(Find(w[1], Nth(w, 3)), Find(w[2])); Frames(1); break;
             case "show": Show(); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("unknown command: " + w[0]); break;
         }
     }
+
+    // The optional N of a command (the N-th of the objects so named) at word i, else the first.
+    static int Nth(string[] w, int i) { return w.Length > i ? int.Parse(w[i]) : 1; }
 
     static GameObject Find(string name, int nth = 1)
     {

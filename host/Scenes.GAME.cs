@@ -1,7 +1,8 @@
 // The GAME layer's content in scene 01_Q_Main: the root the question's prefab is put under (it comes alive when the
-// layer opens, so a prefab's judge finds the stage class added after Instantiate), the field where lines are drawn, the clear mark, the result dialog,
-// the clear count (an Animator playing Resources "Animator/ClearCount", heard by ClearCountListener) and the hint
-// button's animator. The layer root is tagged "game" (ResultDialogScript and ResultEffectController find it so).
+// layer opens, so a prefab's judge finds the stage class added after Instantiate), the field where lines are drawn,
+// the clear mark, the result dialog, the clear count (an Animator playing Resources "Animator/ClearCount", heard by
+// ClearCountListener) and the hint button's animator. The layer root is tagged "game" (ResultDialogScript and
+// ResultEffectController find it so).
 using UnityEngine;
 
 static partial class Scenes
