@@ -1,7 +1,8 @@
 // The start: plays the Unity player's part. It sets the data root, registers the scene builders, starts the
 // server stand-ins, loads the first scene and runs frames; it reads typed commands from standard input:
-//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME [N] | type TEXT | contact A B [N] | trigger A B [N] | separate A B [N] | show | quit
-// (press NAME N, contact A B N: the N-th of the objects so named (A), in the order of the hierarchy; type: on the device keyboard.)
+//   frames N | tap X Y | drag X1 Y1 X2 Y2 | press NAME [N] | type TEXT | contact A B [N] | trigger A B [N] | separate A B [N] | link PARAMS | show | quit
+// (press NAME N, contact A B N: the N-th of the objects so named (A), in the order of the hierarchy; type: on the device keyboard;
+// link: the parameters of the app's URL scheme, "q,open,unlock,start|last,LABEL", handed to the game as the device hands them.)
 using System;
 using System.IO;
 using System.Linq;
@@ -22,7 +23,7 @@ static class Program
         var craft = CraftServerStandIn.CraftServer.Start();
         craft.Seed(Path.Combine(AppContext.BaseDirectory, "CraftServer", "seed"));
         jp.co.lanvivia.physics.craft.webapi.QCraftWebApiPreference.BaseUrl = craft.BaseUrl;
-        GameServer.Seed(Path.Combine(AppContext.BaseDirectory, "GameServer.seed.json"));
+        GameServer.Seed(Path.Combine(AppContext.BaseDirectory, "GameServer.seed.json"), assets.BaseUrl);
         Console.WriteLine("craft server: " + craft.BaseUrl);
         Scenes.Register();
         // The app starts with its first scene. The craft part runs inside the started app (it reads the downloaded
@@ -71,6 +72,7 @@ static class Program
             case "contact": Engine.Collide(Find(w[1], Nth(w, 3)), Find(w[2])); Frames(1); break;
             case "trigger": Engine.Trigger(Find(w[1], Nth(w, 3)), Find(w[2])); Frames(1); break;
             case "separate": Engine.Separate(Find(w[1], Nth(w, 3)), Find(w[2])); Frames(1); break;
+            case "link": GameObject.Find("UtilityManager").SendMessage("TriggerURLScheme", w[1]); Frames(3); break;
             case "show": Show(); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("unknown command: " + w[0]); break;

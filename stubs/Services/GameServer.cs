@@ -108,11 +108,12 @@ public static class GameServer
 	}
 
 	/// <summary>
-	/// 運営のデータ(JSONファイル {informations:[{priority, url}], events:[AddEventのJSON]})を入れる。お知らせは置き換える
+	/// 運営のデータ(JSONファイル {informations:[{priority, url}], events:[AddEventのJSON]})を入れる。お知らせは置き換える。
+	/// 画像のURLの$ASSETSはアセットサーバー(ポートは起動時に決まる)のアドレス
 	/// </summary>
-	public static void Seed( string _file )
+	public static void Seed( string _file, string _assetsUrl )
 	{
-		var _seed = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(_file));
+		var _seed = (Dictionary<string, object>)Json.Deserialize(File.ReadAllText(_file).Replace("$ASSETS", _assetsUrl));
 		Transact(_db => { _db["informations"] = _seed["informations"]; return 0; });
 		foreach( object _event in (List<object>)_seed["events"] ){ AddEvent(Json.Serialize(_event)); }
 	}

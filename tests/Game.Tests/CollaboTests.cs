@@ -108,7 +108,7 @@ namespace Game.Tests
         [Fact]
         public void The_deep_link_does_nothing_during_the_tutorial_nor_for_another_action()
         {
-            GameServer.Seed(System.IO.Path.Combine(AppContext.BaseDirectory, "GameServer.seed.json"));
+            GameServer.Seed(System.IO.Path.Combine(AppContext.BaseDirectory, "GameServer.seed.json"), Assets.BaseUrl);
             StartApp();
             Assert.True(GameData.IsTutorial);
             GameObject.Find("UtilityManager").SendMessage("TriggerURLScheme", "q,open,unlock,start," + Label);

@@ -18,7 +18,7 @@ namespace Game.Tests
             var list = AssetBundle.LoadFromFile(Path.Combine(Cdn, "allassetinformations", "assetinformations.infos")).LoadAsset<AllAssetInformations>("assetinformations");
             // The packed archive is unpacked into its questions and not kept.
             Assert.All(list.assetInformations.Where(i => !(i is PackedAssetInformations)), i => Assert.True(AssetUtil.ExistDownloadedAsset(i), i.assetPath));
-            Assert.Equal(3, StageCompositionManager.Instance.compositionData.stageList.Count);
+            Assert.Equal(6, StageCompositionManager.Instance.compositionData.stageList.Count);
             Assert.False(string.IsNullOrEmpty(GameData.UserID));
             Assert.True(GameData.IsTutorial);
             Assert.True(GameData.CheckFlag(0, 0));

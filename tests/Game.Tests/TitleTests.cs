@@ -9,7 +9,7 @@ namespace Game.Tests
         [Fact]
         public void Start_shows_the_news_by_priority_then_opens_stage_select()
         {
-            GameServer.Seed(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServer.seed.json"));
+            GameServer.Seed(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServer.seed.json"), Assets.BaseUrl);
             StartToTitle();
 
             Press("TITLE_START");
