@@ -147,6 +147,10 @@ static class Program
             var text = t.GetComponents<TextMesh>().FirstOrDefault()?.text ?? t.GetComponents<UnityEngine.UI.Text>().FirstOrDefault()?.text;
             if (!string.IsNullOrEmpty(text)) Console.WriteLine("  text " + PathOf(t) + ": " + text.Replace("\n", "\\n"));
         }
+        // The images on screen: a sprite's name, or the size of a downloaded picture's.
+        foreach (var t in all)
+            if (t.GetComponents<SpriteRenderer>().FirstOrDefault()?.sprite is Sprite sprite)
+                Console.WriteLine("  image " + PathOf(t) + ": " + (sprite.name != "" ? sprite.name : sprite.texture.width + "x" + sprite.texture.height));
         // A button's N for "press NAME N" where names repeat, and a question button's "page,question".
         var seen = new System.Collections.Generic.Dictionary<string, int>();
         foreach (var t in all.Where(t => Has<UnityEngine.UI.Selectable>(t) || t.CompareTag("button") || t.CompareTag("toggle_button")))

@@ -21,6 +21,7 @@ namespace Game.Tests
 
             Assert.True(question.CheckClear());
             Assert.True(GameObject.Find("Result").activeSelf);
+            Assert.Equal("game_youdidit_s.png", GameObject.Find("Result").GetComponent<SpriteRenderer>().sprite.name);   // one line
             Assert.True(Engine.RunUntil(() => GameObject.Find("ResultDialog") != null));
             Assert.True(GameData.CheckFlag(0, 9, true));
             Assert.True(GameData.CheckFlag(0, 10));

@@ -105,6 +105,93 @@ namespace Game.Tests
             NoScriptExceptions();
         }
 
+        // The shipped events (stubs/Services/GameServer.seed.json), past the tutorial: each event page's first half open.
+        void ShippedEvents()
+        {
+            GameServer.Seed(System.IO.Path.Combine(AppContext.BaseDirectory, "GameServer.seed.json"), Assets.BaseUrl);
+            foreach (int label in new[] { 27, 30, 31, 35 })
+                for (int i = 0; i < GameData.HALF_QUESTION_NUM; i++) GameData.FlagOn(label - 1, i);
+            SavedProgress(3);
+            StartApp();
+            Press("TITLE_START");                       // and its two news pop-ups
+            foreach (var news in new[] { "http://news.example/1", "http://news.example/2" })
+            {
+                Assert.True(Engine.RunUntil(() => Log.Contains(news)));
+                Press("CloseButton");
+            }
+            Assert.True(Engine.RunUntil(() => Find("StageGroup_0") != null && !InputManagerScript.Instance.IsInvalidMode));
+        }
+
+        // The event page of the stage select's stage (its first question).
+        static void OpenEventPage(int stageIndex)
+        {
+            OpenStage(stageIndex);
+            Press(QuestionButton(stageIndex, 0).gameObject);
+            Assert.Equal("COLLABO", Scenes.ActiveLayer());
+        }
+
+        [Fact]
+        public void The_shipped_event_page_shows_its_logo_and_banner_and_an_achieved_rewards_image()
+        {
+            ShippedEvents();
+            OpenEventPage(2);
+            Assert.True(Engine.RunUntil(() => GameObject.Find("LOGO") != null && GameObject.Find("BANNER") != null, 60));
+            Press("BANNER");
+            Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.square_enix.sangokushi_rumble.googleplay" }, Application.OpenedURLs);
+
+            var rewards = UnityEngine.Object.FindObjectsOfType<ThreeKingdomsListItemScript>().OrderBy(r => r.m_No.text).ToArray();
+            Press(rewards[1].m_ButtonScript.gameObject);            // 未達成: no image
+            Assert.Null(GameObject.Find("ui_000008_ImagePopup(Clone)"));
+            Press(rewards[0].m_ButtonScript.gameObject);
+            Assert.True(Engine.RunUntil(() => GameObject.Find("IMAGE") != null, 60));
+            Assert.Equal(400, GameObject.Find("IMAGE").GetComponent<SpriteRenderer>().sprite.texture.width);
+            Engine.Tap(new Vector2(480, 320));                     // a tap closes it
+            Engine.Frames(2);
+            Assert.Null(GameObject.Find("ui_000008_ImagePopup(Clone)"));
+            Press("CloseButton");
+            Assert.Equal("STAGE_SELECT", Scenes.ActiveLayer());
+            NoScriptExceptions();
+        }
+
+        // TripleJoker's and Yaraideka's pages take serial codes cut at their own length (16, 12); each opens the next questions.
+        [Theory]
+        [InlineData(3, "JOKER-SERIAL-A-TOO-LONG", "JOKER-SERIAL-A-T", "シリアルコードが正しくありません。", "https://play.google.com/store/apps/details?id=com.dena.a12020573&hl=ja")]
+        [InlineData(5, "YARAIDEKA-01-TOO-LONG", "YARAIDEKA-01", "シリアルコードを受け付けました。", "http://app-adforce.jp/ad/p/r?_site=SITE_ID&_article=ARTICLE_ID&_link=LINK_ID&_image=IMAGE_ID")]
+        public void The_serial_pages_cut_the_code_at_their_length(int stageIndex, string typed, string sent, string answer, string banner)
+        {
+            ShippedEvents();
+            OpenEventPage(stageIndex);
+            Assert.True(Engine.RunUntil(() => GameObject.Find("BANNER") != null, 60));
+            SendSerial(typed);
+            Assert.Equal(sent, Text("InputText"));
+            Assert.Equal(answer, DialogText());
+            Press("ui_000022_TextButtonBig(Clone)");
+            int page = GameData.Composition.stageList[stageIndex].stage.stageUID - 1;
+            Assert.Equal(sent.Length == 12 ? 13 : 10, Enumerable.Range(0, GameData.QUESTION_NUM).Count(i => GameData.CheckFlag(page, i)));
+            Press("BANNER");
+            Assert.Equal(new[] { banner }, Application.OpenedURLs);
+            Press("CloseButton");
+            Assert.Equal("STAGE_SELECT", Scenes.ActiveLayer());
+            NoScriptExceptions();
+        }
+
+        // Tyarisou's page is a notice with the partner app's download button; its latter half comes by the deep link.
+        [Fact]
+        public void The_notice_page_links_to_the_partner_app_and_the_deep_link_opens_its_latter_half()
+        {
+            ShippedEvents();
+            OpenEventPage(4);
+            Assert.StartsWith("「新チャリ走DX」との", UnityEngine.Object.FindObjectOfType<TyarisouLayer>().transform.Find("ui_000006_EndPopup(Clone)/Text").GetComponent<TextMesh>().text);
+            Press("TyariUnlockButton1");
+            Assert.Equal(new[] { "http://q.cdn.example/static/deeplink/charisodx/android/" }, Application.OpenedURLs);
+            Press("CloseButton");
+            Assert.Equal("STAGE_SELECT", Scenes.ActiveLayer());
+
+            GameObject.Find("UtilityManager").SendMessage("TriggerURLScheme", "q,open,unlock,last,31");
+            Assert.True(GameData.CheckFlag(30, 19));
+            NoScriptExceptions();
+        }
+
         [Fact]
         public void The_deep_link_does_nothing_during_the_tutorial_nor_for_another_action()
         {
