@@ -317,10 +317,10 @@ namespace UnityEngine
 
         static void MarkDestroyed(GameObject g)
         {
+            s_Objects.Remove(g);    // first: a destroyed object equals nothing
             g.m_Destroyed = true;
             g.m_ActiveInHierarchy = false;
             foreach (var c in g.m_Components) c.m_Destroyed = true;
-            s_Objects.Remove(g);
         }
 
         // ---- Scenes

@@ -50,18 +50,22 @@ namespace Game.Tests
         }
 
         // Every question of the shipped composition starts from the question select: its class on its prefab, which
-        // holds the objects the class looks up in its Start.
+        // holds the objects the class looks up in its Start. (The event stages' events run here without their page,
+        // whose button would otherwise stand in the first question's place.)
         [Fact]
         public void Every_shipped_question_starts_on_its_prefab()
         {
-            for (int stage = 0; stage < 2; stage++)
-                for (int i = 0; i < GameData.QUESTION_NUM; i++) GameData.FlagOn(stage, i);
+            foreach (int label in new[] { 27, 30, 31, 35 })
+                GameServer.AddEvent("{\"id\": " + label + ", \"stage_label_id\": " + label + ", \"name\": \"\", \"serial_menu_index\": -1, \"show_time\": \"2000-01-01 00:00:00\", "
+                    + "\"start_time\": \"2000-01-01 00:00:00\", \"end_time\": \"2099-12-31 23:59:59\", \"hide_time\": \"2099-12-31 23:59:59\"}");
+            foreach (int page in new[] { 0, 1, 26, 29, 30, 34 })
+                for (int i = 0; i < GameData.QUESTION_NUM; i++) GameData.FlagOn(page, i);
             SavedProgress(1);
             StartToTitle();
             OpenStage(0);
-            for (int stage = 0; stage < 2; stage++)
+            for (int stage = 0; stage < 6; stage++)
             {
-                if (stage == 1) ScrollOnePageUpTo(1);
+                if (stage > 0) ScrollOnePageUpTo(stage);
                 for (int i = 0; i < GameData.QUESTION_NUM; i++)
                 {
                     var question = PlayQuestion(i);
