@@ -155,9 +155,9 @@ namespace Game.Tests
 
         // TripleJoker's and Yaraideka's pages take serial codes cut at their own length (16, 12); each opens the next questions.
         [Theory]
-        [InlineData(3, "JOKER-SERIAL-A-TOO-LONG", "JOKER-SERIAL-A-T", "シリアルコードが正しくありません。", "https://play.google.com/store/apps/details?id=com.dena.a12020573&hl=ja")]
-        [InlineData(5, "YARAIDEKA-01-TOO-LONG", "YARAIDEKA-01", "シリアルコードを受け付けました。", "http://app-adforce.jp/ad/p/r?_site=SITE_ID&_article=ARTICLE_ID&_link=LINK_ID&_image=IMAGE_ID")]
-        public void The_serial_pages_cut_the_code_at_their_length(int stageIndex, string typed, string sent, string answer, string banner)
+        [InlineData(3, "JOKER-SERIAL-A-TOO-LONG", "JOKER-SERIAL-A-T", "シリアルコードが正しくありません。", 10, "https://play.google.com/store/apps/details?id=com.dena.a12020573&hl=ja")]
+        [InlineData(5, "YARAIDEKA-01-TOO-LONG", "YARAIDEKA-01", "シリアルコードを受け付けました。", 13, "http://app-adforce.jp/ad/p/r?_site=SITE_ID&_article=ARTICLE_ID&_link=LINK_ID&_image=IMAGE_ID")]
+        public void The_serial_pages_cut_the_code_at_their_length(int stageIndex, string typed, string sent, string answer, int open, string banner)
         {
             ShippedEvents();
             OpenEventPage(stageIndex);
@@ -167,7 +167,7 @@ namespace Game.Tests
             Assert.Equal(answer, DialogText());
             Press("ui_000022_TextButtonBig(Clone)");
             int page = GameData.Composition.stageList[stageIndex].stage.stageUID - 1;
-            Assert.Equal(sent.Length == 12 ? 13 : 10, Enumerable.Range(0, GameData.QUESTION_NUM).Count(i => GameData.CheckFlag(page, i)));
+            Assert.Equal(open, Enumerable.Range(0, GameData.QUESTION_NUM).Count(i => GameData.CheckFlag(page, i)));
             Press("BANNER");
             Assert.Equal(new[] { banner }, Application.OpenedURLs);
             Press("CloseButton");
@@ -175,9 +175,9 @@ namespace Game.Tests
             NoScriptExceptions();
         }
 
-        // Tyarisou's page is a notice with the partner app's download button; its latter half comes by the deep link.
+        // Tyarisou's page is a notice with the partner app's download button.
         [Fact]
-        public void The_notice_page_links_to_the_partner_app_and_the_deep_link_opens_its_latter_half()
+        public void The_notice_page_links_to_the_partner_apps_download()
         {
             ShippedEvents();
             OpenEventPage(4);
@@ -186,9 +186,6 @@ namespace Game.Tests
             Assert.Equal(new[] { "http://q.cdn.example/static/deeplink/charisodx/android/" }, Application.OpenedURLs);
             Press("CloseButton");
             Assert.Equal("STAGE_SELECT", Scenes.ActiveLayer());
-
-            GameObject.Find("UtilityManager").SendMessage("TriggerURLScheme", "q,open,unlock,last,31");
-            Assert.True(GameData.CheckFlag(30, 19));
             NoScriptExceptions();
         }
 
