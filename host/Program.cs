@@ -147,10 +147,11 @@ static class Program
             var text = t.GetComponents<TextMesh>().FirstOrDefault()?.text ?? t.GetComponents<UnityEngine.UI.Text>().FirstOrDefault()?.text;
             if (!string.IsNullOrEmpty(text)) Console.WriteLine("  text " + PathOf(t) + ": " + text.Replace("\n", "\\n"));
         }
-        // The images on screen: a sprite's name, or the size of a downloaded picture's.
-        foreach (var t in all)
-            if (t.GetComponents<SpriteRenderer>().FirstOrDefault()?.sprite is Sprite sprite)
-                Console.WriteLine("  image " + PathOf(t) + ": " + (sprite.name != "" ? sprite.name : sprite.texture.width + "x" + sprite.texture.height));
+        // The images on screen: a sprite's name, or the size of a downloaded picture's (the same ones at one place counted).
+        var images = all.Select(t => (t, sprite: t.GetComponents<SpriteRenderer>().FirstOrDefault()?.sprite)).Where(i => i.sprite != null)
+            .Select(i => PathOf(i.t) + ": " + (i.sprite.name != "" ? i.sprite.name : i.sprite.texture.width + "x" + i.sprite.texture.height));
+        foreach (var image in images.GroupBy(i => i))
+            Console.WriteLine("  image " + image.Key + (image.Count() > 1 ? " (" + image.Count() + ")" : ""));
         // A button's N for "press NAME N" where names repeat, and a question button's "page,question".
         var seen = new System.Collections.Generic.Dictionary<string, int>();
         foreach (var t in all.Where(t => Has<UnityEngine.UI.Selectable>(t) || t.CompareTag("button") || t.CompareTag("toggle_button")))
