@@ -63,9 +63,7 @@ namespace Game.Tests
             StartApp();
             Assert.Equal(jp.co.lanvivia.physics.collabo.CollaboBase.EventState.OPEN, CollaboManagerScript.Instance.IsEventState(Label.ToString()));
             // ステージ選択 → コラボのページ → イベントの入口(1問目)
-            OpenStage(2);
-            Press(QuestionButton(2, 0).gameObject);
-            Assert.Equal("COLLABO", Scenes.ActiveLayer());
+            OpenEventPage(2);
             Assert.True(Engine.RunUntil(() => Text("WaitText") == "期間限定", 30));
             Assert.Equal("シリアルコードを入力", Find("SerialInputArea").transform.Find("Text").GetComponent<TextMesh>().text);
             var rewards = UnityEngine.Object.FindObjectsOfType<ThreeKingdomsListItemScript>().OrderBy(r => r.m_No.text).ToArray();
