@@ -38,7 +38,12 @@ namespace jp.co.lanvivia.FileArchiver {
 						continue;
 					}
 
-					string localPath = Path.Combine(baseDir, entry.FullName);
+					string rootDir = Path.GetFullPath(baseDir).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+					string localPath = Path.GetFullPath(Path.Combine(baseDir, entry.FullName));
+					if (!localPath.StartsWith(rootDir, StringComparison.Ordinal)) {
+						Debug.LogError("Extract Error: " + packed.assetPath + " : " + entry.FullName);
+						continue;
+					}
 					try {
 						Directory.CreateDirectory(Path.GetDirectoryName(localPath));
 						entry.ExtractToFile(localPath, true);
