@@ -266,12 +266,18 @@ namespace jp.co.zenvelia.resman.net {
 				string localPath = AssetUtil.GetDownloadedAssetPath(q.Information);
 				string localDir  = Path.GetDirectoryName(localPath);
 
-				if (!Directory.Exists(localDir)) {
-					Directory.CreateDirectory(localDir);
-					try {
-						SetNoBackupFlag(localDir);
+				try {
+					if (!Directory.Exists(localDir)) {
+						Directory.CreateDirectory(localDir);
+						try {
+							SetNoBackupFlag(localDir);
+						}
+						catch {}
 					}
-					catch {}
+				}
+				catch (Exception e) {
+					Debug.LogError("I/O Error: " + localDir);
+					Debug.LogError("Message: " + e.Message);
 				}
 
 				try {
