@@ -191,6 +191,7 @@ public class InputManagerScript : SingletonScript<InputManagerScript> {
 	/** 入力無効モードを強制的に解除する */
 	public void InvalidModeForceClear() {
 		m_IsInvalidStack.Clear();
+		SetEventSystem( true );			// 入力を受け付ける設定
 	}
 
 	/** 強制的な入力有効モードの設定
