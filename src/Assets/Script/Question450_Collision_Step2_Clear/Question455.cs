@@ -52,8 +52,8 @@ public class Question455 : QuestionBase
 		}, (Collider2D pCollider) => {
 			if (pCollider.tag.Equals(TagManager.CHECK_TARGET)) {
 				// どちらかのパーツが足りなければリセット
-				bool isParam1 = flagment[0] == parts[0].GetInstanceID();
-				bool isParam2 = flagment[1] == parts[1].GetInstanceID();
+				bool isParam1 = Array.IndexOf(flagment, parts[0].GetInstanceID()) != -1;
+				bool isParam2 = Array.IndexOf(flagment, parts[1].GetInstanceID()) != -1;
 				
 				if (isParam1 && isParam2 && pCollider.gameObject.transform.position.y <= 2f) {
 					centerClearJudge.IsClear = true;
