@@ -32,7 +32,7 @@ public class Question1147 : QuestionBase
                     Rigidbody2D _bombRigid = _bomb.gameObject.GetRigidbody();
                     foreach (AnchoredJoint2D _joint in _jointList)
                     {
-                        if (_joint.connectedBody.Equals(_bombRigid))
+                        if (_joint.connectedBody == _bombRigid)
                         {
                             _joint.enabled = false;
                             _cuttedJointList.Add(_joint);
