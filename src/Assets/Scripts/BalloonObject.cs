@@ -12,7 +12,7 @@ public class BalloonObject : MonoBehaviour
         mBody.gravityScale = 0.5f;
     }
 
-    private void Update()
+    private void FixedUpdate()
     {
         if (isKinematic) return;
 
