@@ -178,8 +178,8 @@ public class BreakObject : MonoBehaviour
                 }
 
                 bool _drawCheck = false;
-                GameObject _object = pCollider.gameObject.transform.parent.gameObject;
-                if (_object.tag.Equals("draw_root"))
+                GameObject _object = pCollider.gameObject.transform.parent ? pCollider.gameObject.transform.parent.gameObject : null;
+                if (_object != null && _object.tag.Equals("draw_root"))
                 {
                     int _key = _object.GetInstanceID();
                     _drawCheck = this.mDrawHitted.ContainsKey(_key);
@@ -222,8 +222,8 @@ public class BreakObject : MonoBehaviour
             },
             (Collider2D pCollider) =>
             {
-                GameObject _object = pCollider.gameObject.transform.parent.gameObject;
-                if (_object.tag.Equals("draw_root"))
+                GameObject _object = pCollider.gameObject.transform.parent ? pCollider.gameObject.transform.parent.gameObject : null;
+                if (_object != null && _object.tag.Equals("draw_root"))
                 {
                     int _key = _object.GetInstanceID();
                     if (this.mDrawHitted.ContainsKey(_key))
