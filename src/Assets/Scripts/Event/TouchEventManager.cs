@@ -51,12 +51,12 @@ public class TouchEventManager : MonoBehaviour
 
         if (Instance.modalLayer.Equals(string.Empty))
         {
-            RaycastHit2D hit = Physics2D.Raycast(pPosition, -Vector2.up);
+            RaycastHit2D hit = Physics2D.Raycast(pPosition, Vector2.zero);
             _transform = hit.transform;
         }
         else
         {
-            _transform = Physics2D.Raycast(pPosition, -Vector2.up, float.PositiveInfinity, 1 << LayerMask.NameToLayer(instance.modalLayer)).transform;
+            _transform = Physics2D.Raycast(pPosition, Vector2.zero, float.PositiveInfinity, 1 << LayerMask.NameToLayer(instance.modalLayer)).transform;
         }
 
         if (_transform != null)
