@@ -81,11 +81,12 @@ public class TouchEventNode : MonoBehaviour
     /// </summary>
     private void CallEventListeners<T>(List<System.Action<T>> pList, T pCoords)
     {
-        int _count = pList.Count;
+        System.Action<T>[] _listeners = pList.ToArray();
+        int _count = _listeners.Length;
 
         for (int i = 0; i < _count; ++i)
         {
-            pList[i](pCoords);
+            _listeners[i](pCoords);
         }
     }
 
