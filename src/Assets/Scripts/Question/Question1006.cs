@@ -34,7 +34,7 @@ public class Question1006 : QuestionBase
 
                 var _object = pCollider.gameObject;
                 int _index = System.Array.IndexOf(_colliders, _object);
-                if (_index != 2) _enterLog.Add(_object);
+                if (_index == 0 || _index == 1) _enterLog.Add(_object);
 
             },
 
@@ -42,11 +42,11 @@ public class Question1006 : QuestionBase
             {
                 var _object = pCollider.gameObject;
                 int _index = System.Array.IndexOf(_colliders, _object);
-                if (_index != 2) _exitLog.Add(_object);
+                if (_index == 0 || _index == 1) _exitLog.Add(_object);
 
                 else if (_index == 2)
                 {
-                    if (_enterLog[0] != _exitLog[_exitLog.Count - 1])
+                    if (_enterLog.Count > 0 && _exitLog.Count > 0 && _enterLog[0] != _exitLog[_exitLog.Count - 1])
                     {
                         _apppassManElement.IsClear = true;
                     }

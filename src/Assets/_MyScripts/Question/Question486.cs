@@ -38,7 +38,7 @@ public class Question486 : QuestionBase
                 var target = pCollider.gameObject;
 
                 var index = System.Array.IndexOf(cTargets, target);
-                if(index != 2)
+                if(index == 0 || index == 1)
                 {
                     enterLog.Add(target);
                 }
@@ -47,7 +47,7 @@ public class Question486 : QuestionBase
                 var target = pCollider.gameObject;
 
                 var index = System.Array.IndexOf(cTargets, target);
-                if (index != 2)
+                if (index == 0 || index == 1)
                 {
                     exitLog.Add(target);
                 }
