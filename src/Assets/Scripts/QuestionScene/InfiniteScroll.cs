@@ -274,7 +274,7 @@ public class InfiniteScroll : UIBehaviour
 
 			m_diffPreFramePosition += ItemScale;
 
-			int index = m_instantateItemCount - 1;
+			int index = m_itemList.Count - 1;
 			RectTransform item = m_itemList[ index ];
 			m_itemList.RemoveAt( index );
 			m_itemList.Insert( 0, item );
