@@ -38,7 +38,7 @@ public class QuestionClearItemScript : QuestionItemBaseScript {
 			m_ViewMode.ClickEvent = null;
 		}
 		QuestionButton.gameObject.SetActive( !_isView );
-		m_ViewMode.gameObject.SetActive( false );
+		m_ViewMode.gameObject.SetActive( _isView );
 	}
 
 } // QuestionClearItemScript
