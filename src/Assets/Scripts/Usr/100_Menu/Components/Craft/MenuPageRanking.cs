@@ -32,6 +32,11 @@ namespace jp.co.lanvivia.physics.craft
 				}
 				
 				m_PageParant.gameObject.SetActive(true);
+				
+				// ヘッダーアニメーター取得
+				if (m_HeaderAnimator == null) {
+					m_HeaderAnimator = m_PageParant.transform.FindChild("HeaderArea").GetComponent<Animator>();
+				}
 			}
 			m_HeaderAnimator.gameObject.SetActive(_flag);
 			m_HeaderAnimator.SetTrigger(_flag ? "Open" : "Close");
