@@ -759,7 +759,7 @@ public class UtilityManagerScript : SingletonScript<UtilityManagerScript>
 	/// </summary>
 	public bool Check2byteString( string _check )
 	{
-		int _count = System.Text.Encoding.GetEncoding( "utf-8" ).GetByteCount( _check );
+		int _count = System.Text.Encoding.GetEncoding( "shift_jis" ).GetByteCount( _check );
 		return ( _check.Length == ( _count / 2 ) );
 	}
 
@@ -865,6 +865,7 @@ public class UtilityManagerScript : SingletonScript<UtilityManagerScript>
 		}
 		#elif UNITY_IPHONE && !UNITY_EDITOR
 		{
+			_path = Application.dataPath + "/Raw/";
 		}
 		#else
 		{
