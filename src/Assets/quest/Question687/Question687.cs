@@ -28,10 +28,12 @@ public class Question687 : QuestionBase {
             GameObject _obj = _parts[i];
             GameObject _root = _obj.GetRigidbody().gameObject;
             _root.AddComponent<AnimationNode>();
+            bool _isKinematic = _obj.GetRigidbody().isKinematic;
 
             RegisterResetDelegate(() =>
             {
                 _obj.GetComponent<Collider2D>().enabled = true;
+                _obj.GetRigidbody().isKinematic = _isKinematic;
                 _root.GetComponent<AnimationNode>().ClearAnimation();
             });
         }
