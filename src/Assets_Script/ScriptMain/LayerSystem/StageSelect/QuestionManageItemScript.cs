@@ -376,6 +376,10 @@ public class QuestionManageItemScript : MonoBehaviour
     private void SetThumbnail(StageComposition.Data _sd, GameAsset[] _data)
     {
         QuestionUnlockListScript quls = m_NowItem.GetComponent<QuestionUnlockListScript>();
+        if (quls == null)
+        {
+            quls = m_BackItem.GetComponent<QuestionUnlockListScript>();
+        }
         int _length = _data.Length;
         for (int index = 0; index < _length; ++index)
         {
