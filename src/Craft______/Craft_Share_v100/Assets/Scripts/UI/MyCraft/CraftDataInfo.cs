@@ -244,7 +244,7 @@ namespace jp.co.lanvivia.physics.craft
 
 		public void SetStarFlag(int _star)
 		{
-			m_Star = _star;
+			m_StarFlag = _star;
 		}
 
 		public void SetClearFlag(bool _flag)
