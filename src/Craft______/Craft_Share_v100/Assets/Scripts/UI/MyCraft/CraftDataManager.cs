@@ -311,6 +311,9 @@ namespace jp.co.lanvivia.physics.craft
 		/// </summary>
 		public static void ApplyDeleteList()
 		{
+			if (Instance.m_DeleteList == null)
+				return;
+
 			Instance.m_DeleteList.ForEach(delegate (CraftDataInfo _info)
 			{
 				RemoveMylist(_info);
