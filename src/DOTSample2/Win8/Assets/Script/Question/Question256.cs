@@ -42,6 +42,7 @@ public class Question256 : QuestionBase
         {
             m_Katsuos[index].Reset();
         }
+        m_ClearCount = 0;
         base.ResetQuestion();
     }
 
