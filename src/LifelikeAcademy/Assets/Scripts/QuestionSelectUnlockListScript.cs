@@ -509,6 +509,7 @@ public class QuestionUnlockListScript : MonoBehaviour
 			{
 				break;
 			}
+			yield return null;
 		}
 			m_ClipBG.color = Color.white;
 
