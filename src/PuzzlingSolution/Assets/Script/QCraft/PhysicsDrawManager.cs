@@ -224,7 +224,7 @@ namespace jp.co.lanvivia.physics.craft
 			var direction = _b - m_PrevObject.position;
 			direction.Normalize();
 
-            var i = 0;
+            var i = 1;
 
             var moveTo = direction * ( i * 0.16f );
             var pos = moveTo + a;
