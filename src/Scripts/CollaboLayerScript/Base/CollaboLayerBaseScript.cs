@@ -283,7 +283,7 @@ public class CollaboLayerBaseScript : MonoBehaviour {
 
 		Transform blackBG	= SingletonScript<UtilityManagerScript>.Instance.CreateBlackBG(49, 0.9f);
 		blackBG.parent	= m_ImagePopup.transform;
-		StartCoroutine(GetImage(_imgUrl));
+		StartCoroutine("GetImage", _imgUrl);
 	}
 	IEnumerator GetImage(string _imgUrl)
 	{
