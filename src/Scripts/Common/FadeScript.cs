@@ -53,7 +53,7 @@ public class FadeScript : MonoBehaviour
                 if (m_Alpha >= 1.0f)
                 {
                     m_FadeState = State.IDLE;
-                    gameObject.SetActive(false);
+                    m_Sprite.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
                 }
 
                 break;
