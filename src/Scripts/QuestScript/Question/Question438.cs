@@ -33,7 +33,7 @@ public class Question438 : QuestionBase {
             // 異なるクリア判定箇所に入ったらログをとる
             GameObject _coll = pCollider.gameObject;
             int _collIndex = Array.IndexOf(_colliders, _coll);
-            if(_collIndex != 2) {
+            if(_collIndex == 0 || _collIndex == 1) {
                 _enterLog.Add(_coll);
             }
         }, pCollider => {
@@ -42,10 +42,10 @@ public class Question438 : QuestionBase {
             int _collIndex = Array.IndexOf(_colliders, _coll);
 
             // 左右抜けたら出たログをとる
-            if(_collIndex != 2) {
+            if(_collIndex == 0 || _collIndex == 1) {
                 _exitLog.Add(_coll);
             }
-            else if(_collIndex == 2) {
+            else if(_collIndex == 2 && _enterLog.Count > 0 && _exitLog.Count > 0) {
                 // 最初に抜けた箇所と最後に抜けた箇所が違ったら
                 // クリアフラグ建てる
                 if(_enterLog[0] != _exitLog[_exitLog.Count - 1]) {
