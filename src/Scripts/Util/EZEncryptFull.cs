@@ -71,7 +71,7 @@ public static partial class EZEncryptFull
 	{
 		byte[] res = new byte[0];
 
-		using (BinaryReader fs = new BinaryReader(new FileStream(srcPath, FileMode.Open)))
+		using (BinaryReader fs = new BinaryReader(new FileStream(srcPath, FileMode.Open, FileAccess.Read)))
 		{
 			byte[] length = new byte[4];
 			int contentLength;
