@@ -151,11 +151,14 @@ namespace jp.co.lanvivia.physics.craft {
         /// <param name="_large"></param>
         public void UpdateThumbnail(Texture2D _small = null, Texture2D _large = null)
         {
-            var thumbnailSmall_Save = new ThumbnailData(_small.EncodeToPNG(), _small.width, _small.height);
-            var thumbnailLarge_Save = new ThumbnailData(_large.EncodeToPNG(), _large.width, _large.height);
-
-            this.m_ThumbnailSmall = thumbnailSmall_Save.Save();
-            this.m_ThumbnailLarge = thumbnailLarge_Save.Save();
+            if (_small != null) {
+                var thumbnailSmall_Save = new ThumbnailData(_small.EncodeToPNG(), _small.width, _small.height);
+                this.m_ThumbnailSmall = thumbnailSmall_Save.Save();
+            }
+            if (_large != null) {
+                var thumbnailLarge_Save = new ThumbnailData(_large.EncodeToPNG(), _large.width, _large.height);
+                this.m_ThumbnailLarge = thumbnailLarge_Save.Save();
+            }
         }
 
         /// <summary>
