@@ -10,6 +10,7 @@ public class CacheListScript
 {
 	private const int CACHE_MAX = 5;
 	private Dictionary<string, StageselectResource> m_CacheList;
+	private List<string> m_KeyOrder = new List<string>();
 
 	public CacheListScript()
 	{
@@ -41,18 +42,20 @@ public class CacheListScript
 		if (!m_CacheList.ContainsKey (_key))
 		{
 			m_CacheList.Add (_key ,_data);
+			m_KeyOrder.Add (_key);
 		}
 	}
 
 	private void DeleteFirstCache()
 	{
 		// キャッシュしているテクスチャの破棄
-		StageselectResource _stageRescacheimage = m_CacheList.First ().Value;
+		StageselectResource _stageRescacheimage = m_CacheList[m_KeyOrder[0]];
 		_stageRescacheimage.Dispose ();
 		// 最初に入ったキーを取得
-		string _key = m_CacheList.First ().Key;
+		string _key = m_KeyOrder[0];
 		// Dictionaryから削除
 		m_CacheList.Remove (_key);
+		m_KeyOrder.RemoveAt (0);
 	}
 
 	public StageselectResource GetData(string _key)
