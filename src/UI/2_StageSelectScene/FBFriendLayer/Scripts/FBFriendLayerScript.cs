@@ -110,10 +110,22 @@ public class FBFriendLayerScript : LayerBaseScript
 
         m_ListItemAsset = AssetLoadManager.Instance.GetAsset(SystemAssets.GetUIInfo(SystemAssetsEnum.UI.ListItem));
 
+        StartCoroutine(AddFriendListItems(_list));
+    }
+
+    //  リストのプレハブ読み込み完了後にリストを生成
+    private IEnumerator AddFriendListItems(IList _list)
+    {
+        GameAsset _asset = m_ListItemAsset;
+        while (_asset.Finished == false)
+        {
+            yield return null;
+        }
+
         foreach (var _item in _list)
         {
             var _friend = _item as Dictionary<string, object>;
-            GameObject _clone = GameObject.Instantiate(m_ListItemAsset.Asset as GameObject) as GameObject;
+            GameObject _clone = GameObject.Instantiate(_asset.Asset as GameObject) as GameObject;
             ListItemScript _listItem = _clone.GetComponent<ListItemScript>();
             m_ScrollList.AddListItem(_listItem);
         }
