@@ -695,7 +695,14 @@ public class OptionLayerScript : LayerBaseScript
 	{
 		if(string.IsNullOrEmpty(_serverCode) && _statusCode < 0 && string.IsNullOrEmpty(_transfer))
 		{
-			m_Dialog.gameObject.SetActive(true);
+			if (m_Dialog != null)
+			{
+				m_Dialog.gameObject.SetActive(true);
+			}
+			else
+			{
+				CreateTransferCautionDialog();
+			}
 			return;
 		}
 
