@@ -49,7 +49,7 @@ public class DialogScript : MonoBehaviour
 		pos.x += r.GetComponent<Renderer>().bounds.size.x / 2f;
 		m_TextMesh.transform.localPosition = pos;
 		float w = m_TextMesh.GetComponent<Renderer>().bounds.size.x / 2f;
-		var ipos = m_IconTrans.position;
+		var ipos = Vector3.zero;
 		ipos.x = w + 0.5f;
 		m_IconTrans.position -= ipos;
 		//===================================
@@ -90,7 +90,7 @@ public class DialogScript : MonoBehaviour
 		m_TextMesh.transform.localPosition = pos;
 		float w = m_TextMesh.GetComponent<Renderer>().bounds.size.x / 2f;
 
-		var ipos = m_IconTrans.position;
+		var ipos = Vector3.zero;
 		ipos.x = w + 0.5f;
 		m_IconTrans.position -= ipos;
 
