@@ -70,7 +70,7 @@ namespace jp.co.lanvivia.physics.craft
 				Destroy( _webapi.gameObject );
 				_webapi = null;
 
-				_isLogined = true;
+				_isLogined = lastError == QCraftWebApiErrorCode.OK;
 				_callback( lastError == QCraftWebApiErrorCode.OK );
 			} ) );
 		}
@@ -92,7 +92,7 @@ namespace jp.co.lanvivia.physics.craft
 				Destroy( _webapi.gameObject );
 				_webapi = null;
 					
-				_isLogined = true;
+				_isLogined = lastError == QCraftWebApiErrorCode.OK;
 				_callback( lastError == QCraftWebApiErrorCode.OK );
 			} ) );
 		}
