@@ -238,6 +238,62 @@ namespace Game.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // Question455: both faces (left/right_clear_target) must have touched the target before it leaves the centre
+        // (clear_target), in either order.
+        [Fact]
+        public void TwoFaceStageClearsWhenBothFacesTouchedInEitherOrder()
+        {
+            var s = new StageLayout();
+            var left = s.Add("left", "left_clear_target", Shape.Trigger);
+            var right = s.Add("right", "right_clear_target", Shape.Trigger);
+            var centre = s.Add("centre", "clear_target", Shape.Trigger);
+            var ball = s.Add("ball", "check_target", Shape.Circle, true);
+            s.Attach(455);
+            void Touch(GameObject part) { Engine.Trigger(part, ball); Engine.Separate(part, ball); }
+
+            Touch(right);
+            Touch(centre);
+            s.Frames(1);
+            Assert.False(s.Cleared);
+
+            Touch(right);
+            Touch(left);
+            Touch(centre);
+            s.Frames(1);
+            Assert.True(s.Cleared);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // Question1006: the target must cross the centre (clear_target) from one side (left/right_clear_target) to the
+        // other; another object it touches is no side, and leaving the centre before any side is no fault.
+        [Fact]
+        public void SideToSideStageClearsOnlyWhenTheTargetLeavesByTheOtherSide()
+        {
+            var s = new StageLayout();
+            var left = s.Add("left", "left_clear_target", Shape.Trigger);
+            var right = s.Add("right", "right_clear_target", Shape.Trigger);
+            var centre = s.Add("centre", "clear_target", Shape.Trigger);
+            var sign = s.Add("sign", "Untagged", Shape.Trigger);
+            var man = s.Add("man", "check_target", Shape.Circle, true);
+            s.Attach(1006);
+            void Cross(params GameObject[] sides)
+            {
+                Engine.Trigger(man, centre);
+                foreach (var side in sides) { Engine.Trigger(man, side); Engine.Separate(man, side); }
+                Engine.Separate(man, centre);
+                s.Frames(1);
+            }
+
+            Cross();
+            Engine.Trigger(man, sign);
+            Cross(left, left);
+            Assert.False(s.Cleared);
+            Assert.Empty(Engine.Exceptions);
+
+            Cross(left, right);
+            Assert.True(s.Cleared);
+        }
+
         // ClearAnimationController (prefab root): when the judge clears, input goes off and the root's animator plays;
         // the stage clears when the animation's end event comes.
         [Fact]
