@@ -100,7 +100,6 @@ public class InitLayerScript : LayerBaseScript
 			}
 			else
 			{
-				/*RedmineNo.146*/
 				string title = SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.CommonDialogOkTitle);
 				SingletonScript<InputManagerScript>.Instance.InvalidModeForceClear();
 				SingletonScript<UtilityManagerScript>.Instance.ShowCommonDialog(SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.SavedataMigrationTransferError), 0.0f, title, () =>
@@ -137,7 +136,6 @@ public class InitLayerScript : LayerBaseScript
 	{
 		if(m_Dialog != null){ return; }
 		
-		// RedmineNo.753
 		Transform a_BlackBG = SingletonScript<UtilityManagerScript>.Instance.CreateBlackBG(50,0.9f);
 		m_UpdateAnnounceDialogAsset = AssetLoadManager.Instance.GetAsset(SystemAssets.GetUIInfo(SystemAssetsEnum.UI.UpdateAnnounceDialog)); 
 		m_Dialog = Object.Instantiate(m_UpdateAnnounceDialogAsset.Asset as GameObject);
@@ -145,7 +143,6 @@ public class InitLayerScript : LayerBaseScript
 		m_Dialog.transform.parent = m_SelfTrans;
 	}
 
-	// RedmineNo.2261
 	void CreateSendSupportDialog()
 	{
 		m_TransferSendSupportDialogAsset = AssetLoadManager.Instance.GetAsset(SystemAssets.GetUIInfo(SystemAssetsEnum.UI.TransferSendSupportDialog)); 
@@ -160,7 +157,6 @@ public class InitLayerScript : LayerBaseScript
 		a_Text.text = SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.CommonDialogInformTransferSend);
 		supportText.GetComponent<Renderer>().sortingOrder = 51;
 
-		// RedmineNo.2241
 		Transform root = m_Dialog.transform.FindChild ("root");
 		Transform icon = m_Dialog.transform.FindChild ("root/icon");
 		a_Text = m_Dialog.transform.FindChild ("root/text").gameObject.GetComponent<TextMesh>();
@@ -391,7 +387,6 @@ public class InitLayerScript : LayerBaseScript
 			}
 			case "400":	// エラー
 			{	
-				// RedmineNo.116
 				if(_statusCode == 330)
 				{
 					SingletonScript<NetworkManagerScript>.Instance.SavedataTransferReceivedCode(m_InputString, OnSavedataTransferRecievedCode);
@@ -599,7 +594,6 @@ public class InitLayerScript : LayerBaseScript
 			}
 			case "400":
 			{
-				// RedmineNo.107
 				if(_statusCode == 553)
 				{
 					SingletonScript<UtilityManagerScript>.Instance.ShowCommonDialog(SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.ErrorMessage_821),
@@ -673,7 +667,6 @@ public class InitLayerScript : LayerBaseScript
 			case "200":
 			case "202":
 			{
-				// RedmineNo.100
 				m_Timeout = 0;
 				SingletonScript<NetworkManagerScript>.Instance.SavedataTransferStart(m_InputString, OnSavedataTransferStart);
 				break;
