@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Job 13, ads: the spots of the shipped ad setting, loaded and shown by the screens that call them (question
+    /// Ads: the spots of the shipped ad setting, loaded and shown by the screens that call them (question
     /// select, game, result) and hidden when the player leaves; the side banners of the select screens on a 16:9 screen.
     /// </summary>
     public class AdsTest : GameTest

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 7: a question cleared: the result, the clear saved, the next questions open on the way back.</summary>
+    /// <summary>A question cleared: the result, the clear saved, the next questions open on the way back.</summary>
     public class ClearTest : GameTest
     {
         [Fact]

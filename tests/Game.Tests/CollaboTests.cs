@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Job 12: a collabo event page (the game server's event, its page of serial-code rewards), serial codes with
+    /// A collabo event page (the game server's event, its page of serial-code rewards), serial codes with
     /// their answers, the unlock deep link; the friends' clears screen.
     /// </summary>
     public class CollaboTests : GameTest

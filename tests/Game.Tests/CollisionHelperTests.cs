@@ -4,7 +4,7 @@ using static Game.Tests.StageLayout;
 
 namespace Game.Tests
 {
-    /// <summary>The QuestionNNN_Collision helpers' shared rules (job 6), each through a stage that uses it.</summary>
+    /// <summary>The QuestionNNN_Collision helpers' shared rules, each through a stage that uses it.</summary>
     public class CollisionHelperTests : EngineTest
     {
         // Stay/exit callbacks (Question45): anything touching the target holds the count; 2 s after release it clears.

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Craft (jobs 14-16): the craft screens (and the admin calls through the game's API classes) against the
+    /// <summary>Craft: the craft screens (and the admin calls through the game's API classes) against the
     /// craft server stand-in.</summary>
     public class CraftTests : GameTest
     {
@@ -113,7 +113,7 @@ namespace Game.Tests
         CraftUser Me { get { return m_Server.FindUser(QCraftWebApiPreference.UUID); } }
 
         [Fact]
-        public void Job14_LogInBrowseSearchAndActOnADetailThroughTheScreens()
+        public void LogInBrowseSearchAndActOnADetailThroughTheScreens()
         {
             var users = SeedAndStartCraft();
             WaitForMenu();
@@ -173,7 +173,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job15_PlayAStageFromTheListDrawAndClearItThenSendThePlayRecord()
+        public void PlayAStageFromTheListDrawAndClearItThenSendThePlayRecord()
         {
             SeedAndStartCraft();
             WaitForMenu();
@@ -221,7 +221,7 @@ namespace Game.Tests
         static bool Playing() { return CraftStateManager.PlayMode == CraftStateManager.PLAY_MODE.PHYSICS; }
 
         [Fact]
-        public void Job15_MylistPagePlaysAStageAndDeletesIt()
+        public void MylistPagePlaysAStageAndDeletesIt()
         {
             SeedAndStartCraft();
             WaitForMenu();
@@ -312,7 +312,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job16_AdminFindsAllAndReportedThenRejectsAndCloses()
+        public void AdminFindsAllAndReportedThenRejectsAndCloses()
         {
             var creator = m_Server.AddUser("たろう");
             var first = m_Server.AddStage(creator.UserId, StageFile("ひとつめ", 1, ""), createdAt: DateTime.Now.AddHours(-2));

@@ -5,7 +5,7 @@ using static Game.Tests.StageLayout;
 
 namespace Game.Tests
 {
-    /// <summary>The stage gimmicks' rules (job 6), each on a stage laid out as its prefab would be.</summary>
+    /// <summary>The stage gimmicks' rules, each on a stage laid out as its prefab would be.</summary>
     public class GimmickTests : EngineTest
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The hint movie's file format: what EZEncrypt.Encode writes, EZEncrypt.Decode reads back (job 8).</summary>
+    /// <summary>The hint movie's file format: what EZEncrypt.Encode writes, EZEncrypt.Decode reads back.</summary>
     public class HintMovieDecodeTest : EngineTest
     {
         const int DictSize = 255, Header = DictSize + 4, Block = 128;

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 8: the hint of a question: a rewarded video, then the movie downloaded, decoded, played; the hint is watched.</summary>
+    /// <summary>The hint of a question: a rewarded video, then the movie downloaded, decoded, played; the hint is watched.</summary>
     public class HintMovieTest : GameTest
     {
         [Fact]

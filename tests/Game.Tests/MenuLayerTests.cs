@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Job 11: the legacy 20-tile menu. Nothing in the game switches to it (the question select replaced it), so the
+    /// The legacy 20-tile menu. Nothing in the game switches to it (the question select replaced it), so the
     /// test opens it with the layer manager, as a switch to it would.
     /// </summary>
     public class MenuLayerTests : GameTest

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 9: the option layer, reached from the title through the stage select header's menu button.</summary>
+    /// <summary>The option layer, reached from the title through the stage select header's menu button.</summary>
     public class OptionsTests : GameTest
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 5: a question is played: it loads with its class, a drawn line becomes a body, reset, exit.</summary>
+    /// <summary>A question is played: it loads with its class, a drawn line becomes a body, reset, exit.</summary>
     public class PlayQuestionTest : GameTest
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 4: question select lists the open questions of the page in view; locked pages and questions stay shut.</summary>
+    /// <summary>Question select lists the open questions of the page in view; locked pages and questions stay shut.</summary>
     public class QuestionSelectTest : GameTest
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Job 10: a save transfer from one device (data root) to another through the game server: the code is published
+    /// A save transfer from one device (data root) to another through the game server: the code is published
     /// in the options and entered on the other device's first start (or in its options).
     /// </summary>
     public class SaveTransferTests : GameTest

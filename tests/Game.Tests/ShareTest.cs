@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Job 13, sharing: a clear's result posted to Twitter (with the screenshot), LINE and the share sheet, with the
+    /// Sharing: a clear's result posted to Twitter (with the screenshot), LINE and the share sheet, with the
     /// text the game builds; each post counts toward the page that opens after five of them (UnlockTests opens it).
     /// </summary>
     public class ShareTest : GameTest

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The slash side-game (job 17), shipped as stage 2's twentieth question (Question400): a line pressing the
+    /// <summary>The slash side-game, shipped as stage 2's twentieth question (Question400): a line pressing the
     /// H3 button (SlashButton) slashes the enemies on screen; after the last wave (the boss) SGGameController adds a
     /// cleared element to the prefab's judge and the stage clears.</summary>
     public class SlashGameTests : GameTest

@@ -6,7 +6,7 @@ using static Game.Tests.StageLayout;
 
 namespace Game.Tests
 {
-    /// <summary>Stage clear judgement (job 6): a stage of each family clears on the contact its rule asks for and not on another.</summary>
+    /// <summary>Stage clear judgement: a stage of each family clears on the contact its rule asks for and not on another.</summary>
     public class StageClearTests : EngineTest
     {
         static readonly Color Magenta = new Color(1, 0, 1);

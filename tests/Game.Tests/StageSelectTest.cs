@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 3: a tap on an open stage opens its questions.</summary>
+    /// <summary>A tap on an open stage opens its questions.</summary>
     public class StageSelectTest : GameTest
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 1: from "00_Q_Initialize" through the asset download to the title.</summary>
+    /// <summary>From "00_Q_Initialize" through the asset download to the title.</summary>
     public class StartTests : GameTest
     {
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job 2: the title's start (news pop-ups, then stage select); its code entry stays hidden.</summary>
+    /// <summary>The title's start (news pop-ups, then stage select); its code entry stays hidden.</summary>
     public class TitleTests : GameTest
     {
         [Fact]

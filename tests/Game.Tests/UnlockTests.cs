@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Job 11: stages opened by a purchase (billing answers unpaid unless the test pays), restored after a
+    /// Stages opened by a purchase (billing answers unpaid unless the test pays), restored after a
     /// reinstall; by invites, by sharing, by another app; the item, invite and balance screens.
     /// </summary>
     public class UnlockTests : GameTest
