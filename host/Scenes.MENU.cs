@@ -8,7 +8,7 @@ static partial class Scenes
 {
     static void MENULayer(GameObject layer)
     {
-        var tiles = Enumerable.Range(1, 20).Select(i => (ButtonScript.ButtonLabel)i).ToArray();
+        var tiles = Enumerable.Range(1, GameData.QUESTION_NUM).Select(i => (ButtonScript.ButtonLabel)i).ToArray();
         RemoveButtons(layer, tiles);
         var others = layer.GetComponentsInChildren<ButtonScript>(true);
         for (int i = 0; i < others.Length; i++)

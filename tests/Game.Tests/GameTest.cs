@@ -208,8 +208,8 @@ namespace Game.Tests
                 var questions = info["questions"].AsArray();
                 for (int i = 0; i < questions.Count; i++)
                 {
-                    questions[i]["questionUID"] = (page.uid - 1) * 20 + i + 1;
-                    questions[i]["displayedQuestionId"] = (page.uid - 1) * 20 + i + 1;
+                    questions[i]["questionUID"] = (page.uid - 1) * GameData.QUESTION_NUM + i + 1;
+                    questions[i]["displayedQuestionId"] = (page.uid - 1) * GameData.QUESTION_NUM + i + 1;
                 }
                 var unlock = JsonNode.Parse(page.unlockCondition);
                 general["stageList"].AsArray().Add(new JsonObject { ["unlockCondition"] = unlock, ["stage"] = info, ["hasEventPage"] = (bool?)unlock["hasEventPage"] ?? false });

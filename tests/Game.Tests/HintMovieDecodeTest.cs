@@ -41,9 +41,9 @@ namespace Game.Tests
         [Theory]
         [InlineData(1, 1, 0)]
         [InlineData(100, 100, 0)]
-        [InlineData(200, 128, 0)]
-        [InlineData(256, 128, 128)]
-        [InlineData(1000, 128, 128)]
+        [InlineData(200, Block, 0)]
+        [InlineData(256, Block, Block)]
+        [InlineData(1000, Block, Block)]
         public void EncryptsTheHeadAndTailBlocksOnly(int length, int head, int tail)
         {
             var plain = Movie(length);

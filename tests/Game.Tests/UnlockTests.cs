@@ -36,7 +36,7 @@ namespace Game.Tests
             PurchaseManager.PayForNextPurchase(Stage2Sku);
             Press(shop.m_BuyButton.name);
             Assert.True(GameData.CheckUnlockQuestion("Stage 2"));
-            Assert.True(GameData.CheckFlag(1, 9) && !GameData.CheckFlag(1, 10));
+            Assert.True(GameData.CheckFlag(1, GameData.HALF_QUESTION_NUM - 1) && !GameData.CheckFlag(1, GameData.HALF_QUESTION_NUM));
             Assert.Equal(new[] { 1 }, GameData.NewAppearPageList);
             NoScriptExceptions();
 
