@@ -588,12 +588,12 @@ public class MenuLayerScript : LayerBaseScript
 		string label = GameData.CurrentStage.stage.displayedStageName;
 		label	= label.Replace( " ", string.Empty );
 
-		if( label == ( ( GameData.QuestionKind )GameData.QuestionKind.SPECIAL1 ).ToString() )
+		if( label == GameData.QuestionKind.SPECIAL1.ToString() )
 		{
 			// ショップに遷移
 			SingletonScript<LayerManagerScript>.Instance.SetNextLayer( LayerManagerScript.MainLayer.INVITE );
 		}
-		else if( label == ( ( GameData.QuestionKind )GameData.QuestionKind.SECRET1 ).ToString() )
+		else if( label == GameData.QuestionKind.SECRET1.ToString() )
 		{
 			SingletonScript<LayerManagerScript>.Instance.SetNextLayer( LayerManagerScript.MainLayer.BALANCE );
 		}
@@ -873,7 +873,7 @@ public class MenuLayerScript : LayerBaseScript
 		m_LayerLabel.sprite		= sprite;
 
 		Vector3 pos				= LAYER_LABEL_DEFAULT_POS;
-		pos.x					= pos.x - ( ( float )sprite.bounds.size.x ) / 2.0f;
+		pos.x					= pos.x - sprite.bounds.size.x / 2.0f;
 
 		m_LayerLabel.transform.position	= pos;
 	}

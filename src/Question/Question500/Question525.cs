@@ -88,7 +88,7 @@ public class Question525 : QuestionBase
 
         // 参照が変わるので
         Transform _front = GameObject.FindGameObjectWithTag("quest_main").transform;
-        mCard = mCard = _front.transform.FindChild("FirstCard" + GetCardBackIndex(pIndex)).gameObject;
+        mCard = _front.transform.FindChild("FirstCard" + GetCardBackIndex(pIndex)).gameObject;
 
         // ポンチ絵見えなくする
         mGuide.transform.position = new Vector3(-999f, -999f, 0.0f);

@@ -100,7 +100,7 @@ namespace jp.co.lanvivia.physics.craft.webapi
                 {
                     var d1 = new Dictionary<string, object>() ;
                     one.ToJSON( d1 ) ;
-                    newArray.Add( d1 as Dictionary<string, object> ) ;
+                    newArray.Add( d1 ) ;
                 }
                 return newArray ;
             }

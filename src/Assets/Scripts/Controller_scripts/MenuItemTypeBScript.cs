@@ -105,7 +105,7 @@ public class MenuItemTypeBScript: MenuItemBaseScript {
 		// サムネ用のオブジェクトの初期化
 		// -----------------
 		Transform _thumbtrans = new GameObject ("Thumbnail").transform;
-		m_ThumbSprite = _thumbtrans.gameObject.AddComponent<SpriteRenderer> () as SpriteRenderer;
+		m_ThumbSprite = _thumbtrans.gameObject.AddComponent<SpriteRenderer> ();
 		_thumbtrans.localPosition = new Vector3 (0.3f, 0.0f, 0.0f);
 		_thumbtrans.localScale = new Vector3 (0.6f, 0.6f, 1f);
 		

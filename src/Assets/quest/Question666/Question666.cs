@@ -10,7 +10,7 @@ public class Question666 : QuestionBase {
 		base.Start ();
 
 		var manager = QuestionJudgeManager.Create ();
-		manager.SetTextPosition ((Vector2)( new Vector2 (2.91f, 0.0f)));
+		manager.SetTextPosition (new Vector2 (2.91f, 0.0f));
         for (int i = 0; i < 2; i++)
         {
             var col1 = GameObject.Find("Collider" + i);

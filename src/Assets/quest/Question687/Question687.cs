@@ -14,7 +14,7 @@ public class Question687 : QuestionBase {
 		SingletonScript<GravityManagerScript>.Instance.SetGravity (GravityManagerScript.Gravity.ZERO_GRAVITY);
 
         var _manager = QuestionJudgeManager.Create();
-        _manager.SetTextPosition((Vector2)new Vector2(3.19f, 0.0f));
+        _manager.SetTextPosition(new Vector2(3.19f, 0.0f));
 
         //クリアポジション
         var _clearPoint = GameObject.FindGameObjectWithTag("clear_target");
@@ -45,10 +45,10 @@ public class Question687 : QuestionBase {
             {
                 GameObject _clearPosition = GameObject.Find("_c" + _count);
                 _count++;
-                var _rigid = ((Collider2D)pCollider).gameObject.GetRigidbody();
+                var _rigid = pCollider.gameObject.GetRigidbody();
                 var _node = _rigid.gameObject.GetComponent<AnimationNode>();
                 _rigid.isKinematic = true;
-                ((Collider2D)pCollider).gameObject.GetComponent<Collider2D>().enabled = false;
+                pCollider.gameObject.GetComponent<Collider2D>().enabled = false;
 
                 Action _endCallback = () =>
                 {

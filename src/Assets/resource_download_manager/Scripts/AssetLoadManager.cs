@@ -121,7 +121,7 @@ namespace jp.co.zenvelia.resman.res
 					AssetInformation diffAsset = null;
 					// DiffがTableに登録されている場合
 					if(this.downloadedAssetInformationTable.ContainsKey(key))
-						nowInf = this.downloadedAssetInformationTable[key] as AssetInformation;
+						nowInf = this.downloadedAssetInformationTable[key];
 					
 					// Tableに登録されていない場合(アセットのAssetInformationを返す)
 					if(nowInf == null)

@@ -139,7 +139,7 @@ public class QuestionUnlockListScript : MonoBehaviour
 					itemScript = go.GetComponent<QuestionNotClearItemScript>();
 				}
 
-				rt = (itemScript as Component).transform as RectTransform;
+				rt = itemScript.transform as RectTransform;
 				itemScript.SetQuestionNo(q.displayedQuestionId.ToString());
 				itemScript.QuestionButton.ClickEvent = _onClick;
 				itemScript.QuestionButton.ButtonArgs = _pageIndex.ToString() + "," + loopCnt.ToString();
