@@ -88,9 +88,7 @@ using System.Collections.Generic;
 
 		private string Vector3toString( Vector3 _vec )
 		{
-			string temp = string.Empty;
-			temp = _vec.x + "," + _vec.y;
-			return temp;
+			return _vec.x + "," + _vec.y;
 		}
 
 		private void Save( int _idx )

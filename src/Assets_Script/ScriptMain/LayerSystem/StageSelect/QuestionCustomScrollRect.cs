@@ -316,9 +316,7 @@ public class QuestionCustomScrollRect : ScrollRect
 
     public float ScrollRectY(int _index)
     {
-        float viewRect = 0;
-        viewRect = _index * PAGE_HEIGHT + DEFAULT_VIEW_POS_Y;
-        return viewRect;
+        return _index * PAGE_HEIGHT + DEFAULT_VIEW_POS_Y;
     }
 
     public void SetSmooth(float _vel)
