@@ -86,7 +86,7 @@ public class QuestionManagerScript : SingletonScript<QuestionManagerScript>
 		this.m_QuestionScript				= (QuestionBase)this.m_QuestionObject.AddComponent( System.Type.GetType( "Question" + questionInfo.questionUID ) );
 		m_ExecQuestion = true;
 
-		GameData.PlayMenuItemIdx = (int)(questionInfo.questionUID - 1) % 20;
+		GameData.PlayMenuItemIdx = (int)(questionInfo.questionUID - 1) % GameData.QUESTION_NUM;
 
 		//スプライトを取得する
 		this.m_QuestTextSpritesAsset	= AssetLoadManager.Instance.GetAsset( SystemAssets.GetSpriteInfo( SystemAssetsEnum.Sprite.Game ) );

@@ -59,7 +59,7 @@ public class MenuLayerScript : LayerBaseScript
 	private string[] LAYER_LABEL_SPRITE_PATH = new string[] { "view_picture.png", "view_thumbnail.png", "view_friend.png", "view_number_of_people_that_solved_theQ.png" };
 	GameObject [] m_MenuRootObject	= new GameObject[4];
 	Transform m_SelfTrans;
-	MenuItemBaseScript [] m_MenuScript = new MenuItemBaseScript[20];
+	MenuItemBaseScript [] m_MenuScript = new MenuItemBaseScript[GameData.QUESTION_NUM];
 	TextMesh m_CautionText;
 
 	// アセット
@@ -176,7 +176,7 @@ public class MenuLayerScript : LayerBaseScript
 		{
 			GameAsset asset	= GetMenuItemAsset( m_NowLayout );
 			m_MenuRootObject[ m_NowLayout ]	= new GameObject( OBJ_NAME[ m_NowLayout ] );
-			for( int i = 0, length = 20; i < length; i ++ )
+			for( int i = 0, length = GameData.QUESTION_NUM; i < length; i ++ )
 			{
 				GameObject obj	= Instantiate( asset.Asset as GameObject ) as GameObject;
 				m_MenuScript[ i ]	= (MenuItemBaseScript) obj.GetComponent( "MenuItemBaseScript" );
@@ -303,7 +303,7 @@ public class MenuLayerScript : LayerBaseScript
 		m_NextButton.SetActive( true );
 
 		bool check	= false;
-		int length	= 20;
+		int length	= GameData.QUESTION_NUM;
 		int lockCnt	= 0;
 
 		Action ResetStageItems	= delegate()
@@ -369,10 +369,10 @@ public class MenuLayerScript : LayerBaseScript
 		
 		// ロックが存在しているなら、文字表示
 		WindowObjectScript script;
-		if( check && lockCnt <= 10 )
+		if( check && lockCnt <= GameData.HALF_QUESTION_NUM )
 		{
             // 第1Pは表示しない
-            if (GameData.CheckFlag(page, 10))
+            if (GameData.CheckFlag(page, GameData.HALF_QUESTION_NUM))
             {
                 m_CautionText.GetComponent<Renderer>().enabled = false;
             }
@@ -807,7 +807,7 @@ public class MenuLayerScript : LayerBaseScript
 		{
 			GameAsset asset	= GetMenuItemAsset( m_NowLayout );
 			m_MenuRootObject[ m_NowLayout ]	= new GameObject( OBJ_NAME[ m_NowLayout ] );
-			for( int i = 0, length = 20; i < length; i ++ )
+			for( int i = 0, length = GameData.QUESTION_NUM; i < length; i ++ )
 			{
 				GameObject obj			= Instantiate( asset.Asset as GameObject ) as GameObject;
 				m_MenuScript[ i ].Dispose();
@@ -820,7 +820,7 @@ public class MenuLayerScript : LayerBaseScript
 		else
 		{
 			Transform save		= m_MenuRootObject[ m_NowLayout ].transform;
-			for( int i = 0, length = 20; i < length; i ++ )
+			for( int i = 0, length = GameData.QUESTION_NUM; i < length; i ++ )
 			{
 				GameObject obj			= save.GetChild( i ).gameObject;
 				m_MenuScript[ i ].Dispose();

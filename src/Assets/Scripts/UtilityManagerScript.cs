@@ -494,8 +494,8 @@ public class UtilityManagerScript : SingletonScript<UtilityManagerScript>
 				{
 					for( int i = 0; i < GameData.DEBUG_QUESTION_OPEN_NUM; i++ )
 					{
-						int _id = ( i / 20 );
-						int _num = i % 20;
+						int _id = ( i / GameData.QUESTION_NUM );
+						int _num = i % GameData.QUESTION_NUM;
 						GameData.FlagOn( _id, _num, _id, true, true );
 					}
 				}

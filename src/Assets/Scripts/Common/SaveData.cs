@@ -38,13 +38,13 @@ using System.Linq;
 
 		public void SetParam(int _index)
 		{
-			for(int i =  0; i < 20; ++i)
+			for(int i =  0; i < GameData.QUESTION_NUM; ++i)
 			{
 				StageClearData param = new StageClearData();
 				param.Index = i;
 				param.StageClear = GameData.CheckFlag(_index,i,true,true) == true ? 1 : 0;
 				param.StageUnlock = GameData.CheckFlag(_index,i,false,true) == true ? 0 : 1;
-				int key = _index * 20 + i;
+				int key = _index * GameData.QUESTION_NUM + i;
 				param.ClearCount = GameData.GetClearCnt(key);
 
 				pMenuClearData.Add(param);
@@ -331,7 +331,7 @@ using System.Linq;
 						
 					if((long) gameData["count"] > 0)//プレイ数がゼロ以上
 					{
-						int key = flagID * 20 + sector;
+						int key = flagID * GameData.QUESTION_NUM + sector;
 						GameData.SaveClearCntNotFlush(key,(int)(long)gameData["count"]);
 					}
 				}

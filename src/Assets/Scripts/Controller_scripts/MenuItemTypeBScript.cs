@@ -164,7 +164,7 @@ public class MenuItemTypeBScript: MenuItemBaseScript {
 
 			//------thumbnail 
             var stageSelectResource = StageselectResourceManager.Instance.currentResource;
-            var thumbnailId = (_info.displayedQuestionId-1)%20;
+            var thumbnailId = (_info.displayedQuestionId-1)%GameData.QUESTION_NUM;
             if (stageSelectResource.thumbnails[thumbnailId]!=null)
             {
                 StartCoroutine(LoadThumbnailSprite(stageSelectResource.thumbnails[thumbnailId], m_ThumbSprite));

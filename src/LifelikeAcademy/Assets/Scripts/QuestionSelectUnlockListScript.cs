@@ -173,7 +173,7 @@ public class QuestionUnlockListScript : MonoBehaviour
 
 		// NewQuestionAppearObjectをアクティブにするかどうか
 		bool isActiveNewQuestion = true;
-		if (GameData.CheckFlag(_sd.stage.stageUID-1, 10, false, false)==false) {
+		if (GameData.CheckFlag(_sd.stage.stageUID-1, GameData.HALF_QUESTION_NUM, false, false)==false) {
 			if (GameData.IsTutorial==true) {
 				m_LatterTextBG.SetActive(false);
 				return;

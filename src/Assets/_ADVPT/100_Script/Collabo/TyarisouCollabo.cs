@@ -43,10 +43,10 @@ namespace jp.co.lanvivia.physics.collabo
 
 			int label = EventStageLabelId;
 			int achieved = CollaboPageUnlockNum();
-			if((achieved + 0) >= 20) return;
+			if((achieved + 0) >= GameData.QUESTION_NUM) return;
 
 			int num = !string.IsNullOrEmpty(_args[0])? int.Parse(_args[0]): 0;
-			int limit = ((achieved + num) >= 20)? 20:achieved + num;
+			int limit = ((achieved + num) >= GameData.QUESTION_NUM)? GameData.QUESTION_NUM:achieved + num;
 			for(int i = achieved; i < limit; i++) {
 				GameData.FlagOn(label, i);
 			}

@@ -60,7 +60,7 @@ namespace jp.co.lanvivia.physics.collabo
 					//---------------------------------
 					return;
 				}
-				for(int i = 0; i < 20; ++i) {
+				for(int i = 0; i < GameData.QUESTION_NUM; ++i) {
 					GameData.FlagOn(stageLabelId, i);
 				}
 
@@ -84,7 +84,7 @@ namespace jp.co.lanvivia.physics.collabo
 		private int LinkPageUnlockCount(int _stageLabelId)
 		{
 			int retNum = 0;
-			for(int i = 0; i < 20; ++i) {
+			for(int i = 0; i < GameData.QUESTION_NUM; ++i) {
 				if(GameData.CheckFlag(_stageLabelId - 1, i)) {
 					retNum += 1;
 				}
@@ -102,12 +102,12 @@ namespace jp.co.lanvivia.physics.collabo
 			int num = !string.IsNullOrEmpty(_args[0])? int.Parse(_args[0]): 0;
 			int limit = ((achieved + num) >= QuestionNum)? QuestionNum : achieved + num;
 			for(int i = achieved; i < limit; ++i) {
-				int index = i / 20;
+				int index = i / GameData.QUESTION_NUM;
 				if(index == 0) {
 					GameData.FlagOn(label, i);
 				}
 				else {
-					int tmp = i % 20;
+					int tmp = i % GameData.QUESTION_NUM;
 					GameData.FlagOn(LinkStageLabelId[index - 1] - 1, tmp);
 				}
 			}

@@ -355,7 +355,7 @@ public class QuestionManageItemScript : MonoBehaviour
             qsls.QuestionConnectView(true);
             bool checkExec = true;
             QuestionInformation qi = _sd.stage.questions[0];
-            SingletonScript<NetworkManagerScript>.Instance.GetStageSummary((int)qi.questionUID - 1, 20, () =>
+            SingletonScript<NetworkManagerScript>.Instance.GetStageSummary((int)qi.questionUID - 1, GameData.QUESTION_NUM, () =>
             {
                 checkExec = false;
             });

@@ -72,7 +72,7 @@ public class FBFriendLayerScript : LayerBaseScript
 
         QuestionInformation _info = GameData.CurrentStage.stage.questions[GameData.PlayMenuItemIdx];
         StageselectResource _resource = StageselectResourceManager.Instance.currentResource;
-        int _index = (_info.displayedQuestionId - 1) % 20;
+        int _index = (_info.displayedQuestionId - 1) % GameData.QUESTION_NUM;
 
         // サムネイルスプライトを設定
         if (_resource.thumbnails[_index] != null)

@@ -36,7 +36,7 @@ namespace jp.co.lanvivia.physics.collabo
 
 				bool flag = false;
 
-				for (int i = 1; i < 10; i++) {
+				for (int i = 1; i < GameData.HALF_QUESTION_NUM; i++) {
 					if (!GameData.CheckFlag(key, i, false, false)) {
 						GameData.FlagOn(key, i, -1, false, false);
 						flag = true;
@@ -52,7 +52,7 @@ namespace jp.co.lanvivia.physics.collabo
 
 				bool flag = false;
 
-				for (int i = 10; i < 20; i++) {
+				for (int i = GameData.HALF_QUESTION_NUM; i < GameData.QUESTION_NUM; i++) {
 					if (!GameData.CheckFlag(key, i, false, false)) {
 						GameData.FlagOn(key, i, -1, false, false);
 						flag = true;

@@ -72,7 +72,7 @@ namespace jp.co.lanvivia.physics.collabo
 					State = eventValues [_info.EventStatus];
 				}
 			}
-			QuestionNum			= 20 + 20 * LinkStageCount;
+			QuestionNum			= GameData.QUESTION_NUM + GameData.QUESTION_NUM * LinkStageCount;
 		}
 
 		public int StageLabelId
@@ -89,7 +89,7 @@ namespace jp.co.lanvivia.physics.collabo
 			int flagIndex			= EventStageLabelId;
 			int unlockCount			= 0;
 
-			for (int i = 0; i < 20; i++) {
+			for (int i = 0; i < GameData.QUESTION_NUM; i++) {
 				if (GameData.CheckFlag(flagIndex, i, false, false)) {	unlockCount++;	}
 			}
 			return unlockCount;
@@ -99,7 +99,7 @@ namespace jp.co.lanvivia.physics.collabo
 			int flagIndex			= EventStageLabelId;
 			int clearCount			= 0;
 
-			for (int i = 0; i < 20; i++) {
+			for (int i = 0; i < GameData.QUESTION_NUM; i++) {
 				if (GameData.CheckFlag(flagIndex, i, true, false))	{	clearCount++;	}
 			}
 			return clearCount;
@@ -112,13 +112,13 @@ namespace jp.co.lanvivia.physics.collabo
 
 			for (int i = 0; i < QuestionNum; i++) {
 				if (i == SerialMenuIndex)	{	continue;	}
-				int table = i / 20;
+				int table = i / GameData.QUESTION_NUM;
 				if (table == 0) {
 					if (GameData.CheckFlag(flagIndex, i, true, false))	{
 						ids.Add((int)sd.stage.questions[i].questionUID - 1);
 					}
 				} else {
-					int index = i % 20;
+					int index = i % GameData.QUESTION_NUM;
 					int stageId = LinkStageLabelId[table - 1];
 					StageComposition.Data ssd = GameData.Composition.stageList.Where(_sd => (_sd.stage.stageUID - 1) == (stageId - 1)).First();
 					if (GameData.CheckFlag(stageId - 1, index, true, false))	{
@@ -133,13 +133,13 @@ namespace jp.co.lanvivia.physics.collabo
 		{
 			int flagIndex			= EventStageLabelId;
 			for (int i = 0; i < _openNum; i++) {
-				int table = i / 20;
+				int table = i / GameData.QUESTION_NUM;
 				if (table == 0) {
 					if (!GameData.CheckFlag(flagIndex, i, false, false)) {
 						GameData.FlagOn(flagIndex, i, -1, false, false);
 					}
 				} else {
-					int index  = i % 20;
+					int index  = i % GameData.QUESTION_NUM;
 					if (!GameData.CheckFlag(LinkStageLabelId[table - 1] - 1, index, false, false)) {
 						GameData.FlagOn(LinkStageLabelId[table - 1] - 1, index, -1, false, false);
 					}
@@ -157,9 +157,9 @@ namespace jp.co.lanvivia.physics.collabo
 		{
 			int flagIndex			= EventStageLabelId;
 			int unlockCount			= CollaboPageUnlockNum();
-			if (unlockCount  >= 20)	{	return;	}
+			if (unlockCount  >= GameData.QUESTION_NUM)	{	return;	}
 			
-			for (int i = unlockCount; i < 20; i++) {
+			for (int i = unlockCount; i < GameData.QUESTION_NUM; i++) {
 				GameData.FlagOn(flagIndex, i, -1, false, false);
 			}
 			GameData.NewQuestionAppear = 2;

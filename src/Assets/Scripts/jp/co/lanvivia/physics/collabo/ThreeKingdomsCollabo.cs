@@ -96,12 +96,12 @@ namespace jp.co.lanvivia.physics.collabo
 			// 解放
 			int labelId = EventStageLabelId;
 			int unlockNum = CollaboPageUnlockNum ();
-			if(unlockNum >= 20) {
+			if(unlockNum >= GameData.QUESTION_NUM) {
 				return;
 			}
 			int num = !string.IsNullOrEmpty (_args [0]) ? int.Parse (_args [0]) : 0;
 
-			int unlockMax = ((unlockNum + num) < 20) ? unlockNum + num : 20;
+			int unlockMax = ((unlockNum + num) < GameData.QUESTION_NUM) ? unlockNum + num : GameData.QUESTION_NUM;
 			for(int ulock = unlockNum ; ulock < unlockMax ; ulock++) {
 				GameData.FlagOn (labelId, ulock);
 			}

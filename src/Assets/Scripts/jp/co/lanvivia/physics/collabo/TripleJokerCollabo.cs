@@ -97,12 +97,12 @@ namespace jp.co.lanvivia.physics.collabo
 			// 解放
 			int labelId = EventStageLabelId;
 			int unlockNum = CollaboPageUnlockNum ();
-			if(unlockNum >= 20) {
+			if(unlockNum >= GameData.QUESTION_NUM) {
 				return;
 			}
 			int num = !string.IsNullOrEmpty (_args [0]) ? int.Parse (_args [0]) : 0;
 
-			int unlockBeforeNum = (unlockNum + num) < 20 ? unlockNum + num : 20;
+			int unlockBeforeNum = (unlockNum + num) < GameData.QUESTION_NUM ? unlockNum + num : GameData.QUESTION_NUM;
 			for ( int i = unlockNum; i < unlockBeforeNum; i ++ ) {
 				GameData.FlagOn( labelId, i);
 			}
