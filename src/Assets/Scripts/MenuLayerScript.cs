@@ -269,7 +269,7 @@ public class MenuLayerScript : LayerBaseScript
         Transform trans = m_GetNewSerial.transform.FindChild("Text");
         TextMesh tm = trans.gameObject.GetComponent<TextMesh>();
         tm.text = str;
-        tm.GetComponent<Renderer>().sortingOrder = 51;
+        tm.GetComponent<Renderer>().sortingOrder = InputManagerScript.DIALOG_ORDER_IN_LAYER;
         Vector3 pos = trans.localPosition;
         pos.x = -(tm.GetComponent<Renderer>().bounds.size.x/2);
         trans.localPosition = pos;

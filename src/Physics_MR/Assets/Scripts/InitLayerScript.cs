@@ -155,13 +155,13 @@ public class InitLayerScript : LayerBaseScript
 		Transform supportText = m_Dialog.transform.FindChild ("SupportText");
 		a_Text = supportText.gameObject.GetComponent<TextMesh>();
 		a_Text.text = SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.CommonDialogInformTransferSend);
-		supportText.GetComponent<Renderer>().sortingOrder = 51;
+		supportText.GetComponent<Renderer>().sortingOrder = InputManagerScript.DIALOG_ORDER_IN_LAYER;
 
 		Transform root = m_Dialog.transform.FindChild ("root");
 		Transform icon = m_Dialog.transform.FindChild ("root/icon");
 		a_Text = m_Dialog.transform.FindChild ("root/text").gameObject.GetComponent<TextMesh>();
 		a_Text.text = SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.CommonDialogInformSaveDataFilecopy);
-		a_Text.GetComponent<Renderer>().sortingOrder = 51;
+		a_Text.GetComponent<Renderer>().sortingOrder = InputManagerScript.DIALOG_ORDER_IN_LAYER;
 		
 		// アイコンのズレ修正.
 		float width = a_Text.GetComponent<Renderer>().bounds.size.x / 2;
@@ -284,12 +284,12 @@ public class InitLayerScript : LayerBaseScript
 		Transform _transform = m_Dialog.transform.FindChild ("dialogText");
 		a_Text = _transform.gameObject.GetComponent<TextMesh>();
 		a_Text.text = SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.CommonDialogTransferCodeHint);
-		_transform.GetComponent<Renderer>().sortingOrder = 51;
+		_transform.GetComponent<Renderer>().sortingOrder = InputManagerScript.DIALOG_ORDER_IN_LAYER;
 		
 		_transform = m_Dialog.transform.FindChild ("Input/InputText");
 		m_InputTextMesh = _transform.gameObject.GetComponent<TextMesh>();
 		m_InputTextMesh.text = SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.CommonDialogTransferCodeInputGuide);
-		m_InputTextMesh.GetComponent<Renderer>().sortingOrder = 51;
+		m_InputTextMesh.GetComponent<Renderer>().sortingOrder = InputManagerScript.DIALOG_ORDER_IN_LAYER;
 	}
 
 	void DeleteSavedataDialog()
@@ -315,13 +315,13 @@ public class InitLayerScript : LayerBaseScript
 		
 		Transform _transform = m_Dialog.transform.FindChild ("ResultText");
 		a_Text = _transform.gameObject.GetComponent<TextMesh>();
-		a_Text.GetComponent<Renderer>().sortingOrder = 51;
+		a_Text.GetComponent<Renderer>().sortingOrder = InputManagerScript.DIALOG_ORDER_IN_LAYER;
 		a_Text.text = SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.CommonDialogTransferCode) + "\n\n" +
 			LARGE_FONT_START + _transferId + LARGE_FONT_END;
 
 		_transform = m_Dialog.transform.FindChild ("CautionText");
 		a_Text = _transform.gameObject.GetComponent<TextMesh>();
-		a_Text.GetComponent<Renderer>().sortingOrder = 51;
+		a_Text.GetComponent<Renderer>().sortingOrder = InputManagerScript.DIALOG_ORDER_IN_LAYER;
 		a_Text.text = SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.CommonDialogTransferCodeNotification);
 		a_Text.text += "\n" + SystemLanguageManager.GetText(SystemLanguageManager.TextIndex.CommonDialogTransferCodeDescribe);
 	}

@@ -339,7 +339,7 @@ public class AssetBundleLoaderLayerScript : LayerBaseScript
 		{
 			textMesh.text = "The music files will be \nre-downloaded the next time the app is started.";
 		}
-		textMesh.GetComponent<Renderer>().sortingOrder = 51;
+		textMesh.GetComponent<Renderer>().sortingOrder = InputManagerScript.DIALOG_ORDER_IN_LAYER;
 
 		while(true)
 		{

@@ -39,7 +39,7 @@ public class DialogScript : MonoBehaviour
 	public void SetDialog(string _text, float _ofsX, string _okText, System.Action _okFunc, string _layer)
 	{
         m_TextMesh.text = _text;
-		m_TextMesh.GetComponent<Renderer>().sortingOrder = 51;
+		m_TextMesh.GetComponent<Renderer>().sortingOrder = InputManagerScript.DIALOG_ORDER_IN_LAYER;
 
 		//===================================
 		// テキスト＋アイコン全体で中央に表示しなおす
@@ -79,7 +79,7 @@ public class DialogScript : MonoBehaviour
     {
 
         m_TextMesh.text = _text;
-		m_TextMesh.GetComponent<Renderer>().sortingOrder = 51;
+		m_TextMesh.GetComponent<Renderer>().sortingOrder = InputManagerScript.DIALOG_ORDER_IN_LAYER;
 
 		//===============
 		// テキスト中央表示
