@@ -75,9 +75,9 @@ public class QuestionSelectLabelScrollScript : MonoBehaviour {
 
 		float currLocalY = m_CustomScrollRect.ViewRect.localPosition.y;							// 現状のローカル位置を取得
 		float scrollDiff = currLocalY - m_StartLocalY;										// 差分を算出
-		int diffCenterIndex = (int)( scrollDiff / 640.0f );			// 対象中央インデックス変化量を計算
+		int diffCenterIndex = (int)( scrollDiff / QuestionCustomScrollRect.PAGE_HEIGHT );			// 対象中央インデックス変化量を計算
 		int wrapCenterIndex = UtilityManagerScript.WrapAround( m_StartCenterIndex + diffCenterIndex, 0, m_InifiniteScroll.InstanceItemCount );
-		float updateRatio = Mathf.Abs( scrollDiff ) / 640.0f;
+		float updateRatio = Mathf.Abs( scrollDiff ) / QuestionCustomScrollRect.PAGE_HEIGHT;
 		int updateDir = ( scrollDiff > 0 ) ? 1 : -1;
 		// ラベル更新
 		MoveLabelPosition( updateRatio, updateDir );
@@ -194,9 +194,9 @@ public class QuestionSelectLabelScrollScript : MonoBehaviour {
 
 		float currLocalY = m_CustomScrollRect.ViewRect.localPosition.y;							// 現状のローカル位置を取得
 		float scrollDiff = currLocalY - m_StartLocalY;										// 差分を算出
-		int diffCenterIndex = (int)( scrollDiff / 640.0f );			// 対象中央インデックス変化量を計算
+		int diffCenterIndex = (int)( scrollDiff / QuestionCustomScrollRect.PAGE_HEIGHT );			// 対象中央インデックス変化量を計算
 		int wrapCenterIndex = UtilityManagerScript.WrapAround( m_StartCenterIndex + diffCenterIndex, 0, m_InifiniteScroll.InstanceItemCount );
-		float updateRatio = Mathf.Abs( scrollDiff ) / 640.0f;
+		float updateRatio = Mathf.Abs( scrollDiff ) / QuestionCustomScrollRect.PAGE_HEIGHT;
 		int updateDir = ( scrollDiff > 0 ) ? 1 : -1;
 		// ラベル更新
 		MoveLabelPosition( updateRatio, updateDir );
