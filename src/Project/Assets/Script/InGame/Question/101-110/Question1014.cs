@@ -33,11 +33,11 @@ public class Question1014 : QuestionBase {
         private BeerBubbleRecyclePool m_BeerBubbleRecyclePool;
 
         public BeerServer(GameObject pushObj, Transform bubbleParent, Transform[] pushDirs
-                          , BeerBubbleRecyclePool berrBbleRcyclePool)
+                          , BeerBubbleRecyclePool beerBubbleRecyclePool)
         {
             m_PushObj = pushObj;
             m_BubbleParent = bubbleParent;
-            m_BeerBubbleRecyclePool = berrBbleRcyclePool;
+            m_BeerBubbleRecyclePool = beerBubbleRecyclePool;
             m_PushDirs = pushDirs;
         }
 
