@@ -193,10 +193,10 @@ namespace jp.co.lanvivia.physics.craft
 			this.m_LinkObject.m_ElasticCordData.LineThick = convertInt;
 		}
 
-		public void UpDateLineWidth( int _trick )
+		public void UpDateLineWidth( int _thick )
 		{
 			// ロープの太さを取得
-			float value = _trick / 100f;
+			float value = _thick / 100f;
 			// 自身にロープがある場合
 			if( this.m_ElasticCordData.LinkParant )
 			{
@@ -207,7 +207,7 @@ namespace jp.co.lanvivia.physics.craft
 				// ロープの太さ数値を変更
 				m_LineRenderer.SetWidth (value, value);
 			}
-			this.m_ElasticCordData.LineThick = _trick;
+			this.m_ElasticCordData.LineThick = _thick;
 			// 相手にロープがある場合
 			if( this.m_LinkObject.m_ElasticCordData.LinkParant )
 			{
@@ -220,7 +220,7 @@ namespace jp.co.lanvivia.physics.craft
 					this.m_LinkObject.m_LineRenderer.SetWidth (value, value);
 				}
 			}
-			this.m_LinkObject.m_ElasticCordData.LineThick = _trick;
+			this.m_LinkObject.m_ElasticCordData.LineThick = _thick;
 		}
 
 		public void UpdateSpring( int _extend, int _shrink )
