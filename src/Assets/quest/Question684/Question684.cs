@@ -10,11 +10,11 @@ public class Question684 : QuestionBase {
 		base.Start ();
 
         var manager = QuestionJudgeManager.Create();
-        GameObject _0 = GameObject.Find("Ball");
-        GameObject _0_ = GameObject.Find("Goal");
-        var _22 = QuestionElement.Create(_0, EventTarget.CollisionType.TRIGGER_ENTER, true);
-        _22.SetCompareAttribute(QuestionElement.CompareType.NAME, _0.name, _0_.name);
-        manager.AddElement(_22);
+        GameObject _ball = GameObject.Find("Ball");
+        GameObject _goal = GameObject.Find("Goal");
+        var _ballElement = QuestionElement.Create(_ball, EventTarget.CollisionType.TRIGGER_ENTER, true);
+        _ballElement.SetCompareAttribute(QuestionElement.CompareType.NAME, _ball.name, _goal.name);
+        manager.AddElement(_ballElement);
 	}
 
 	protected override void Update () {
