@@ -8,11 +8,11 @@ public class Question678 : QuestionBase {
 	{
 		base.Start ();
 		var manager = QuestionJudgeManager.Create ();
-        GameObject _gb_file = GameObject.Find("Ball");
-        GameObject _gb_file2 = GameObject.Find("Goal");
-        var fileryo = QuestionElement.Create(_gb_file2, EventTarget.CollisionType.TRIGGER_ENTER, true);
-        fileryo.SetCompareAttribute(QuestionElement.CompareType.NAME, _gb_file2.name, _gb_file.name);
-        manager.AddElement(fileryo);
+        GameObject _ball = GameObject.Find("Ball");
+        GameObject _goal = GameObject.Find("Goal");
+        var _goalElement = QuestionElement.Create(_goal, EventTarget.CollisionType.TRIGGER_ENTER, true);
+        _goalElement.SetCompareAttribute(QuestionElement.CompareType.NAME, _goal.name, _ball.name);
+        manager.AddElement(_goalElement);
 	}
 
 	protected override void Update () {
