@@ -12,16 +12,16 @@ public class Question682 : QuestionBase {
 		base.Start ();
         RegisterResetDelegate(() =>
         {
-            var _0 = GameObject.Find("Particles");
-            _0.SetActive(false);
-            _0.SetActive(true);
+            var _particles = GameObject.Find("Particles");
+            _particles.SetActive(false);
+            _particles.SetActive(true);
 
             var _objs = GameObject.FindGameObjectsWithTag("quest_item");
             foreach (var _obj in _objs)
             {
-                var _ele = _obj.transform.parent.gameObject.GetComponentList<SpriteRenderer>()[0].gameObject;
-                _ele.GetComponent<SpriteRenderer>().color = Color.white;
-                _ele.GetComponent<AnimationNode>().ClearAnimation();
+                var _spriteObject = _obj.transform.parent.gameObject.GetComponentList<SpriteRenderer>()[0].gameObject;
+                _spriteObject.GetComponent<SpriteRenderer>().color = Color.white;
+                _spriteObject.GetComponent<AnimationNode>().ClearAnimation();
                 _obj.GetComponent<Collider2D>().enabled = true;
                 if( _obj.name.Equals("collider") )
                 {
