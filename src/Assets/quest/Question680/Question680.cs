@@ -9,10 +9,10 @@ public class Question680 : QuestionBase {
 		base.Start ();
         var manager = QuestionJudgeManager.Create();
         GameObject _col_bottom = GameObject.Find("ColliderBottom");
-        var blokujo = QuestionElement.Create(_col_bottom, EventTarget.CollisionType.TRIGGER_EXIT, true);
-        blokujo.SetCompareAttribute(QuestionElement.CompareType.NAME, _col_bottom.name, "BlockBottom");
-        blokujo.SetDafaultClearState(true);
-        manager.AddElement(blokujo);
+        var _bottomElement = QuestionElement.Create(_col_bottom, EventTarget.CollisionType.TRIGGER_EXIT, true);
+        _bottomElement.SetCompareAttribute(QuestionElement.CompareType.NAME, _col_bottom.name, "BlockBottom");
+        _bottomElement.SetDafaultClearState(true);
+        manager.AddElement(_bottomElement);
 
         for (int i = 0; i < 6; i++)
         {
