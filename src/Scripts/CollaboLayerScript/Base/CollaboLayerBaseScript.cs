@@ -49,7 +49,7 @@ public class CollaboLayerBaseScript : MonoBehaviour {
 
 	protected TouchScreenKeyboard m_KeyBoard	= null;
 	protected string		m_InputString		= string.Empty;
-	protected AssetLoadManager abg;
+	protected AssetLoadManager m_AssetLoadManager;
 	private GameAsset		m_EndPopupAsset		= null;
 	private GameAsset		m_ImagePopupAsset	= null;
 
@@ -58,12 +58,12 @@ public class CollaboLayerBaseScript : MonoBehaviour {
 		set	{	m_ParentScript = value;	}
 	}
 	void Awake () {
-		abg	= AssetLoadManager.Instance;
+		m_AssetLoadManager	= AssetLoadManager.Instance;
 	}
 	// Use this for initialization
 	protected virtual void Start () {
 		this.gameObject.SetActive (false);
-		abg					= AssetLoadManager.Instance;
+		m_AssetLoadManager					= AssetLoadManager.Instance;
 
 		if (m_ParentScript.State == CollaboBase.EventState.HIDE)	{
 			SingletonScript<NetworkManagerScript>.Instance.GetEventStageInfo(
@@ -76,7 +76,7 @@ public class CollaboLayerBaseScript : MonoBehaviour {
 					}	else	{
 						Dictionary<string, object> dict	= Json.Deserialize(_result) as Dictionary<string, object>;
 						string endMessage			= (string) dict["end_message_format"];
-						m_EndPopupAsset				= abg.GetAsset(SystemAssets.GetUIInfo(SystemAssetsEnum.UI.EndPopup));
+						m_EndPopupAsset				= m_AssetLoadManager.GetAsset(SystemAssets.GetUIInfo(SystemAssetsEnum.UI.EndPopup));
 						GameObject endPopup			= Instantiate(m_EndPopupAsset.Asset as GameObject);
 						Transform text				= endPopup.transform.FindChild("Text");
 						TextMesh textMesh			= text.gameObject.GetComponent<TextMesh>();
@@ -112,7 +112,7 @@ public class CollaboLayerBaseScript : MonoBehaviour {
 		}
 		if (m_ImagePopup != null && SingletonScript<InputManagerScript>.Instance.isDown)	{
 			StopCoroutine("GetImage");
-			m_ImagePopupAsset	= abg.ReleaseAssetRef(m_ImagePopupAsset);
+			m_ImagePopupAsset	= m_AssetLoadManager.ReleaseAssetRef(m_ImagePopupAsset);
 			Destroy(m_ImagePopup);
 			m_ImagePopup		= null;
 			SingletonScript<InputManagerScript>.Instance.ChangeCheckLayer("Button");
@@ -276,7 +276,7 @@ public class CollaboLayerBaseScript : MonoBehaviour {
 	}
 	void CreateImagePopupWindow(string _imgUrl)
 	{
-		m_ImagePopupAsset= abg.GetAsset(SystemAssets.GetUIInfo(SystemAssetsEnum.UI.ImagePopup));
+		m_ImagePopupAsset= m_AssetLoadManager.GetAsset(SystemAssets.GetUIInfo(SystemAssetsEnum.UI.ImagePopup));
 		m_ImagePopup	= Instantiate(m_ImagePopupAsset.Asset as GameObject);
 		Transform load	= m_ImagePopup.transform.FindChild("IndicatorSmall");
 		load.gameObject.SetActive(true);
@@ -337,7 +337,7 @@ public class CollaboLayerBaseScript : MonoBehaviour {
 	protected virtual void OnDestroy()
 	{
 		if (m_EndPopupAsset != null)	{
-			m_EndPopupAsset	= abg.ReleaseAssetRef(m_EndPopupAsset);
+			m_EndPopupAsset	= m_AssetLoadManager.ReleaseAssetRef(m_EndPopupAsset);
 		}
 	}
 }
