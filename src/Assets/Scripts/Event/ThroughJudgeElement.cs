@@ -68,7 +68,7 @@ public class ThroughJudgeElement : MonoBehaviour
     /// <summary>
     /// 通過した際に呼び出されるメソッド
     /// </summary>
-    private System.Action aex;
+    private System.Action mOnThroughEvents;
 
     /// <summary>
     /// 通過した際に呼び出されるメソッドのイベント
@@ -77,12 +77,12 @@ public class ThroughJudgeElement : MonoBehaviour
     {
         add
         {
-            aex += value;
+            mOnThroughEvents += value;
         }
 
         remove
         {
-            aex -= value;
+            mOnThroughEvents -= value;
         }
     }
     
@@ -92,7 +92,7 @@ public class ThroughJudgeElement : MonoBehaviour
     public ThroughJudgeElement()
     {
         mHittedLog = new List<ColliderType>();
-        aex += delegate
+        mOnThroughEvents += delegate
         {
             return;
         };
@@ -144,7 +144,7 @@ public class ThroughJudgeElement : MonoBehaviour
                 mHittedLog.Add(_type);
 
                 if (IsThrough())
-                    aex();
+                    mOnThroughEvents();
 
                 if(_type == ColliderType.AREA)
                 {
