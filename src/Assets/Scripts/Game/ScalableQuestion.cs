@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ScalableQuestion : MonoBehaviour
 {
-	private ScalableQuestionManager micro;
+	private ScalableQuestionManager m_ScalableManager;
 
 	public float scale = 1.0f;
 
@@ -11,21 +11,21 @@ public class ScalableQuestion : MonoBehaviour
         Debug.Log(GameObject.FindGameObjectWithTag("scalable_root"));
         GameObject ctrl = GameObject.FindGameObjectWithTag("scalable_root");
         if (ctrl == null) return ;
-        this.micro = ctrl.GetComponent<ScalableQuestionManager>();
-        this.micro.OnStartQuestion();
-        this.micro.SetScale(scale);
+        this.m_ScalableManager = ctrl.GetComponent<ScalableQuestionManager>();
+        this.m_ScalableManager.OnStartQuestion();
+        this.m_ScalableManager.SetScale(scale);
 	}
 
 	private void OnDisable()
 	{
-        if (this.micro == null) return ;
-		this.micro.OnQuitQuestion();
+        if (this.m_ScalableManager == null) return ;
+		this.m_ScalableManager.OnQuitQuestion();
 	}
 
 	private void OnValidate()
 	{
-        if (this.micro == null) return ;
-		this.micro.SetScale(scale);
+        if (this.m_ScalableManager == null) return ;
+		this.m_ScalableManager.SetScale(scale);
 	}
 
 }
