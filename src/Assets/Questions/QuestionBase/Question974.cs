@@ -10,9 +10,9 @@ public class Question974 : QuestionBase {
 
         QuestionJudgeManager judge = QuestionJudgeManager.Create();
 
-        GameObject ball = GameObject.Find("Goal");
-        QuestionElement element = QuestionElement.Create(ball, EventTarget.CollisionType.TRIGGER_ENTER, true);
-        element.SetCompareAttribute(QuestionElement.CompareType.TAG, ball.tag, "check_target");
+        GameObject goal = GameObject.Find("Goal");
+        QuestionElement element = QuestionElement.Create(goal, EventTarget.CollisionType.TRIGGER_ENTER, true);
+        element.SetCompareAttribute(QuestionElement.CompareType.TAG, goal.tag, "check_target");
 
         judge.AddElement(element);
     }
