@@ -10,9 +10,9 @@ public class Question975 : QuestionBase {
 
         QuestionJudgeManager judge = QuestionJudgeManager.Create();
 
-        GameObject ball = GameObject.Find("KeepArea");
-        QuestionElement element = QuestionElement.Create(ball, EventTarget.CollisionType.TRIGGER_ENTER, true);
-        element.SetCompareAttribute(QuestionElement.CompareType.TAG, ball.tag, "check_target");
+        GameObject keepArea = GameObject.Find("KeepArea");
+        QuestionElement element = QuestionElement.Create(keepArea, EventTarget.CollisionType.TRIGGER_ENTER, true);
+        element.SetCompareAttribute(QuestionElement.CompareType.TAG, keepArea.tag, "check_target");
         judge.AddElement(element);
         judge.SetClearCount(true);
     }
