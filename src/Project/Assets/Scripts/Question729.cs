@@ -35,7 +35,7 @@ public class Question729 : QuestionBase
         // 当たり判定の取得
         QuestionJudgeManager judge = QuestionJudgeManager.Create();
 
-        GameObject pin = GameObject.Find("Ball");
+        GameObject ball = GameObject.Find("Ball");
         m_HingeJoint2D = GameObject.Find("Pin").GetComponent<HingeJoint2D>();
         m_pinRigidbody2d = GameObject.Find("Pin").GetComponent<Rigidbody2D>();
         GameObject[] circles = GameObject.FindGameObjectsWithTag("clear_target");
@@ -46,8 +46,8 @@ public class Question729 : QuestionBase
         }
 
         {
-            QuestionElement q_element = QuestionElement.Create(pin, EventTarget.CollisionType.TRIGGER_ENTER, false, targetLength);
-            q_element.SetCompareAttribute(QuestionElement.CompareType.TAG, pin.tag, ("clear_target"));
+            QuestionElement q_element = QuestionElement.Create(ball, EventTarget.CollisionType.TRIGGER_ENTER, false, targetLength);
+            q_element.SetCompareAttribute(QuestionElement.CompareType.TAG, ball.tag, ("clear_target"));
             q_element.AddOnHitAction(delegate (Collider2D col2d) {
                 if (col2d.tag == "clear_target")
                 {
