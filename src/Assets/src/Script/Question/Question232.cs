@@ -9,8 +9,8 @@ public class Question232 : QuestionBase {
 
         base.Start();
         
-        var check_target = GameObject.FindGameObjectWithTag("clear_target");
-        check_target.AddComponent(System.Type.GetType(COLLISION));
+        var clearTarget = GameObject.FindGameObjectWithTag("clear_target");
+        clearTarget.AddComponent(System.Type.GetType(COLLISION));
     }
 
     protected override void Update()
