@@ -15,9 +15,9 @@ public class Question29 : QuestionBase {
         GameObject clear_target = GameObject.FindGameObjectWithTag("clear_target");
         clear_target.AddComponent(Type.GetType(COLLISION));
 
-        clear_target = GameObject.FindGameObjectWithTag("check_target");
-        SpriteRenderer clear_target_sr = clear_target.GetComponent<SpriteRenderer>();
-        clear_target_sr.color = m_Color;
+        GameObject checkTarget = GameObject.FindGameObjectWithTag("check_target");
+        SpriteRenderer checkTargetRenderer = checkTarget.GetComponent<SpriteRenderer>();
+        checkTargetRenderer.color = m_Color;
     }
 
     protected override void Update() {
