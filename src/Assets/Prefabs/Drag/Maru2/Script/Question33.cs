@@ -10,10 +10,10 @@ public class Question33 : QuestionBase
     {
         base.Start();
 
-        GameObject clearTarget = GameObject.FindGameObjectWithTag("check_target");
-        clearTarget.AddComponent(Type.GetType(COLLISION));
+        GameObject checkTarget = GameObject.FindGameObjectWithTag("check_target");
+        checkTarget.AddComponent(Type.GetType(COLLISION));
 
-        SpriteRenderer _renderer = clearTarget.GetComponent<SpriteRenderer>();
+        SpriteRenderer _renderer = checkTarget.GetComponent<SpriteRenderer>();
         _renderer.color = m_Color;
 	}
 	

@@ -15,15 +15,15 @@ public class Question331 : QuestionBase
 
         judge.SetClearCount(true);
 
-        GameObject clearTarget = GameObject.FindGameObjectWithTag("check_target");
+        GameObject checkTarget = GameObject.FindGameObjectWithTag("check_target");
         var clearPoint = GameObject.FindGameObjectWithTag("clear_target");
 
         QuestionElement element = QuestionElement.Create(clearPoint, EventTarget.CollisionType.TRIGGER_ENTER,true);
 
         judge.AddElement(element);
 
-        var clearTargetLine = clearTarget.AddComponent<AnchoredJointLineRenderer>();
-        clearTargetLine.Width = 0.03f;
+        var checkTargetLine = checkTarget.AddComponent<AnchoredJointLineRenderer>();
+        checkTargetLine.Width = 0.03f;
     }
 	
 	// Update is called once per frame

@@ -10,12 +10,12 @@ public class Question34 : QuestionBase
     {
         base.Start();
 
-        GameObject clearTarget = GameObject.FindGameObjectWithTag("check_target");
-        SpriteRenderer _renderer = clearTarget.GetComponent<SpriteRenderer>();
+        GameObject checkTarget = GameObject.FindGameObjectWithTag("check_target");
+        SpriteRenderer _renderer = checkTarget.GetComponent<SpriteRenderer>();
         _renderer.color = m_Color;
 
-        GameObject changeTarget = GameObject.FindGameObjectWithTag("clear_target");
-        changeTarget.AddComponent(Type.GetType(COLLISION));
+        GameObject clearTarget = GameObject.FindGameObjectWithTag("clear_target");
+        clearTarget.AddComponent(Type.GetType(COLLISION));
 
 	}
 	

@@ -9,10 +9,10 @@ public class Question35 : QuestionBase
 	protected override void Start () 
     {
         base.Start(); 
-        GameObject clearTarget = GameObject.FindGameObjectWithTag("check_target");
-        clearTarget.AddComponent(Type.GetType(COLLISION));
+        GameObject checkTarget = GameObject.FindGameObjectWithTag("check_target");
+        checkTarget.AddComponent(Type.GetType(COLLISION));
 
-        SpriteRenderer _renderer = clearTarget.GetComponent<SpriteRenderer>();
+        SpriteRenderer _renderer = checkTarget.GetComponent<SpriteRenderer>();
         _renderer.color = m_Color;
 	}
 	

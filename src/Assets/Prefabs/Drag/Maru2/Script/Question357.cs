@@ -13,8 +13,8 @@ public class Question357 : QuestionBase
 
 		judge.SetClearCount(true);
 
-        var clearTarget = GameObject.FindGameObjectWithTag("check_target");
-        var element = clearTarget.AddComponent<QuestionElement>();
+        var checkTarget = GameObject.FindGameObjectWithTag("check_target");
+        var element = checkTarget.AddComponent<QuestionElement>();
         element.Init(EventTarget.CollisionType.TRIGGER_ENTER, true);
         element.SetCompareAttribute(QuestionElement.CompareType.TAG, "check_target", "field_bottom");
         judge.AddElement(element);
