@@ -18,10 +18,10 @@ public class Question361 : QuestionBase
 
         QuestionJudgeManager _manager = QuestionJudgeManager.Create();
 
-        GameObject[] tag_goal = GameObject.FindGameObjectsWithTag("check_target");
+        GameObject[] tag_check = GameObject.FindGameObjectsWithTag("check_target");
         GameObject tag_clear = GameObject.FindGameObjectWithTag("clear_target");
 
-        QuestionElement _element = QuestionElement.Create(tag_clear, EventTarget.CollisionType.TRIGGER_ENTER, false,tag_goal.Length);
+        QuestionElement _element = QuestionElement.Create(tag_clear, EventTarget.CollisionType.TRIGGER_ENTER, false,tag_check.Length);
 		_element.AddOnHitAction ((Collider2D pCollider) => {
 			if(!pCollider.gameObject.tag.Equals("check_target")){ return;}
 			
@@ -34,7 +34,7 @@ public class Question361 : QuestionBase
         _manager.AddElement(_element);
 
         RegisterResetDelegate(()=>{
-            foreach (GameObject g in tag_goal){
+            foreach (GameObject g in tag_check){
                 g.GetComponent<Collider2D>().enabled = true;
                 g.GetComponent<SpriteRenderer>().enabled = true;
                 g.GetRigidbody().isKinematic = false;
