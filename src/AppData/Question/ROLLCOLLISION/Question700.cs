@@ -6,7 +6,7 @@ public class Question700 : QuestionBase
     private const string COLLISION = "Question700_Collision";
 
 
-    private GameObject _youDidIt;
+    private GameObject _gameLayer;
 
 
     /// <summary>
@@ -16,8 +16,8 @@ public class Question700 : QuestionBase
     {
         base.Start();
 
-        _youDidIt = GameObject.FindGameObjectWithTag("game");
-        _youDidIt.transform.FindChild("Result").position = new Vector2(0.00f, -2.46f);
+        _gameLayer = GameObject.FindGameObjectWithTag("game");
+        _gameLayer.transform.FindChild("Result").position = new Vector2(0.00f, -2.46f);
 
 
         //Contain object id that has catch ball.
@@ -71,6 +71,6 @@ public class Question700 : QuestionBase
 
     private void OnDisable()
     {
-        _youDidIt.transform.FindChild("Result").position = new Vector2(0.00f, 0.00f);
+        _gameLayer.transform.FindChild("Result").position = new Vector2(0.00f, 0.00f);
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Question526 : QuestionBase {
 
 	private const string COLLISION = "Question526_Collision";
-    private GameObject _youDidIt;
+    private GameObject _gameLayer;
 	public Question526( ) {
 
 	}
@@ -23,8 +23,8 @@ public class Question526 : QuestionBase {
 	    GameObject _globe = GameObject.FindGameObjectWithTag ("clear_target");
 
         GameObject[] _checkCollider = GameObject.FindGameObjectsWithTag("check_target");
-        _youDidIt = GameObject.FindGameObjectWithTag("game");
-        _youDidIt.transform.FindChild("Result").position = new Vector2(0f, -2f);
+        _gameLayer = GameObject.FindGameObjectWithTag("game");
+        _gameLayer.transform.FindChild("Result").position = new Vector2(0f, -2f);
         for(int i = 0; i< _checkCollider.Length; i++)
         {
             _checkCollider[i].AddComponent<AnimationNode>();
@@ -152,6 +152,6 @@ public class Question526 : QuestionBase {
 
     private void OnDisable()
     {
-        _youDidIt.transform.FindChild("Result").position = Vector2.zero;
+        _gameLayer.transform.FindChild("Result").position = Vector2.zero;
     }
 }

@@ -7,14 +7,14 @@ public class Question444 : QuestionBase {
     // ***************
     private const string COLLISION = "Question444_Collision";
 
-    private GameObject _youDidIt;
+    private GameObject _gameLayer;
 
     protected override void Start() {
 
         base.Start();
 
-        _youDidIt = GameObject.FindGameObjectWithTag("game");
-        _youDidIt.transform.FindChild("Result").position = new Vector2(0.0f, -1.85f);
+        _gameLayer = GameObject.FindGameObjectWithTag("game");
+        _gameLayer.transform.FindChild("Result").position = new Vector2(0.0f, -1.85f);
 
         QuestionJudgeManager _manager = QuestionJudgeManager.Create();
         QuestionElement _element = _manager.SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, false);
@@ -84,6 +84,6 @@ public class Question444 : QuestionBase {
     }
 
     private void OnDisable() {
-        _youDidIt.transform.FindChild("Result").position = new Vector2(0.0f, 0.0f);
+        _gameLayer.transform.FindChild("Result").position = new Vector2(0.0f, 0.0f);
     }
 }
