@@ -12,8 +12,8 @@ public class ResultEffectController : MonoBehaviour {
 		if(!ExtendUtil.IsInGame()){ return; }
 		#endif
 		
-		GameObject eventList = GameObject.FindGameObjectWithTag ("game");
-		result = eventList.transform.FindChild ("Result").gameObject;
+		GameObject gameLayer = GameObject.FindGameObjectWithTag ("game");
+		result = gameLayer.transform.FindChild ("Result").gameObject;
 		result.transform.position = displayPosition;
 	}
 	
