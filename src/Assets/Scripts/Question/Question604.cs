@@ -5,7 +5,7 @@ public class Question604 : QuestionBase {
 	
 	private const string COLLISION = "Question604_Collision";
 
-	private GameObject mCount;
+	private GameObject mFinish;
 	
 	// Use this for initialization
 	protected override void Start () {
@@ -14,8 +14,8 @@ public class Question604 : QuestionBase {
 
 		SingletonScript<PhysicsDrawManagerScript>.Instance.drawColor = Color.black;
 
-		this.mCount = GameObject.FindGameObjectWithTag ("Finish");
-		this.mCount.GetComponent<SpriteRenderer> ().color = new Color (0, 0, 0, 0);
+		this.mFinish = GameObject.FindGameObjectWithTag ("Finish");
+		this.mFinish.GetComponent<SpriteRenderer> ().color = new Color (0, 0, 0, 0);
 
 		QuestionJudgeManager mQuestionMng = QuestionJudgeManager.Create ();
 		EventTarget mCol = mQuestionMng.SetCollisionClear_Check (EventTarget.CollisionType.TRIGGER_ENTER, true);
@@ -49,6 +49,6 @@ public class Question604 : QuestionBase {
 
 	void OnDisable(){
 
-		this.mCount.GetComponent<SpriteRenderer> ().color = Color.white;
+		this.mFinish.GetComponent<SpriteRenderer> ().color = Color.white;
 	}
 }
