@@ -13,8 +13,8 @@ public class Question396 : QuestionBase
     protected override void Start()
     {
         base.Start();
-        QuestionJudgeManager _colliision = QuestionJudgeManager.Create();
-        _colliision.SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, true);
+        QuestionJudgeManager _manager = QuestionJudgeManager.Create();
+        _manager.SetCollisionClear_Check(EventTarget.CollisionType.TRIGGER_ENTER, true);
 
         GameObject _item = GameObject.FindGameObjectWithTag("quest_item");
         GameObject _check = GameObject.FindGameObjectWithTag("check_target");
