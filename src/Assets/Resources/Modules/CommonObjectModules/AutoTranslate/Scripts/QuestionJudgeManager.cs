@@ -216,26 +216,26 @@ public class QuestionJudgeManager : MonoBehaviour
 	private void Update()
 	{
 		bool isAllJudge = false;
-		int isClear = 0;
+		int clearCount = 0;
 
 		for(int i = 0; i < elements.Count; i++)
 		{
 			if(elements[i].IsClear)
 			{
-				isClear++;
+				clearCount++;
 			}
 		}
 
 		if(isCount){
 			// count中の処理
-			if(isClear == elements.Count){
+			if(clearCount == elements.Count){
 				isAllJudge = currentQuestion.IsCountFinish ();
 			}else{
 				QuitCount ();
 			}
 		}
 
-		if(isClear == elements.Count && elements.Count > 0){
+		if(clearCount == elements.Count && elements.Count > 0){
 
 			if(isShowClearCount){
 				StartCount ();
