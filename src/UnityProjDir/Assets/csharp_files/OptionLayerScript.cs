@@ -366,10 +366,10 @@ public class OptionLayerScript : LayerBaseScript
 	//=========================================
 	private void OnAssetBundleDelete()
 	{
-		string installtext = SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.ASSETBUNDLE_DELETE);
+		string deleteConfirmText = SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.ASSETBUNDLE_DELETE);
 		InputManagerScript.Instance.ChangeCheckLayer ("COMMON_DIALOG_LAYER");
 		SingletonScript<UtilityManagerScript>.Instance.CreateCommonDialogCanvas(
-			installtext, 
+			deleteConfirmText, 
 			"YES", 
 			new UnityEngine.Events.UnityAction(AssetBundleDeleteExec), 
 			"NO", 
@@ -538,7 +538,7 @@ public class OptionLayerScript : LayerBaseScript
 			return;
 		}
 		
-		string installtext = SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.COMMON_NETWORK_ERR_MESSAGE_OK);
+		string okLabel = SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.COMMON_NETWORK_ERR_MESSAGE_OK);
 
 		switch (_serverCode)
 		{
@@ -566,7 +566,7 @@ public class OptionLayerScript : LayerBaseScript
 				break;
 			case SaveData.TransferResultStatus.STATUS_NEED_UPDATE:
 				NetworkManagerScript.Instance.HideConnectView ();
-				UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NEED_UPDATE), 0, installtext, 
+				UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NEED_UPDATE), 0, okLabel, 
 					                                              () => {
 					UtilityManagerScript.Instance.HideCommonDialog();
 					m_Dialog.SetActive(true);
@@ -584,7 +584,7 @@ public class OptionLayerScript : LayerBaseScript
 			else
 			{
 				// その他
-				UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_OTHER), 0, installtext, 
+				UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_OTHER), 0, okLabel, 
 				                                               () => {
 					UtilityManagerScript.Instance.HideCommonDialog();
 					m_Dialog.SetActive(true);
@@ -594,7 +594,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "401":
 			// 存在しないID
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NOT_EXIST), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NOT_EXIST), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				m_Dialog.SetActive(true);
@@ -603,7 +603,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "500":
 			// サーバーエラー
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_FAILD_SERVER), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_FAILD_SERVER), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				m_Dialog.SetActive(true);
@@ -612,7 +612,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		default:
 			// コマンドを実行してもらえない
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_COMMAND), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_COMMAND), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				m_Dialog.SetActive(true);
@@ -626,7 +626,7 @@ public class OptionLayerScript : LayerBaseScript
 	//============================================================
 	private void OnSavedataTransferEnd(string _serverCode, int _statusCode)
 	{
-		string installtext = SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.COMMON_NETWORK_ERR_MESSAGE_OK);
+		string okLabel = SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.COMMON_NETWORK_ERR_MESSAGE_OK);
 
 		switch (_serverCode)
 		{
@@ -643,7 +643,7 @@ public class OptionLayerScript : LayerBaseScript
 			//入力状態を無効から通常に.
 			InputManagerScript.Instance.InvalidModeForceClear();
 			// 終了
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_OK), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_OK), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				TransferEnd();
@@ -652,7 +652,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "400":
 			// その他
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NO_COUNT), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NO_COUNT), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				m_Dialog.SetActive(true);
@@ -661,7 +661,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "401":
 			// 存在しないID
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NOT_EXIST), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NOT_EXIST), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				m_Dialog.SetActive(true);
@@ -670,7 +670,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "500":
 			// サーバーエラー
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_FAILD_SERVER), 0, installtext,
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_FAILD_SERVER), 0, okLabel,
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				m_Dialog.SetActive(true);
@@ -679,7 +679,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		default:
 			// コマンドを実行してもらえない
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_COMMAND), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_COMMAND), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				m_Dialog.SetActive(true);
@@ -706,7 +706,7 @@ public class OptionLayerScript : LayerBaseScript
 			return;
 		}
 
-		string installtext = SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.COMMON_NETWORK_ERR_MESSAGE_OK);
+		string okLabel = SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.COMMON_NETWORK_ERR_MESSAGE_OK);
 
 		switch (_serverCode)
 		{
@@ -718,7 +718,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "400":
 			// その他
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NO_COUNT), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NO_COUNT), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				CreateTransferCautionDialog();
@@ -727,7 +727,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "401":
 			// 存在しないID
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NOT_EXIST), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NOT_EXIST), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				CreateTransferCautionDialog();
@@ -736,7 +736,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "500":
 			// サーバーエラー
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_FAILD_SERVER), 0, installtext,
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_FAILD_SERVER), 0, okLabel,
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				CreateTransferCautionDialog();
@@ -745,7 +745,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		default:
 			// コマンドを実行してもらえない
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_COMMAND), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_COMMAND), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				CreateTransferCautionDialog();
@@ -759,7 +759,7 @@ public class OptionLayerScript : LayerBaseScript
 	//============================================================
 	private void OnSavedataTransferRecievedCode(string _serverCode, int _statusCode)
 	{
-		string installtext = SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.COMMON_NETWORK_ERR_MESSAGE_OK);
+		string okLabel = SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.COMMON_NETWORK_ERR_MESSAGE_OK);
 		
 		switch (_serverCode)
 		{
@@ -778,7 +778,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "400":
 			// その他
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NO_COUNT), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NO_COUNT), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				CreateTransferCautionDialog();
@@ -787,7 +787,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "401":
 			// 存在しないID
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NOT_EXIST), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_NOT_EXIST), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				CreateTransferCautionDialog();
@@ -796,7 +796,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		case "500":
 			// サーバーエラー
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_FAILD_SERVER), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_FAILD_SERVER), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				CreateTransferCautionDialog();
@@ -805,7 +805,7 @@ public class OptionLayerScript : LayerBaseScript
 			
 		default:
 			// コマンドを実行してもらえない
-			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_COMMAND), 0, installtext, 
+			UtilityManagerScript.Instance.ShowCommonDialog (SystemLanguageManager.GetText (SystemLanguageManager.TextIndex.OPT_DATA_MIGRATION_NG_COMMAND), 0, okLabel, 
 			                                               () => {
 				UtilityManagerScript.Instance.HideCommonDialog();
 				CreateTransferCautionDialog();
