@@ -75,9 +75,9 @@ public class EZEventManagerScript : SingletonScript<EZEventManagerScript>
         while (queue.Count > 0)
         {
             QueueRequest request = queue.Dequeue();
-            foreach (IEZEventListener hoge in broadcastList)
+            foreach (IEZEventListener listener in broadcastList)
             {
-                hoge.OnEZEvent(request.eventId);
+                listener.OnEZEvent(request.eventId);
             }
         }
     }
