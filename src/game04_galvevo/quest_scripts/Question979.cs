@@ -14,7 +14,7 @@ public class Question979 : QuestionBase
 
 		QuestionJudgeManager manager = QuestionJudgeManager.Create();
 
-		GameObject _uze = GameObject.Find ("KeepArea");
+		GameObject _keepArea = GameObject.Find ("KeepArea");
 		GameObject _bottomCol = GameObject.Find ("BoxBottomCollider");
 		GameObject _bottom = GameObject.Find ("BlockBottom");
 
@@ -22,7 +22,7 @@ public class Question979 : QuestionBase
 
 		foreach (GameObject obj in _checkTarget) {
 			QuestionElement _element = QuestionElement.Create (obj, EventTarget.CollisionType.TRIGGER_EXIT, false);
-			_element.SetCompareAttribute (QuestionElement.CompareType.TAG, obj.tag, _uze.tag);
+			_element.SetCompareAttribute (QuestionElement.CompareType.TAG, obj.tag, _keepArea.tag);
 			_element.SetDafaultClearState (true);
 			manager.AddElement (_element);
 		}
