@@ -32,14 +32,14 @@ public class Question451 : QuestionBase {
             int id = pCollider.gameObject.GetInstanceID();
             var subject = ExtendUtil.GetRigidbody(pCollider.gameObject);
             if (!pCollider.gameObject.tag.Equals("quest_item") && !_broken) {
-                bool _setCollider = Mathf.Abs(_body.velocity.x) >= 5.0f || Mathf.Abs(_body.velocity.y) >= 5.0f;
-                bool _otherCollider = false;
+                bool _dishFast = Mathf.Abs(_body.velocity.x) >= 5.0f || Mathf.Abs(_body.velocity.y) >= 5.0f;
+                bool _otherHitHard = false;
                 if (subject) {
                     Vector2 _velocity = subject.velocity;
                     float weight = subject.mass;
-                    _otherCollider = Mathf.Abs(_velocity.x) * weight >= weight * 3.0f || Mathf.Abs(_velocity.y) * weight >= weight * 3.0f;
+                    _otherHitHard = Mathf.Abs(_velocity.x) * weight >= weight * 3.0f || Mathf.Abs(_velocity.y) * weight >= weight * 3.0f;
                 }
-                if (_setCollider || _otherCollider) {
+                if (_dishFast || _otherHitHard) {
                     _broken = true;
                     _dishBackgroundSprite.enabled = false;
                     BreakDish(_dish);
