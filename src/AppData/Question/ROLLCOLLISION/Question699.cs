@@ -8,14 +8,14 @@ public class Question699 : QuestionBase
     {
         SingletonScript<GravityManagerScript>.Instance.SetGravity(GravityManagerScript.Gravity.ZERO_GRAVITY);
         base.Start();
-        GameObject tail = GameObject.Find("rectangle");
+        GameObject rectangle = GameObject.Find("rectangle");
 
         QuestionJudgeManager manager = QuestionJudgeManager.Create();
 
-        int _objs = GameObject.FindGameObjectsWithTag("quest_item").Length;
+        int itemCount = GameObject.FindGameObjectsWithTag("quest_item").Length;
 
-        QuestionElement _elem = QuestionElement.Create(tail,EventTarget.CollisionType.TRIGGER_ENTER,true, _objs);
-        _elem.SetCompareAttribute(QuestionElement.CompareType.TAG, tail.tag, "quest_item");
+        QuestionElement _elem = QuestionElement.Create(rectangle,EventTarget.CollisionType.TRIGGER_ENTER,true, itemCount);
+        _elem.SetCompareAttribute(QuestionElement.CompareType.TAG, rectangle.tag, "quest_item");
         manager.AddElement(_elem);
     }
 
