@@ -33,7 +33,7 @@ public class Question1012 : QuestionBase {
         /// </summary>
         /// <param name="BaseNum">Base number.</param>
         /// <param name="callBack">Call back.</param>
-        public void IsFirstTouchBase(int BaseNum, Action callBack) {
+        public void OnFirstTouchBase(int BaseNum, Action callBack) {
             int baseNum = BaseNum;
             m_Elements[baseNum].AddOnHitAction((Collider2D col) => {
                 // すでにこの家のベースに当たっていたら
@@ -123,25 +123,25 @@ public class Question1012 : QuestionBase {
 
         Color _clearBaseCol = new Color(1f, 0f, 1f);
         BaseCondition _baseCondition = new BaseCondition(m_Elements);
-        _baseCondition.IsFirstTouchBase(0, () => {
+        _baseCondition.OnFirstTouchBase(0, () => {
             ChangeHomeBaseColor(0, _clearBaseCol);
             m_CountBaseNum++;
             JudgeClear(m_CountBaseNum);
         });
 
-        _baseCondition.IsFirstTouchBase(1, () => {
+        _baseCondition.OnFirstTouchBase(1, () => {
             ChangeHomeBaseColor(1, _clearBaseCol);
             m_CountBaseNum++;
             JudgeClear(m_CountBaseNum);
         });
 
-        _baseCondition.IsFirstTouchBase(2, () => {
+        _baseCondition.OnFirstTouchBase(2, () => {
             ChangeHomeBaseColor(2, _clearBaseCol);
             m_CountBaseNum++;
             JudgeClear(m_CountBaseNum);
         });
 
-        _baseCondition.IsFirstTouchBase(3, () => {
+        _baseCondition.OnFirstTouchBase(3, () => {
             ChangeHomeBaseColor(3, _clearBaseCol);
             m_CountBaseNum++;
             JudgeClear(m_CountBaseNum);
