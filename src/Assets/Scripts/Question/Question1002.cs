@@ -11,16 +11,16 @@ public class Question1002 : QuestionBase
         QuestionJudgeManager manager = FindObjectOfType(typeof(QuestionJudgeManager)) as QuestionJudgeManager;
         _e = FindObjectsOfType(typeof(QuestionElement)) as QuestionElement[];
 
-        int _bbtCount = 5;
-        SpriteRenderer[] _sprite = new SpriteRenderer[_bbtCount];
-        for (int i = 0; i < _bbtCount; i++)
+        int _buildCount = 5;
+        SpriteRenderer[] _sprite = new SpriteRenderer[_buildCount];
+        for (int i = 0; i < _buildCount; i++)
         {
             _sprite[i] = GameObject.Find("QUEST_ROOT_BUILD" + i).transform.GetChild(0).GetComponent<SpriteRenderer>();
         }
 
         manager.RegisterOnGameClearDelegate(() =>
         {
-            for (int i = 0; i < _bbtCount; i++)
+            for (int i = 0; i < _buildCount; i++)
             {
                 _sprite[i].color = new Color(1f, 0f, 1f);
             }
@@ -28,7 +28,7 @@ public class Question1002 : QuestionBase
 
         RegisterResetDelegate(() =>
         {
-            for (int i = 0; i < _bbtCount; i++)
+            for (int i = 0; i < _buildCount; i++)
             {
                 _sprite[i].color = new Color(1f, 1f, 1f);
             }
