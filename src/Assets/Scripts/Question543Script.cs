@@ -16,10 +16,10 @@ public class Question543 : QuestionBase
 
         QuestionJudgeManager l_Manager = QuestionJudgeManager.Create();
 
-        GameObject[] l_Allpes = GameObject.FindGameObjectsWithTag("clear_target");
-        for (int l_Loop = 0; l_Loop < l_Allpes.Length; l_Loop++)
+        GameObject[] l_ClearTargets = GameObject.FindGameObjectsWithTag("clear_target");
+        for (int l_Loop = 0; l_Loop < l_ClearTargets.Length; l_Loop++)
         {
-            QuestionElement l_Element = l_Allpes[l_Loop].AddComponent<QuestionElement>();
+            QuestionElement l_Element = l_ClearTargets[l_Loop].AddComponent<QuestionElement>();
             l_Element.Init(EventTarget.CollisionType.TRIGGER_ENTER, false);
             l_Element.SetCompareAttribute(QuestionElement.CompareType.TAG, "clear_target", "Untagged");
             l_Element.AddOnClearAction((GameObject pObject) =>
