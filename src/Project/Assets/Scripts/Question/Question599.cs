@@ -15,10 +15,10 @@ public class Question599 : QuestionBase
 
         // 判定執行クラスのインスタンス生成
         QuestionJudgeManager _manager = QuestionJudgeManager.Create();
-		GameObject check_target01 = GameObject.Find ("Collider_0");
-		int clear = GameObject.FindGameObjectsWithTag ("check_target").Length;
-		QuestionElement _element = QuestionElement.Create(check_target01,EventTarget.CollisionType.TRIGGER_EXIT,true, clear);
-		_element.SetCompareAttribute(QuestionElement.CompareType.TAG, check_target01.tag, "check_target");
+		GameObject exitArea = GameObject.Find ("Collider_0");
+		int checkTargetCount = GameObject.FindGameObjectsWithTag ("check_target").Length;
+		QuestionElement _element = QuestionElement.Create(exitArea,EventTarget.CollisionType.TRIGGER_EXIT,true, checkTargetCount);
+		_element.SetCompareAttribute(QuestionElement.CompareType.TAG, exitArea.tag, "check_target");
 		_manager.AddElement(_element);
 		_manager.SetClearCount(true);
     }
