@@ -50,7 +50,7 @@ public class Question374 : QuestionBase
         GameObject _remove = GameObject.Find("block_" + hitted);
         GameObject _other = GameObject.Find(_side);
         GameObject _otherChild = GameObject.Find("block_" + _side);
-        GameObject _term = GameObject.Find(hitted);
+        GameObject _hitSide = GameObject.Find(hitted);
 
 		GameObject _blockRoot = _remove.transform.parent.gameObject;
 		Debug.Log (_blockRoot);
@@ -64,7 +64,7 @@ public class Question374 : QuestionBase
         _otherChild.transform.parent = _other.transform;
 
 
-        _r = _term.AddComponent<Rigidbody2D>();
+        _r = _hitSide.AddComponent<Rigidbody2D>();
         _r.isKinematic = true;
         _r.mass = 5f;
 
