@@ -19,7 +19,7 @@ public class Question455 : QuestionBase
 		#region 当たり判定系の処理
 		QuestionJudgeManager manager = QuestionJudgeManager.Create();			// 当たり判定を管理するインスタンス
 
-		int[] flagment = new int[]{-1, -1};
+		int[] touchedIds = new int[]{-1, -1};
 		int lastHit = -1;
 		int flagIndex = 0;
 		
@@ -37,8 +37,8 @@ public class Question455 : QuestionBase
 				int id = element.gameObject.GetInstanceID();
 				if (pCollider.tag.Equals(TagManager.CHECK_TARGET)) {
 					lastHit = id;
-					if (Array.IndexOf(flagment, id) == -1) {
-						flagment[flagIndex] = id;
+					if (Array.IndexOf(touchedIds, id) == -1) {
+						touchedIds[flagIndex] = id;
 						flagIndex++;
 					}
 				}
@@ -52,14 +52,14 @@ public class Question455 : QuestionBase
 		}, (Collider2D pCollider) => {
 			if (pCollider.tag.Equals(TagManager.CHECK_TARGET)) {
 				// どちらかのパーツが足りなければリセット
-				bool isParam1 = Array.IndexOf(flagment, parts[0].GetInstanceID()) != -1;
-				bool isParam2 = Array.IndexOf(flagment, parts[1].GetInstanceID()) != -1;
+				bool isParam1 = Array.IndexOf(touchedIds, parts[0].GetInstanceID()) != -1;
+				bool isParam2 = Array.IndexOf(touchedIds, parts[1].GetInstanceID()) != -1;
 				
 				if (isParam1 && isParam2 && pCollider.gameObject.transform.position.y <= 2f) {
 					centerClearJudge.IsClear = true;
 				} else {
-					flagment[0] = -1;
-					flagment[1] = -1;
+					touchedIds[0] = -1;
+					touchedIds[1] = -1;
 					flagIndex    = 0;
 				}
 			}
@@ -69,8 +69,8 @@ public class Question455 : QuestionBase
 
 		#endregion
 		RegisterResetDelegate(() => {
-			flagment[0] = -1;
-			flagment[1] = -1;
+			touchedIds[0] = -1;
+			touchedIds[1] = -1;
 			flagIndex = 0;
 		});
 	}
