@@ -110,13 +110,12 @@ public class FBFriendLayerScript : LayerBaseScript
 
         m_ListItemAsset = AssetLoadManager.Instance.GetAsset(SystemAssets.GetUIInfo(SystemAssetsEnum.UI.ListItem));
 
-        StartCoroutine(AddFriendListItems(_list));
+        StartCoroutine(AddFriendListItems(m_ListItemAsset, _list));
     }
 
     //  リストのプレハブ読み込み完了後にリストを生成
-    private IEnumerator AddFriendListItems(IList _list)
+    private IEnumerator AddFriendListItems(GameAsset _asset, IList _list)
     {
-        GameAsset _asset = m_ListItemAsset;
         while (_asset.Finished == false)
         {
             yield return null;
