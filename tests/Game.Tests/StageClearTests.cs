@@ -294,6 +294,22 @@ namespace Game.Tests
             Assert.True(s.Cleared);
         }
 
+        // The prefab's Field template: the check target clears on the field of the given tag, met in the declared way.
+        [Fact]
+        public void FieldTemplateClearsOnTheFieldMetInTheDeclaredWay()
+        {
+            var s = new StageLayout();
+            s.Judge(QuestionJudgeManagerObject.JudgeTemplate.Field, EventTarget.CollisionType.TRIGGER_ENTER);
+            s.Main.GetComponent<QuestionJudgeManagerObject>().templateSetting.fieldTag = "field_right";
+            var field = s.Add("field", "field_right", Shape.Trigger);
+            var ball = s.Add("ball", "check_target", Shape.Circle, true);
+            s.Attach(EmptyStage);
+
+            Engine.Trigger(field, ball);
+            s.Frames(1);
+            Assert.True(s.Cleared);
+        }
+
         // ClearAnimationController (prefab root): when the judge clears, input goes off and the root's animator plays;
         // the stage clears when the animation's end event comes.
         [Fact]

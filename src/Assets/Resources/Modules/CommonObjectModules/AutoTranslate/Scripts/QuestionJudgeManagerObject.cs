@@ -53,7 +53,7 @@ public class QuestionJudgeManagerObject : MonoBehaviour
 			manager.SetCollisionClear_Check (templateSetting.collisionType, isCount,templateSetting.requireCount);
 			break;
 		case JudgeTemplate.Field:
-			manager.SetCollisionToField (templateSetting.fieldTag);
+			manager.SetCollisionToField (templateSetting.collisionType, templateSetting.fieldTag);
 			break;
 		}
 
