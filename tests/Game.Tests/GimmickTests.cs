@@ -135,6 +135,14 @@ namespace Game.Tests
             Assert.Equal(0f, north.GetComponent<Rigidbody2D>().gravityScale);
             s.Reset();
             Assert.Equal(1f, north.GetComponent<Rigidbody2D>().gravityScale);
+
+            // a magnet that has lost its force still lets go of a target that leaves
+            Engine.Trigger(range, iron);
+            s.Frames(1);
+            m.hasMagneticFource = false;
+            Engine.Separate(range, iron);
+            Assert.False(iron.GetComponent<MagnetObject>().IsConnect);
+            Assert.Equal(1f, iron.GetComponent<Rigidbody2D>().gravityScale);
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -124,7 +124,7 @@ public class MagnetObject : MonoBehaviour
             AddToQueue(target);
         }, delegate(Collider2D collider) {
             MagnetObject target = GetMagnetObject(collider);
-            if (target == null || !hasMagneticFource)
+            if (target == null)
                 return;
             RemoveFromQueue(target);
         });
