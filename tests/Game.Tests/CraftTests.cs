@@ -258,6 +258,16 @@ namespace Game.Tests
             Assert.Null(Find("Slot_1").GetComponent<MylistSlot>().Info);
         }
 
+        // A fade in that keeps its fade (no end destroy) still gives the input back at its end.
+        [Fact]
+        public void FadeIn_KeepingTheFadeGivesTheInputBack()
+        {
+            var input = new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+            Assert.True(FadeManager.StartFadeOut(() => FadeManager.StartFadeIn()));
+            Engine.Frames(60);
+            Assert.True(input.gameObject.activeSelf);
+        }
+
         [Fact]
         public void LogIn_FailsForAUuidTheServerDoesNotKnowAndGoesBackToTheMainGame()
         {

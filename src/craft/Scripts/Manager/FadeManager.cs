@@ -110,11 +110,11 @@ namespace jp.co.lanvivia.physics.craft
 		/// </summary>
 		public void FadeInAction ()
 		{
+			EventSystemMonitor.SetActive (true);
+
 			if (!m_IsEndDestroy) {
 				return;
 			}
-
-			EventSystemMonitor.SetActive (true);
 
 			// インスタンスをからにする
 			m_Instance = null;
