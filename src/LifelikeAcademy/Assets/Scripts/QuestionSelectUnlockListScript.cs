@@ -293,7 +293,7 @@ public class QuestionUnlockListScript : MonoBehaviour
 			_src = _sr.defaultViewBG.Asset as Sprite;
 		}else{
 			// マスクがかかっているか
-			_src = !GameData.IsViewModeOn ? _sr.maskForDefaultViewBG.Asset as Sprite : _sr.defaultViewBG.Asset as Sprite;
+			_src = GameData.IsViewModeOn ? _sr.maskForDefaultViewBG.Asset as Sprite : _sr.defaultViewBG.Asset as Sprite;
 		}
 		
 		m_ClipBG.sprite = _src;	// 背景を差し替える
