@@ -225,7 +225,7 @@ namespace Game.Tests
             LayerManagerScript.Instance.SetNextLayer(LayerManagerScript.MainLayer.FRIEND);
             Engine.Frames(3);
             Assert.Equal("Q.23", Text("QuestionNo"));
-            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<ListItemScript>().Length);
+            Assert.Equal(new[] { "2", "2" }, UnityEngine.Object.FindObjectsOfType<ListItemScript>().Select(i => i.m_ClearCountText.text));
 
             Press("FB_THUMB_BUTTON");
             Assert.True(Engine.RunUntil(() => Scenes.ActiveLayer() == "GAME", 300));

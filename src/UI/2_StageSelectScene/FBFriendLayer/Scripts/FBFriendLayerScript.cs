@@ -126,6 +126,7 @@ public class FBFriendLayerScript : LayerBaseScript
             var _friend = _item as Dictionary<string, object>;
             GameObject _clone = GameObject.Instantiate(_asset.Asset as GameObject) as GameObject;
             ListItemScript _listItem = _clone.GetComponent<ListItemScript>();
+            _listItem.m_ClearCountText.text = _friend["draw_count"].ToString();
             m_ScrollList.AddListItem(_listItem);
         }
     }
