@@ -38,9 +38,9 @@ static partial class Scenes
         dialog.SetActive(false);
         Set(game, "m_ResultDialogObject", resultDialog);
 
-        // The hint button (made with the layer's buttons) plays "idle"/"scale".
+        // The hint button (made with the layer's buttons) plays "idle"/"scale" (Resources "Animator/HintButton").
         var hint = layer.transform.Find(ButtonScript.ButtonLabel.GAME_HINT.ToString()).gameObject;
-        hint.AddComponent<Animator>();
+        hint.AddComponent<Animator>().runtimeAnimatorController = Controller("HintButton");
         Set(game, "m_HintButton", hint);
 
         // The clear count shown while a clear condition holds.

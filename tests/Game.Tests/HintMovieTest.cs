@@ -20,6 +20,11 @@ namespace Game.Tests
             var videos = SingletonScript<RewardVideoManagerScript>.Instance;
             int played = Handheld.PlayedMovies.Count;
 
+            // every third reset the hint button plays its "scale"
+            var hintButton = GameObject.Find("GAME_HINT").GetComponent<Animator>();
+            for (int i = 0; i < 3; i++) Press("GAME_RESET");
+            Assert.True(hintButton.GetCurrentAnimatorStateInfo(0).IsName("scale"));
+
             Press("GAME_HINT");
             var dialog = GameObject.Find("ui_000060_HintDialogCanvas(Clone)");
             Assert.NotNull(dialog);
